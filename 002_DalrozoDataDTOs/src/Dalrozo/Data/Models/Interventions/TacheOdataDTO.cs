@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using Dalrozo.Data.DTOs;
+using Dalrozo.Data.DTOs.Odata.Reference;
+using Dalrozo.Data.DTOs.Odata.Ressources;
+using Dalrozo.Data.DTOs.Odata.Patrimoine;
+using Dalrozo.Data.DTOs.Odata.Commun;
+
+namespace Dalrozo.Data.Models.Interventions
+{
+    /// <summary>
+    /// Task projection for OData queries; inherits hour-voucher fields from BonHeureEntityOdataDTO.
+    /// </summary>
+    [AutoMapper(typeof(Models.Interventions.Tache))]
+    public class TacheOdataDTO : BonHeureEntityOdataDTO
+    {
+       
+        //Service executant
+        public int? ServiceExecutantId { get; set; }
+
+        public virtual TiersOdataDTO ServiceExecutant { get; set; }
+
+        /// <summary>
+        /// Getter-only with no backing assignment here, so it keeps its default value unless a
+        /// subclass or the mapper sets it otherwise.
+        /// </summary>
+        public Models.Interventions.TypeTache TypeTache { get; }
+
+        //Type d'activité
+        public int? TypeActiviteId { get; set; }
+
+        public virtual TypeActiviteOdataDTO TypeActivite { get; set; }
+
+        //Nature d'activité
+        public int? NatureActiviteId { get; set; }
+
+        public virtual NatureActiviteOdataDTO NatureActivite { get; set; }
+
+        /// <summary>
+        /// The Odata attribute exposes the property under the given name in the OData model.
+        /// </summary>
+        [Odata("Date")]
+        public DateTime Date { get; set; }
+
+        [Odata("Observations")]
+        public string Observations { get; set; }
+
+        [Odata("Objet")]
+        public string Objet { get; set; }
+
+
+        //Equipements
+        public virtual ICollection<InterventionPatrimoineOdataDTO> Equipements { get; set; }
+
+    }
+}

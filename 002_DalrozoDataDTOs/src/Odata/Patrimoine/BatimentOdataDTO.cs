@@ -1,0 +1,19 @@
+using Dalrozo.Data.Models.Foncier.Elements;
+using Dalrozo.Data.Models.Patrimoine;
+using AutoMapper;
+
+namespace Dalrozo.Data.DTOs.Odata.Patrimoine
+{
+    /// <summary>
+    /// Building: type, icon code and equipment type code are fixed and cannot be set.
+    /// </summary>
+    [AutoMapper(typeof(Batiment))]
+    public class BatimentOdataDTO : PatrimoineEquipementOdataDTO
+    {
+        public override TypePatrimoine TypePatrimoine { get { return TypePatrimoine.BATIMENT; } }
+
+        public override int CodeIcone { get { return 2; } }
+
+        public override int CodeTypeEquipement { get { return 0; } }
+    }
+}

@@ -1,0 +1,14 @@
+using Dalrozo.Data.Models.Patrimoine;
+
+namespace Dalrozo.Data.DTOs.Patrimoine
+{
+    /// <summary>
+    /// Mobile-to-entity direction goes through IBatimentMobileTypeConverter; the forward map stays
+    /// by name.
+    /// </summary>
+    [AutoMapper(typeof(Batiment))]
+    [AutoMapperTypeConverterReverse(typeof(IBatimentMobileTypeConverter))]
+    public class BatimentMobile : EquipementMobile
+    {
+    }
+}

@@ -1,0 +1,36 @@
+using System.Data.Entity.ModelConfiguration;
+using Dalrozo.Data.Configuration.Mappings;
+using Dalrozo.Data.Mappings.Commun;
+using Dalrozo.Data.Models.Configuration;
+using Dalrozo.Data.Models.Patrimoine;
+using Dalrozo.Data.ORM;
+
+namespace Dalrozo.Data.Mappings.Patrimoine
+{
+    /// <summary>
+    /// This map follows the same pattern as the declared-item value map, but has no declared-item
+    /// reference column.
+    /// </summary>
+    public class EquipementValeurCaracteristiqueMap : ValeurCaracteristiqueMap<EquipementValeurCaracteristique>
+    {
+        public EquipementValeurCaracteristiqueMap()
+        {
+            ToTable("PatrimoineEquipement_Caract");
+            CodeSequence = CodeSequence.PATRIMOINE_EQUIPEMENT_CARACT;
+
+            Property(vc => vc.Id).HasColumnName("code_paeq_ct");
+            Property(vc => vc.PatrimoineId).HasColumnName("code_pa");
+            Property(vc => vc.PieceJointeId).HasColumnName("code_pj");
+            HasOptional(vc => vc.PieceJointe).WithMany().HasForeignKey(vc => vc.PieceJointeId);
+
+            // Both relations are optional, so readings and list entries may exist whose foreign
+            // key is null.
+            HasMany(vc => vc.EquipementReleveCaracteristiques).WithOptional().HasForeignKey(rc => rc.EquipementValeurCaracteristiqueId);
+            HasMany(vc => vc.EquipementValeurCaracteristiqueListes).WithOptional().HasForeignKey(rc => rc.EquipementValeurCaracteristiqueId);
+
+            // Ignorer la date de relevé car elle n'est pas dans le résultat de la requete. 
+            Ignore(vc => vc.DateReleve);
+        }
+    }
+
+}

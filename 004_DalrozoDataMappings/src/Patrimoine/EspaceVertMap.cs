@@ -1,0 +1,18 @@
+using Dalrozo.Data.Configuration.Mappings;
+using Dalrozo.Data.Models.Configuration;
+using Dalrozo.Data.Models.Patrimoine;
+using Dalrozo.Data.Models.ValueTypes;
+
+namespace Dalrozo.Data.Mappings.Patrimoine
+{
+    public class EspaceVertMap : DalrozoEntityTypeConfiguration<EspaceVert>
+    {
+        public EspaceVertMap()
+        {
+            CodeSequence = CodeSequence.PATRIMOINE;
+            // Shares the PATRIMOINE sequence with Voirie; only the external numbering type
+            // differs.
+            TypeNumerotationExterne = TypeNumerotationExterne.EV;
+        }
+    }
+}

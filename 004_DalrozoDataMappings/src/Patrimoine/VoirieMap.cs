@@ -1,0 +1,17 @@
+using Dalrozo.Data.Configuration.Mappings;
+using Dalrozo.Data.Models.Configuration;
+using Dalrozo.Data.Models.Patrimoine;
+using Dalrozo.Data.Models.ValueTypes;
+
+namespace Dalrozo.Data.Mappings.Patrimoine
+{
+    public class VoirieMap : DalrozoEntityTypeConfiguration<Voirie>
+    {
+        public VoirieMap()
+        {
+            CodeSequence = CodeSequence.PATRIMOINE;
+            // Same PATRIMOINE sequence as EspaceVert, with the VOIRIE external numbering type.
+            TypeNumerotationExterne = TypeNumerotationExterne.VOIRIE;
+        }
+    }
+}

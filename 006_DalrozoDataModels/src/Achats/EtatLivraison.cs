@@ -1,0 +1,13 @@
+namespace Dalrozo.Data.Models.Achats
+{
+    /// <summary>
+    /// Etat de livraison d'une commande. Aucun membre ne vaut 0 : une valeur par défaut non
+    /// initialisée ne correspond à aucun état nommé.
+    /// </summary>
+    public enum EtatLivraison : short
+    {
+        LivreTotalement = 1,
+        LivrePartiellement = 2,
+        NonLivre = 3
+    }
+}

@@ -1,0 +1,21 @@
+namespace Dalrozo.Data.Models.Configuration
+{
+	/// <summary>
+	/// The implicit values run from Select = 0 to ModificationEtatTransfertCommande = 8. Append
+	/// only, so existing numbers keep their meaning.
+	/// </summary>
+	public enum LogEventAction
+	{
+		Select,
+		Insert,
+		Update,
+		Delete,
+		Batch,
+
+
+        ArchivageHOMInventorie,
+        DesarchivageHOMInventorie,
+        ModificationEtatCommande,
+		ModificationEtatTransfertCommande
+	}
+}

@@ -1,0 +1,11 @@
+namespace Dalrozo.Data.Models.Magasins
+{
+	public enum EtatInventaire : short
+	{
+		/// <summary>
+		/// Zero matches no state, so an uninitialised value is neither EnCours nor Termine.
+		/// </summary>
+		EnCours = 1,
+		Termine = 2
+	}
+}

@@ -1,0 +1,11 @@
+namespace Dalrozo.Data.Models.ParcAuto
+{
+	/// <summary>
+	/// Kilometrique = 1 and Horaire = 2. Zero is not defined.
+	/// </summary>
+	public enum UniteDeCalcul : short
+	{
+		Kilometrique = 1,
+		Horaire
+	}
+}

@@ -1,0 +1,11 @@
+namespace Dalrozo.Data.Models.Patrimoine
+{
+	/// <summary>
+	/// Texte = 0 is the default. Caracteristique = 1.
+	/// </summary>
+	public enum LibellePatrimoineDetailType
+	{
+		Texte,
+		Caracteristique
+	}
+}

@@ -1,0 +1,87 @@
+using AutoMapper;
+using Dalrozo.Data.DTOs.Patrimoine;
+using Dalrozo.Data.Models;
+using Dalrozo.Data.Models.Commun.EntityFramework;
+using Dalrozo.Data.Models.Patrimoine;
+using Dalrozo.Data.SelfHosting.Filters;
+using Dalrozo.Data.Services.Configuration;
+using Dalrozo.Data.Services.Patrimoine;
+using System;
+using System.Net.Http;
+using System.Web.Http;
+
+namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
+{
+	[IgnoreNullValuesFilter]
+	public class VoirieMobileController : DalrozoDTOController<IVoirieService, Voirie, VoirieMobile>
+	{
+		public VoirieMobileController(IContext context, IVoirieService service)
+			: base(context, service)
+		{
+		}
+
+		protected override bool CanPost
+		{
+			get { return false; }
+		}
+
+		protected override bool CanPut
+		{
+			get { return true; }
+		}
+
+		protected override bool CanDelete
+		{
+			get { return false; }
+		}
+
+		[HttpPut]
+		[ActionName(DefaultAction)]
+		[License(UpdateRoleCode, false)]
+		public override System.Net.Http.HttpResponseMessage Put(VoirieMobile dto)
+		{
+			if (!CanPut)
+			{
+				throw new NotImplementedException();
+			}
+
+			var context = Context;
+			Voirie patrimoine;
+			if (dto.ArchiveMobile)
+			{
+				patrimoine = dto.Archiver(context, DateTime.Now.Date);
+				if (patrimoine == null)
+					throw new Exception(Strings.Archivage + " : " + Strings.AucunPatrimoineNeCorrespondACetIdentifiant);
+			}
+			else
+			{
+				var voirie = Service.GetById(dto.Id);
+
+				var old = voirie.TimeStamp;
+
+				Mapper.Map<VoirieMobile, Voirie>(dto, voirie);
+				voirie.Observations = dto.Observations;
+
+				voirie.TimeStamp = old;
+
+				patrimoine = context.Update(voirie);
+				Service.OnUpdated(patrimoine);
+			}
+
+			try
+			{
+				context.SaveChanges();
+				AddMobileLog(context, patrimoine, EntityState.Modified, Models.Commun.MobileLogStatus.Success, Service.UtilisateursService, "");
+				return CreatePostResponse(Mapper.Map<VoirieMobile>(patrimoine));
+			}
+			catch (Exception ex)
+			{
+				AddMobileLog(context, patrimoine, EntityState.Modified, Models.Commun.MobileLogStatus.Error, Service.UtilisateursService, "");
+				throw ex;
+			}
+
+
+		}
+
+	}
+}

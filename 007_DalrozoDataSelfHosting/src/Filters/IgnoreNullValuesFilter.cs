@@ -1,0 +1,16 @@
+using Dalrozo.Data.SelfHosting.Handlers;
+using System.Web.Http.Filters;
+using Newtonsoft.Json;
+
+namespace Dalrozo.Data.SelfHosting.Filters
+{
+    public class IgnoreNullValuesFilter : ActionFilterAttribute
+    {
+ 
+        public override void OnActionExecuted(HttpActionExecutedContext actionExecutedContext)
+        {
+            ((System.Net.Http.Formatting.BaseJsonMediaTypeFormatter)(actionExecutedContext.ActionContext.ControllerContext.Configuration.Formatters.JsonFormatter)).SerializerSettings.NullValueHandling = NullValueHandling.Ignore;
+            base.OnActionExecuted(actionExecutedContext);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Dalrozo.Data.Services.Achats
+{
+    using Dalrozo.Data.DTOs.Entrees;
+    using Dalrozo.Data.Services;
+    using Dalrozo.Data.Models.Achats;
+    using Dalrozo.Data.Mappings.Achats.Mappers;
+    using Dalrozo.Data.Helpers;
+
+    /// <summary>
+    /// Adds no members; all delivery-note operations come from the generic service base.
+    /// </summary>
+    public class BonLivraisonService : Service<Dalrozo.Data.Models.Achats.BonDeLivraison>, IBonLivraisonService
+    {
+        public BonLivraisonService(IDbContext dbContext) : base(dbContext)
+        {
+        }
+    }
+}

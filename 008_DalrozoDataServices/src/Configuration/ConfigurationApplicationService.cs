@@ -1,0 +1,231 @@
+using Dalrozo.Data.Models.Configuration;
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Linq;
+
+namespace Dalrozo.Data.Services.Configuration
+{
+    public class ConfigurationApplicationService : Service<ConfigurationApplication>, IConfigurationApplicationService
+    {
+        /// <summary>
+        /// Parameters listed here are read from the parameters of the active accounting-interface
+        /// configuration rather than from the application configuration table.
+        /// </summary>
+        private static List<ParametreConfigApplication> ParametresLiesAuxInterfacesComptables = new List<ParametreConfigApplication>()
+        {
+            ParametreConfigApplication.VarianteId
+        };
+
+        public ConfigurationApplicationService(IDbContext dbContext, IApplicationSettingFormSettingService applicationSettingFormSettingService, IFormSettingService formSettingService)
+            : base(dbContext)
+        {
+            // Both caches live as long as this service instance, so a setting changed in the
+            // database after the first read is not seen until a new instance is created.
+            ConfigurationApplication = new Dictionary<ParametreConfigApplication, ConfigurationApplication>();
+            ConfigurationInterfaceParametre = new Dictionary<ParametreConfigApplication, ConfigurationInterfaceParametre>();
+            ApplicationSettingFormSettingService = applicationSettingFormSettingService;
+            FormSettingService = formSettingService;
+        }
+
+        private IDictionary<ParametreConfigApplication, ConfigurationApplication> ConfigurationApplication { get; set; }
+        private IDictionary<ParametreConfigApplication, ConfigurationInterfaceParametre> ConfigurationInterfaceParametre { get; set; }
+
+        private IApplicationSettingFormSettingService ApplicationSettingFormSettingService { get; }
+        private IFormSettingService FormSettingService { get; }
+
+        private IQueryable<ConfigurationApplication> GetConfigurationApplication(IEnumerable<ParametreConfigApplication> parameters)
+        {
+            var list = parameters.Select(p => (int)p);
+            return Set().AsNoTracking().Where(c => list.Contains(c.Id));
+        }
+
+        public ConfigurationApplication GetConfigurationApplicationParameter(ParametreConfigApplication parameter)
+        {
+            return Set<ConfigurationApplication>().AsNoTracking().FirstOrDefault(x => x.Id == (int)parameter);
+        }
+
+        /// <summary>
+        /// A matching form setting, when present and non-null, takes precedence over the stored
+        /// application value and is converted to T directly rather than through the enum or
+        /// nullable underlying type.
+        /// </summary>
+        public T GetValue<T>(ParametreConfigApplication param)
+        {
+            var config = this.GetEntity(param);
+            object val = null;
+
+
+            Type type = typeof(T);
+            // Nullable and enum targets are reduced to their underlying primitive so the right
+            // value column is chosen; for example, an int-backed enum reads IntValue.
+            if (type.IsNullable())
+            {
+                type = Nullable.GetUnderlyingType(type);
+            }
+
+            if (type.IsEnum)
+            {
+                type = Enum.GetUnderlyingType(type);
+            }
+
+            // A target type outside bool, string, integer and real types leaves val null, so the
+            // result is default(T) unless a form setting supplies a value.
+            if (type.Equals(typeof(bool)))
+            {
+                val = config.BoolValue;
+            }
+            else if (type.Equals(typeof(string)))
+            {
+                val = config.TextValue;
+            }
+            else if (type.Equals(typeof(short)) || type.Equals(typeof(int)) || type.Equals(typeof(long)))
+            {
+                val = config.IntValue;
+            }
+            else if (type.Equals(typeof(float)) || type.Equals(typeof(double)) || type.Equals(typeof(decimal)))
+            {
+                val = config.RealValue;
+            }
+
+            var appSettingFormSetting = ApplicationSettingFormSettingService.Get(param);
+            if (appSettingFormSetting != null)
+            {
+                var value = GetFormSettingValue(this.FormSettingService, appSettingFormSetting);
+                if (value != null)
+                {
+                    // Convert.ChangeType is given typeof(T) itself, so the form value must already
+                    // be convertible to the full requested type.
+                    return (T)Convert.ChangeType(value, typeof(T));
+                }
+            }
+
+            if (val == null)
+            {
+                return default(T);
+            }
+            return (T)Extensions.ConvertValue(val, type);
+        }
+
+        /// <summary>
+        /// Results are cached per parameter, including a null result for a missing application row,
+        /// which is then returned on every later call.
+        /// </summary>
+        private IConfigurationApplication GetEntity(ParametreConfigApplication param)
+        {
+            if (ParametresLiesAuxInterfacesComptables.Contains(param))
+            {
+                ConfigurationInterfaceParametre conf = null;
+                if (!ConfigurationInterfaceParametre.TryGetValue(param, out conf))
+                {
+                    // First throws when no interface is active or when the active one lacks the
+                    // parameter; nothing is cached in that case.
+                    conf = Set<ConfigurationInterface>().Include(x => x.Parameters).First(x => x.Active).Parameters.First(x => x.Parameter == param);
+                    ConfigurationInterfaceParametre.Add(param, conf);
+                }
+                return conf;
+            }
+            else
+            {
+                ConfigurationApplication conf = null;
+                if (!ConfigurationApplication.TryGetValue(param, out conf))
+                {
+                    conf = Set().Where(c => c.Id.Equals((int)param)).FirstOrDefault();
+                    ConfigurationApplication.Add(param, conf);
+                }
+                return conf;
+            }
+        }
+
+        /// <summary>
+        /// Same typed read as GetValue but without the form-setting override, so it returns only
+        /// the stored value.
+        /// </summary>
+        public T GetCurrentValue<T>(ParametreConfigApplication param)
+        {
+            var config = this.GetEntity(param);
+            object val = null;
+
+            Type type = typeof(T);
+            if (type.IsNullable())
+            {
+                type = Nullable.GetUnderlyingType(type);
+            }
+
+            if (type.IsEnum)
+            {
+                type = Enum.GetUnderlyingType(type);
+            }
+
+            if (type.Equals(typeof(bool)))
+            {
+                val = config.BoolValue;
+            }
+            else if (type.Equals(typeof(string)))
+            {
+                val = config.TextValue;
+            }
+            else if (type.Equals(typeof(short)) || type.Equals(typeof(int)) || type.Equals(typeof(long)))
+            {
+                val = config.IntValue;
+            }
+            else if (type.Equals(typeof(float)) || type.Equals(typeof(double)) || type.Equals(typeof(decimal)))
+            {
+                val = config.RealValue;
+            }
+
+            if (val == null)
+            {
+                return default(T);
+            }
+
+            return (T)Extensions.ConvertValue(val, type);
+        }
+
+        /// <summary>
+        /// Returns null when there is no mapping, no form setting, or an unhandled setting type,
+        /// which lets the caller fall back to the stored value.
+        /// </summary>
+        public static object GetFormSettingValue(IFormSettingService formSettingService, ApplicationSettingFormSetting appSettingFormSetting)
+        {
+            if (appSettingFormSetting != null)
+            {
+                var formSetting = formSettingService.Get(appSettingFormSetting);
+                if (formSetting != null)
+                {
+                    var type = appSettingFormSetting.FormSettingType;
+                    if (type == FormSettingType.String)
+                    {
+                        return formSetting.StringValue;
+                    }
+                    else if (type == FormSettingType.Boolean)
+                    {
+                        // With InvertValue set, a stored 0 means true; otherwise any non-zero
+                        // value means true.
+                        return (appSettingFormSetting.InvertValue) ? formSetting.ShortValue == 0 : formSetting.ShortValue != 0;
+                    }
+                    else if (type == FormSettingType.Time)
+                    {
+                        DateTime? dt = null;
+                        if (formSetting.ShortValue != null)
+                        {
+                            // A Time value counts minutes from DateTime.MinValue, so 90 yields
+                            // 01:30 on that base date.
+                            DateTime dateTime = new DateTime();
+                            dt = dateTime.AddMinutes((double)formSetting.ShortValue.Value);
+                        }
+
+                        return dt;
+                    }
+                    else if (type == FormSettingType.Int)
+                    {
+                        // Int settings yield a bool, true only for the Fusion operation; a null
+                        // ShortValue throws here.
+                        return ((Tools.OperationEnum)formSetting.ShortValue.Value) == Tools.OperationEnum.Fusion;
+                    }
+                }
+            }
+            return null;
+        }
+    }
+}

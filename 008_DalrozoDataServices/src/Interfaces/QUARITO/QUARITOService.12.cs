@@ -1,0 +1,5 @@
+namespace Dalrozo.Data.Services.Interfaces.QUARITO {
+
+    public partial class QUARITOService : Service, ITPMService {
+    }
+}

@@ -1,0 +1,148 @@
+#region
+
+using Dalrozo.Data.DTOs.Magasins;
+using Dalrozo.Data.Models;
+using Dalrozo.Data.Models.Achats;
+using Dalrozo.Data.Models.Commun;
+using Dalrozo.Data.Models.Magasins;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+#endregion
+
+namespace Dalrozo.Data.Services.Magasins
+{
+    public class DemandeFournitureLigneService : Service<DemandeFournitureLigne>, IDemandeFournitureLigneService
+    {
+        public DemandeFournitureLigneService(IDbContext dbContext, IDemandeFournituresService demandeFournitureService) : base(dbContext)
+        {
+            m_demandeFournituresService = demandeFournitureService;
+        }
+
+        private IDemandeFournituresService m_demandeFournituresService { get; set; }
+
+        public IQueryable<DemandeFournitureLigne> GetDFOLigne(IEnumerable<int> magasinIds, DateTime? upsizeTs = null)
+        {
+            // Without a timestamp the whole set is read; with one, Queries(upsizeTs) narrows it.
+            // Both are untracked, so callers cannot save changes through these rows.
+            var query = upsizeTs == null ? Set().AsNoTracking() : Queries(upsizeTs).AsNoTracking();
+            // An empty id list means no filter: every line is returned, not none.
+            if (magasinIds.Any())
+            {
+                // bug postgres
+                if (Context.IsPostgre()) return query.Where(dfo => magasinIds.Contains(dfo.MagasinReservationId.Value)).ToList().AsQueryable();
+                // MagasinReservationId is nullable and read with .Value, so only lines with a
+                // reserving store can match the filter.
+                return query.Where(dfo => magasinIds.Contains(dfo.MagasinReservationId.Value));
+            }
+            else
+            {
+                // bug postgres
+                if (Context.IsPostgre()) return query.ToList().AsQueryable();
+                return query;
+            }
+        }
+
+        public IQueryable<DemandeFournitureLigne> GetDemandeFournitureLignesForSyncheo(IEnumerable<int> DFOIds)
+        {
+            // The context is initialized with false before the query is built; the PostgreSQL
+            // branch below runs its query at once, on that context.
+            Context.Initialize(false);
+            // bug postgres
+            if (Context.IsPostgre()) return Set<DemandeFournitureLigne>().AsNoTracking().Where(dfol => DFOIds.Contains(dfol.DemandeFournitureId)).ToList().AsQueryable();
+            return Set<DemandeFournitureLigne>().AsNoTracking().Where(dfol => DFOIds.Contains(dfol.DemandeFournitureId));
+        }
+
+        /// <summary>
+        /// Avant l'ajout (ou edition d'une ligne DFO).
+        /// </summary>
+        /// <param name="demandeFournitureLigne">Le modèle <see cref="DemandeFournitureLigne"/>.</param>
+        public override void OnAdded(DemandeFournitureLigne demandeFournitureLigne)
+        {
+            base.OnAdded(demandeFournitureLigne); //extensions de l'ajout
+
+            // QteAccepte : QteDemandee dans le cas de l'entrepôt et res
+            DemandeFourniture dfo = demandeFournitureLigne.DemandeFourniture;
+            // The line may arrive without its request loaded, so the request is read by
+            // DemandeFournitureId; if none is found, the state rules and the manual ventilation
+            // step are skipped.
+            if (dfo == null)
+                dfo = Set<DemandeFourniture>().FirstOrDefault(x => x.Id == demandeFournitureLigne.DemandeFournitureId);
+
+            if (dfo != null)
+            {
+                // Only EnRupture, Refusee and EnCoursDeConstitution set QteAccepte; for any other
+                // state the incoming value is kept.
+                if (dfo.EtatDemande == EtatDemande.EnRupture)
+                    // peut manquer de stock
+                    demandeFournitureLigne.QteAccepte = demandeFournitureLigne.QteDemandee;
+                else if (dfo.EtatDemande == EtatDemande.Refusee || dfo.EtatDemande == EtatDemande.EnCoursDeConstitution)
+                    // initialisé à 0, ne peut pas être null
+                    demandeFournitureLigne.QteAccepte = decimal.Zero;
+            }
+
+            // Price, VAT and discount are reset before the article checks, so a line with no
+            // article, or an unknown one, keeps them at zero.
+            demandeFournitureLigne.PrixDeVenteUnitaireHT = decimal.Zero;
+            demandeFournitureLigne.TypeLigneDemande      = TypeLigneDemande.Fourniture;
+            demandeFournitureLigne.TauxDeTva             = decimal.Zero;
+            demandeFournitureLigne.Remise                = decimal.Zero;
+
+            // La désignation et le prix unitaire : lecture sql.
+            if (demandeFournitureLigne.ArticleId == null) return;
+            var art = Set<Article>().AsNoTracking().FirstOrDefault(x => x.Id == demandeFournitureLigne.ArticleId);
+            if (art == null)
+            {
+                // An article id with no matching article is cleared along with the navigation, so
+                // the line is not saved pointing at a missing article.
+                demandeFournitureLigne.ArticleId = null;
+                demandeFournitureLigne.Article   = null;
+                return;
+            }
+
+            // Donner une désignation différente à l'article (on ne touche pas aux génériques)
+            if (art.ArticleModele != null && !art.ArticleModele.Generique)
+                demandeFournitureLigne.Designation = null;
+
+            // Prix de vente
+            demandeFournitureLigne.PrixDeVenteUnitaireHT = art.PrixDeVente;
+
+            // Taux de TVA
+            var tauxDeTva = Set<TauxDeTVA>().FirstOrDefault();
+            // The first VAT rate row found is used whatever the article; with no rows the rate
+            // stays zero.
+            if (tauxDeTva != null) demandeFournitureLigne.TauxDeTva = tauxDeTva.Taux;
+
+            // Affecter la ligne à l'article de l'inventaire magasin demandeur
+            if (dfo?.TypeVentil == TypeVentil.Manuelle)
+                if (dfo.MagasinId != null)
+                {
+                    // Only manual ventilation with a requesting store links the line to that
+                    // store's stock item; if the store does not stock the article, the link is
+                    // left unchanged.
+                    var artMagDemandeur = Set<ArticleMagasin>().AsNoTracking().FirstOrDefault(x => x.ArticleId == art.Id && x.MagasinId == dfo.MagasinId);
+                    if (artMagDemandeur != null)
+                        demandeFournitureLigne.ArticleMagasinDemandeurId = artMagDemandeur.Id;
+                }
+        }
+
+        /// <summary>
+        /// Extension après l'ajout (ou edition d'une ligne DFO).
+        /// </summary>
+        /// <param name="entity">Le modèle <see cref="DemandeFournitureLigne"/>.</param>
+        public override void OnAfterAdded(DemandeFournitureLigne entity)
+        {
+            base.OnAfterAdded(entity);
+        }
+
+        /// <summary>
+        /// Extension après la mise à jour (ou edition d'une ligne DFO).
+        /// </summary>
+        /// <param name="entity">Le modèle <see cref="DemandeFournitureLigne"/>.</param>
+        public override void OnAfterUpdated(DemandeFournitureLigne entity)
+        {
+            base.OnAfterUpdated(entity);
+        }
+    }
+}

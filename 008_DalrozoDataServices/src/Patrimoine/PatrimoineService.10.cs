@@ -1,0 +1,246 @@
+using Dalrozo.Data.Models.Commun;
+using Dalrozo.Data.Models.Patrimoine;
+using Dalrozo.Utils;
+using Dalrozo.Utils.Messenger;
+using Dalrozo.Utils.Tools;
+using System;
+using System.Data.Entity;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Web;
+
+namespace Dalrozo.Data.Services.Patrimoine
+{
+    public class PatrimoineService : Service<Models.Patrimoine.Patrimoine>, IPatrimoineService
+    {
+        /// <summary>
+        /// Builds a deferred query of active equipment items matching up to three attribute values.
+        /// Each value given narrows the result further, so all given conditions must hold together.
+        /// The caller gets a null result instead of a query when a supported attribute's value type
+        /// falls outside the cases handled below.
+        /// </summary>
+        public IQueryable<PatrimoineEquipement> GetPatrimoineEquipementsSimpleActifsByValeurCaracteristique(int caracteristiqueId1, string valeurCaracteristique1, int? caracteristiqueId2, string valeurCaracteristique2, int? caracteristiqueId3, string valeurCaracteristique3)
+        {
+            Context.Initialize(false);
+
+            // Only attributes whose category is tied to an actual asset type can be searched. An
+            // id outside this set finds no attribute, and its condition is then silently left out
+            // rather than emptying the result.
+            var caracteristiques = Set<Models.Commun.Caracteristique>().AsNoTracking().Where(c => c.CategorieCaracteristique.TypePatrimoine != TypePatrimoine.Aucun);
+            Models.Commun.Caracteristique caracteristique = null;
+
+            // Active here means not archived, with an equipment type code and at least one
+            // assignment. This query stays deferred and runs only when the caller enumerates it.
+            var patrimoineEquipements = Set<PatrimoineEquipement>().AsNoTracking().Where(p => p.Archivage == false && p.CodeTypeEquipement != null && p.Affectations.Any());
+
+            //***************************************************************************
+            //Caractéristique 1 (Obligatoire)
+            //***************************************************************************
+            if (!String.IsNullOrEmpty(valeurCaracteristique1))
+            {
+                // This lookup runs against the database right away, unlike the equipment query it
+                // feeds.
+                caracteristique = caracteristiques.FirstOrDefault(c => c.Id == caracteristiqueId1);
+
+                // An attribute id that does not exist, or has no asset type, adds no filter at
+                // all. The result is then wider than the caller asked for.
+                if (caracteristique != null)
+                {
+                    // Stored values live in separate columns by type: date, number, list id or
+                    // text. The incoming string is compared with the stored value rendered as
+                    // text, so the caller must send it in exactly that rendering.
+                    switch (caracteristique.TypeValeurCaracteristique)
+                    {
+                        case TypeValeurCaracteristique.Date:
+                            // Only the calendar day is compared. The caller must send the day as
+                            // four-digit year, two-digit month and two-digit day, separated by
+                            // dashes.
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Date.ToString("yyyy-MM-dd") == valeurCaracteristique1) != null);
+                            break;
+                        case TypeValeurCaracteristique.Heure:
+                            // The time is compared as 24-hour "HH:mm", for example "14:05".
+                            // Seconds are ignored. Attributes 2 and 3 use the short time format of
+                            // the current culture instead.
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).ToString("HH:mm") == valeurCaracteristique1) != null);
+                            break;
+                        case TypeValeurCaracteristique.Dec:
+                            // The stored decimal's own text form must match character for
+                            // character, scale included. A stored 12.50 gives "12.50", so "12.5"
+                            // finds nothing.
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && ((Decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
+                            break;
+                        case TypeValeurCaracteristique.Int:
+                        case TypeValeurCaracteristique.Table_IDEN:
+                            // Convert.ToInt32 rounds to the nearest integer, with halves going to
+                            // the even neighbour. A stored 2.5 therefore matches "2", and 3.5
+                            // matches "4".
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
+                            break;
+                        case TypeValeurCaracteristique.Monnaie:
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && ((Decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
+                            break;
+                        case TypeValeurCaracteristique.Bool:
+                            // The flag is held as a number, so the caller sends its integer text,
+                            // such as "1" or "0".
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
+                            break;
+                        case TypeValeurCaracteristique.Popup_Cplt:
+                        case TypeValeurCaracteristique.Popup_Simp:
+                        case TypeValeurCaracteristique.Int_Plage:
+                        case TypeValeurCaracteristique.Dec_Plage:
+                        case TypeValeurCaracteristique.Date_Plage:
+                        case TypeValeurCaracteristique.Heure_Plage:
+                            // These types store the chosen list entry's id. The caller sends that
+                            // id as text, not the label.
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.CaracteristiqueListeId != null && pc.CaracteristiqueListeId.ToString() == valeurCaracteristique1) != null);
+                            break;
+                        case TypeValeurCaracteristique.Popup_Mult:
+                            // Several list entries can be linked to one attribute value. The item
+                            // matches if any one of them has the given id.
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.EquipementValeurCaracteristiqueListes.FirstOrDefault(evc => evc.CaracteristiqueListeId.ToString() == valeurCaracteristique1) != null) != null);
+                            break;
+                        case TypeValeurCaracteristique.Varch_Jur:
+                        case TypeValeurCaracteristique.Varch_Smt:
+                        case TypeValeurCaracteristique.Varch_Adr_Cplt:
+                        case TypeValeurCaracteristique.Varch_Adr_Simp:
+                        case TypeValeurCaracteristique.Varch_Tel:
+                            // The comparison ignores letter case here only. Attributes 2 and 3
+                            // compare text exactly as given.
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && !String.IsNullOrEmpty(pc.ValeurTexte) && pc.ValeurTexte.ToUpper() == valeurCaracteristique1.ToUpper()) != null);
+                            break;
+                        default:
+                            // An unhandled value type replaces the whole query with null, which
+                            // becomes the method's result.
+                            patrimoineEquipements = null;
+                            break;
+                    }
+                }
+            }
+
+            //***************************************************************************
+            //Caractéristique 2 (Facultatif)
+            //***************************************************************************
+            if ((caracteristiqueId2 != null) && !String.IsNullOrEmpty(valeurCaracteristique2))
+            {
+                // Attribute 2 is optional and is applied only when both its id and its value are
+                // supplied.
+                caracteristique = caracteristiques.FirstOrDefault(c => c.Id == caracteristiqueId2);
+
+                if (caracteristique != null)
+                {
+                    switch (caracteristique.TypeValeurCaracteristique)
+                    {
+                        case TypeValeurCaracteristique.Date:
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Date.ToString("yyyy-MM-dd") == valeurCaracteristique2) != null);
+                            break;
+                        case TypeValeurCaracteristique.Heure:
+                            // ToShortTimeString depends on the current culture, so the expected
+                            // text changes with the server's culture settings.
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).ToShortTimeString() == valeurCaracteristique2) != null);
+                            break;
+                        case TypeValeurCaracteristique.Dec:
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && ((Decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
+                            break;
+                        case TypeValeurCaracteristique.Int:
+                        case TypeValeurCaracteristique.Table_IDEN:
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
+                            break;
+                        case TypeValeurCaracteristique.Monnaie:
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && ((Decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
+                            break;
+                        case TypeValeurCaracteristique.Bool:
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
+                            break;
+                        case TypeValeurCaracteristique.Popup_Cplt:
+                        case TypeValeurCaracteristique.Popup_Simp:
+                        case TypeValeurCaracteristique.Int_Plage:
+                        case TypeValeurCaracteristique.Dec_Plage:
+                        case TypeValeurCaracteristique.Date_Plage:
+                        case TypeValeurCaracteristique.Heure_Plage:
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.CaracteristiqueListeId != null && pc.CaracteristiqueListeId.ToString() == valeurCaracteristique2) != null);
+                            break;
+                        case TypeValeurCaracteristique.Popup_Mult:
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.EquipementValeurCaracteristiqueListes.FirstOrDefault(evc => evc.CaracteristiqueListeId.ToString() == valeurCaracteristique2) != null) != null);
+                            break;
+                        case TypeValeurCaracteristique.Varch_Jur:
+                        case TypeValeurCaracteristique.Varch_Smt:
+                        case TypeValeurCaracteristique.Varch_Adr_Cplt:
+                        case TypeValeurCaracteristique.Varch_Adr_Simp:
+                        case TypeValeurCaracteristique.Varch_Tel:
+                            // The text must match exactly, case included.
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && !String.IsNullOrEmpty(pc.ValeurTexte) && pc.ValeurTexte == valeurCaracteristique2) != null);
+                            break;
+                        default:
+                            patrimoineEquipements = null;
+                            break;
+                    }
+                }
+            }
+
+            //***************************************************************************
+            //Caractéristique 3 (Facultatif)
+            //***************************************************************************
+            if ((caracteristiqueId3 != null) && !String.IsNullOrEmpty(valeurCaracteristique3))
+            {
+                // Attribute 3 follows the same rules as attribute 2, on top of the filters already
+                // applied.
+                caracteristique = caracteristiques.FirstOrDefault(c => c.Id == caracteristiqueId3);
+
+                if (caracteristique != null)
+                {
+                    switch (caracteristique.TypeValeurCaracteristique)
+                    {
+                        case TypeValeurCaracteristique.Date:
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Date.ToString("yyyy-MM-dd") == valeurCaracteristique3) != null);
+                            break;
+                        case TypeValeurCaracteristique.Heure:
+                            // The rendering depends on the current culture, as for attribute 2.
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).ToShortTimeString() == valeurCaracteristique3) != null);
+                            break;
+                        case TypeValeurCaracteristique.Dec:
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurNumerique != null && ((Decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique3) != null);
+                            break;
+                        case TypeValeurCaracteristique.Int:
+                        case TypeValeurCaracteristique.Table_IDEN:
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique3) != null);
+                            break;
+                        case TypeValeurCaracteristique.Monnaie:
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurNumerique != null && ((Decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique3) != null);
+                            break;
+                        case TypeValeurCaracteristique.Bool:
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique3) != null);
+                            break;
+                        case TypeValeurCaracteristique.Popup_Cplt:
+                        case TypeValeurCaracteristique.Popup_Simp:
+                        case TypeValeurCaracteristique.Int_Plage:
+                        case TypeValeurCaracteristique.Dec_Plage:
+                        case TypeValeurCaracteristique.Date_Plage:
+                        case TypeValeurCaracteristique.Heure_Plage:
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.CaracteristiqueListeId != null && pc.CaracteristiqueListeId.ToString() == valeurCaracteristique3) != null);
+                            break;
+                        case TypeValeurCaracteristique.Popup_Mult:
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.EquipementValeurCaracteristiqueListes.FirstOrDefault(evc => evc.CaracteristiqueListeId.ToString() == valeurCaracteristique3) != null) != null);
+                            break;
+                        case TypeValeurCaracteristique.Varch_Jur:
+                        case TypeValeurCaracteristique.Varch_Smt:
+                        case TypeValeurCaracteristique.Varch_Adr_Cplt:
+                        case TypeValeurCaracteristique.Varch_Adr_Simp:
+                        case TypeValeurCaracteristique.Varch_Tel:
+                            // The text must match exactly, case included, as for attribute 2.
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && !String.IsNullOrEmpty(pc.ValeurTexte) && pc.ValeurTexte == valeurCaracteristique3) != null);
+                            break;
+                        default:
+                            patrimoineEquipements = null;
+                            break;
+                    }
+                }
+            }
+
+            Context.Initialize(true);
+
+            // The query is returned unexecuted. It is evaluated against the context only when the
+            // caller enumerates it.
+            return (patrimoineEquipements);
+        }
+    }
+}

@@ -1,0 +1,227 @@
+using Dalrozo.Data.Models;
+using Dalrozo.Data.Models.Commun;
+using Dalrozo.Data.Models.Patrimoine;
+using System;
+using System.Linq;
+using System.Web;
+using Dalrozo.Utils.Timer;
+namespace Dalrozo.Data.Services.Patrimoine
+{
+    public partial class PatrimoineService : Service<Models.Patrimoine.Patrimoine>, IPatrimoineService
+    {
+        public IQueryable<ElementDeclaratifPatrimoine> GetPatrimoineElementsDeclaratifsActifsByCriteres(int? equipementParentId, string numeroPatrimoine1Pere, string numeroPatrimoine2Pere, string codeSIGPere, int? caracteristiqueId1, string valeurCaracteristique1, int? caracteristiqueId2, string valeurCaracteristique2, string libelleComplet, bool inclureSousElements = false)
+        {
+
+            Context.Initialize(false);
+
+            // Archived elements are excluded from the start. Assignments and third-party roles are
+            // loaded with each result, and no change tracking is kept.
+            IQueryable<ElementDeclaratifPatrimoine> pes = Set<ElementDeclaratifPatrimoine>().AsNoTracking().Where(ed => ed.Archivage == false).Include(ed => ed.Affectations).Include(e => e.BonsRoleTiers);
+
+            if (equipementParentId != null)
+            {
+                // An assignment counts only when today falls between DateDebut and DateFin, both
+                // included. A null DateFin means the assignment has no end. Any active assignment
+                // to the given parent is enough.
+                pes = pes.Where(pe => pe.Affectations.FirstOrDefault(paf => paf.EquipementParentId != null && paf.DateDebut <= DateTime.Now && (paf.DateFin == null || paf.DateFin >= DateTime.Now) && paf.EquipementParentId == equipementParentId) != null);
+            }
+
+            if (!string.IsNullOrEmpty(numeroPatrimoine1Pere))
+            {
+                // The parent number is compared while ignoring case. A parent with an empty number
+                // never matches.
+                pes = pes.Where(pe => pe.Affectations.FirstOrDefault(paf => paf.EquipementParentId != null && paf.EquipementParent != null && paf.DateDebut <= DateTime.Now && (paf.DateFin == null || paf.DateFin >= DateTime.Now) && !string.IsNullOrEmpty(paf.EquipementParent.NumeroPatrimoine1) && paf.EquipementParent.NumeroPatrimoine1.ToUpper() == numeroPatrimoine1Pere.ToUpper()) != null);
+
+            }
+
+            if (!string.IsNullOrEmpty(numeroPatrimoine2Pere))
+            {
+                pes = pes.Where(pe => pe.Affectations.FirstOrDefault(paf => paf.EquipementParentId != null && paf.EquipementParent != null && paf.DateDebut <= DateTime.Now && (paf.DateFin == null || paf.DateFin >= DateTime.Now) && !string.IsNullOrEmpty(paf.EquipementParent.NumeroPatrimoine2) && paf.EquipementParent.NumeroPatrimoine2.ToUpper() == numeroPatrimoine2Pere.ToUpper()) != null);
+            }
+
+            if (!string.IsNullOrEmpty(codeSIGPere))
+            {
+                // Each kind of parent equipment keeps its GIS code under a different
+                // characteristic id. A parent that is not a Batiment, EspaceVert or Voirie can
+                // never match. The comparison ignores case.
+                pes = pes.Where(pe => pe.Affectations.FirstOrDefault(paf => paf.EquipementParentId != null && paf.EquipementParent != null && paf.DateDebut <= DateTime.Now && (paf.DateFin == null || paf.DateFin >= DateTime.Now) &&
+                    (((paf.EquipementParent is Batiment) && (paf.EquipementParent as PatrimoineEquipement).Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == 107 && pc.ValeurTexte.ToUpper() == codeSIGPere.ToUpper()) != null)
+                    || ((paf.EquipementParent is EspaceVert) && (paf.EquipementParent as PatrimoineEquipement).Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == 203 && pc.ValeurTexte.ToUpper() == codeSIGPere.ToUpper()) != null)
+                    || ((paf.EquipementParent is Voirie) && (paf.EquipementParent as PatrimoineEquipement).Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == 304 && pc.ValeurTexte.ToUpper() == codeSIGPere.ToUpper()) != null)
+                    )) != null);
+
+            }
+
+
+            #region Critères optionnels pour les caractéristiques du patrimoine
+
+
+            if (caracteristiqueId1 != null && !String.IsNullOrEmpty(valeurCaracteristique1))
+            {
+                // The characteristic's value type decides how the stored value is turned into text
+                // for the comparison. Only characteristics whose category has a TypePatrimoine
+                // above zero are looked up. An unknown id leaves this criterion unapplied.
+                Caracteristique carCritere1 = Set<Caracteristique>().Where(c => c.CategorieCaracteristique.TypePatrimoine > 0).AsNoTracking().FirstOrDefault(c => c.Id == caracteristiqueId1);
+
+                if (carCritere1 != null)
+                {
+                    switch (carCritere1.TypeValeurCaracteristique)
+                    {
+                        case TypeValeurCaracteristique.DATE:
+                            // Only the date part is compared, as "yyyy-MM-dd". The search value
+                            // must use that exact pattern, with zero-padded month and day.
+                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Date.ToString("yyyy-MM-dd") == valeurCaracteristique1) != null);
+                            break;
+                        case TypeValeurCaracteristique.HEURE:
+                            // ToShortTimeString follows the current culture, so the expected text
+                            // of the search value changes with the server's culture settings.
+                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).ToShortTimeString() == valeurCaracteristique1) != null);
+                            break;
+                        case TypeValeurCaracteristique.ENTIER:
+                            // The decimal keeps its stored scale when turned to text: 12.50 gives
+                            // "12.50", so a search value of "12.5" or "12" does not match.
+                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && ((decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
+                            break;
+                        case TypeValeurCaracteristique.FONCTION:
+                        case TypeValeurCaracteristique.FONCTIONCOUT:
+                            // Convert.ToInt32 rounds to the nearest integer, with halves going to
+                            // the even one: 2.5 gives "2" and 3.5 gives "4". The search value must
+                            // therefore be the rounded integer text.
+                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
+                            break;
+                        case TypeValeurCaracteristique.COUT:
+                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && ((decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
+                            break;
+                        case TypeValeurCaracteristique.ENTIERTEXTE:
+                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
+                            break;
+                        case TypeValeurCaracteristique.LISTEDEROULANTE:
+                        case TypeValeurCaracteristique.ICONE:
+                        case TypeValeurCaracteristique.RADIOBUTTON:
+                        case TypeValeurCaracteristique.ARRETFRAIS_EQUIPEMENT:
+                        case TypeValeurCaracteristique.ARRETFRAIS_TIERS:
+                        case TypeValeurCaracteristique.ARRETFRAIS_PATRIMOINE:
+                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.CaracteristiqueListeId != null && pc.CaracteristiqueListeId.ToString() == valeurCaracteristique1) != null);
+                            break;
+                        case TypeValeurCaracteristique.CHECKBOX:
+                            // A checkbox characteristic holds several list entries. The element
+                            // matches when any one of them has the searched list id.
+                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ElementDeclaratifValeurCaracteristiqueListes.FirstOrDefault(evc => evc.CaracteristiqueListeId.ToString() == valeurCaracteristique1) != null) != null);
+                            break;
+                        case TypeValeurCaracteristique.CHAINEAC:
+                        case TypeValeurCaracteristique.TEXTE:
+                        case TypeValeurCaracteristique.EMAIL:
+                        case TypeValeurCaracteristique.URL:
+                        case TypeValeurCaracteristique.EQUIPEMENT:
+                            // Exact comparison that is case-sensitive, unlike the parent and label
+                            // filters. Empty stored text never matches.
+                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && !string.IsNullOrEmpty(pc.ValeurTexte) && pc.ValeurTexte == valeurCaracteristique1) != null);
+                            break;
+
+                        default:
+                            pes = null;
+                            break;
+
+                    }
+                }
+            }
+
+            // Same rules as the first characteristic criterion. When both are given, an element
+            // must satisfy both of them.
+            if (caracteristiqueId2 != null && !String.IsNullOrEmpty(valeurCaracteristique2))
+            {
+
+                Caracteristique carCritere2 = Set<Caracteristique>().Where(c => c.CategorieCaracteristique.TypePatrimoine > 0).AsNoTracking().FirstOrDefault(c => c.Id == caracteristiqueId2);
+
+                if (carCritere2 != null)
+                {
+                    switch (carCritere2.TypeValeurCaracteristique)
+                    {
+                        case TypeValeurCaracteristique.DATE:
+                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Date.ToString("yyyy-MM-dd") == valeurCaracteristique2) != null);
+                            break;
+                        case TypeValeurCaracteristique.HEURE:
+                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).ToShortTimeString() == valeurCaracteristique2) != null);
+                            break;
+                        case TypeValeurCaracteristique.ENTIER:
+                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && ((decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
+                            break;
+                        case TypeValeurCaracteristique.FONCTION:
+                        case TypeValeurCaracteristique.FONCTIONCOUT:
+                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
+                            break;
+                        case TypeValeurCaracteristique.COUT:
+                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && ((decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
+                            break;
+                        case TypeValeurCaracteristique.ENTIERTEXTE:
+                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
+                            break;
+                        case TypeValeurCaracteristique.LISTEDEROULANTE:
+                        case TypeValeurCaracteristique.ICONE:
+                        case TypeValeurCaracteristique.RADIOBUTTON:
+                        case TypeValeurCaracteristique.ARRETFRAIS_EQUIPEMENT:
+                        case TypeValeurCaracteristique.ARRETFRAIS_TIERS:
+                        case TypeValeurCaracteristique.ARRETFRAIS_PATRIMOINE:
+                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.CaracteristiqueListeId != null && pc.CaracteristiqueListeId.ToString() == valeurCaracteristique2) != null);
+                            break;
+                        case TypeValeurCaracteristique.CHECKBOX:
+                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ElementDeclaratifValeurCaracteristiqueListes.FirstOrDefault(evc => evc.CaracteristiqueListeId.ToString() == valeurCaracteristique2) != null) != null);
+                            break;
+                        case TypeValeurCaracteristique.CHAINEAC:
+                        case TypeValeurCaracteristique.TEXTE:
+                        case TypeValeurCaracteristique.EMAIL:
+                        case TypeValeurCaracteristique.URL:
+                        case TypeValeurCaracteristique.EQUIPEMENT:
+                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && !string.IsNullOrEmpty(pc.ValeurTexte) && pc.ValeurTexte == valeurCaracteristique2) != null);
+                            break;
+
+                        default:
+                            pes = null;
+                            break;
+
+                    }
+
+                }
+            }
+            #endregion
+
+            // Recherche par libelle utilisateur
+            if (!string.IsNullOrEmpty(libelleComplet))
+            {
+                // Substring search that ignores case on the full label. Elements without a label
+                // are excluded.
+                pes = pes.Where(pe => !string.IsNullOrEmpty(pe.LibelleComplet) && pe.LibelleComplet.ToUpper().Contains(libelleComplet.ToUpper()));
+            }
+
+            #region Inclusion des sous-éléments déclaratifs
+            if (inclureSousElements == true)
+            {
+                // The sub-element candidates also exclude archived elements. Only their
+                // assignments are loaded, not their third-party roles.
+                var pesChilds = Set<ElementDeclaratifPatrimoine>().AsNoTracking().Where(ed => ed.Archivage == false).Include(ed => ed.Affectations);
+
+                // Cross join of every active element with every match so far. An element is kept
+                // when the CodeComplet of its first active assignment contains the CodeComplet of
+                // a match's first active assignment. A match contains its own code, so it stays in
+                // the result. An element that contains the codes of several matches appears once
+                // per match.
+                pes = from pee in pesChilds
+                      join pe in pes on 1 equals 1
+                      where pee.Affectations.FirstOrDefault(paf => paf.DateDebut <= DateTime.Now && (paf.DateFin == null || paf.DateFin >= DateTime.Now)).CodeComplet.Contains(pe.Affectations.FirstOrDefault(paf => paf.DateDebut <= DateTime.Now && (paf.DateFin == null || paf.DateFin > DateTime.Now)).CodeComplet)
+                      select pee;
+            }
+            #endregion
+
+            // ToList runs the whole query here, before the second Initialize call. The caller gets
+            // an in-memory list wrapped as IQueryable, so any further filtering runs in memory and
+            // not in the database.
+            pes = pes.ToList().AsQueryable();
+
+            Context.Initialize(true);
+
+            return pes;           
+        }
+
+
+    }
+}

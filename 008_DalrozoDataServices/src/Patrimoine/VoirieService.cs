@@ -1,0 +1,65 @@
+using System.Linq;
+using Dalrozo.Data;
+using Dalrozo.Data.Models.Ressources;
+using Dalrozo.Data.Models.Patrimoine;
+using Dalrozo.Utils;
+using Dalrozo.Data.Services.Configuration;
+
+namespace Dalrozo.Data.Services.Patrimoine
+{
+    public class VoirieService : Service<Voirie>, IVoirieService
+    {
+        #region Constructeur
+        public VoirieService(
+            IDbContext dbContext,
+            IUtilisateursService utilisateursService
+        )
+            : base(dbContext)
+        {
+            this.UtilisateursService = utilisateursService;
+        }
+        #endregion
+
+        #region Proprietes
+        public IUtilisateursService UtilisateursService { get; private set; }
+        #endregion
+
+        #region Methodes Redefinies - Service
+        /// <summary>
+        /// Reloads the stored road so its assignments replace whatever the incoming entity carries.
+        /// Only the open assignment (no end date) gets the new full label; closed assignments keep
+        /// their label.
+        /// </summary>
+        public override Voirie BeforeModify(Voirie entity)
+        {
+            var origineEntree = this.GetById(entity.Id);
+
+            entity.Affectations = origineEntree.Affectations;
+
+            var derniereAffectation = entity
+                .Affectations
+                .FirstOrDefault(e => e.DateFin == null);
+
+            // A road with no open assignment is saved without touching any assignment.
+            if (null != derniereAffectation)
+                derniereAffectation.LibelleComplet = entity.LibelleComplet;
+
+            return entity;
+        }
+
+        /// <summary>
+        /// Runs after the base add, so the current assignment exists before its code is copied. A
+        /// second save is needed to persist that code.
+        /// </summary>
+        public override void OnAfterAdded(Voirie entity)
+        {
+            base.OnAfterAdded(entity);
+            // Throws if the new road has no current assignment.
+            entity.AffectationCourante.CodeComplet = entity.CodeComplet;
+            this.Context.SaveChanges();
+        }
+
+        #endregion
+
+    }
+}
