@@ -1,5 +1,4 @@
 using Dalrozo.Data.DTOs;
-using Dalrozo.Data.Extensions;
 using System;
 using System.Collections;
 using System.Collections.Generic;

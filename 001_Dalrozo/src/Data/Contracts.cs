@@ -19,7 +19,15 @@ namespace Dalrozo.Data
         /// </summary>
         Added = 0b_0100,
         Deleted = 0b_1000,
-        Modified = 0b_10000
+        Modified = 0b_10000,
+
+        /// <summary>
+        /// None, Finish and Updated take the next free bits (32, 64, 128); 1 and 2 stay free because
+        /// System.Data.Entity.EntityState uses them for Detached and Unchanged.
+        /// </summary>
+        None = 0b_10_0000,
+        Finish = 0b_100_0000,
+        Updated = 0b_1000_0000
     }
     public interface IContext : System.IDisposable
     {
@@ -59,6 +67,12 @@ namespace Dalrozo.Data
         /// parameter name.
         /// </summary>
         void Initialize(bool detectchanges_lazy_proxy);
+    }
+    /// <summary>
+    /// The application's context, as the sequencing and numbering services receive it.
+    /// </summary>
+    public interface IDalrozoDbContext : IDbContext
+    {
     }
     public interface IDbProviderConfiguration
     {

@@ -1,5 +1,4 @@
 using AutoMapper;
-using Dalrozo.Data.Models.Applications;
 using Dalrozo.Data.Models.Commun;
 
 namespace Dalrozo.Data.DTOs.Commun

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using AutoMapper;
-using Dalrozo.Data.Models.FluidesForces;
 using Dalrozo.Data.DTOs.Converters.Fluides;
 
 namespace Dalrozo.Data.DTOs.Fluides

@@ -1,8 +1,6 @@
 using AutoMapper;
 using System.ComponentModel.DataAnnotations;
-using Dalrozo.Data.Models.FluidesForces;
 using Dalrozo.Data.Models.Interventions;
-using Dalrozo.Data.Models.Planification;
 using Dalrozo.Data.DTOs.Converters.Fluides;
 
 

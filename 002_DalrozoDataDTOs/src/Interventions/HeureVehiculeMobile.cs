@@ -1,6 +1,5 @@
 using Dalrozo.Data.DTOs.ParcAuto;
 using Dalrozo.Data.Models.Interventions;
-using Dalrozo.Data.Models.Parking;
 using Dalrozo.Data.Models.Ressources;
 
 namespace Dalrozo.Data.DTOs.Interventions

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
-using Dalrozo.Data.Models.Planification;
 using Dalrozo.Data.Models.References;
 using Dalrozo.Data.Models.Ressources;
-using Dalrozo.Data.Models.Security;
 using AutoMapper;
 
 namespace Dalrozo.Data.DTOs.Interventions

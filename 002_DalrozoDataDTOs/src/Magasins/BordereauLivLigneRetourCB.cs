@@ -1,7 +1,6 @@
 using Dalrozo.Data.Models.Interventions;
 using Dalrozo.Data.Models.Magasins;
 using Dalrozo.Data.Models.Ressources;
-using Dalrozo.Data.Reference.AutoMapperConverters.Magasins;
 using AutoMapper;
 
 namespace Dalrozo.Data.DTOs.Magasins

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Dalrozo.Data.Models.Magasins;
 using Dalrozo.Data.Models.References;
-using Dalrozo.Data.Reference.AutoMapperConverters.Magasins;
 using AutoMapper;
 
 namespace Dalrozo.Data.DTOs.Magasins

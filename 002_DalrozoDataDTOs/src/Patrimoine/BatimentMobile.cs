@@ -6,7 +6,7 @@ namespace Dalrozo.Data.DTOs.Patrimoine
     /// Mobile-to-entity direction goes through IBatimentMobileTypeConverter; the forward map stays
     /// by name.
     /// </summary>
-    [AutoMapper(typeof(Batiment))]
+    [AutoMapper(typeof(Models.Patrimoine.Batiment))]
     [AutoMapperTypeConverterReverse(typeof(IBatimentMobileTypeConverter))]
     public class BatimentMobile : EquipementMobile
     {

@@ -2,7 +2,7 @@ using Dalrozo.Data.Models.Patrimoine;
 
 namespace Dalrozo.Data.DTOs.Patrimoine
 {
-    [AutoMapper(typeof(EspaceVert))]
+    [AutoMapper(typeof(Models.Patrimoine.EspaceVert))]
     public class EspaceVertMobile : EquipementMobile
     {
     }

@@ -2,7 +2,7 @@ using Dalrozo.Data.Models.Patrimoine;
 
 namespace Dalrozo.Data.DTOs.Patrimoine
 {
-    [AutoMapper(typeof(Voirie))]
+    [AutoMapper(typeof(Models.Patrimoine.Voirie))]
     public class VoirieMobile : EquipementMobile
     {
 

@@ -1,7 +1,6 @@
 using Dalrozo.Data.Models.Achats;
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Ressources;
-using Dalrozo.Data.Models.Tiers;
 using System.Data.Entity.ModelConfiguration.Configuration;
 
 namespace Dalrozo.Data.Mappings.Achats

@@ -1,6 +1,4 @@
-using Dalrozo.Data.Configuration.Mappings;
 using Dalrozo.Data.Models.Patrimoine;
-using Dalrozo.Data.ORM;
 
 namespace Dalrozo.Data.Mappings.Patrimoine
 {

@@ -1,5 +1,4 @@
 using System.Data.Entity.ModelConfiguration;
-using Dalrozo.Data.Configuration.Mappings;
 using Dalrozo.Data.Mappings.Commun;
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Configuration;

@@ -1,9 +1,7 @@
 using System.Data.Entity.ModelConfiguration;
-using Dalrozo.Data.Configuration.Mappings;
 using Dalrozo.Data.Mappings.Commun;
 using Dalrozo.Data.Models.Configuration;
 using Dalrozo.Data.Models.Patrimoine;
-using Dalrozo.Data.ORM;
 
 namespace Dalrozo.Data.Mappings.Patrimoine
 {

@@ -1,7 +1,5 @@
 using System.Data.Entity.ModelConfiguration;
-using Dalrozo.Data.Configuration.Mappings;
 using Dalrozo.Data.Models.Patrimoine;
-using Dalrozo.Data.ORM;
 
 namespace Dalrozo.Data.Mappings.Patrimoine
 {

@@ -1,7 +1,5 @@
-using Dalrozo.Data.Configuration.Mappings;
 using Dalrozo.Data.Models.Configuration;
 using Dalrozo.Data.Models.Patrimoine;
-using Dalrozo.Data.Models.ValueTypes;
 
 namespace Dalrozo.Data.Mappings.Patrimoine
 {

@@ -28,6 +28,11 @@ namespace Dalrozo.Data.Models.Achats
         /// <summary>
         /// Acceptée par les signataires
         /// </summary>
-        AcceptéeParLesSignataires = 5
+        AcceptéeParLesSignataires = 5,
+
+        /// <summary>
+        /// Validée (autre nom de Acceptée)
+        /// </summary>
+        Validee = Acceptée
     }
 }

@@ -8,6 +8,15 @@ namespace Dalrozo.Data.Models.Achats
     {
         LivreTotalement = 1,
         LivrePartiellement = 2,
-        NonLivre = 3
+        NonLivre = 3,
+
+        /// <summary>
+        /// Autres noms des états existants : Termine et Completude (tout est servi) valent LivreTotalement,
+        /// Partielle vaut LivrePartiellement, Complete (rien n'est encore servi) vaut NonLivre.
+        /// </summary>
+        Termine = LivreTotalement,
+        Completude = LivreTotalement,
+        Partielle = LivrePartiellement,
+        Complete = NonLivre
     }
 }

@@ -11,6 +11,19 @@ namespace Dalrozo.Data.Models.Achats
         /// </summary>
         Transferée = 2,
         RefuseeEnCompta = 5,
-        AccepteeEnCompta = 6
+        AccepteeEnCompta = 6,
+
+        /// <summary>
+        /// Transfert automatique
+        /// </summary>
+        TransfertAuto = 7,
+        /// <summary>
+        /// Acceptée en compta (autre nom de AccepteeEnCompta)
+        /// </summary>
+        Accepte = AccepteeEnCompta,
+        /// <summary>
+        /// Refusée en compta (autre nom de RefuseeEnCompta)
+        /// </summary>
+        Refuse = RefuseeEnCompta
     }
 }

@@ -289,5 +289,11 @@ namespace Dalrozo.Data.Models.Commun
         ReleveValeur = 674,
         ReleveLibelleCapteur = 675,
 
+        /// <summary>
+        /// Autres noms des codes SIG du bâtiment, de l'espace vert et de la voirie (107, 203, 304).
+        /// </summary>
+        CODE_BATIMENT_SIG = BatimentCodeSIG,
+        CODE_ESPACE_VERT = EspaceVertCodeSIG,
+        CODE_VOIRIE_SIG = VoirieCodeSIG
     }
 }

@@ -21,5 +21,26 @@ namespace Dalrozo.Data.Models.Commun
         HabillementInv = 32,
         OutillageInv = 64,
         MaterielInv = 128,
+
+        /// <summary>
+        /// Définition de type
+        /// </summary>
+        DefinitionType = 256,
+        /// <summary>
+        /// Modèle de patrimoine
+        /// </summary>
+        ModelePatrimoine = 512,
+        /// <summary>
+        /// Bon de travaux
+        /// </summary>
+        BonTravaux = 1024,
+        /// <summary>
+        /// Sortie de marchandise
+        /// </summary>
+        SortieMerchandise = 2048,
+        /// <summary>
+        /// Entrée de marchandise
+        /// </summary>
+        EntreeMerchandise = 4096
     }
 }

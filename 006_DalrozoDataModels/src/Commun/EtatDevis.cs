@@ -42,6 +42,11 @@ namespace Dalrozo.Data.Models.Commun
         /// <summary>
         /// Accepté Partiellement Sans Engagement
         /// </summary>
-        AcceptePartiellementSansEngagement = 8
+        AcceptePartiellementSansEngagement = 8,
+
+        /// <summary>
+        /// Non établi
+        /// </summary>
+        NonEtabli = 9
     }
 }

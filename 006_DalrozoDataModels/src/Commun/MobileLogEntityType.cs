@@ -29,6 +29,16 @@ namespace Dalrozo.Data.Models.Commun
         DemandeFourniture = 16,
         ReleveFluide = 17,
         PriseDeCarburant = 18,
-        InterventionControle = 19
+        InterventionControle = 19,
+
+        /// <summary>
+        /// Autres noms de valeurs existantes, sans nouvelle valeur.
+        /// </summary>
+        Unknown = Aucun,
+        DalrozoDb = Telechargement,
+        BonDeTravaux = BonTravaux,
+        OrdreDeReparation = OrdreReparation,
+        FFReleve = ReleveFluide,
+        SPCPrise = PriseDeCarburant
     }
 }

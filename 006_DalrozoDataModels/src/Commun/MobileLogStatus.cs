@@ -10,6 +10,14 @@ namespace Dalrozo.Data.Models.Commun
         /// décalerait les valeurs déjà stockées.
         /// </summary>
         OK,
-        Error
+        Error,
+
+        /// <summary>
+        /// Info vaut 2. Done et Success sont d'autres noms de OK, Failed un autre nom de Error.
+        /// </summary>
+        Info = 2,
+        Done = OK,
+        Success = OK,
+        Failed = Error
     }
 }

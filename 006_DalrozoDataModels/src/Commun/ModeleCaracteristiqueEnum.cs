@@ -18,6 +18,16 @@ namespace Dalrozo.Data.Models.Commun
 
         FormationDureeDeValidite = 53,
         FormationDateDeFinDeValidite = 56,
-        FormationDateDelivrance = 58,      
+        FormationDateDelivrance = 58,
+
+        /// <summary>
+        /// Noms utilisés par les alertes de permis et de formations ; ils reprennent les identifiants ci-dessus.
+        /// </summary>
+        CategorieCatPermisOd_ObtenuO = PermisDeConduireValiditeTemporaire,
+        CategorieCatPermisOd_ValiditeEnMois = PermisDeConduireDureeDeValidite,
+        AlertePermisDateObtention = PermisDeConduireDateDelivrance,
+        CategorieCatFormOd_ValiditeEnMois = FormationDureeDeValidite,
+        AlerteFormationObligatoireDateFinPrevue = FormationDateDeFinDeValidite,
+        AlerteFormationSuivieLe = FormationDateDelivrance
     }
 }

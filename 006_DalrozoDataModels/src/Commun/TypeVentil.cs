@@ -57,6 +57,15 @@ namespace Dalrozo.Data.Models.Commun
         /// <summary>
         /// Lot (à renseigner manuellement dans les intances)
         /// </summary>
-        Lot = 12
+        Lot = 12,
+
+        /// <summary>
+        /// Ventilation manuelle
+        /// </summary>
+        Manuelle = 13,
+        /// <summary>
+        /// Patrimoine
+        /// </summary>
+        Patrimoine = 14
     }
 }

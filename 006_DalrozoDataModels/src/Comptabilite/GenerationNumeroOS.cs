@@ -20,6 +20,11 @@ namespace Dalrozo.Data.Models.Comptabilite
         /// <summary>
         /// Généré par compta
         /// </summary>
-        GenereParCompta = 3
+        GenereParCompta = 3,
+
+        /// <summary>
+        /// Générer le numéro d'OS
+        /// </summary>
+        GenererNumeroOS = 4
     }
 }

@@ -65,6 +65,47 @@ namespace Dalrozo.Data.Models.Configuration
         /// <summary>
         /// Service demandeur d'intervention et de commandes
         /// </summary>
-        ServiceDemandeurDIntervnetionEtCommande = 28
+        ServiceDemandeurDIntervnetionEtCommande = 28,
+
+        /// <summary>
+        /// Service exécutant de bon de travaux, hors autorisation
+        /// </summary>
+        ExcludingAuthorizationServiceExecutantBonTravaux = 29,
+        /// <summary>
+        /// Utilisateur pour les ateliers exécutants des interventions
+        /// </summary>
+        UtilisateurPourAteliersExecutantDesInterventions = 30,
+        /// <summary>
+        /// Utilisateur pour les ateliers exécutants des ordres de réparation
+        /// </summary>
+        UtilisateurPourAteliersExecutantDesOR = 31,
+        /// <summary>
+        /// Utilisateur pour les services demandeurs d'interventions
+        /// </summary>
+        UtilisateurPourServicesDemandeursDInterventions = 32,
+        /// <summary>
+        /// Utilisateur pour les services gestionnaires d'interventions
+        /// </summary>
+        UtilisateurPourServicesGestionnairesDInterventions = 33,
+        /// <summary>
+        /// Point de vente
+        /// </summary>
+        PointDeVente = 34,
+        /// <summary>
+        /// Droit utilisateur sur une unité de restructuration
+        /// </summary>
+        DroitUtilisateurUniteRestructuration = 35,
+        /// <summary>
+        /// Exécutant de bon de travaux (autre nom de ServiceExecutantDeBonDeTravaux)
+        /// </summary>
+        ExecutantBonDeTravaux = ServiceExecutantDeBonDeTravaux,
+        /// <summary>
+        /// Ordre de réparation (autre nom de ServiceExecutantDOrdreDeReparation)
+        /// </summary>
+        OrdreDeReparation = ServiceExecutantDOrdreDeReparation,
+        /// <summary>
+        /// Services gestionnaires (autre nom de ServiceGestionnaireDIntervention)
+        /// </summary>
+        ServicesGestionnaires = ServiceGestionnaireDIntervention
     }
 }

@@ -38,6 +38,35 @@ namespace Dalrozo.Data.Models.Configuration
         /// <summary>
         /// Numérotation des relevés de consommation
         /// </summary>
-        ReleveFluide = 119
+        ReleveFluide = 119,
+
+        /// <summary>
+        /// Numérotation des Bons de travaux (autre nom de BonsDeTravaux)
+        /// </summary>
+        BonDeTravaux = BonsDeTravaux,
+        /// <summary>
+        /// Numérotation des Ordres de réparation (autre nom de OrdresDeReparation)
+        /// </summary>
+        Ordre_Reparation_Vehicules = OrdresDeReparation,
+        /// <summary>
+        /// Numérotation des tâches de bâtiment (autre nom de Taches)
+        /// </summary>
+        TACHEBATIMENT = Taches,
+        /// <summary>
+        /// Numérotation des tâches d'espace vert (autre nom de Taches)
+        /// </summary>
+        EspaceVert = Taches,
+        /// <summary>
+        /// Numérotation des tâches de voirie (autre nom de Taches)
+        /// </summary>
+        TacheDeVoirie = Taches,
+        /// <summary>
+        /// Numérotation des demande de fournitures (autre nom de DemandeFourniture)
+        /// </summary>
+        DemandeDeFourniture = DemandeFourniture,
+        /// <summary>
+        /// Numérotation des relevés de consommation (autre nom de ReleveFluide)
+        /// </summary>
+        FFReleve = ReleveFluide
     }
 }

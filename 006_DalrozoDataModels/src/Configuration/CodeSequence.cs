@@ -308,6 +308,135 @@ namespace Dalrozo.Data.Models.Configuration
         /// <summary>
         /// Libellé détail du patrimoine
         /// </summary>
-        LibellePatrimoineDetail = 517
+        LibellePatrimoineDetail = 517,
+
+        /// <summary>
+        /// Autre nom de Interventions : Interventions
+        /// </summary>
+        Intervention = Interventions,
+        /// <summary>
+        /// Autre nom de NaturePatrimoine : NaturePatrimoine
+        /// </summary>
+        NATURE_PATRIMOINE = NaturePatrimoine,
+        /// <summary>
+        /// Autre nom de Patrimoine : Patrimoine (espaces verts, voiries)
+        /// </summary>
+        PATRIMOINE = Patrimoine,
+        /// <summary>
+        /// Autre nom de Patrimoine : Patrimoine (bâtiments)
+        /// </summary>
+        Patrimoine_Batiments = Patrimoine,
+        /// <summary>
+        /// Autre nom de Tiers : Tiers
+        /// </summary>
+        TIERS = Tiers,
+        /// <summary>
+        /// Autre nom de TiersRole : TiersRole
+        /// </summary>
+        TIERSROLE_AFFECTATION = TiersRole,
+        /// <summary>
+        /// Autre nom de PatrimoineAdresse : PatrimoineAdresse
+        /// </summary>
+        Patrimoine_Adresses = PatrimoineAdresse,
+        /// <summary>
+        /// Autre nom de PatrimoineAffectation : PatrimoineAffectation
+        /// </summary>
+        PATRIMOINE_AFFECTATIONS = PatrimoineAffectation,
+        /// <summary>
+        /// Autre nom de PatrimoineElementDeclaratif : PatrimoineElementDeclaratif
+        /// </summary>
+        PATRIMOINE_EDA = PatrimoineElementDeclaratif,
+        /// <summary>
+        /// Autre nom de ElementValeurCaracteristique : ElementValeurCaracteristique
+        /// </summary>
+        PATRIMOINE_EVCT = ElementValeurCaracteristique,
+        /// <summary>
+        /// Autre nom de TiersValeurCaracteristique : TiersValeurCaracteristique
+        /// </summary>
+        ValeurCaracteristique = TiersValeurCaracteristique,
+        /// <summary>
+        /// Autre nom de BonsDeTravaux : BonsDeTravaux
+        /// </summary>
+        BonDeTravaux = BonsDeTravaux,
+        /// <summary>
+        /// Autre nom de InterventionControle : InterventionControle
+        /// </summary>
+        Controles = InterventionControle,
+        /// <summary>
+        /// Autre nom de OrdresDeReparation : OrdresDeReparation
+        /// </summary>
+        SequenceOrdreDeReparation = OrdresDeReparation,
+        /// <summary>
+        /// Autre nom de EquipementValeurCaracteristique : EquipementValeurCaracteristique
+        /// </summary>
+        PATRIMOINE_EQUIPEMENT_CARACT = EquipementValeurCaracteristique,
+        /// <summary>
+        /// Autre nom de Classification : Classification
+        /// </summary>
+        Patrimoine_Classifications = Classification,
+        /// <summary>
+        /// Autre nom de InterventionPatrimoine : InterventionPatrimoine
+        /// </summary>
+        PatrimoineIntervention = InterventionPatrimoine,
+        /// <summary>
+        /// Autre nom de PiecesJointes : PiecesJointes
+        /// </summary>
+        PIECEJOINTE = PiecesJointes,
+        /// <summary>
+        /// Autre nom de TypeDeVoie : TypeDeVoie
+        /// </summary>
+        TYPE_DE_VOIE = TypeDeVoie,
+        /// <summary>
+        /// Autre nom de Taches : Taches (bâtiment)
+        /// </summary>
+        TACHEBATIMENT = Taches,
+        /// <summary>
+        /// Autre nom de Taches : Taches (espace vert)
+        /// </summary>
+        EspaceVert = Taches,
+        /// <summary>
+        /// Autre nom de Taches : Taches (voirie)
+        /// </summary>
+        TacheVoirie = Taches,
+        /// <summary>
+        /// Autre nom de BonsFacturation : BonsFacturation
+        /// </summary>
+        BONSFACTURATION = BonsFacturation,
+        /// <summary>
+        /// Autre nom de UtilisateursConnectes : UtilisateursConnectes
+        /// </summary>
+        UtilisateurConnecteId = UtilisateursConnectes,
+        /// <summary>
+        /// Autre nom de ValeurCaracteristiqueReleve : ValeurCaracteristiqueReleve
+        /// </summary>
+        VALEUR_CARACTERISTIQUE_RELEVE = ValeurCaracteristiqueReleve,
+        /// <summary>
+        /// Autre nom de ContratAssurance : Contrats d'Assurance
+        /// </summary>
+        CONTRATASSURANCE = ContratAssurance,
+        /// <summary>
+        /// Autre nom de ContratAssuranceExercice : Exercices d'Assurance
+        /// </summary>
+        CONTRATASSURANCE_EXERCICE = ContratAssuranceExercice,
+        /// <summary>
+        /// Autre nom de ContratAssuranceFranchise : Franchises d'Assurance
+        /// </summary>
+        CONTRATASSURANCE_FRANCHISE = ContratAssuranceFranchise,
+        /// <summary>
+        /// Autre nom de ContratAssurancePatrimoine : Patrimoines assurés
+        /// </summary>
+        CONTRATASSURANCE_PATRIMOINE = ContratAssurancePatrimoine,
+        /// <summary>
+        /// Autre nom de JournalEvenement_Ligne : Journal d'evenements lignes
+        /// </summary>
+        JournalEvenementLigne = JournalEvenement_Ligne,
+        /// <summary>
+        /// Autre nom de LibellePatrimoine : Libellé patrimoine
+        /// </summary>
+        RHLPTypePatrimoine = LibellePatrimoine,
+        /// <summary>
+        /// Autre nom de LibellePatrimoineDetail : Libellé détail du patrimoine
+        /// </summary>
+        RHLibPatDetail = LibellePatrimoineDetail
     }
 }

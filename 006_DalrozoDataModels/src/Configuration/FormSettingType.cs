@@ -32,6 +32,13 @@ public enum FormSettingType
 
 	Range,
 
-	Time
+	Time,
 
+	String,
+
+	Bool,
+
+	CheckBox,
+
+	Int
 }

@@ -18,6 +18,11 @@ namespace Dalrozo.Data.Models.Configuration
 		MM3,
 		MM5,
 		MM6,
-		CAR
+		CAR,
+
+		/// <summary>
+		/// None follows CAR as 13 and names no module.
+		/// </summary>
+		None
 	}
 }

@@ -16,6 +16,13 @@ namespace Dalrozo.Data.Models.Configuration
         ArchivageHOMInventorie,
         DesarchivageHOMInventorie,
         ModificationEtatCommande,
-		ModificationEtatTransfertCommande
+		ModificationEtatTransfertCommande,
+
+		/// <summary>
+		/// Other names for the two order logging actions; the value is also the configuration row id.
+		/// </summary>
+		CHANGE_COMMANDE_ETAT = ModificationEtatCommande,
+		CHANGE_COMMANDE_STATUT = ModificationEtatTransfertCommande,
+		UpdateStatusCommande = ModificationEtatTransfertCommande
 	}
 }

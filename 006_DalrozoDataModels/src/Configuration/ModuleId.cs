@@ -27,5 +27,8 @@ namespace Dalrozo.Data.Models.Configuration
 		ParcAuto = 840000,
 		Carburants = 850000,
 		SIG = 870000,
+
+		ContratsExclureServicesHabilitesLecture = 420001,
+		AlertesContratsLocationParametrage = 480001
 	}
 }

@@ -100,6 +100,100 @@ namespace Dalrozo.Data.Models.Configuration
 		/// The spacing around = does not matter. The value 818 is the stored key.
 		/// </summary>
 		eDALROZO6_GestionCalculNotation=818,
-		ActiverEnvoisDeMailsViaEDalrozoV6 = 839
+		ActiverEnvoisDeMailsViaEDalrozoV6 = 839,
+
+		/// <summary>
+		/// Keys added later take 900-921. They must match the Id of their setting row.
+		/// </summary>
+		ApplicationName = 900,
+		TacheFacturationMainOeuvreValeurDefaut = 901,
+		TacheFacturationBSValeurDefaut = 902,
+		TacheFacturationDFValeurDefaut = 903,
+		TacheFacturationVehiculeValeurDefaut = 904,
+		TacheFacturationLivraisonARValeurDefaut = 905,
+		TacheFacturationLivraisonPEValeurDefaut = 906,
+		TacheFacturationPretValeurDefaut = 907,
+		NumeroParcMateriel = 908,
+		OrdresDeReparationFactPretValeurDefaut = 909,
+		UTILISATEUR_GESTIONNAIRE_INTERVENTION = 910,
+		BT_DEMANDEFOURNITURE_Active = 911,
+		PARM_ACTIV_CODEGEST = 912,
+		VarianteId = 913,
+		RLC_CONTROLE_UTILISER_PREMIERE_REFERENCE = 914,
+		RLC_RETOURS_SANS_ETIQUETTE = 915,
+		CheminRacineDesPiecesJointesAnother = 916,
+		dossier_pieces_jointes_plans = 917,
+		GestionCMBox = 918,
+		LibelleMonAsterCourt = 919,
+		UtiliserDalrozoV6 = 920,
+		DalrozoV6RecalculerEvalution = 921,
+
+		/// <summary>
+		/// Compared with ConfigurationUtilisateur.CodeParametre, so it takes the number of the per-user mail
+		/// subscription key, ParametreConfigUtilisateur.Alertes_AbonnementMail (300).
+		/// </summary>
+		NotificationsEmailViaDalrozo = 300,
+
+		/// <summary>
+		/// Other names for existing keys; they read the same setting rows.
+		/// </summary>
+		MessagerieSmtpServer = SmtpHost,
+		SmtpServeur = SmtpHost,
+		EnvoyerMailSmtpServeurAdresse = SmtpHost,
+		MessagerieSmtpPort = SmtpPort,
+		EnvoyerMailSmtpServeurPort = SmtpPort,
+		MessagerieConnexionSecurisee = SmtpEnableSsl,
+		Ssl = SmtpEnableSsl,
+		EnvoyerMailSmtpServeurIsSSLEnabled = SmtpEnableSsl,
+		MessagerieSmtpUsername = SmtpUser,
+		SmtpNomUtilisateur = SmtpUser,
+		EnvoyerMailSmtpServeurLogin = SmtpUser,
+		MessagerieSmtpPasswordSerialization = SmtpPassword,
+		SmtpMotDePasse = SmtpPassword,
+		EnvoyerMailSmtpServeurPassword = SmtpPassword,
+		MessagerieNomEmetteurActif = SmtpGestionExpediteurMailUnique,
+		SenderEmailActif = SmtpGestionExpediteurMailUnique,
+		EnvoyerMailPersonnaliser = SmtpGestionExpediteurMailUnique,
+		SenderEmail = SmtpExpediteurAdresseMailUnique,
+		EnvoyerMailAdresse = SmtpExpediteurAdresseMailUnique,
+		MessagerieNomEmetteur = SmtpExpediteurNomMailUnique,
+		SenderName = SmtpExpediteurNomMailUnique,
+		EnvoyerMailDisplayName = SmtpExpediteurNomMailUnique,
+		NotificationsEmailViaInterfaceeV6 = ActiverEnvoisDeMailsViaEDalrozoV6,
+		EnvoyerMailJeton = ActiverEnvoisDeMailsViaEDalrozoV6,
+		EnvoyerMailObjet = DalrozoWebAlerteControleObjetMail,
+		EnvoyerMailCorps = DalrozoWebAlerteControleCorpsMail,
+		AlerteObservateurHeureEnvoiMail = DalrozoWebAlerteControleObservateurHeureDebut,
+		AlerteObservateurActif = DalrozoWebAlerteControleObservateurActif,
+		GenerationNumeroOS = Compta_NumeroOS,
+		OrdresDeReparationFactMainOeuvreValeurDefaut = OrdresDeReparation_FacturationMainOeuvre,
+		OrdresDeReparationFactBSDefaut = OrdresDeReparation_FacturationBS,
+		OrdresDeReparationFactDFDefaut = OrdresDeReparation_FacturationDF,
+		OrdresDeReparationFactVehiculeValeurDefaut = OrdresDeReparation_FacturationVehicule,
+		OrdresDeReparationFactLivraisonARValeurDefaut = OrdresDeReparation_FacturationLivraisonAR,
+		OrdresDeReparationFactLivraisonPEValeurDefaut = OrdresDeReparation_FacturationLivraisonPE,
+		FacturationMainOeuvreValeurDefaut = Interventions_FacturationMainOeuvre,
+		FacturationBSDefaut = Interventions_FacturationBS,
+		FacturationDFDefaut = Interventions_FacturationDF,
+		FacturationVehiculeValeurDefaut = Interventions_FacturationVehicule,
+		FacturationLivraisonARValeurDefaut = Interventions_FacturationLivraisonAR,
+		FacturationLivrRAValeurDefaut = Interventions_FacturationLivraisonAR,
+		FacturationLivraisonPEValeurDefaut = Interventions_FacturationLivraisonPE,
+		FacturationLivrPEValeurDefaut = Interventions_FacturationLivraisonPE,
+		FacturationPretValeurDefaut = Interventions_FacturationPrets,
+		RepertoireDesPiecesJointes = RepertoirePiecesJointes,
+		ModeAffichageVehiculeParDefault = Patrimoine_OrdreAffichageVehicule,
+		ModeAffichageVehicule = Patrimoine_OrdreAffichageVehicule,
+		ObligatoriteTypeActiviteSaisieBT = Taches_TypeActiviteObligatoire,
+		ObligatoriteNatureActiviteSaisieBT = Taches_NatureActiviteObligatoire,
+		TravauxActiviteTypeObligatoire = BonsDeTravaux_TypeActiviteObligatoire,
+		OrdreDeReparationControlerNatureActiviteIdNonVide = OrdresDeReparation_NatureActiviteObligatoire,
+		FicheInterventionControleTiersGestionnairePresentConfigUtilisateur = Interventions_ServiceGestionnaireObligatoire,
+		FicheInterventionControleNatureActivitePresentConfigUtilisateur = Interventions_NatureActiviteObligatoire,
+		PC_JOURNAUX_ACTIVATION = ActiverJournalEvenements,
+		DalrozoV6Uri = V6_UrlServeur,
+		NumeroParc = ParcAuto_LibelleCodeParc,
+		ATLPADroitACES = CONTACT_ContactOR,
+		ATLPARoleTiersContactAuto = CONTACT_ContactORRoleAgent
     }
 }

@@ -48,6 +48,43 @@ namespace Dalrozo.Data.Models.Configuration
 		BonDeTravaux_MaitreDOeuvreId = 258,
 		OrdreDeReparation_MaitreDOeuvreId = 259,
 		Repertoire_PieceJointe = 284,
-		Alertes_AbonnementMail = 300
+		Alertes_AbonnementMail = 300,
+
+		/// <summary>
+		/// Keys added later take 301-316. The work-order kinds keep the three-key order, e.g. Depannage 301-303.
+		/// </summary>
+		ServiceExecutantBTDepannage = 301,
+		NatureActiviteBTDepannage = 302,
+		TypeActiviteBTDepannage = 303,
+		ServiceExecutantBTEntretien = 304,
+		NatureActiviteBTEntretien = 305,
+		TypeActiviteBTEntretien = 306,
+		ServiceExecutantBTGrosEntretien = 307,
+		NatureActiviteBTGrosEntretien = 308,
+		TypeActiviteBTGrosEntretien = 309,
+		ServiceExecutantBTFluxEntretien = 310,
+		NatureActiviteBTFluxEntretien = 311,
+		TypeActiviteBTFluxEntretien = 312,
+		DemandesAvecValidation = 313,
+		ValideDemandeSansProtocole = 314,
+		Patrimoine_Equipement_DocumentsPath = 315,
+		DossierPiecesJointesAvecStockageNasOuCheminUncServeurEtDosier = 316,
+
+		/// <summary>
+		/// Other names for existing keys; they read the same per-user rows.
+		/// </summary>
+		Compte_bloque = CompteBloque,
+		OrdreDeReparationNatureActiviteId = OrdreDeReparation_CodeNatureActivite,
+		OrdreDeReparationMaitreDOeuvreId = OrdreDeReparation_MaitreDOeuvreId,
+		ModeAffichageVehicule = Patrimoine_OrdreAffichageVehicule,
+		ModeAffichageEquipement = Patrimoine_OrdreAffichageTxtEquipement,
+		MODE_AFFICHAGE_EQUIPEMENT = Patrimoine_OrdreAffichageTxtEquipement,
+		AccepterAutomatiquementLesDemandes = AccepterAutomatiquementDFO,
+		RessourcesAtelierExecutant = BonDeTravaux_ServiceExecutantId,
+		TravauxTypeActivite = BonDeTravaux_TypeActiviteId,
+		RessourcesAgentElaborateur = BonDeTravaux_MaitreDOeuvreId,
+		TiersDemandeurParDefaut = Interventions_CodeServiceDemandeur,
+		TiersGestionnaireParDefaut = Interventions_CodeServiceGestionnaire,
+		NatureActiviteParDefaut = Interventions_CodeNatureActivite
 	}
 }

@@ -70,7 +70,12 @@ namespace Dalrozo.Data.Models.Configuration
 		Archiver,
 		Desarchiver,
 		Reformer,
-		Dereformer
+		Dereformer,
 
+		/// <summary>
+		/// Unique and Création follow AutoriserSurMagasin as 76 and 77.
+		/// </summary>
+		Unique = 76,
+		Création = 77
 	}
 }

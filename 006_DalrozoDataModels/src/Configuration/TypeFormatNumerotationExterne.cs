@@ -10,6 +10,14 @@ namespace Dalrozo.Data.Models.Configuration
 		Anneesur4,
 		Anneesur2,
 		AnneeMois,
-		NaturePatrimoine
+		NaturePatrimoine,
+
+		/// <summary>
+		/// Other names for the stored formats; they add no value.
+		/// </summary>
+		ANNEE = Anneesur4,
+		ANNEE_ANNEE = Anneesur2,
+		ANNEE_MOIS = AnneeMois,
+		ANNEE_NP = NaturePatrimoine
 	}
 }

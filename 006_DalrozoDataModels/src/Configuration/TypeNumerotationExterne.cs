@@ -12,5 +12,12 @@ namespace Dalrozo.Data.Models.Configuration
 		PatrimoineBatiment,
 		PatrimoineEspaceVert,
 		PatrimoineVoirie,
+
+		/// <summary>
+		/// Other names used by the mappings; they add no value.
+		/// </summary>
+		BatimentNumeroExterne = PatrimoineBatiment,
+		EV = PatrimoineEspaceVert,
+		VOIRIE = PatrimoineVoirie
 	}
 }

@@ -9,6 +9,11 @@ namespace Dalrozo.Data.Models.Configuration
 		CritereRecherche = 2,
 		CouleurFormulaire = 3,
 		EditionsAutomatiques = 4,
-		DataTableCodeBarre = 5
+		DataTableCodeBarre = 5,
+
+		/// <summary>
+		/// Another name for DataTableCodeBarre: the barcode scans kept per user.
+		/// </summary>
+		CodesBarresPrises = DataTableCodeBarre
 	}
 }

@@ -7,6 +7,8 @@ namespace Dalrozo.Data.Models.Interventions
 	{
 		Agent = 1,
 		Qualification,
-		Service
+		Service,
+
+		Qualif = Qualification
 	}
 }

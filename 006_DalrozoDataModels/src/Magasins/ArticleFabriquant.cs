@@ -1,4 +1,3 @@
-using Dalrozo.Data.Annotations;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using Dalrozo.Data.Models.Ressources;

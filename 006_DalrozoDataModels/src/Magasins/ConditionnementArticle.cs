@@ -1,4 +1,3 @@
-using Dalrozo.Data.Annotations;
 using Dalrozo.Data.Models.Commun;
 using System.ComponentModel.DataAnnotations;
 

@@ -6,6 +6,11 @@ namespace Dalrozo.Data.Models.Magasins
 		/// Zero matches no state, so an uninitialised value is neither EnCours nor Termine.
 		/// </summary>
 		EnCours = 1,
-		Termine = 2
+		Termine = 2,
+
+		/// <summary>
+		/// Open inventory.
+		/// </summary>
+		Ouvert = 3
 	}
 }

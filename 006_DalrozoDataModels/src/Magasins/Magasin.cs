@@ -1,4 +1,3 @@
-using Dalrozo.Data.Annotations;
 using Dalrozo.Data.Models.Ressources;
 using System.ComponentModel.DataAnnotations;
 

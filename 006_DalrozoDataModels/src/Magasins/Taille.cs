@@ -1,4 +1,3 @@
-using Dalrozo.Data.Annotations;
 using System.ComponentModel.DataAnnotations;
 
 namespace Dalrozo.Data.Models.Magasins

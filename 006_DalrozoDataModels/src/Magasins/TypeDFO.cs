@@ -9,6 +9,8 @@ namespace Dalrozo.Data.Models.Magasins
 		Fourniture = 1,
 		Habillement = 2,
 		Outillage = 4,
-		Materiel = 8
+		Materiel = 8,
+
+		DemandeFourniture = 16
 	}
 }

@@ -7,6 +7,13 @@ namespace Dalrozo.Data.Models.Magasins
 	{
 		Commande,
 		Sortie,
-		Transfert
+		Transfert,
+
+		/// <summary>
+		/// Other names for the three line types; they add no value.
+		/// </summary>
+		LIGNE_DE_COMMANDE = Commande,
+		LIGNE_DE_SORTIE = Sortie,
+		LIGNE_DE_TRANSFERT = Transfert
 	}
 }

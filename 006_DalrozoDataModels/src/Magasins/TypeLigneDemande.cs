@@ -7,7 +7,11 @@ namespace Dalrozo.Data.Models.Magasins
 	{
 		Demande = 1,
 		Retour,
-		Reaffectation
+		Reaffectation,
 
+		/// <summary>
+		/// Fourniture = 4.
+		/// </summary>
+		Fourniture = 4
 	}
 }

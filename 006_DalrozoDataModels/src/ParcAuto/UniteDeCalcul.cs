@@ -6,6 +6,14 @@ namespace Dalrozo.Data.Models.ParcAuto
 	public enum UniteDeCalcul : short
 	{
 		Kilometrique = 1,
-		Horaire
+		Horaire,
+
+		/// <summary>
+		/// Other names for the two units; they add no value.
+		/// </summary>
+		Kilometres = Kilometrique,
+		Kilomètre = Kilometrique,
+		Heures = Horaire,
+		Heure = Horaire
 	}
 }

@@ -6,6 +6,9 @@ namespace Dalrozo.Data.Models.Patrimoine
 	public enum LibellePatrimoineDetailType
 	{
 		Texte,
-		Caracteristique
+		Caracteristique,
+
+		TEXTE = Texte,
+		CARACTERISTIQUE = Caracteristique
 	}
 }

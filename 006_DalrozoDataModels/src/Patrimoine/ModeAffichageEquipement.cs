@@ -7,6 +7,12 @@ namespace Dalrozo.Data.Models.Patrimoine
 	{
 		LibelleCodeMairie = 1,
 		CodeMairieLibelle,
-		Libelle
+		Libelle,
+
+		/// <summary>
+		/// Other names for CodeMairieLibelle (number first, label in brackets).
+		/// </summary>
+		NumPatrimoineOuLibelle = CodeMairieLibelle,
+		NUME_VALEUR = CodeMairieLibelle
 	}
 }

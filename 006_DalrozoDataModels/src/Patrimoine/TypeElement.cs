@@ -9,5 +9,7 @@ namespace Dalrozo.Data.Models.Patrimoine
 		Element = 1,
 		Groupe = 2,
 		GroupeModele = 3,
+
+		GROUPE_ELEMENTS = Groupe
 	}
 }

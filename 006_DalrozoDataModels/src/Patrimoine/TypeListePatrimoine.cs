@@ -13,6 +13,9 @@ namespace Dalrozo.Data.Models.Patrimoine
 	public enum TypeListePatrimoine
 	{				
 		Vehicule = 8,
-		SallePret = 3
+		SallePret = 3,
+
+		PatrimoineMobile = 16,
+		Epi = 32
 	}
 }

@@ -19,6 +19,42 @@ namespace Dalrozo.Data.Models.Patrimoine
 		Trimestrielle,		
 		Semestrielle,
 		MensuelleAvancee,
-		AnnuelleAvancee
+		AnnuelleAvancee,
+
+		/// <summary>
+		/// Journaliere (15) to ValeurSupplementaire (21) must stay contiguous: PeriodiciteService treats
+		/// that range as the counter-based kinds. Chaque1ET3 (22) to AucunRepetitionAuDebut (35) follow.
+		/// The last names are other names for existing values.
+		/// </summary>
+		Journaliere,
+		HebdomadaireDepuisDernierControle,
+		MensuelleDepuisDernierControle,
+		AnnuelleDepuisDernierControle,
+		Continue,
+		ValeurUnique,
+		ValeurSupplementaire,
+		Chaque1ET3,
+		Chaque1ERDuMoisAAnnuelle,
+		PeriodiqueMoisEnMois,
+		PeriodiqueSemestreEnSemestre,
+		PeriodiqueAnneeEnAnnee,
+		PeriodiqueSemaineEnSemaine,
+		PeriodiqueJourEnJour,
+		PeriodiqueJour,
+		PeriodiqueJourEnJourAvecReset,
+		PeriodiqueMoisEnMois2,
+		PeriodiqueMoisEnMois3,
+		PeriodiqueJourDansMois,
+		AucunRepetitionAuDebut,
+		Quotidienne = Journalière,
+		Jour = Journalière,
+		Mois = Mensuelle,
+		Trimestre = Trimestrielle,
+		Semestre = Semestrielle,
+		Annee = Annuelle,
+		Kilometres = Km,
+		MilleDistance = Km,
+		Heures = CompteurHoraire,
+		MilleHeure = CompteurHoraire
 	}
 }

@@ -14,6 +14,24 @@ namespace Dalrozo.Data.Models.Patrimoine
 		CompteurProchaineControle,
 		Observations,
 		Immatriculation,
-		ServiceAffectation
+		ServiceAffectation,
+
+		/// <summary>
+		/// Other names for the stored columns above; no new value.
+		/// </summary>
+		LibelleEquipement = LibelleCompletEquipement,
+		DateDernierControle = DateDuDernierControle,
+		DateProchainControle = DateDuProchainControle,
+		CompteurProchainControle = CompteurProchaineControle,
+		ControlMetterStatus = CompteurActuel,
+		ControlMetterNextControl = CompteurProchaineControle,
+		ControlMetterDateLastControl = DateDuDernierControle,
+		ControlMetterDateNextControl = DateDuProchainControle,
+		ControlMetterIdentifiant = IdentifiantEquipement,
+		ControlMetterEquipement = LibelleCompletEquipement,
+		ControlMetterLabelControle = LibelleControle,
+		ControlMetterMemo = Observations,
+		ControlMetterRegistrationPlate = Immatriculation,
+		ControlMetterServiceAffectation = ServiceAffectation
 	}
 }

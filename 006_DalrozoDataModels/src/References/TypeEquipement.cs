@@ -8,6 +8,10 @@ namespace Dalrozo.Data.Models.References
 		Batiment,
 		EspaceVert,
 		Voirie,
-		Vehicule
+		Vehicule,
+
+		BATIMENT = Batiment,
+		ESPACEVERT = EspaceVert,
+		VOIRIE = Voirie
 	}
 }

@@ -86,6 +86,54 @@ namespace Dalrozo.Data.Models.Ressources
 		ProprietaireDePatrimoine = 600,
 		CollectiviteDAffectation,
 
-		CabinetDExpertise = 700
+		CabinetDExpertise = 700,
+
+		/// <summary>
+		/// The roles added later take 800-831, ending with RC_PATRIMOINEAFFECTATIONSERVICE.
+		/// </summary>
+		ResponsableInformatique = 800,
+		Service,
+		Artisan,
+		ServiceExecutantInterne,
+		Collectivite,
+		SERVICE_VOL_ASS,
+		SERVICE_VOL_SAP,
+		SERVICE_ATTACHE,
+		Collaborateur,
+		AGENT,
+		CollectiviteTerritoriale,
+		AgentDepot,
+		ResponsableParc,
+		AgentDeTerrain,
+		ServiceFacturable,
+		ServiceRecouvrable,
+		TechnicienPrincipal,
+		TechnicienReferent,
+		Administratif,
+		Technicien,
+		C_DBGestionnaireDeVoirie,
+		ServiceAT,
+		ProprietaireTechnique,
+		ServicePatrimoine_CC,
+		AtelierExecutant,
+		GestionnaireDeService,
+		ComiteCharte,
+		Collectivites,
+		GESTIONNAIRE_TECHNIQUE_DEMANDEUR_GDT,
+		NoticeSuperviseur,
+		RC_PATRIMOINEAFFECTATIONCOLLECTIVITE,
+		RC_PATRIMOINEAFFECTATIONSERVICE,
+
+		/// <summary>
+		/// Other names for existing roles; they add no value.
+		/// </summary>
+		Proprietaire = ProprietaireDePatrimoine,
+		ServicesDemandeurDIntervention = ServiceDemandeurDInterventions,
+		ServiceDemandeur = ServiceDemandeurDInterventions,
+		AtelierExecutantOR = AtelierExecutantDOR,
+		GestionnaireInterventions = ServiceGestionnaireDIntervention,
+		ExecutantBonDeTravaux = ServiceExecutantBT,
+		ServiceAffectation = ServiceDAffectation,
+		Collectivité_d_affectation = CollectiviteDAffectation
 	}
 }

@@ -20,6 +20,15 @@ namespace Dalrozo.Data.Models.Ressources
 		ContactFournisseur = 32,
 		ContactAssociation = 64,
 		DiversTiers = 128,
-		Organisme = 256
+		Organisme = 256,
+
+		/// <summary>
+		/// Aucun is 0 (no bit); TechnicienInterfAPC and Interne take the next bits. Collectivite is another
+		/// name for Collectivité.
+		/// </summary>
+		Aucun = 0,
+		TechnicienInterfAPC = 512,
+		Interne = 1024,
+		Collectivite = Collectivité
 	}
 }

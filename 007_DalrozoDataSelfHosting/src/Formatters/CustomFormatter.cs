@@ -11,7 +11,6 @@ using Microsoft.AspNet.OData.Extensions;
 using Microsoft.AspNet.OData.Query;
 using Microsoft.AspNet.OData.Query.Validators;
 using Microsoft.OData.Edm;
-using Microsoft.AspNet.OData.Formatter.Value;
 using System.Web.Http.Controllers;
 
 namespace Dalrozo.Data.SelfHosting.Formatters

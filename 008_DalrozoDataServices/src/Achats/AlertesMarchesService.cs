@@ -1,7 +1,6 @@
 namespace Dalrozo.Data.Services.Achats
 {
     using Dalrozo.Data;
-    using Dalrozo.Data.Helpers;
     using Dalrozo.Data.Models.Achats;
     using System;
     using System.Linq;

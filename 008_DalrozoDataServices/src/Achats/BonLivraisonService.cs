@@ -1,10 +1,7 @@
 namespace Dalrozo.Data.Services.Achats
 {
-    using Dalrozo.Data.DTOs.Entrees;
     using Dalrozo.Data.Services;
     using Dalrozo.Data.Models.Achats;
-    using Dalrozo.Data.Mappings.Achats.Mappers;
-    using Dalrozo.Data.Helpers;
 
     /// <summary>
     /// Adds no members; all delivery-note operations come from the generic service base.

@@ -1,4 +1,3 @@
-using Dalrozo.Data.DTOs.ServicesCarburants.Carburants;
 using Dalrozo.Data.Models.Carburants;
 using System;
 using System.Linq;

@@ -1,4 +1,3 @@
-using Dalrozo.Data.DTOs.ServicesCarburants.Carburants;
 using Dalrozo.Data.Models.Carburants;
 using Facture = Dalrozo.Data.Models.Carburants.SPCPrise;
 using LigneFacture = Dalrozo.Data.Models.Carburants.SPCPriseLigne;

@@ -5,7 +5,6 @@ using Dalrozo.Data.Models.Configuration;
 using Dalrozo.Data.Models.HOM;
 using Dalrozo.Data.Models.Magasins;
 using Dalrozo.Data.Models.Patrimoine;
-using Dalrozo.Data.Services.Commun.Repositories;
 using Dalrozo.Data.Services.Configuration;
 using Dalrozo.Data.Services.HOM;
 using Dalrozo.Data.Services.Interventions;

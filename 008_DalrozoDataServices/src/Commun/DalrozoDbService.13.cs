@@ -1,15 +1,8 @@
-using Dalrozo.Data.DTOs.Configuration;
 using Dalrozo.Data.Models;
 using Dalrozo.Data.Models.Commun;
-using Dalrozo.Data.Models.Articles;
-using Dalrozo.Data.Models.ClientsFournisseurs;
-using Dalrozo.Data.Models.Commerciaux;
 using Dalrozo.Data.Models.Configuration;
-using Dalrozo.Data.Models.Exploitation;
-using Dalrozo.Data.Models.Immobilisations;
 using Dalrozo.Data.Models.Maintenance;
 using Dalrozo.Data.Models.Magasins;
-using Dalrozo.Data.Models.Navires;
 using Dalrozo.Data.Services.Configuration;
 using Dalrozo.Utils;
 using log4net;

@@ -1,4 +1,3 @@
-using Dalrozo.Data.Interfaces;
 
 namespace Dalrozo.Data.Services.Commun
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using Dalrozo.Data.Mappings.Common;
 using Dalrozo.Data.Models;
 using System.Data.SQLite;
-using Dalrozo.Data.Models.DalrozoMobile;
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Configuration;
 using Dalrozo.Data.Services.Configuration;

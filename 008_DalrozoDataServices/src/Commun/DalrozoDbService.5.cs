@@ -1,10 +1,6 @@
 using Dalrozo.Data.Models;
-using Dalrozo.Data.Models.Articles;
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Interventions;
-using Dalrozo.Data.Models.Materiels;
-using Dalrozo.Data.Models.Personnels;
-using Dalrozo.Data.Models.SMS.V2;
 using log4net;
 using Microsoft.Extensions.DependencyInjection;
 using System;

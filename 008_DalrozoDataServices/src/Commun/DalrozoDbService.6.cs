@@ -5,22 +5,14 @@ using System.Data.SQLite;
 using System.Data;
 using Dalrozo.Data;
 using Dalrozo.Data.Models;
-using Dalrozo.Data.Models.Migrations;
 using Dalrozo.Data.Models.Interventions;
 using Dalrozo.Data.Models.ParcAuto;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.Commun;
-using Dalrozo.Data.DTOs.ReferenceCommun;
-using Dalrozo.Data.DTOs.Referentiels;
-using Dalrozo.Data.DTOs.HorsCarte;
-using Dalrozo.Utils.Extensions;
 using Dalrozo.Data.Mappings.References;
-using Dalrozo.Data.Mappings.Common.References;
 using Dalrozo.Data.DTOs.References;
-using Dalrozo.Data.DTOs.GSGR;
 using Dalrozo.Data.Services.Patrimoine;
 using Dalrozo.Data.DTOs.Patrimoine;
-using Dalrozo.Data.DTOs.Transports;
 
 namespace Dalrozo.Data.Services.Commun
 {

@@ -3,15 +3,12 @@ namespace Dalrozo.Data.Services.Commun
     using Dalrozo.Data.DTOs.Commun;
     using Dalrozo.Data.DTOs.Interventions;
     using Dalrozo.Data.DTOs.Patrimoine;
-    using Dalrozo.Data.DTOs.Planning;
     using Dalrozo.Data.DTOs.References;
-    using Dalrozo.Data.DTOs.Releves;
     using Dalrozo.Data.Models;
     using Dalrozo.Data.Models.Commun;
     using Dalrozo.Data.Models.Interventions;
     using Dalrozo.Data.Models.Patrimoine;
     using Dalrozo.Data.Models.References;
-    using Dalrozo.Data.Models.Releves;
     using Dalrozo.Data.Services.Interventions;
     using Dalrozo.Data.Services.Patrimoine;
     using System;

@@ -4,32 +4,17 @@ using System.Linq;
 using System.Data;
 using System.Data.SQLite;
 
-using Dalrozo.Data.Models.Cartes;
 using Dalrozo.Data.Models.Magasins;
 using Dalrozo.Data.Models.Patrimoine;
-using Dalrozo.Data.Models.Disponibilite;
-using Dalrozo.Data.Models.Restitution;
 
-using Dalrozo.Data.Services.Cartes;
 using Dalrozo.Data.Services.Magasins;
 using Dalrozo.Data.Services.Patrimoine;
-using Dalrozo.Data.Services.Commun.DalrozoDb;
-using Dalrozo.Data.Services.Disponibilite;
 using Dalrozo.Data.Services.Interventions;
-using Dalrozo.Data.Services.Interfaces.Commun;
 
 using Dalrozo.Utils;
-using Dalrozo.Data.Services.Restitution;
-using Dalrozo.Data.Services.Interfaces.Patrimoine;
-using Dalrozo.Data.Services.Interfaces.QCMS.Magasins;
-using Dalrozo.Data.Services.Interfaces.Disponibilite;
-using Dalrozo.Data.Services.Interfaces.QCMS.Interventions;
-using Dalrozo.Data.Services.Interfaces.QCMS;
 
 using Dalrozo.Data.DTOs.Patrimoine;
-using Dalrozo.Data.DTOs.Disponibilite;
 using Dalrozo.Data.DTOs.Interventions;
-using Dalrozo.Data.DTOs.Restitution;
 
 namespace Dalrozo.Data.Services.Commun
 {

@@ -1,5 +1,4 @@
 using Dalrozo.Data.Models.Commun;
-using Dalrozo.Utils.Constants;
 
 namespace Dalrozo.Data.Services.Commun
 {

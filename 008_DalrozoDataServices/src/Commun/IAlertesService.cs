@@ -1,5 +1,3 @@
-using Dalrozo.Data.Db;
-using Dalrozo.Data.DTOs.Configuration;
 using Dalrozo.Data.Models;
 using Dalrozo.Data.Models.Configuration;
 using Dalrozo.Data.Models.Ressources;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Dalrozo.Data.Models.Commun;
-using Dalrozo.Utils.Constants;
 
 namespace Dalrozo.Data.Services.Commun
 {

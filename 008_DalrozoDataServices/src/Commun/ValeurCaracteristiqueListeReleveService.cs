@@ -3,7 +3,6 @@ using System.Linq;
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.DTOs.Patrimoine;
 using System.Data.Entity;
-using Dalrozo.Utils.Constants;
 
 namespace Dalrozo.Data.Services.Commun
 {

@@ -1,4 +1,3 @@
-using Dalrozo.Data.DTOs.Configuration;
 using Dalrozo.Data.Models;
 using Dalrozo.Data.Models.Configuration;
 using System;

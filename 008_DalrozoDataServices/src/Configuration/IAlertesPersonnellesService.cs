@@ -1,5 +1,4 @@
 using System.Linq;
-using Dalrozo.Data.DTOs.Configuration;
 using Dalrozo.Data.Models.Configuration;
 using System.Linq.Expressions;
 

@@ -1,17 +1,11 @@
 using System.Data.Entity;
 using Dalrozo.Data.Models.EspaceVert;
-using Dalrozo.Data.Expressions;
 using Dalrozo.Data.Services.Configuration;
 using Dalrozo.Data.Services.Interventions;
 using Dalrozo.Data.Services.Patrimoine;
-using Dalrozo.Exceptions;
 using Dalrozo.Data.Models.Interventions;
-using Dalrozo.Data.Models.Tiers;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.Configuration;
-using Dalrozo.Data.Models.Logistique;
-using Dalrozo.Data.Models.Planning;
-using EntityFramework.Extensions;
 
 
 namespace Dalrozo.Data.Services.EspaceVert

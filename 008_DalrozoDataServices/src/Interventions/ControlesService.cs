@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dalrozo.Data.DTOs.Common;
 using Dalrozo.Data.DTOs.Patrimoine;
 using Dalrozo.Data.Models.Patrimoine;
 

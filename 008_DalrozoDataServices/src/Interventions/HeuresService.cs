@@ -1,16 +1,12 @@
-using Dalrozo.Data.Helpers.Orderers;
-using Dalrozo.Data.Helpers.Orderers.Heures;
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Configuration;
 using Dalrozo.Data.Models.Interventions;
 using Dalrozo.Data.Services.Configuration;
-using Dalrozo.Data.Services.Helpers;
 using Dalrozo.Data.Services.ParcAuto;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel.DataAnnotations;
-using Dalrozo.Data.Common;
 using Dalrozo.Data.Models.ParcAuto;
 
 namespace Dalrozo.Data.Services.Interventions

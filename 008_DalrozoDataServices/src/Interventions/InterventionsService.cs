@@ -10,7 +10,6 @@ using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.Ressources;
 using Dalrozo.Data.Services.Configuration;
 using Dalrozo.Data.Services.Patrimoine;
-using Dalrozo.Utils.Runtime;
 using Dalrozo.Data.Models.References;
 using System.Runtime.ConstrainedExecution;
 using System.ComponentModel.DataAnnotations;

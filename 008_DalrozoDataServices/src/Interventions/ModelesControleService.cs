@@ -1,11 +1,7 @@
 using Dalrozo.Data.DTOs.Patrimoine;
-using Dalrozo.Data.DTOs.Patrimoine.Instancie;
-using Dalrozo.Data.DTOs.Planification;
 using Dalrozo.Data.Models.HOM;
 using Dalrozo.Data.Models.Interventions;
-using Dalrozo.Data.Models.Jobs;
 using Dalrozo.Data.Models.Patrimoine;
-using Dalrozo.Data.Services.Jobs;
 using System;
 using System.Linq;
 using Dalrozo.Data.DTOs;

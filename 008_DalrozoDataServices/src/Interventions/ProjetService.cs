@@ -1,5 +1,4 @@
 using System.Web;
-using Dalrozo.Data.Models.Jobs;
 using Dalrozo.Data.Models.Interventions;
 
 namespace Dalrozo.Data.Services.Interventions

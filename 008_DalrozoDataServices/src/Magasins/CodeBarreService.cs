@@ -8,8 +8,6 @@ using Dalrozo.Data.Models;
 using Dalrozo.Data.Models.Configuration;
 using Dalrozo.Data.Models.Magasins;
 using Dalrozo.Data.Models.Ressources;
-using Dalrozo.Data.Models.RLC;
-using Dalrozo.Data.Rlc;
 using Dalrozo.Data.Services.Configuration;
 using CodeBarre.BusinessLayer;
 

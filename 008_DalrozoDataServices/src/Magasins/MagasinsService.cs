@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Dalrozo.Utils.Extensions;
 using Dalrozo.Data.Models.Configuration;
 using Dalrozo.Data.Models.Magasins;
 using Dalrozo.Data.Services.Configuration;

@@ -1,4 +1,3 @@
-using Dalrozo.Utils.Extensions;
 using Dalrozo.Data.Models.Magasins;
 
 namespace Dalrozo.Data.Services.Magasins

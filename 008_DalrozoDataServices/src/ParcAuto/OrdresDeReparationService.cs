@@ -4,8 +4,6 @@ using Dalrozo.Data.Models.Interventions;
 using Dalrozo.Data.Models.ParcAuto;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.Ressources;
-using Dalrozo.Data.Models.Custom;
-using Dalrozo.Data.Services.Impression;
 using Dalrozo.Data.Services.Interventions;
 using Dalrozo.Data.Services.Patrimoine;
 using Dalrozo.Data.Services.Ressources;

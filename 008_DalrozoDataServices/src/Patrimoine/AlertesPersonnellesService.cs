@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Dalrozo.Data.Expressions;
 using Dalrozo.Data.Models.Configuration;
 using System.Data.Entity;
 using log4net;

@@ -1,5 +1,3 @@
-using Dalrozo.Data.Context;
-using Dalrozo.Data.Mappings.Patrimoine.Common;
 using Dalrozo.Data.Models.Patrimoine;
 using System.Data.Entity;
 using System.Linq;

@@ -1,8 +1,6 @@
 using Dalrozo.Data.DTOs.Patrimoine;
-using Dalrozo.Data.Models.Aeroport;
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Configuration;
-using Dalrozo.Data.Models.Metier;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Services.Commun;
 using Dalrozo.Data.Services.Configuration;

@@ -2,7 +2,6 @@ using System;
 using System.Data.Entity;
 using System.Linq;
 using Dalrozo.Data.Models.Patrimoine;
-using Dalrozo.Data.Services.Core;
 
 namespace Dalrozo.Data.Services.Patrimoine
 {

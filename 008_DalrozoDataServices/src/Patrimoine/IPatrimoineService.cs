@@ -1,10 +1,8 @@
 using Dalrozo.Data.DTOs.Patrimoine;
-using Dalrozo.Data.DTOs.TransfertMobile;
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Configuration;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.Ressources;
-using Dalrozo.Utils.Data;
 using System;
 using System.Collections.Generic;
 using System.Linq;

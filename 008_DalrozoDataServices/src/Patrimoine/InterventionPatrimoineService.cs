@@ -7,7 +7,6 @@ using Dalrozo.Data.Models.Interventions;
 using Dalrozo.Data.Models.ParcAuto;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.Ressources;
-using Dalrozo.Data.Services.Core;
 using Dalrozo.Data.Services.Interventions;
 using Dalrozo.Data.Services.ParcAuto;
 

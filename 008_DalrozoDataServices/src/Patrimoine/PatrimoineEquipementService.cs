@@ -1,4 +1,3 @@
-using Dalrozo.Data.Context;
 using Dalrozo.Data.DTOs.Patrimoine;
 using Dalrozo.Data.Models.Patrimoine;
 using System.Collections.Generic;

@@ -1,8 +1,6 @@
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Utils;
-using Dalrozo.Utils.Messenger;
-using Dalrozo.Utils.Tools;
 using System;
 using System.Data.Entity;
 using System.Linq;

@@ -3,11 +3,7 @@ using System.Data.Entity;
 using System.Linq;
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Patrimoine;
-using Dalrozo.Data.Models.Pieces;
 using Dalrozo.Data.Models.Ressources;
-using Dalrozo.Data.Models.Securite;
-using Dalrozo.Data.Models.Tutelles;
-using Dalrozo.Utils.Extensions;
 
 namespace Dalrozo.Data.Services.Patrimoine
 {

@@ -1,12 +1,5 @@
-using Dalrozo.Data.DTOs.IntegrationDeclaration.Report;
-using Dalrozo.Data.DTOs.Opducci.Patrimoine;
-using Dalrozo.Data.Models.Administration;
 using Dalrozo.Data.Models.Commun;
-using Dalrozo.Data.Models.Organisation;
-using Dalrozo.Data.Models.Parametrage;
-using Dalrozo.Data.Models.Parametrage.Impot;
 using Dalrozo.Data.Models.Patrimoine;
-using Dalrozo.Utils.Exceptions;
 using log4net;
 using System;
 using System.Data.Entity;

@@ -4,7 +4,6 @@ using Dalrozo.Data.Models.Patrimoine;
 using System;
 using System.Linq;
 using System.Web;
-using Dalrozo.Utils.Timer;
 namespace Dalrozo.Data.Services.Patrimoine
 {
     public partial class PatrimoineService : Service<Models.Patrimoine.Patrimoine>, IPatrimoineService

@@ -2,8 +2,6 @@ using System;
 using System.Data.Entity;
 using System.Linq;
 using System.Net.Http;
-using Dalrozo.Data.Contract.Patrimoine;
-using Dalrozo.Data.Contract.Services;
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Services.Commun;

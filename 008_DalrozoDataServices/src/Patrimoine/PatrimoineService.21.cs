@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Dynamic;
 using System.Data.Entity;
 using System.Data.Entity.Validation;
 using System.Data.SqlClient;
 
-using Dalrozo.Data.Models.General;
-using Dalrozo.Utils.Helpers;
-using Dalrozo.Data.Models.Enums;
-using Dalrozo.Data.Models.Exceptions;
 using Dalrozo.Data.Services.Patrimoine;
 using Dalrozo.Data.Models;
 using Dalrozo.Data.Models.Patrimoine;

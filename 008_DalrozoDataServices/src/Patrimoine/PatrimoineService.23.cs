@@ -1,6 +1,5 @@
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Patrimoine;
-using Dalrozo.Data.Services.Equipement;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

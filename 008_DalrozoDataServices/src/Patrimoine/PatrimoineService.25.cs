@@ -1,13 +1,8 @@
 using Dalrozo.Data.Models;
 using Dalrozo.Data.Models.Commun;
-using Dalrozo.Data.Models.Donnees.SousEmprise;
-using Dalrozo.Data.Models.Homologation;
 using Dalrozo.Data.Models.Patrimoine;
-using Dalrozo.Data.Models.Patrimoine.GTFSEtude;
-using Dalrozo.Data.Models.Patrimoine.ZonageReglementaire;
 using Dalrozo.Data.Models.Ressources;
 using Dalrozo.Data.Models.References;
-using Dalrozo.Utils.Configuration;
 using log4net;
 using System;
 using System.Collections.Generic;
@@ -17,7 +12,6 @@ using System.Data.SQLite;
 using System.Linq;
 using System.Collections.Concurrent;
 using static Dalrozo.Data.Models.Commun.EnumCommun;
-using Dalrozo.Data.Models.Utils;
 
 
 namespace Dalrozo.Data.Services.Patrimoine

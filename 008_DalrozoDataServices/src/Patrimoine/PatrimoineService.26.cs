@@ -10,9 +10,7 @@ using Dalrozo.Data.Models.References;
 using Dalrozo.Data.Services.Commun;
 using Dalrozo.Data.Services.Configuration;
 using Dalrozo.Data.Services.Interfaces.DalrozoV6;
-using Dalrozo.Data.Services.Pat;
 using Dalrozo.Data.Services.Patrimoine;
-using Dalrozo.Data.Services.References.Calendriers;
 using log4net;
 
 namespace Dalrozo.Data.Services.Patrimoine

@@ -1,10 +1,7 @@
-using QueryEngine.Common;
-using QueryEngine.EF6;
 using Dalrozo.Data.Models.Configuration;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.Ressources;
 using Dalrozo.Data.Services.Configuration;
-using Dalrozo.Data.Services.Utilitaires;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

@@ -9,12 +9,10 @@ using Dalrozo.Data.DTOs.ParcAuto;
 using Dalrozo.Data.DTOs.Patrimoine;
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Configuration;
-using Dalrozo.Data.Models.Operations;
 using Dalrozo.Data.Models.ParcAuto;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.Ressources;
 using Dalrozo.Utils;
-using Dalrozo.Utils.Lang;
 
 namespace Dalrozo.Data.Services.Patrimoine
 {

@@ -7,15 +7,11 @@ namespace Dalrozo.Data.Services.Patrimoine
 
     using Dalrozo.Data.DTOs.Patrimoine;
     using Dalrozo.Data.Models.Configuration;
-    using Dalrozo.Data.Models.Geographie;
     using Dalrozo.Data.Models.Patrimoine;
     using Dalrozo.Data.Models.References;
     using Dalrozo.Data.Models.Ressources;
-    using Dalrozo.Data.Services.Options;
     using Dalrozo.Data.Services.Ressources;
     using Dalrozo.Utils;
-    using Dalrozo.Utils.SiteWebUtils;
-    using Dalrozo.Utils.SiteWebUtils.Excel;
 
     using DTOs.MesDemandes;
 

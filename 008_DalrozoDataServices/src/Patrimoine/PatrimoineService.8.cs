@@ -4,7 +4,6 @@ using System.Linq;
 using Dalrozo.Data.Mappings;
 using Dalrozo.Data.Mappings.Common;
 using Dalrozo.Data.Models.Patrimoine;
-using Dalrozo.Data.Models.Projets;
 using Dalrozo.Data.Models.Ressources;
 using Dalrozo.Utils;
 

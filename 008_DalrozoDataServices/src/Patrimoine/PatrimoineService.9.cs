@@ -1,35 +1,17 @@
 using System;
 using Dalrozo.Data;
 using Dalrozo.Data.Models;
-using Dalrozo.Data.Common;
-using Dalrozo.Data.Models.Identite;
-using Dalrozo.Data.Types;
 using Dalrozo.Data.Mappings;
 using DTO = Dalrozo.Data.DTOs;
 using System.Linq;
 using System.Data.Entity;
 using DataModificationDTO = Dalrozo.Data.DTOs.Common.DataModification;
-using Dalrozo.Data.DTOs.Common;
 using System.Data;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.DTOs.Patrimoine;
 using Dalrozo.Data.Models.Commun;
-using Dalrozo.Data.Exceptions;
-using Dalrozo.Data.Models.Diagnostics;
-using Dalrozo.Data.Models.Mesures;
 using Dalrozo.Data.Models.Ressources;
-using Dalrozo.Data.DTOs.Workflows;
-using Dalrozo.Data.Services.Catalogues;
-using Dalrozo.Data.Services.Identite;
-using Dalrozo.Data.Services.Ressources.ReferentielJuridique;
 using Dalrozo.Data.Mappings.Common;
-using Dalrozo.Utils.Windows;
-using Dalrozo.Data.Models.Parametrages;
-using Dalrozo.Data.Models.Configurations;
-using Dalrozo.Data.Models.Commun.GS;
-using Dalrozo.Data.Models.CommunicationInterne;
-using Dalrozo.Data.Models.OperationsOperateur;
-using Dalrozo.Data.Models.Comptabilite.Budget.Exercice;
 using static Dalrozo.Data.Types.EnumTypeCaracteristiqueComposee;
 
 namespace Dalrozo.Data.Services.Patrimoine
@@ -38,19 +20,10 @@ namespace Dalrozo.Data.Services.Patrimoine
     using System.IO;
     using System.Linq;
     using Dalrozo.Data;
-    using Dalrozo.Data.Common;
-    using Dalrozo.Data.DTOs.Common;
     using Dalrozo.Data.DTOs.Patrimoine;
-    using Dalrozo.Data.DTOs.Workflows;
-    using Dalrozo.Data.Exceptions;
-    using Dalrozo.Data.Services.Catalogues;
-    using Dalrozo.Data.Services.Common;
-    using Dalrozo.Data.Types;
     using Dalrozo.Data.Models;
     using Dalrozo.Data.Models.Ressources;
-    using Dalrozo.Data.Models.Identite;
     using Dalrozo.Data.Models.Patrimoine;
-    using Dalrozo.Data.Models.CommunicationInterne;
     using Dalrozo.Data.Models.Commun;
 
     public partial class PatrimoineService : Service<Dalrozo.Data.Models.Patrimoine.Patrimoine>, IPatrimoineService

@@ -4,7 +4,6 @@ using Dalrozo.Data.Models.Ressources;
 using Dalrozo.Data.Services.Commun;
 using Dalrozo.Data.Services.Configuration;
 using Dalrozo.Data.Services.Interfaces.DalrozoV6;
-using Dalrozo.Utils.Utilities;
 using log4net;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Configuration;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.Ressources;
-using EntityFramework.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,9 +1,10 @@
 using AutoMapper;
 using Dalrozo.Data.DTOs.Fluides;
+using Dalrozo.Data.Models.Fluides;
 
 namespace Dalrozo.Data.DTOs.Converters.Fluides
 {
-    public class IFFVentilConsoAfterMap
+    public interface IFFVentilConsoAfterMap : IMappingAction<FFVentilConsoMobile, FFVentilConso>
     {
     }
 }

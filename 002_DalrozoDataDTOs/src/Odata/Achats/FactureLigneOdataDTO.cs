@@ -1,14 +1,11 @@
 using Newtonsoft.Json;
 using Dalrozo.Data.Models.Achats;
-using Dalrozo.Data.Models.Stock;
 using Dalrozo.Data.Models.Budget;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Ressources;
 using Dalrozo.Data.Models.Comptabilite;
 using Dalrozo.Data.Models.References;
-using Dalrozo.Data.Models.Parking;
-using Dalrozo.Data.Models.Parking.References;
 using Dalrozo.Data.DTOs.Odata.Patrimoine;
 using AutoMapper;
 

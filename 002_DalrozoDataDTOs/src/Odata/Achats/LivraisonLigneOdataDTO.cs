@@ -1,18 +1,13 @@
 using Dalrozo.Data.Models.Ressources;
-using Dalrozo.Data.Models.Stock;
 using Dalrozo.Data.Models.Budget;
 using Dalrozo.Data.Models.Achats;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.Comptabilite;
-using Dalrozo.Data.Models.Parking;
-using Dalrozo.Data.Models.Parking.References;
-using Dalrozo.Data.Models.Outillage;
 using Dalrozo.Data.DTOs.Odata.Stock;
 using Dalrozo.Data.DTOs.Odata.Ressources;
 using Dalrozo.Data.DTOs.Odata.Patrimoine;
 using AutoMapper;
 using Dalrozo.Data.Models.References;
-using Dalrozo.Data.DTOs.Articles;
 
 namespace Dalrozo.Data.DTOs.Odata.Achats
 {

@@ -2,7 +2,6 @@ using Dalrozo.Data.Models.Budget;
 using Dalrozo.Data.Models.Ressources;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.Commun;
-using Dalrozo.Data.Models.SolutionEtMetier;
 using Dalrozo.Data.Models.Comptabilite;
 using Dalrozo.Data.Models.References;
 using Dalrozo.Data.DTOs.Odata.Patrimoine;

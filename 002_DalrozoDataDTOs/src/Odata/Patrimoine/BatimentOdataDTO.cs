@@ -1,4 +1,3 @@
-using Dalrozo.Data.Models.Foncier.Elements;
 using Dalrozo.Data.Models.Patrimoine;
 using AutoMapper;
 
@@ -7,7 +6,7 @@ namespace Dalrozo.Data.DTOs.Odata.Patrimoine
     /// <summary>
     /// Building: type, icon code and equipment type code are fixed and cannot be set.
     /// </summary>
-    [AutoMapper(typeof(Batiment))]
+    [AutoMapper(typeof(Models.Patrimoine.Batiment))]
     public class BatimentOdataDTO : PatrimoineEquipementOdataDTO
     {
         public override TypePatrimoine TypePatrimoine { get { return TypePatrimoine.BATIMENT; } }

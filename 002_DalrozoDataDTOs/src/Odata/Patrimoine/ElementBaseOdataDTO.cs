@@ -1,5 +1,4 @@
 using Dalrozo.Data.Models.Commun;
-using Dalrozo.Data.Models.Foncier.Elements;
 using Dalrozo.Data.Models.Patrimoine;
 
 namespace Dalrozo.Data.DTOs.Odata.Patrimoine

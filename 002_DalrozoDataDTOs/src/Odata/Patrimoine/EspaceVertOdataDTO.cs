@@ -1,4 +1,3 @@
-using Dalrozo.Data.Models.Foncier.Elements;
 using Dalrozo.Data.Models.Patrimoine;
 using AutoMapper;
 
@@ -7,7 +6,7 @@ namespace Dalrozo.Data.DTOs.Odata.Patrimoine
     /// <summary>
     /// Green space: type, icon code and equipment type code are fixed.
     /// </summary>
-    [AutoMapper(typeof(EspaceVert))]
+    [AutoMapper(typeof(Models.Patrimoine.EspaceVert))]
     public class EspaceVertOdataDTO : PatrimoineEquipementOdataDTO
     {
         public override TypePatrimoine TypePatrimoine { get { return TypePatrimoine.ESPACE_VERT; } }

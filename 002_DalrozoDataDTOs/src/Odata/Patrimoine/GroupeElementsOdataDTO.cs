@@ -1,4 +1,3 @@
-using Dalrozo.Data.Models.Foncier.Elements;
 using Dalrozo.Data.Models.Patrimoine;
 using AutoMapper;
 

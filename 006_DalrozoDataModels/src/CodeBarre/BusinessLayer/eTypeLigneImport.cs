@@ -37,7 +37,11 @@ namespace CodeBarre.BusinessLayer
         TRM = 29,
         SDFR=30,
         ENTDF = 31,
-		ENTBT=32
+		ENTBT=32,
+
+		Retour = 33,
+		ControleFamille = 34,
+		ControleStock = 35
 	}
 
 }

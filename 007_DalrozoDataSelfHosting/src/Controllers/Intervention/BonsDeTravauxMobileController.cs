@@ -1,6 +1,5 @@
 using Dalrozo.Data.DTOs.Interventions;
 using Dalrozo.Data.Services.Commun;
-using Dalrozo.Data.Services.Export;
 using Dalrozo.Data.Services.Interventions;
 using Dalrozo.Data.SelfHosting.Filters;
 using AutoMapper;
@@ -12,7 +11,6 @@ using System.Net.Http;
 using System.Web.Http;
 using Dalrozo.Data.DTOs.Commun;
 using Dalrozo.Data.Models.Interventions;
-using Dalrozo.Extensions;
 
 namespace Dalrozo.Data.SelfHosting.Controllers.Intervention
 {

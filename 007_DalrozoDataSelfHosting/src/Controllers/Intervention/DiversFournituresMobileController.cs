@@ -9,9 +9,7 @@ using System.Net.Http;
 using System.Web.Http;
 using Dalrozo.Data.DTOs.Commun;
 using Dalrozo.Data.Services.Commun;
-using Dalrozo.Data.Services.Export;
 using Dalrozo.Data.Services.ParcAuto;
-using Dalrozo.Extensions;
 
 namespace Dalrozo.Data.SelfHosting.Controllers.Intervention
 {

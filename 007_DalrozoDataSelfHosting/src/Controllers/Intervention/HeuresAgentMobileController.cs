@@ -1,5 +1,4 @@
 using Dalrozo.Data.DTOs.Interventions;
-using Dalrozo.Data.Models.Absence;
 using Dalrozo.Data.Models.Configuration;
 using Dalrozo.Data.Models.Interventions;
 using Dalrozo.Data.Models.ParcAuto;

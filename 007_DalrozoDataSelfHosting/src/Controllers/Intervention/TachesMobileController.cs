@@ -10,9 +10,7 @@ using System.Web.Http;
 using Dalrozo.Data.Models.Interventions;
 using AutoMapper;
 using Dalrozo.Data.DTOs.Commun;
-using Dalrozo.Data.Services.Export;
 using Dalrozo.Data.Services.Commun;
-using Dalrozo.Extensions;
 
 namespace Dalrozo.Data.SelfHosting.Controllers.Intervention
 {

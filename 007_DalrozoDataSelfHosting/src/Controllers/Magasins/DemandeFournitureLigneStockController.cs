@@ -1,8 +1,6 @@
 using Dalrozo.Data.DTOs.Achats;
-using Dalrozo.Data.DTOs.Immobilisations;
 using Dalrozo.Data.DTOs.Magasins;
 using Dalrozo.Data.Models.Achats;
-using Dalrozo.Data.Models.Identity;
 using Dalrozo.Data.Models.Magasins;
 using Dalrozo.Data.Services;
 using Dalrozo.Data.Services.Achats;

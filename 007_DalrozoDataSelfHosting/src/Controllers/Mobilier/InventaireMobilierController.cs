@@ -1,5 +1,4 @@
 using Dalrozo.Data.Services.Commun;
-using Dalrozo.Data.Services.Export;
 using Dalrozo.Data.Services.Mobilier;
 using System.Collections.Generic;
 using System.Linq;

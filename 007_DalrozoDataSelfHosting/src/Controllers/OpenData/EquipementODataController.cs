@@ -1,5 +1,4 @@
 using System.Data.Entity;
-using System.Web.Http.OData;
 using AutoMapper;
 using AutoMapper.QueryableExtensions;
 using Dalrozo.Data.DTOs.OpenData;

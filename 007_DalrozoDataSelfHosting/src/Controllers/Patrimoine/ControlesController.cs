@@ -2,7 +2,6 @@ using Dalrozo.Data.DTOs.Patrimoine;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.SelfHosting.Filters;
 using Dalrozo.Data.Services.Interventions;
-using Dalrozo.Data.Utils;
 
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using AutoMapper;
 using Dalrozo.Data.DTOs.Patrimoine;
 using Dalrozo.Data.Models;
-using Dalrozo.Data.Models.Commun.EntityFramework;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.SelfHosting.Filters;
 using Dalrozo.Data.Services.Configuration;

@@ -4,10 +4,8 @@ using Dalrozo.Data.DTOs.Commun;
 using Dalrozo.Data.DTOs.Interventions;
 using Dalrozo.Data.DTOs.Patrimoine;
 using Dalrozo.Data.Services.Commun;
-using Dalrozo.Data.Services.Export;
 using Dalrozo.Data.Services.Interventions;
 using Dalrozo.Data.Services.Patrimoine;
-using Dalrozo.Extensions;
 using AutoMapper;
 using Microsoft.AspNet.OData;
 using Microsoft.AspNet.OData.Query;
@@ -21,7 +19,6 @@ using System.Net.Http;
 using System.Net.Http.Formatting;
 using System.Web.Http;
 using System.Web.Http.Results;
-using Swashbuckle.Swagger.Annotations;
 
 namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
 {

@@ -1,7 +1,6 @@
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.DTOs.Commun;
 using Dalrozo.Data.DTOs.Patrimoine;
-using Dalrozo.Data.Services.Export;
 using Dalrozo.Data.Services.Patrimoine;
 using Dalrozo.Data.SelfHosting.Filters;
 using AutoMapper;
@@ -15,7 +14,6 @@ using System.Net.Http;
 using System.Web.Http;
 using System.Web.Http.Results;
 using Dalrozo.Data.Services.Commun;
-using Swashbuckle.Swagger.Annotations;
 
 namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
 {

@@ -1,9 +1,6 @@
-using Dalrozo.Data.Extensions;
 using Dalrozo.Data.Models;
 using Dalrozo.Data.Models.Commun;
-using Dalrozo.Data.Models.Commun.EntityFramework;
 using Dalrozo.Data.Models.Configuration;
-using Dalrozo.Data.Models.Exceptions;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.SelfHosting.Controllers.Commun;
 using Dalrozo.Data.Services.Commun;

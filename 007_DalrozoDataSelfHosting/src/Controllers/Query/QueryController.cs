@@ -1,4 +1,3 @@
-using Dalrozo.Data.Extensions;
 using Dalrozo.Data.Models;
 using Dalrozo.Data.Services.Query;
 using System.Data;

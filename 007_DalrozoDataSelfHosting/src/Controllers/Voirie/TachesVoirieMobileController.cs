@@ -4,7 +4,6 @@ using Dalrozo.Data.DTOs.Voirie;
 using Dalrozo.Data.Models;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.Voirie;
-using Dalrozo.Data.Projections;
 using Dalrozo.Data.SelfHosting.Controllers.Patrimoine;
 using Dalrozo.Data.SelfHosting.Filters;
 using Dalrozo.Data.Services.Patrimoine;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Dalrozo.Data.Models.Behaviors;
 
 namespace Dalrozo.Data.Services.Interfaces.DalrozoV6
 {

@@ -1,15 +1,7 @@
-using Dalrozo.Data.Dependencies.Interfaces;
-using Dalrozo.Data.Mappings.Common.Patrimoine;
-using Dalrozo.Data.Mappings.Common.Patrimoine.QUARITO;
-using Dalrozo.Data.Models.Couts;
-using Dalrozo.Data.Models.Demandes;
 using Dalrozo.Data.Models.References;
 using Dalrozo.Data.Models.Ressources;
-using Dalrozo.Data.Models.Interfaces.General;
 using Dalrozo.Data.Models.Interfaces.QUARITO;
-using Dalrozo.Data.Models.Stock;
 using Dalrozo.Utils;
-using Dalrozo.Utils.Configuration;
 using FluentScheduler;
 using log4net;
 using System;
@@ -17,7 +9,6 @@ using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
 using Dalrozo.Data.Models.Patrimoine;
-using Dalrozo.Data.Models.Affectations;
 
 namespace Dalrozo.Data.Services.Interfaces.QUARITO
 {

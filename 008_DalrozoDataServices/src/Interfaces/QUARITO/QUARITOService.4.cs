@@ -8,8 +8,6 @@ using System.Runtime.Serialization.Json;
 using System.Xml.Serialization;
 
 using Dalrozo.Utils;
-using Dalrozo.Data.DTOs.Ressources;
-using Dalrozo.Data.Models.Common.SqlBuilder;
 using Dalrozo.Data.Models.Interfaces.QUARITO;
 using Dalrozo.Data.Models.Ressources;
 using System.Data.Entity;
@@ -17,7 +15,6 @@ using System.Linq;
 using System.Data.Entity.Migrations;
 using System.Data;
 using System.Data.SqlClient;
-using Dalrozo.Data.DAO.Ressources;
 using Dalrozo.Data.Mappings;
 
 namespace Dalrozo.Data.Services.Interfaces.QUARITO

@@ -6,7 +6,6 @@ using Dalrozo.Data.Models.Interfaces.QUARITO;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.References;
 using Dalrozo.Data.Models.Ressources;
-using Dalrozo.Data.Services.Interfaces.Main;
 using Dalrozo.Utils;
 using FluentScheduler;
 using log4net;

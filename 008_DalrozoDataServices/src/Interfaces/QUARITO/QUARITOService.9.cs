@@ -1,12 +1,8 @@
 using Dalrozo.Data.Models;
-using Dalrozo.Data.Models.Communes;
 using Dalrozo.Data.Models.Interfaces.QUARITO;
-using Dalrozo.Data.Models.Lots;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.References;
 using Dalrozo.Data.Models.Ressources;
-using Dalrozo.Data.Models.Vegetal;
-using Dalrozo.Data.Services.Interfaces.Patrimoine;
 using System.Collections.Generic;
 using System.Linq;
 using log4net;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Dalrozo.Data.DTOs.Patrimoine;
-using Dalrozo.Data.DTOs.Traitements;
 using Dalrozo.Data.Models.Patrimoine;
 using AutoMapper;
 

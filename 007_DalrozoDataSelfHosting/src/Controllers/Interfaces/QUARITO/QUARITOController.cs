@@ -1,5 +1,4 @@
 using Dalrozo.Data.Models.Licences;
-using Dalrozo.Data.SelfHosting.Attributes;
 using Dalrozo.Data.Services.Interfaces.QUARITO;
 using log4net;
 using System.Web.Http;

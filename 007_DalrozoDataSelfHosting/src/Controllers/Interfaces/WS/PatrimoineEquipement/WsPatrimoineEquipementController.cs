@@ -2,7 +2,6 @@ using Dalrozo.Data.Models;
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Configuration;
 using Dalrozo.Data.Models.Patrimoine;
-using Dalrozo.Data.SelfHosting.Attributes;
 using Dalrozo.Data.SelfHosting.Filters;
 using Dalrozo.Data.Services.Commun;
 using Dalrozo.Data.Services.Configuration;

@@ -5,7 +5,6 @@ using AutoMapper;
 using System;
 using System.Linq;
 using System.Web.Http;
-using System.Web.OData.Query;
 using Dalrozo.Data.Services.Interventions;
 using Dalrozo.Data.DTOs.Interventions;
 

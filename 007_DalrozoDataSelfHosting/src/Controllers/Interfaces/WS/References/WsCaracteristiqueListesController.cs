@@ -1,9 +1,7 @@
 using Dalrozo.Data.DTOs.References;
 using Dalrozo.Data.Models.Commun;
-using Dalrozo.Data.Models.Interfaces.WS.References;
 using Dalrozo.Data.Models.Licences;
 using Dalrozo.Data.Services.Commun;
-using Dalrozo.Data.SelfHosting.Attributes;
 using Dalrozo.Data.SelfHosting.Filters;
 using System.Linq;
 using System.Net.Http;

@@ -2,7 +2,6 @@ using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Ressources;
 using Dalrozo.Data.Models.Licences;
 using Dalrozo.Data.Services.Patrimoine;
-using Dalrozo.Data.SelfHosting.Attributes;
 using Dalrozo.Data.SelfHosting.Filters;
 using System.Linq;
 using System.Net.Http;

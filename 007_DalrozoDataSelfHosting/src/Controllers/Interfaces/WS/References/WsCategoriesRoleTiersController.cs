@@ -1,12 +1,7 @@
-using Dalrozo.Data.DTOs.DemandesPrestation;
-using Dalrozo.Data.Models.Demandes_Prestation;
-using Dalrozo.Data.Models.DemandesPrestation;
 using Dalrozo.Data.Models.Licences;
-using Dalrozo.Data.Models.Interfaces.WS.References;
 using Dalrozo.Data.Models.Ressources;
 using Dalrozo.Data.Services.Interfaces.WS.References;
 using Dalrozo.Data.Services.References;
-using Dalrozo.Data.SelfHosting.Attributes;
 using Dalrozo.Data.SelfHosting.Filters;
 using System.Linq;
 using System.Net.Http;

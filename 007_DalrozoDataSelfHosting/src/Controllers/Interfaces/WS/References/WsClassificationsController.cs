@@ -1,8 +1,6 @@
 using AutoMapper;
 using Dalrozo.Data.Models.Licences;
-using Dalrozo.Data.Models.Interfaces.WS.References;
 using Dalrozo.Data.Models.Patrimoine;
-using Dalrozo.Data.SelfHosting.Attributes;
 using Dalrozo.Data.Services.Patrimoine;
 using Dalrozo.Data.SelfHosting.Filters;
 using System.Linq;

@@ -1,7 +1,6 @@
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Licences;
 using Dalrozo.Data.Services.Interfaces.WS.References;
-using Dalrozo.Data.SelfHosting.Attributes;
 using Dalrozo.Data.SelfHosting.Filters;
 using System.Linq;
 using System.Net.Http;

@@ -1,7 +1,5 @@
 using Dalrozo.Data.Models.Licences;
-using Dalrozo.Data.Models.Interfaces.WS.References;
 using Dalrozo.Data.Models.References;
-using Dalrozo.Data.SelfHosting.Attributes;
 using Dalrozo.Data.Services.References;
 using Dalrozo.Data.SelfHosting.Filters;
 using System.Linq;

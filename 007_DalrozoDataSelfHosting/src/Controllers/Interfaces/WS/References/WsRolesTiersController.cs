@@ -5,7 +5,6 @@ using Dalrozo.Data.Services;
 using Dalrozo.Data.Services.Interfaces.WS.References;
 
 using Dalrozo.Data.SelfHosting.Filters;
-using Dalrozo.Data.Licenses.Attributes;
 
 namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.References
 {

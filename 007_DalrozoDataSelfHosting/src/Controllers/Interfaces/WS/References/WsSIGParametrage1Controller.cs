@@ -1,6 +1,4 @@
 using Dalrozo.Data.Models.Licences;
-using Dalrozo.Data.Models.Interfaces.WS.References;
-using Dalrozo.Data.SelfHosting.Attributes;
 using Dalrozo.Data.Services.Configuration;
 using Dalrozo.Data.SelfHosting.Filters;
 using System.Linq;

@@ -8,7 +8,6 @@ using Dalrozo.Data.Services;
 using Dalrozo.Data.Services.Ressources;
 
 using Dalrozo.Data.SelfHosting.Filters;
-using Dalrozo.Data.Licenses.Attributes;
 
 namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.References
 {

@@ -1,8 +1,6 @@
 using Dalrozo.Data.Models.Configuration;
 using Dalrozo.Data.Models.Licences;
-using Dalrozo.Data.Models.Interfaces.WS.References;
 using Dalrozo.Data.Models.References;
-using Dalrozo.Data.SelfHosting.Attributes;
 using Dalrozo.Data.Services.Interventions;
 using Dalrozo.Data.SelfHosting.Filters;
 using System.Linq;
