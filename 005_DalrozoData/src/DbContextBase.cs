@@ -362,14 +362,14 @@ namespace Dalrozo.Data
             var dbEntity = Entry(entity);
 
             //Vérifier si l'entité est attachée ou détachée
-            if (dbEntity.State == EntityState.Detached)
+            if (dbEntity.State == System.Data.Entity.EntityState.Detached)
             {
                 entity = Set<E>().Add(createProxy ? CreateProxyObject(entity) : entity);
             }
             else
             {
                 //En cas d'entité attachée changer son statut à Ajouter (car objet lazy loading)
-                dbEntity.State = EntityState.Added;
+                dbEntity.State = System.Data.Entity.EntityState.Added;
             }
             return entity;
         }
@@ -382,7 +382,7 @@ namespace Dalrozo.Data
         {
             var dbEntity = Entry(entity);
             //Vérifier si l'entité est attachée ou détachée
-            if (dbEntity.State == EntityState.Detached)
+            if (dbEntity.State == System.Data.Entity.EntityState.Detached)
             {
                 try
                 {
@@ -397,7 +397,7 @@ namespace Dalrozo.Data
             {
                 try
                 {
-                    dbEntity.State = EntityState.Modified;
+                    dbEntity.State = System.Data.Entity.EntityState.Modified;
                 }
                 catch (Exception ex)
                 {
@@ -427,13 +427,13 @@ namespace Dalrozo.Data
         {
             var dbEntity = Entry(entity);
             //Vérifier si l'entité est attachée ou détachée
-            if (dbEntity.State == EntityState.Detached)
+            if (dbEntity.State == System.Data.Entity.EntityState.Detached)
             {
                 entity = Set<E>().Attach(CreateProxyObject(entity));
             }
             // Sets the state on the entry for the passed instance, not the possibly proxied one
             // returned by Attach.
-            dbEntity.State = EntityState.Deleted;
+            dbEntity.State = System.Data.Entity.EntityState.Deleted;
             return entity;
         }
 

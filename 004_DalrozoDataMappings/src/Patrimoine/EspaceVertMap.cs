@@ -3,7 +3,7 @@ using Dalrozo.Data.Models.Patrimoine;
 
 namespace Dalrozo.Data.Mappings.Patrimoine
 {
-    public class EspaceVertMap : DalrozoEntityTypeConfiguration<EspaceVert>
+    public class EspaceVertMap : DalrozoEntityTypeConfiguration<Models.Patrimoine.EspaceVert>
     {
         public EspaceVertMap()
         {

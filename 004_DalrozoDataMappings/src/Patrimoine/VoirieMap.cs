@@ -3,7 +3,7 @@ using Dalrozo.Data.Models.Patrimoine;
 
 namespace Dalrozo.Data.Mappings.Patrimoine
 {
-    public class VoirieMap : DalrozoEntityTypeConfiguration<Voirie>
+    public class VoirieMap : DalrozoEntityTypeConfiguration<Models.Patrimoine.Voirie>
     {
         public VoirieMap()
         {

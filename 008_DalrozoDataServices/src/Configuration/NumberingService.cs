@@ -37,9 +37,8 @@ namespace Dalrozo.Data.Services.Configuration
                 }
                 catch (DbUpdateConcurrencyException)
                 {
-                    // The fresh copy is untracked, so the retried SaveChanges does not persist its
-                    // changes and the loop returns without saving the new value.
-                    numerotation = dalrozoDbContext.Set<Numerotation>().AsNoTracking().First(s => s.Id == numberingId);
+                    // The tracked row is reloaded, so the retry increments the stored value.
+                    ((System.Data.Entity.DbContext)dalrozoDbContext).Entry(numerotation).Reload();
                     continue;
                 }
             }

@@ -28,9 +28,8 @@ namespace Dalrozo.Data.Services.Configuration
                 }
                 catch (DbUpdateConcurrencyException)
                 {
-                    // An untracked reload leaves the retry with nothing to save, so the loop
-                    // returns a value that was never stored.
-                    sequence = dalrozoDbContext.Set<Sequence>().AsNoTracking().First(s => s.Id == sequenceId);
+                    // The tracked row is reloaded, so the retry increments the stored value.
+                    ((System.Data.Entity.DbContext)dalrozoDbContext).Entry(sequence).Reload();
                     continue;
                 }
             }

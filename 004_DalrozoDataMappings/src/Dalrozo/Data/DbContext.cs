@@ -502,7 +502,7 @@ namespace Dalrozo.Data
                 {
                     switch (dbEntityEntry.State)
                     {
-                        case EntityState.Added:
+                        case System.Data.Entity.EntityState.Added:
                             Entity entity1 = dbEntityEntry.Entity as Entity;
                             if (entity1 != null)
                                 entity1.Id = this.SequencingService.GetNextNumber(GetSequencesDbContext(ref serviceScope, ref sequencesDbContext), (Int32)this.GetCodeSequence(ObjectContext.GetObjectType((Type)entity1.GetType())), currentDateTime);
@@ -530,7 +530,7 @@ namespace Dalrozo.Data
                                 continue;
                             }
                             continue;
-                        case EntityState.Modified:
+                        case System.Data.Entity.EntityState.Modified:
                             if (dbEntityEntry.Entity is TimeStampedEntity)
                             {
                                 this.SetTimeStampValue(dbEntityEntry.Entity, currentDateTime);
@@ -651,7 +651,7 @@ namespace Dalrozo.Data
             if (entity is Patrimoine patrimoine)
             {
                 patrimoine.Archivage = true;
-                this.Entry<E>(entity).State = EntityState.Modified;
+                this.Entry<E>(entity).State = System.Data.Entity.EntityState.Modified;
                 return this.Update<E>(entity);
             }
             return base.Delete<E>(entity);

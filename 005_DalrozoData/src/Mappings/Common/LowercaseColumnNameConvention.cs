@@ -17,8 +17,8 @@ namespace Dalrozo.Data.Mappings.Common
     public class LowercaseJunctionTableNameConvention : IStoreModelConvention<AssociationType>
     {
         /// <summary>
-        /// Despite its name, this upper-cases junction table names. It is registered for PostgreSQL
-        /// alongside the lowercase conventions.
+        /// Lower-cases junction table names. It is registered for PostgreSQL alongside the
+        /// lowercase conventions.
         /// </summary>
         public void Apply(AssociationType item, DbModel model)
         {
@@ -29,7 +29,7 @@ namespace Dalrozo.Data.Mappings.Common
                 var source = associationMap.AssociationSet;
                 var storeTable = associationMap.StoreEntitySet;
                 var ends = source.AssociationSetEnds;
-                storeTable.Table = storeTable.Table.ToUpper();
+                storeTable.Table = storeTable.Table.ToLower();
             }
         }
     }
