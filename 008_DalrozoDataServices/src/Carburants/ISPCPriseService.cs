@@ -1,6 +1,5 @@
 using Dalrozo.Data.Models.Carburants;
 using Facture = Dalrozo.Data.Models.Carburants.SPCPrise;
-using LigneFacture = Dalrozo.Data.Models.Carburants.SPCPriseLigne;
 using System;
 using System.Collections.Generic;
 using System.Linq;

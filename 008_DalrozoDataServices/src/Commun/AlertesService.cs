@@ -13,7 +13,6 @@ using Dalrozo.Data.Models.Configuration;
 using Dalrozo.Data.Models;
 using Dalrozo.Data.Models.Magasins;
 using Dalrozo.Data.Models.ParcAuto;
-using Formation = Dalrozo.Data.Models.Ressources.Formation;
 using MarcheExercice = Dalrozo.Data.Models.Achats.MarcheExercice;
 using Dalrozo.Data.Models.Baux;
 using Dalrozo.Data.Models.Contrats;

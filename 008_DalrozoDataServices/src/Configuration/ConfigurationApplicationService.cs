@@ -40,6 +40,16 @@ namespace Dalrozo.Data.Services.Configuration
             return Set().AsNoTracking().Where(c => list.Contains(c.Id));
         }
 
+        public IQueryable<ConfigurationApplication> GetConfigurationApplicationCB()
+        {
+            throw new NotImplementedException();
+        }
+
+        public IQueryable<ConfigurationApplication> GetConfigurationApplicationMobile()
+        {
+            throw new NotImplementedException();
+        }
+
         public ConfigurationApplication GetConfigurationApplicationParameter(ParametreConfigApplication parameter)
         {
             return Set<ConfigurationApplication>().AsNoTracking().FirstOrDefault(x => x.Id == (int)parameter);

@@ -36,6 +36,11 @@ namespace Dalrozo.Data.Services.Configuration
             return Set<ConfigurationUtilisateur>().Where(c => c.CodeUtilisateur == connectedUserId && list.Contains(c.CodeParametre));
         }
 
+        public IQueryable<ConfigurationUtilisateur> GetConfigurationUtilisateurMobile()
+        {
+            throw new NotImplementedException();
+        }
+
         public T GetValue<T>(ParametreConfigUtilisateur param)
         {
             return GetValue<T>(param, UtilisateursService.GetConnectedUserId());

@@ -51,7 +51,7 @@ namespace Dalrozo.Data.Services.Interventions
             return Ids;
         }
 
-        private IQueryable<Controle> GetControlesByPatrimoine(List<Patrimoine> homs)
+        private IQueryable<Controle> GetControlesByPatrimoine(List<Models.Patrimoine.Patrimoine> homs)
         {
             // Every inspection is loaded into memory and the join to the assets runs in memory.
             List<Controle> cts = Queries().AsNoTracking().ToList();
@@ -84,7 +84,7 @@ namespace Dalrozo.Data.Services.Interventions
                     select cts1).ToList().AsQueryable();
         }
 
-        public IQueryable<ControleCB> GetControlesCBByPatrimoineIds(List<Patrimoine> homs)
+        public IQueryable<ControleCB> GetControlesCBByPatrimoineIds(List<Models.Patrimoine.Patrimoine> homs)
         {
             Context.Initialize();
             var controles = GetControlesByPatrimoine(homs);

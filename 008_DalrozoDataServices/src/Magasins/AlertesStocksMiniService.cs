@@ -21,6 +21,11 @@ namespace Dalrozo.Data.Services.Magasins
             ConfigUtilisateurService = configUtilisateurService;
         }
 
+        public System.Linq.IQueryable<Alerte> GetAlertes(int utilisateurId)
+        {
+            throw new System.NotImplementedException();
+        }
+
         /// <summary>
         /// Flat projection of an article in a store whose stock is compared against its minimum and
         /// alert threshold.

@@ -54,6 +54,16 @@ namespace Dalrozo.Data.Services.Magasins
             return Set<DemandeFournitureLigne>().AsNoTracking().Where(dfol => DFOIds.Contains(dfol.DemandeFournitureId));
         }
 
+        public IQueryable<DemandeFournitureLigneCB> GetDemandeFournitureLigneStockCB(IEnumerable<int> magasinIds, int? magasinierId = null)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IQueryable<DemandeFournitureLigneCB> GetDemandeFournitureLigneHOMCB(IEnumerable<int> magasinIds, int? magasinierId = null)
+        {
+            throw new NotImplementedException();
+        }
+
         /// <summary>
         /// Avant l'ajout (ou edition d'une ligne DFO).
         /// </summary>

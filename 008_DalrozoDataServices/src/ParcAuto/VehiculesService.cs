@@ -491,7 +491,7 @@ namespace Dalrozo.Data.Services.ParcAuto
             return listeVeh;
         }
 
-        private void SetText(Patrimoine entity, ModeAffichageVehicule modeAffichageVehicule)
+        private void SetText(Models.Patrimoine.Patrimoine entity, ModeAffichageVehicule modeAffichageVehicule)
         {
             if (modeAffichageVehicule == ModeAffichageVehicule.Default)
             {

@@ -8,7 +8,7 @@ namespace Dalrozo.Data.Services.Patrimoine
     /// Entity service for buildings; the user service is only kept on the instance here, no query
     /// in this class uses it.
     /// </summary>
-    public class BatimentService : Service<Batiment>, IBatimentService
+    public class BatimentService : Service<Models.Patrimoine.Batiment>, IBatimentService
     {
         /// <summary>
         /// The user service is stored as given, with no null check.

@@ -8,7 +8,7 @@ namespace Dalrozo.Data.Services.Patrimoine
     /// Entity service for green spaces; the user service is only kept on the instance here, no
     /// query in this class uses it.
     /// </summary>
-    public class EspaceVertService : Service<EspaceVert>, IEspaceVertService
+    public class EspaceVertService : Service<Models.Patrimoine.EspaceVert>, IEspaceVertService
     {
         /// <summary>
         /// The user service is stored as given, with no null check.

@@ -9,7 +9,7 @@ using System.Web;
 
 namespace Dalrozo.Data.Services.Patrimoine
 {
-    public class PatrimoineService : Service<Models.Patrimoine.Patrimoine>, IPatrimoineService
+    public partial class PatrimoineService : Service<Models.Patrimoine.Patrimoine>, IPatrimoineService
     {
         /// <summary>
         /// Builds a deferred query of active equipment items matching up to three attribute values.

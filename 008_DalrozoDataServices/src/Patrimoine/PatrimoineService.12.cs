@@ -7,8 +7,6 @@ namespace Dalrozo.Data.Services.Patrimoine
     using System.Collections.Generic;
 
     using models = Data.Models;
-    using helpers = Data.Services.Helpers;
-    using mappers = Data.Services.Mappers;
 
 
     public partial class PatrimoineService : Service<models.Patrimoine.Patrimoine>, IPatrimoineService

@@ -7,7 +7,6 @@ using Dalrozo.Data.Models.Configuration;
 using Dalrozo.Data.Models.HOM;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.Ressources;
-using Dalrozo.Data.Services.Enums;
 using Dalrozo.Data.Services.HOM;
 using Dalrozo.Data.Services.Ressources;
 using Dalrozo.Utils;

@@ -5,7 +5,6 @@ using Dalrozo.Data.Models.Enums.Patrimoine;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.References;
 using Dalrozo.Data.Models.Ressources;
-using Dalrozo.Data.Services.Enums;
 using Dalrozo.Data.Services.References;
 using Dalrozo.Data.Services.Ressources;
 using Dalrozo.Utils;

@@ -11,7 +11,6 @@ using System.Linq.Expressions;
 using System.Data.SQLite;
 using System.Linq;
 using System.Collections.Concurrent;
-using static Dalrozo.Data.Models.Commun.EnumCommun;
 
 
 namespace Dalrozo.Data.Services.Patrimoine

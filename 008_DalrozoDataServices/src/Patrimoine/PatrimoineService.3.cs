@@ -14,9 +14,6 @@ namespace Dalrozo.Data.Services.Patrimoine
     {
         #region PROPERTIES
 
-        private IUtilisateurAffectationTiersService UtilisateurAffectationTiersService { get; set; }
-        private IUtilisateurAffectationTypePatrimoineService UtilisateurAffectationTypePatrimoineService { get; set; }
-        private IUtilisateurAffectationNaturePatrimoineService UtilisateurAffectationNaturePatrimoineService { get; set; }
 
         #endregion
 

@@ -2,7 +2,6 @@ using Dalrozo.Data;
 using Dalrozo.Data.Models;
 using Dalrozo.Data.Models.Configuration;
 using Dalrozo.Data.Models.HOM;
-using Dalrozo.Data.Models.Maintenance;
 using Dalrozo.Data.Models.ParcAuto;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.Ressources;

@@ -13,12 +13,7 @@ namespace Dalrozo.Data.Services.Patrimoine
     using Dalrozo.Data.Services.Ressources;
     using Dalrozo.Utils;
 
-    using DTOs.MesDemandes;
-
-    using Models.Frais;
     using Models.ParcAuto;
-    using Models.Projection;
-    using Models.Reseau;
 
     public partial class PatrimoineService : Service<Patrimoine>, IPatrimoineService
     {

@@ -5,14 +5,12 @@ using Dalrozo.Data.Mappings;
 using DTO = Dalrozo.Data.DTOs;
 using System.Linq;
 using System.Data.Entity;
-using DataModificationDTO = Dalrozo.Data.DTOs.Common.DataModification;
 using System.Data;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.DTOs.Patrimoine;
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Ressources;
 using Dalrozo.Data.Mappings.Common;
-using static Dalrozo.Data.Types.EnumTypeCaracteristiqueComposee;
 
 namespace Dalrozo.Data.Services.Patrimoine
 {

@@ -7,7 +7,7 @@ using Dalrozo.Data.Services.Configuration;
 
 namespace Dalrozo.Data.Services.Patrimoine
 {
-    public class VoirieService : Service<Voirie>, IVoirieService
+    public class VoirieService : Service<Models.Patrimoine.Voirie>, IVoirieService
     {
         #region Constructeur
         public VoirieService(
@@ -30,7 +30,7 @@ namespace Dalrozo.Data.Services.Patrimoine
         /// Only the open assignment (no end date) gets the new full label; closed assignments keep
         /// their label.
         /// </summary>
-        public override Voirie BeforeModify(Voirie entity)
+        public override Models.Patrimoine.Voirie BeforeModify(Models.Patrimoine.Voirie entity)
         {
             var origineEntree = this.GetById(entity.Id);
 
@@ -51,7 +51,7 @@ namespace Dalrozo.Data.Services.Patrimoine
         /// Runs after the base add, so the current assignment exists before its code is copied. A
         /// second save is needed to persist that code.
         /// </summary>
-        public override void OnAfterAdded(Voirie entity)
+        public override void OnAfterAdded(Models.Patrimoine.Voirie entity)
         {
             base.OnAfterAdded(entity);
             // Throws if the new road has no current assignment.

@@ -116,7 +116,7 @@ namespace Dalrozo.Data.Services.Ressources
         /// Retourne la liste de services pour la synchro avec SY0GEDOC.
         /// </summary>
         /// <returns></returns>
-        List<Service> GetServicesForSynchro(params RoleId[] roles);
+        List<Models.Ressources.Service> GetServicesForSynchro(params RoleId[] roles);
 
         /// <summary>
         /// Retourne la liste de fournisseurs pour la synchro avec SY0GEDOC.

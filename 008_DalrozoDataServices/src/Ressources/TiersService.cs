@@ -25,6 +25,26 @@ namespace Dalrozo.Data.Services.Ressources
         private IUtilisateursService UtilisateursService { get; set; }
         private IDroitsRestrictifsService DroitsRestrictifsService { get; set; }
 
+        public IQueryable<Tiers> GetServices(params RoleId[] roles)
+        {
+            throw new NotImplementedException();
+        }
+
+        public int GetServicesCount(params RoleId[] roles)
+        {
+            throw new NotImplementedException();
+        }
+
+        public List<Models.Ressources.Service> GetServicesForSynchro(params RoleId[] roles)
+        {
+            throw new NotImplementedException();
+        }
+
+        public List<Tiers> GetAssociationEtDiverTiersFoSynchro(params RoleId[] roles)
+        {
+            throw new NotImplementedException();
+        }
+
         public List<Fournisseur> GetFournisseursForSynchro(params RoleId[] roles)
         {
             // Initialize(false) and Initialize(true) bracket the query, so the list is built with

@@ -1,0 +1,11 @@
+using Dalrozo.Data.Models.Achats;
+
+namespace Dalrozo.Data.Services.Achats
+{
+    /// <summary>
+    /// Interface du service des bons de livraison
+    /// </summary>
+    public interface IBonLivraisonService : IService<BonDeLivraison>
+    {
+    }
+}

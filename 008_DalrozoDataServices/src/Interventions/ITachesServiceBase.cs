@@ -1,0 +1,11 @@
+using Dalrozo.Data.Models.Interventions;
+
+namespace Dalrozo.Data.Services.Interventions
+{
+    /// <summary>
+    /// Interface de base des services de tâches
+    /// </summary>
+    public interface ITachesServiceBase<T> : IService<T>, IBonHeuresService where T : Tache
+    {
+    }
+}
