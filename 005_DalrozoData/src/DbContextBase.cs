@@ -535,10 +535,10 @@ namespace Dalrozo.Data
         /// Initialisation du contexte
         /// </summary>
         /// <param name="detectchanges_lazy_proxy"></param>
-        public void Initialize(bool detectchanges_lazy_proxy)
+        public void Initialize(bool detectchanges_lazy_proxy = true, bool disableLazysLoading = false, bool readOnly = false, bool useCache = true, bool log = true, bool shared = false, bool aNewContext = false)
         {
-            AutoDetectChangesEnabled = detectchanges_lazy_proxy;
-            LazyLoadingEnabled = detectchanges_lazy_proxy;
+            AutoDetectChangesEnabled = detectchanges_lazy_proxy && !readOnly;
+            LazyLoadingEnabled = detectchanges_lazy_proxy && !disableLazysLoading;
             ProxyCreationEnabled = detectchanges_lazy_proxy;
             if (detectchanges_lazy_proxy)
             {

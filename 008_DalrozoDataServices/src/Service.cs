@@ -171,7 +171,7 @@ namespace Dalrozo.Data.Services
 		/// With no timestamp the whole set is returned; otherwise only entities where this entity
 		/// or a related time-stamped entity changed after upsizeTs.
 		/// </summary>
-		public virtual IQueryable<TEntity> Queries(DateTime? upsizeTs)
+		public virtual IQueryable<TEntity> Queries(DateTime? upsizeTs = null)
 		{
 			var set = this.Set();
 			if (!upsizeTs.HasValue)

@@ -20,7 +20,7 @@ namespace Dalrozo.Data.Services
         /// upsizeTs selects changes since that time; overrides such as LivraisonLignesService may
         /// load everything into memory.
         /// </summary>
-        IQueryable<TEntity> Queries(DateTime? upsizeTs);
+        IQueryable<TEntity> Queries(DateTime? upsizeTs = null);
         void OnAdded(TEntity entity);
         void OnUpdated(TEntity entity);
         void OnDeleted(TEntity entity);

@@ -64,9 +64,10 @@ namespace Dalrozo.Data
         int SaveChanges();
         /// <summary>
         /// One flag sets change detection, lazy loading and proxy creation together, per the
-        /// parameter name.
+        /// parameter name; disableLazysLoading and readOnly then turn lazy loading or change
+        /// detection off. The other options name how the caller uses the context.
         /// </summary>
-        void Initialize(bool detectchanges_lazy_proxy);
+        void Initialize(bool detectchanges_lazy_proxy = true, bool disableLazysLoading = false, bool readOnly = false, bool useCache = true, bool log = true, bool shared = false, bool aNewContext = false);
     }
     /// <summary>
     /// The application's context, as the sequencing and numbering services receive it.
