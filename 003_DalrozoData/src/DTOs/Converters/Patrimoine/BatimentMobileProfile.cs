@@ -10,14 +10,14 @@ namespace Dalrozo.Data.DTOs.Converters.Patrimoine
         {
             // Shared equipment fields come from the base map, so a change there reaches buildings
             // and green spaces alike.
-            CreateMap<Batiment, BatimentMobile>()
+            CreateMap<Models.Patrimoine.Batiment, BatimentMobile>()
                 .IncludeBase<PatrimoineEquipement, EquipementMobile>();
 
 
             // Addresses, classifications, interventions, characteristics, assignments, third-party
             // roles, attachments, current date and nature data are kept, not taken from the mobile
             // object.
-            CreateMap<BatimentMobile, Batiment>()
+            CreateMap<BatimentMobile, Models.Patrimoine.Batiment>()
                 .ForMember(dest => dest.Adresses, opt => opt.Ignore())
                 .ForMember(dest => dest.Classifications, opt => opt.Ignore())
                 .ForMember(dest => dest.Interventions, opt => opt.Ignore())

@@ -12,9 +12,9 @@ namespace Dalrozo.Data.DTOs.Converters.Patrimoine
 		/// The destination is never used. A new Batiment is always returned with only Id, Libelle
 		/// and Affectations set; other members stay at their defaults.
 		/// </summary>
-		public Batiment Convert(BatimentMobile source, Batiment destination, ResolutionContext context)
+		public Models.Patrimoine.Batiment Convert(BatimentMobile source, Models.Patrimoine.Batiment destination, ResolutionContext context)
 		{
-			var entity = new Batiment();
+			var entity = new Models.Patrimoine.Batiment();
 
 			entity.Id = source.Id;
 			entity.Libelle = source.Text;

@@ -10,13 +10,13 @@ namespace Dalrozo.Data.DTOs.Converters.Patrimoine
         {
             // Reading the base map keeps the shared equipment fields in one place, so this map
             // only adds what a green space has beyond them.
-            CreateMap<EspaceVert, EspaceVertMobile>()
+            CreateMap<Models.Patrimoine.EspaceVert, EspaceVertMobile>()
                 .IncludeBase<PatrimoineEquipement, EquipementMobile>();
 
 
             // On the way back the listed links, the current date and the nature data stay as they
             // are on the target, because the mobile object does not carry them.
-            CreateMap<EspaceVertMobile, EspaceVert>()
+            CreateMap<EspaceVertMobile, Models.Patrimoine.EspaceVert>()
 
                 .ForMember(dest => dest.Adresses, opt => opt.Ignore())
                 .ForMember(dest => dest.Classifications, opt => opt.Ignore())

@@ -12,9 +12,9 @@ namespace Dalrozo.Data.DTOs.Converters.Patrimoine
 		/// The destination is never used. A new EspaceVert is always returned with only Id, Libelle
 		/// and Affectations set; other members stay at their defaults.
 		/// </summary>
-		public EspaceVert Convert(EspaceVertMobile source, EspaceVert destination, ResolutionContext context)
+		public Models.Patrimoine.EspaceVert Convert(EspaceVertMobile source, Models.Patrimoine.EspaceVert destination, ResolutionContext context)
 		{
-			var entity = new EspaceVert();
+			var entity = new Models.Patrimoine.EspaceVert();
 
 			entity.Id = source.Id;
 			entity.Libelle = source.Text;

@@ -6,6 +6,7 @@ using Dalrozo.Data.Models.Patrimoine;
 
 namespace Dalrozo.Data.DTOs.Converters.Patrimoine
 {
+    using Voirie = Dalrozo.Data.Models.Patrimoine.Voirie;
     /// <summary>
     /// AutoMapper profile for road assets, which are a kind of equipment.
     /// </summary>

@@ -12,11 +12,11 @@ namespace Dalrozo.Data.DTOs.Converters.Odata.Patrimoine
         public VoirieOdataProfile() : base()
         {
             // VOIRIE
-            CreateMap<Voirie, VoirieOdataDTO>()
+            CreateMap<Models.Patrimoine.Voirie, VoirieOdataDTO>()
                 .IncludeBase<PatrimoineEquipement, PatrimoineEquipementOdataDTO>();
 
             // Inherits reverse members through the PatrimoineEquipement map.
-            CreateMap<VoirieOdataDTO, Voirie>()
+            CreateMap<VoirieOdataDTO, Models.Patrimoine.Voirie>()
                 .IncludeBase<PatrimoineEquipementOdataDTO, PatrimoineEquipement>();
         }
     }

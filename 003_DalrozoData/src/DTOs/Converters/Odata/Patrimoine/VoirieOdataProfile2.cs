@@ -12,11 +12,11 @@ namespace Dalrozo.Data.DTOs.Converters.Odata.Patrimoine
         public VoirieOdataProfile2()
         {
             // VOIRIE
-            CreateMap<Voirie, VoirieOdata2DTO>()
+            CreateMap<Models.Patrimoine.Voirie, VoirieOdata2DTO>()
                 .IncludeBase<PatrimoineEquipement, PatrimoineEquipementOdata2DTO>();
 
             // Inherits reverse members through the PatrimoineEquipement version-2 map.
-            CreateMap<VoirieOdata2DTO, Voirie>()
+            CreateMap<VoirieOdata2DTO, Models.Patrimoine.Voirie>()
                 .IncludeBase<PatrimoineEquipementOdata2DTO, PatrimoineEquipement>();
         }
     }
