@@ -59,6 +59,14 @@ namespace Dalrozo.Data
         /// Returns only the rows, without the column schema ExecuteQuery's DataTable carries.
         /// </summary>
         DataRowCollection ExecuteQueryCSV(string queryText);
+        /// <summary>
+        /// Database schema that raw SQL prefixes table names with; empty when none applies.
+        /// </summary>
+        string SchemaName { get; }
+        /// <summary>
+        /// Attaches the entity as modified, as <see cref="IContext.Update{E}"/> does.
+        /// </summary>
+        E Update<E>(E entity) where E : class;
 
         System.Data.Entity.Database Database { get; }
         int SaveChanges();

@@ -6,7 +6,7 @@ namespace Dalrozo.Data.DTOs.Patrimoine
     /// <summary>
     /// Flat storage shape of a Patrimoine; TypePatrimoine is stored as an int, not the enum.
     /// </summary>
-    public class PatrimoineDalrozoDb : DTO
+    public class PatrimoineDalrozoDb : DTO, Dalrozo.Data.Models.Ressources.Extendeds.PatrimoineProxy
     {
         public string Text { get; set; }
         public string Libelle { get; set; }
@@ -26,6 +26,14 @@ namespace Dalrozo.Data.DTOs.Patrimoine
         public int? NaturePatrimoineId { get; set; }
         public int? EtatPatrimoineId { get; set; }
         public int? TiersId { get; set; }
+        /// <summary>
+        /// Third party of the first current assignment read for the asset; null when it has none.
+        /// </summary>
+        public int? CollPere { get; set; }
+        /// <summary>
+        /// Dotted path of ids ending with the asset's own id, e.g. ".7.42.".
+        /// </summary>
+        public string Code { get; set; }
 
         public virtual ICollection<PieceJointe> PiecesJointes { get; set; }
     }

@@ -290,6 +290,21 @@ namespace Dalrozo.Data.Models.Commun
         ReleveLibelleCapteur = 675,
 
         /// <summary>
+        /// Coordonnées et image SIG des poteaux, coffrets basse tension et luminaires (types de
+        /// patrimoine POTEAU, COFFRET et LUMINAIRE), de 700 à 708 : X porte la latitude, Y la
+        /// longitude.
+        /// </summary>
+        POTEAUX_DCLA_SHAPE_X = 700,
+        POTEAUX_DCLA_SHAPE_Y = 701,
+        POTEAUX_DCLA_URL_IMAGE_SIG = 702,
+        COFFRETS_BT_DCLA_SHAPE_X = 703,
+        COFFRETS_BT_DCLA_SHAPE_Y = 704,
+        COFFRETS_BT_URL_IMAGE_SIG = 705,
+        LUMINAIRES_PUBLICS_COORDONNEE_X = 706,
+        LUMINAIRES_PUBLICS_COORDONNEE_Y = 707,
+        LUMINAIRE_URL_IMAGE_SIG = 708,
+
+        /// <summary>
         /// Autres noms des codes SIG du bâtiment, de l'espace vert et de la voirie (107, 203, 304).
         /// </summary>
         CODE_BATIMENT_SIG = BatimentCodeSIG,

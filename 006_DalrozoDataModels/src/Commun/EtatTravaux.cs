@@ -13,7 +13,7 @@ namespace Dalrozo.Data.Models.Commun
         Cloture = 5,
 
         /// <summary>
-        /// Valeurs ajoutées de 6 à 14 ; Terminee est un autre nom de Termine, Facture un autre nom de Facturee.
+        /// Valeurs ajoutées de 6 à 15 ; Terminee est un autre nom de Termine, Facture un autre nom de Facturee.
         /// </summary>
         Terminee_Net = 6,
         Annule = 7,
@@ -24,6 +24,7 @@ namespace Dalrozo.Data.Models.Commun
         EnPreparation = 12,
         EnCoursCloture = 13,
         TerminéCloturé = 14,
+        Commande = 15,
         Terminee = Termine,
         Facture = Facturee
     }

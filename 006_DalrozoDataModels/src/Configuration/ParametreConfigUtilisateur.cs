@@ -51,20 +51,8 @@ namespace Dalrozo.Data.Models.Configuration
 		Alertes_AbonnementMail = 300,
 
 		/// <summary>
-		/// Keys added later take 301-316. The work-order kinds keep the three-key order, e.g. Depannage 301-303.
+		/// Keys added later take 313-316.
 		/// </summary>
-		ServiceExecutantBTDepannage = 301,
-		NatureActiviteBTDepannage = 302,
-		TypeActiviteBTDepannage = 303,
-		ServiceExecutantBTEntretien = 304,
-		NatureActiviteBTEntretien = 305,
-		TypeActiviteBTEntretien = 306,
-		ServiceExecutantBTGrosEntretien = 307,
-		NatureActiviteBTGrosEntretien = 308,
-		TypeActiviteBTGrosEntretien = 309,
-		ServiceExecutantBTFluxEntretien = 310,
-		NatureActiviteBTFluxEntretien = 311,
-		TypeActiviteBTFluxEntretien = 312,
 		DemandesAvecValidation = 313,
 		ValideDemandeSansProtocole = 314,
 		Patrimoine_Equipement_DocumentsPath = 315,

@@ -6,7 +6,7 @@ namespace Dalrozo.Data.Models.HOM
     /// Asset tracked from a store item (clothing, tools, equipment); the concrete kinds fix the
     /// asset type.
     /// </summary>
-    public abstract class PatrimoineArticle : Patrimoine.Patrimoine
+    public abstract class PatrimoineArticle : Patrimoine.Patrimoine, Ressources.Extendeds.PatrimoineProxy
     {
         #region Proprietes
 

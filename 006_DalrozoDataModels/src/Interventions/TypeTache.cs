@@ -15,14 +15,6 @@ namespace Dalrozo.Data.Models.Interventions
 		Batiment = 1,
 		EspaceVert = 2,
 		Voirie = 4,
-		Administrative = 8,
-
-		/// <summary>
-		/// Work-order kinds take the next bits, 16 to 128.
-		/// </summary>
-		TacheDepannage = 16,
-		TacheEntretienPlanifie = 32,
-		TacheGrosEntretien = 64,
-		FluxEntretien = 128
+		Administrative = 8
 	}
 }

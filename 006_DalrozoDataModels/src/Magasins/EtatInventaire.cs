@@ -9,8 +9,8 @@ namespace Dalrozo.Data.Models.Magasins
 		Termine = 2,
 
 		/// <summary>
-		/// Open inventory.
+		/// Open inventory, the one in progress.
 		/// </summary>
-		Ouvert = 3
+		Ouvert = EnCours
 	}
 }

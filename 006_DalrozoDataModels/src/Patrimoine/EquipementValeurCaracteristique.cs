@@ -11,7 +11,7 @@ namespace Dalrozo.Data.Models.Patrimoine
     /// <summary>
     /// Value of one characteristic on one asset. It also feeds the change log through ISupportLog.
     /// </summary>
-    public class EquipementValeurCaracteristique : ValeurCaracteristique, ISupportLog, IKey
+    public class EquipementValeurCaracteristique : ValeurCaracteristique, ISupportLog, IKey, Ressources.Extendeds.PatrimoineCaracteristique
     {
         public int PatrimoineId { get; set; }
 

@@ -8,7 +8,7 @@ namespace Dalrozo.Data.Models.Patrimoine
     /// Base for equipment that carries addresses, interventions and classifications; interventions
     /// are kept out of serialization.
     /// </summary>
-    public abstract class PatrimoineEquipement : Equipement
+    public abstract class PatrimoineEquipement : Equipement, Ressources.Extendeds.EquipementProxy
     {
         #region Propriétés de navigation
         public virtual ICollection<PatrimoineAdresse> Adresses { get; set; }

@@ -25,6 +25,7 @@ using Dalrozo.Data.Services.Magasins;
 using Dalrozo.Data.Services.Contrats;
 using Dalrozo.Data.Services.Interfaces.DalrozoV6;
 using static Dalrozo.Data.Services.Magasins.AlertesStocksMiniService;
+using Alerte = Dalrozo.Data.Services.Magasins.AlertesStocksMiniService.Alerte;
 using Dalrozo.Data.Services.Achats;
 
 namespace Dalrozo.Data.Services.Commun

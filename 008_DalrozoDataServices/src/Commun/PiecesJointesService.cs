@@ -38,7 +38,7 @@ namespace Dalrozo.Data.Services.Commun
 		/// <param name="patrimoineId">Id du patrimoine avec lequel est associée la <see cref="PieceJointe"/></param>
 		public void LinkPatrimoine(PieceJointe pj, int patrimoineId)
 		{
-			var patrimoine = Set<Patrimoine>().First(pa => pa.Id == patrimoineId);
+			var patrimoine = Set<Models.Patrimoine.Patrimoine>().First(pa => pa.Id == patrimoineId);
 			patrimoine.PiecesJointes.Add(pj);
 		}
 

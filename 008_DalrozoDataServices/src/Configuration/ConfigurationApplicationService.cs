@@ -17,6 +17,90 @@ namespace Dalrozo.Data.Services.Configuration
             ParametreConfigApplication.VarianteId
         };
 
+        /// <summary>
+        /// Parameters the barcode (CB) client reads: scanning and agent authentication, and the
+        /// stock movements it records.
+        /// </summary>
+        private static List<ParametreConfigApplication> ParametresCB = new List<ParametreConfigApplication>()
+        {
+            ParametreConfigApplication.CodeBarreScannerMatriculeAgent,
+            ParametreConfigApplication.CodeBarreScannerReferenceFabriquant,
+            ParametreConfigApplication.CodeBarres_ChaqueMagasinierDoitSynchroniserSesScans,
+            ParametreConfigApplication.CodeBarres_AuthentificationDesAgentsSurLeCodeBarre,
+            ParametreConfigApplication.CodeBarres_UtiliserCodeInterneEquipement,
+            ParametreConfigApplication.CodeBarres_UtiliserCodeAnalytiqueService,
+            ParametreConfigApplication.CodeBarres_ScannerBSsurDF,
+            ParametreConfigApplication.RetirantObligatoireBS,
+            ParametreConfigApplication.RetirantObligatoireLIV,
+            ParametreConfigApplication.ScannerCaracteristiqueIdenfiantSurLesInventairesMobiliers,
+            ParametreConfigApplication.MAG_AutoriserLaNumerotationDesArticlesConsommables,
+            ParametreConfigApplication.PermettreLesSortiesSurLesEntreesDeStock,
+            ParametreConfigApplication.GenererPretSurSortieEtReintregrationSurBTStock,
+            ParametreConfigApplication.TypeScanPatrimoineRFID,
+            ParametreConfigApplication.RLC_CONTROLE_UTILISER_PREMIERE_REFERENCE,
+            ParametreConfigApplication.RLC_RETOURS_SANS_ETIQUETTE
+        };
+
+        /// <summary>
+        /// Parameters the mobile client may read: the rules and defaults of the documents it
+        /// enters (interventions, work and repair orders, tasks, supply requests, stock, assets).
+        /// Server-side settings (mail server and its credentials, alerts, accounting, web
+        /// platform) are left out.
+        /// </summary>
+        private static List<ParametreConfigApplication> ParametresMobile = new List<ParametreConfigApplication>()
+        {
+            ParametreConfigApplication.Interventions_ServiceGestionnaireObligatoire,
+            ParametreConfigApplication.OrdresDeReparation_FacturationMainOeuvre,
+            ParametreConfigApplication.OrdresDeReparation_FacturationBS,
+            ParametreConfigApplication.OrdresDeReparation_FacturationDF,
+            ParametreConfigApplication.OrdresDeReparation_FacturationVehicule,
+            ParametreConfigApplication.OrdresDeReparation_FacturationLivraisonAR,
+            ParametreConfigApplication.OrdresDeReparation_FacturationLivraisonPE,
+            ParametreConfigApplication.Interventions_FacturationMainOeuvre,
+            ParametreConfigApplication.Interventions_FacturationBS,
+            ParametreConfigApplication.Interventions_FacturationDF,
+            ParametreConfigApplication.Interventions_FacturationVehicule,
+            ParametreConfigApplication.Interventions_FacturationLivraisonAR,
+            ParametreConfigApplication.Interventions_FacturationLivraisonPE,
+            ParametreConfigApplication.Interventions_FacturationPrets,
+            ParametreConfigApplication.Interventions_NatureActiviteObligatoire,
+            ParametreConfigApplication.Taches_TypeActiviteObligatoire,
+            ParametreConfigApplication.ModeGestionTauxHoraire,
+            ParametreConfigApplication.MainDOeuvreDecimale,
+            ParametreConfigApplication.CodeTauxTVA,
+            ParametreConfigApplication.ParcAuto_LibelleCodeParc,
+            ParametreConfigApplication.CodeBarreScannerMatriculeAgent,
+            ParametreConfigApplication.CodeBarreScannerReferenceFabriquant,
+            ParametreConfigApplication.ParcAuto_MainDOeuvreDecimale,
+            ParametreConfigApplication.CONTACT_ContactIntervention,
+            ParametreConfigApplication.AdresseCodePostalParDefaut,
+            ParametreConfigApplication.AdresseVilleParDefaut,
+            ParametreConfigApplication.PatrimoineLibelleCodeMairie,
+            ParametreConfigApplication.ServiceGestionnaireObligatoireSurDemandefourniture,
+            ParametreConfigApplication.Interventions_EquipementObligatoire,
+            ParametreConfigApplication.Taches_NatureActiviteObligatoire,
+            ParametreConfigApplication.OrdresDeReparation_NatureActiviteObligatoire,
+            ParametreConfigApplication.Intervention_PasserLesInterventionsEnCoursLorsDeLaCreationDesBonsDeTravaux,
+            ParametreConfigApplication.DateDeLivraisonObligatoireDF,
+            ParametreConfigApplication.DemandeurObligatoireDF,
+            ParametreConfigApplication.RetirantObligatoireBS,
+            ParametreConfigApplication.RetirantObligatoireLIV,
+            ParametreConfigApplication.BonsDeTravaux_TypeActiviteObligatoire,
+            ParametreConfigApplication.CodeBarres_UtiliserCodeInterneEquipement,
+            ParametreConfigApplication.Patrimoine_OrdreAffichageVehicule,
+            ParametreConfigApplication.CONTACT_ContactOR,
+            ParametreConfigApplication.CodeBarres_UtiliserCodeAnalytiqueService,
+            ParametreConfigApplication.Interventions_AfficherGeoLocalisationLieuIntervention,
+            ParametreConfigApplication.CodeBarres_ScannerBSsurDF,
+            ParametreConfigApplication.CONTACT_ContactORRoleAgent,
+            ParametreConfigApplication.ScannerCaracteristiqueIdenfiantSurLesInventairesMobiliers,
+            ParametreConfigApplication.Activer_evaluation_equipement,
+            ParametreConfigApplication.MAG_AutoriserLaNumerotationDesArticlesConsommables,
+            ParametreConfigApplication.PermettreLesSortiesSurLesEntreesDeStock,
+            ParametreConfigApplication.GenererPretSurSortieEtReintregrationSurBTStock,
+            ParametreConfigApplication.TypeScanPatrimoineRFID
+        };
+
         public ConfigurationApplicationService(IDbContext dbContext, IApplicationSettingFormSettingService applicationSettingFormSettingService, IFormSettingService formSettingService)
             : base(dbContext)
         {
@@ -42,12 +126,12 @@ namespace Dalrozo.Data.Services.Configuration
 
         public IQueryable<ConfigurationApplication> GetConfigurationApplicationCB()
         {
-            throw new NotImplementedException();
+            return GetConfigurationApplication(ParametresCB);
         }
 
         public IQueryable<ConfigurationApplication> GetConfigurationApplicationMobile()
         {
-            throw new NotImplementedException();
+            return GetConfigurationApplication(ParametresMobile);
         }
 
         public ConfigurationApplication GetConfigurationApplicationParameter(ParametreConfigApplication parameter)

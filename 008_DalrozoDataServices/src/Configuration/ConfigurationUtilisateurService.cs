@@ -7,6 +7,43 @@ namespace Dalrozo.Data.Services.Configuration
 {
     public class ConfigurationUtilisateurService : ServiceBase<ConfigurationUtilisateur>, IConfigurationUtilisateurService
     {
+        /// <summary>
+        /// Per-user defaults and behaviours the mobile client reads when it creates or handles
+        /// documents; the synchronisation checks some of them (store, departments, executing
+        /// workshops) before loading the matching menus.
+        /// </summary>
+        private static List<ParametreConfigUtilisateur> ParametresMobile = new List<ParametreConfigUtilisateur>()
+        {
+            ParametreConfigUtilisateur.Stock_CodeMagasin,
+            ParametreConfigUtilisateur.Interventions_CodeServiceGestionnaire,
+            ParametreConfigUtilisateur.Interventions_CodeServiceDemandeur,
+            ParametreConfigUtilisateur.OrdreDeReparation_ServiceExecutantId,
+            ParametreConfigUtilisateur.BonDeTravaux_ServiceExecutantId,
+            ParametreConfigUtilisateur.Patrimoine_OrdreAffichageTxtEquipement,
+            ParametreConfigUtilisateur.Patrimoine_OrdreAffichageVehicule,
+            ParametreConfigUtilisateur.Taches_Batiment_ServiceExecutantId,
+            ParametreConfigUtilisateur.Taches_Batiment_NatureActiviteId,
+            ParametreConfigUtilisateur.Taches_Batiment_TypeActiviteId,
+            ParametreConfigUtilisateur.Taches_EspaceVert_ServiceExecutantId,
+            ParametreConfigUtilisateur.Taches_EspaceVert_NatureActiviteId,
+            ParametreConfigUtilisateur.Taches_EspaceVert_TypeActiviteId,
+            ParametreConfigUtilisateur.Taches_Voirie_ServiceExecutantId,
+            ParametreConfigUtilisateur.Taches_Voirie_NatureActiviteId,
+            ParametreConfigUtilisateur.Taches_Voirie_TypeActiviteId,
+            ParametreConfigUtilisateur.AccepterAutomatiquementDFO,
+            ParametreConfigUtilisateur.Interventions_CodeNatureActivite,
+            ParametreConfigUtilisateur.OrdreDeReparation_CodeNatureActivite,
+            ParametreConfigUtilisateur.Interventions_CreerALEtatEnAttente,
+            ParametreConfigUtilisateur.CodeServiceGestionnaireDemande,
+            ParametreConfigUtilisateur.OrdreDeReparation_CreerALEtatEnAttente,
+            ParametreConfigUtilisateur.Taches_Administratives_ServiceExecutantId,
+            ParametreConfigUtilisateur.Taches_Administratives_NatureActiviteId,
+            ParametreConfigUtilisateur.Taches_Administratives_TypeActiviteId,
+            ParametreConfigUtilisateur.BonDeTravaux_TypeActiviteId,
+            ParametreConfigUtilisateur.BonDeTravaux_MaitreDOeuvreId,
+            ParametreConfigUtilisateur.OrdreDeReparation_MaitreDOeuvreId
+        };
+
         public ConfigurationUtilisateurService(IDbContext dbContext, IUtilisateursService utilisateursService)
             : base(dbContext)
         {
@@ -38,7 +75,7 @@ namespace Dalrozo.Data.Services.Configuration
 
         public IQueryable<ConfigurationUtilisateur> GetConfigurationUtilisateurMobile()
         {
-            throw new NotImplementedException();
+            return GetConfigurationUtilisateur(ParametresMobile);
         }
 
         public T GetValue<T>(ParametreConfigUtilisateur param)

@@ -11,8 +11,8 @@ namespace Dalrozo.Data.Services.Configuration
     /// </summary>
     public interface IUtilisateurAffectationListePatrimoineService : IServiceBase<UtilisateurAffectationListePatrimoine>
     {
-        bool HasAffectation(TypeListePatrimoine typeListe, int? utilisateurId);
-        IQueryable<UtilisateurAffectationListePatrimoine> GetUtilisateurAffectationsListePatrimoine(TypeListePatrimoine typeListe, int? utilisateurId, DateTime? upsizeTs = null);
+        bool HasAffectation(TypeListePatrimoine typeListe, int? utilisateurId = null);
+        IQueryable<UtilisateurAffectationListePatrimoine> GetUtilisateurAffectationsListePatrimoine(TypeListePatrimoine typeListe, int? utilisateurId = null, DateTime? upsizeTs = null);
         /// <summary>
         /// The list id selector is not nullable here, unlike the tiers and restrictive rights
         /// variants.

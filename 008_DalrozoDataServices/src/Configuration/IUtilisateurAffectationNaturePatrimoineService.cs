@@ -10,7 +10,7 @@ namespace Dalrozo.Data.Services.Configuration
     /// </summary>
     public interface IUtilisateurAffectationNaturePatrimoineService : IServiceBase<UtilisateurAffectationNaturePatrimoine>
     {
-        IQueryable<UtilisateurAffectationNaturePatrimoine> GetUtilisateurAffectationsNaturePatrimoine(int? utilisateurId, DateTime? upsizeTs = null);
+        IQueryable<UtilisateurAffectationNaturePatrimoine> GetUtilisateurAffectationsNaturePatrimoine(int? utilisateurId = null, DateTime? upsizeTs = null);
 
         bool HasAffectation(int? utilisateurId);
         IQueryable<T> GetAuthorizedQuery<T>(IQueryable<T> query, Expression<Func<T, int>> getNaturePatrimoine, int? utilisateurId = null);

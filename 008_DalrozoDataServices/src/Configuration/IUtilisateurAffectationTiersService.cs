@@ -11,8 +11,8 @@ namespace Dalrozo.Data.Services.Configuration
     /// </summary>
     public interface IUtilisateurAffectationTiersService : IServiceBase<UtilisateurAffectationTiers>
     {
-        bool HasAffectation(RoleId role, int? utilisateurId);
-        IQueryable<UtilisateurAffectationTiers> GetUtilisateurAffectationsTiers(RoleId role, int? utilisateurId, DateTime? upsizeTs = null);
+        bool HasAffectation(RoleId role, int? utilisateurId = null);
+        IQueryable<UtilisateurAffectationTiers> GetUtilisateurAffectationsTiers(RoleId role, int? utilisateurId = null, DateTime? upsizeTs = null);
         /// <summary>
         /// The tiers id selector is nullable.
         /// </summary>

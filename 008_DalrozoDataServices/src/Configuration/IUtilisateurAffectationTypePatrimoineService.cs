@@ -10,7 +10,7 @@ namespace Dalrozo.Data.Services.Configuration
     /// </summary>
     public interface IUtilisateurAffectationTypePatrimoineService : IServiceBase<UtilisateurAffectationTypePatrimoine>
     {
-        IQueryable<UtilisateurAffectationTypePatrimoine> GetUtilisateurAffectationsTypePatrimoine(int? utilisateurId, DateTime? upsizeTs = null);
+        IQueryable<UtilisateurAffectationTypePatrimoine> GetUtilisateurAffectationsTypePatrimoine(int? utilisateurId = null, DateTime? upsizeTs = null);
 
         bool HasAffectation(int? utilisateurId);
     }

@@ -228,7 +228,7 @@ namespace Dalrozo.Data.Services.Configuration
                     IDbSet<TypeAdresse> typeAdresseSet = Set<TypeAdresse>();
 
                     var devicesQuery = typeAdresseSet.Where(ta => ta.TypeTiers == TypeTiers.Aucun 
-                                                                  && ta.TypePatrimoine == TypePatrimoine.Aucun
+                                                                  && ta.TypePatrimoine == Models.Patrimoine.TypePatrimoine.Aucun
                                                                   && ta.Modifiable == false);
                     bool deviceIdExist = devicesQuery.Any(ta => ta.Libelle.Substring(0, ta.Libelle.IndexOf(" ")).ToUpper() == deviceId.ToUpper());
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using Dalrozo.Data.Models.Baux;
+using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Configuration;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Services.Configuration;

@@ -6,6 +6,7 @@ using System.Linq;
 using Dalrozo.Data.Services.Configuration;
 using Dalrozo.Data.Models.Ressources;
 using Dalrozo.Data.Models.Configuration;
+using Dalrozo.Data.Models.Commun;
 
 namespace Dalrozo.Data.Services.Contrats
 {

@@ -100,7 +100,7 @@ namespace Dalrozo.Data.Services.Interventions
         /// Returns the source of the queries as a IQueryable object containing all the BonDeTravaux.
         /// </summary>
         /// <returns>A BonDeTravaux IQueryable object</returns>
-        public override IQueryable<BonDeTravaux> Queries(DateTime? upsizeTs)
+        public override IQueryable<BonDeTravaux> Queries(DateTime? upsizeTs = null)
         {
             var queries = base.Queries(upsizeTs).AsNoTracking();
 

@@ -113,7 +113,7 @@ namespace Dalrozo.Data.Services.Interventions
             // latest and next inspection updates.
             if ((entity.Controle == null) || (entity.Controle.NbControlesEffectues >= entity.Controle.NbOccurrenceMaxi))
             {
-                ((DbContext)Context).Entry(entity).State = EntityState.Detached;
+                ((DbContext)Context).Entry(entity).State = System.Data.Entity.EntityState.Detached;
                 return;
             }
 

@@ -484,7 +484,7 @@ namespace Dalrozo.Data.Services.Interventions
 
                 // Type Batiment
                 if (string.IsNullOrEmpty(codeSIGPatrimoine) == false)
-                    query = query.Where(i => i.Equipements.FirstOrDefault(eq => (eq.Patrimoine is Batiment && ((eq.Patrimoine as PatrimoineEquipement).Caracteristiques.FirstOrDefault(c => c.CaracteristiqueId == 107 && c.ValeurTexte.ToUpper() == codeSIGPatrimoine.ToUpper())) != null) || (eq.Patrimoine is EspaceVert && ((eq.Patrimoine as PatrimoineEquipement).Caracteristiques.FirstOrDefault(c => c.CaracteristiqueId == 203 && c.ValeurTexte.ToUpper() == codeSIGPatrimoine.ToUpper())) != null) || (eq.Patrimoine is Voirie && ((eq.Patrimoine as PatrimoineEquipement).Caracteristiques.FirstOrDefault(c => c.CaracteristiqueId == 304 && c.ValeurTexte.ToUpper() == codeSIGPatrimoine.ToUpper())) != null)) != null);
+                    query = query.Where(i => i.Equipements.FirstOrDefault(eq => (eq.Patrimoine is Models.Patrimoine.Batiment && ((eq.Patrimoine as PatrimoineEquipement).Caracteristiques.FirstOrDefault(c => c.CaracteristiqueId == 107 && c.ValeurTexte.ToUpper() == codeSIGPatrimoine.ToUpper())) != null) || (eq.Patrimoine is Models.Patrimoine.EspaceVert && ((eq.Patrimoine as PatrimoineEquipement).Caracteristiques.FirstOrDefault(c => c.CaracteristiqueId == 203 && c.ValeurTexte.ToUpper() == codeSIGPatrimoine.ToUpper())) != null) || (eq.Patrimoine is Models.Patrimoine.Voirie && ((eq.Patrimoine as PatrimoineEquipement).Caracteristiques.FirstOrDefault(c => c.CaracteristiqueId == 304 && c.ValeurTexte.ToUpper() == codeSIGPatrimoine.ToUpper())) != null)) != null);
 
                 // Toutes les caracteristiques indiquées ET le Libelle Complet
                 if (string.IsNullOrEmpty(libelleCompletPatrimoine) == false)
@@ -563,7 +563,7 @@ namespace Dalrozo.Data.Services.Interventions
                     query = query.Where(i => i.Equipements.FirstOrDefault(eq => eq.Patrimoine.NumeroPatrimoine2 != null && eq.Patrimoine.NumeroPatrimoine2.ToUpper() == numeroPatrimoine2.ToUpper()) != null);
 
                 if (string.IsNullOrEmpty(codeSIGPatrimoine) == false)
-                    query = query.Where(i => i.Equipements.FirstOrDefault(eq => (eq.Patrimoine is Batiment && ((eq.Patrimoine as PatrimoineEquipement).Caracteristiques.FirstOrDefault(c => c.CaracteristiqueId == 107 && c.ValeurTexte.ToUpper() == codeSIGPatrimoine.ToUpper())) != null) || (eq.Patrimoine is EspaceVert && ((eq.Patrimoine as PatrimoineEquipement).Caracteristiques.FirstOrDefault(c => c.CaracteristiqueId == 203 && c.ValeurTexte.ToUpper() == codeSIGPatrimoine.ToUpper())) != null) || (eq.Patrimoine is Voirie && ((eq.Patrimoine as PatrimoineEquipement).Caracteristiques.FirstOrDefault(c => c.CaracteristiqueId == 304 && c.ValeurTexte.ToUpper() == codeSIGPatrimoine.ToUpper())) != null)) != null);
+                    query = query.Where(i => i.Equipements.FirstOrDefault(eq => (eq.Patrimoine is Models.Patrimoine.Batiment && ((eq.Patrimoine as PatrimoineEquipement).Caracteristiques.FirstOrDefault(c => c.CaracteristiqueId == 107 && c.ValeurTexte.ToUpper() == codeSIGPatrimoine.ToUpper())) != null) || (eq.Patrimoine is Models.Patrimoine.EspaceVert && ((eq.Patrimoine as PatrimoineEquipement).Caracteristiques.FirstOrDefault(c => c.CaracteristiqueId == 203 && c.ValeurTexte.ToUpper() == codeSIGPatrimoine.ToUpper())) != null) || (eq.Patrimoine is Models.Patrimoine.Voirie && ((eq.Patrimoine as PatrimoineEquipement).Caracteristiques.FirstOrDefault(c => c.CaracteristiqueId == 304 && c.ValeurTexte.ToUpper() == codeSIGPatrimoine.ToUpper())) != null)) != null);
 
                 if (string.IsNullOrEmpty(libelleCompletPatrimoine) == false)
                     query = query.Where(i => i.Equipements.FirstOrDefault(eq => eq.Patrimoine.LibelleComplet != null && eq.Patrimoine.LibelleComplet.ToUpper().Contains(libelleCompletPatrimoine.ToUpper())) != null);
@@ -620,7 +620,7 @@ namespace Dalrozo.Data.Services.Interventions
                 // Recuperation du patrimoine dans TOUS les cas  : Patrimoine i.Equipements est parfois forcée et sans entité dans la relation
                 Context.Initialize(false);
 
-				Patrimoine patrimoine = Set<Patrimoine>()
+				Models.Patrimoine.Patrimoine patrimoine = Set<Models.Patrimoine.Patrimoine>()
                     .Include(e => e.Affectations)
                     .Include(e => e.BonsRoleTiers)
                     .FirstOrDefault(e => e.Id == intervention.EquipementId);

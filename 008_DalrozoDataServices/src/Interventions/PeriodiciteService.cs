@@ -26,7 +26,7 @@ namespace Dalrozo.Data.Services.Interventions
         /// </summary>
         /// <param name="upsizeTs">Date de mise à jour du client pour récupérer uniquement les sorties modifiées</param>
         /// <returns>Les séquences associés au modèle d'entité.</returns>
-        public override IQueryable<Periodicite> Queries(DateTime? upsizeTs)
+        public override IQueryable<Periodicite> Queries(DateTime? upsizeTs = null)
         {
             // On PostgreSQL the rows are loaded and then filtered in memory, so the IQueryable
             // returned here no longer runs against the database.

@@ -39,37 +39,37 @@ namespace Dalrozo.Data.Services.Interventions
             UtilisateurAffectationNaturePatrimoineService = utilisateurAffectationNaturePatrimoineService;
             UtilisateursService = utilisateursService;
 
-            // Maps each order type to the user configuration keys for its default executing
-            // workshop, activity nature and activity type. It is used by Validate when those
-            // fields are empty on a new order.
+            // Maps each task kind, as returned by the task's TypeTache, to the user configuration
+            // keys for its default executing workshop, activity nature and activity type. It is
+            // used by Validate when those fields are empty on a new task.
             ParametresConfigUtilisateur = new Dictionary<TypeTache, TacheParametresConfigUtilisateur>
             {
-                { TypeTache.TacheDepannage, new TacheParametresConfigUtilisateur
+                { TypeTache.Batiment, new TacheParametresConfigUtilisateur
                     {
-                        ServiceExecutantId = ParametreConfigUtilisateur.ServiceExecutantBTDepannage,
-                        NatureActiviteId = ParametreConfigUtilisateur.NatureActiviteBTDepannage,
-                        TypeActiviteId = ParametreConfigUtilisateur.TypeActiviteBTDepannage
+                        ServiceExecutantId = ParametreConfigUtilisateur.Taches_Batiment_ServiceExecutantId,
+                        NatureActiviteId = ParametreConfigUtilisateur.Taches_Batiment_NatureActiviteId,
+                        TypeActiviteId = ParametreConfigUtilisateur.Taches_Batiment_TypeActiviteId
                     }
                 },
-                { TypeTache.TacheEntretienPlanifie, new TacheParametresConfigUtilisateur
+                { TypeTache.EspaceVert, new TacheParametresConfigUtilisateur
                     {
-                        ServiceExecutantId = ParametreConfigUtilisateur.ServiceExecutantBTEntretien,
-                        NatureActiviteId = ParametreConfigUtilisateur.NatureActiviteBTEntretien,
-                        TypeActiviteId = ParametreConfigUtilisateur.TypeActiviteBTEntretien
+                        ServiceExecutantId = ParametreConfigUtilisateur.Taches_EspaceVert_ServiceExecutantId,
+                        NatureActiviteId = ParametreConfigUtilisateur.Taches_EspaceVert_NatureActiviteId,
+                        TypeActiviteId = ParametreConfigUtilisateur.Taches_EspaceVert_TypeActiviteId
                     }
                 },
-                { TypeTache.TacheGrosEntretien, new TacheParametresConfigUtilisateur
+                { TypeTache.Voirie, new TacheParametresConfigUtilisateur
                     {
-                        ServiceExecutantId = ParametreConfigUtilisateur.ServiceExecutantBTGrosEntretien,
-                        NatureActiviteId = ParametreConfigUtilisateur.NatureActiviteBTGrosEntretien,
-                        TypeActiviteId = ParametreConfigUtilisateur.TypeActiviteBTGrosEntretien
+                        ServiceExecutantId = ParametreConfigUtilisateur.Taches_Voirie_ServiceExecutantId,
+                        NatureActiviteId = ParametreConfigUtilisateur.Taches_Voirie_NatureActiviteId,
+                        TypeActiviteId = ParametreConfigUtilisateur.Taches_Voirie_TypeActiviteId
                     }
                 },
-                { TypeTache.FluxEntretien, new TacheParametresConfigUtilisateur
+                { TypeTache.Administrative, new TacheParametresConfigUtilisateur
                     {
-                        ServiceExecutantId = ParametreConfigUtilisateur.ServiceExecutantBTFluxEntretien,
-                        NatureActiviteId = ParametreConfigUtilisateur.NatureActiviteBTFluxEntretien,
-                        TypeActiviteId = ParametreConfigUtilisateur.TypeActiviteBTFluxEntretien
+                        ServiceExecutantId = ParametreConfigUtilisateur.Taches_Administratives_ServiceExecutantId,
+                        NatureActiviteId = ParametreConfigUtilisateur.Taches_Administratives_NatureActiviteId,
+                        TypeActiviteId = ParametreConfigUtilisateur.Taches_Administratives_TypeActiviteId
                     }
                 }
             };

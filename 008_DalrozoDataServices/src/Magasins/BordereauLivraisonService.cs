@@ -1,4 +1,5 @@
 using Dalrozo.Data.Models.Achats;
+using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Magasins;
 using log4net;
 using System;
@@ -48,11 +49,11 @@ namespace Dalrozo.Data.Services.Magasins
                 // Unfinished means EtatTravaux 0 or 2, or EtatTravaux 1 with a delivery state
                 // other than Termine. A null EtatLivraison still counts as unfinished, because
                 // null != Termine is true.
-                return Set().Where(bl => bl.EtatTravaux == 0 || bl.EtatTravaux == 2 || (bl.EtatTravaux == 1 && bl.EtatLivraison != (EtatLivraison?)EtatLivraison.Termine)).ToList().AsQueryable();
+                return Set().Where(bl => bl.EtatTravaux == 0 || bl.EtatTravaux == EtatTravaux.EnCours || (bl.EtatTravaux == EtatTravaux.PasCommence && bl.EtatLivraison != (EtatLivraison?)EtatLivraison.Termine)).ToList().AsQueryable();
             }
 
             return Set()
-                .Where(bl => bl.EtatTravaux == 0 || bl.EtatTravaux == 2 || (bl.EtatTravaux == 1 && bl.EtatLivraison != (EtatLivraison?)EtatLivraison.Termine));
+                .Where(bl => bl.EtatTravaux == 0 || bl.EtatTravaux == EtatTravaux.EnCours || (bl.EtatTravaux == EtatTravaux.PasCommence && bl.EtatLivraison != (EtatLivraison?)EtatLivraison.Termine));
         }
 
         public void UpdateLignes(IEnumerable<BordereauLivraisonLigne> bordereauLivraisonLignes)

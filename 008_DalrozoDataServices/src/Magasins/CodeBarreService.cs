@@ -102,7 +102,7 @@ namespace Dalrozo.Data.Services.Magasins
                 {
                     // A storekeeper without a Numero is treated as unknown here, because Numero is
                     // what gets recorded on the scan.
-                    magasinier = Set<Tiers>().Where(t => t.Numero != null && t.Id.Equals(operation.MagasinierId) && t.Type == eTypeTiers.Personne).FirstOrDefault();
+                    magasinier = Set<Tiers>().Where(t => t.Numero != null && t.Id.Equals(operation.MagasinierId) && t.Type == TypeTiers.Agent).FirstOrDefault();
                     if (magasinier != null)
                         magasiniers.Add(magasinier);
                     else if (throwExceptions)
@@ -110,7 +110,7 @@ namespace Dalrozo.Data.Services.Magasins
                         // Second lookup only picks the error message: the person exists but has no
                         // number, or does not exist at all. Without throwExceptions the scan is
                         // kept with a "not found" name instead.
-                        magasinier = Set<Tiers>().Where(t => t.Id.Equals(operation.MagasinierId) && t.Type == eTypeTiers.Personne).FirstOrDefault();
+                        magasinier = Set<Tiers>().Where(t => t.Id.Equals(operation.MagasinierId) && t.Type == TypeTiers.Agent).FirstOrDefault();
                         if (magasinier != null)
                             throw new Exception(Strings.LeMatriculeDoitEtreRenseigne);
                         throw new Exception(Strings.MagasinierInconnu);
@@ -147,7 +147,7 @@ namespace Dalrozo.Data.Services.Magasins
                     article = Set<ArticleFabriquant>()
                         .Include(i => i.Article)
                         .Where(artF => artF.Article != null && 
-                                artF.Article.ArticleModele.TypeArticle == eTypeArticle.Standard && 
+                                artF.Article.ArticleModele.TypeArticle == TypeArticle.Fourniture && 
                                 !artF.Article.ArticleModele.HorsStock &&
                                 artF.ReferenceFabriquant.ToLower().Equals(operation.Art.ToLower()))
                         .Select(artF => artF.Article)
@@ -160,7 +160,7 @@ namespace Dalrozo.Data.Services.Magasins
                 else
                 {
                     // Lorsque l'id article n'est pas renseigné on recherche l'article par son numéro
-                    article = Set<Article>().Where(art => art.ArticleModele.TypeArticle == eTypeArticle.Standard && !art.ArticleModele.HorsStock && art.Numero.ToLower().Equals(operation.Art.ToLower())).FirstOrDefault();
+                    article = Set<Article>().Where(art => art.ArticleModele.TypeArticle == TypeArticle.Fourniture && !art.ArticleModele.HorsStock && art.Numero.ToLower().Equals(operation.Art.ToLower())).FirstOrDefault();
                 }
                 
                 if (article == null)

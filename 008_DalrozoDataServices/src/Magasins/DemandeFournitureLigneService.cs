@@ -8,6 +8,7 @@ using Dalrozo.Data.Models.Magasins;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Expressions;
 
 #endregion
 
@@ -54,14 +55,93 @@ namespace Dalrozo.Data.Services.Magasins
             return Set<DemandeFournitureLigne>().AsNoTracking().Where(dfol => DFOIds.Contains(dfol.DemandeFournitureId));
         }
 
+        /// <summary>
+        /// Preparation lines of the stock (articles that are not clothing, tools or equipment).
+        /// </summary>
         public IQueryable<DemandeFournitureLigneCB> GetDemandeFournitureLigneStockCB(IEnumerable<int> magasinIds, int? magasinierId = null)
         {
-            throw new NotImplementedException();
+            return GetDemandeFournitureLigneCB(magasinIds, magasinierId,
+                dfol => dfol.Article.ArticleModele.NatureArticle != NatureArticle.Habillement
+                        && dfol.Article.ArticleModele.NatureArticle != NatureArticle.Outillage
+                        && dfol.Article.ArticleModele.NatureArticle != NatureArticle.Materiel);
         }
 
+        /// <summary>
+        /// Preparation lines of clothing, tools and equipment (HOM) articles, for requests made
+        /// from 2021 on.
+        /// </summary>
         public IQueryable<DemandeFournitureLigneCB> GetDemandeFournitureLigneHOMCB(IEnumerable<int> magasinIds, int? magasinierId = null)
         {
-            throw new NotImplementedException();
+            var dateDebut = new DateTime(2021, 1, 1);
+
+            return GetDemandeFournitureLigneCB(magasinIds, magasinierId,
+                dfol => dfol.DemandeFourniture.DateDemande >= dateDebut
+                        && (dfol.Article.ArticleModele.NatureArticle == NatureArticle.Habillement
+                            || dfol.Article.ArticleModele.NatureArticle == NatureArticle.Outillage
+                            || dfol.Article.ArticleModele.NatureArticle == NatureArticle.Materiel));
+        }
+
+        /// <summary>
+        /// Lines still to prepare in the given stores (reserving store), one row per line: the
+        /// request is accepted (or accepted with a stock shortage) and not fully delivered, the line
+        /// has an article, and Qte is what is left to serve, accepted less net issued and
+        /// delivered (lines with nothing left are dropped). With a storekeeper id, only requests
+        /// assigned to that storekeeper or to none are kept. A line already placed on a delivery
+        /// slip carries its latest slip line and parcel number. The rows are built in memory.
+        /// </summary>
+        private IQueryable<DemandeFournitureLigneCB> GetDemandeFournitureLigneCB(IEnumerable<int> magasinIds, int? magasinierId, Expression<Func<DemandeFournitureLigne, bool>> filtreArticle)
+        {
+            var ids = magasinIds.ToList();
+
+            var lignes = Set<DemandeFournitureLigne>().AsNoTracking()
+                .Where(dfol => dfol.ArticleId != null
+                               && dfol.MagasinReservationId != null
+                               && ids.Contains(dfol.MagasinReservationId.Value)
+                               && (dfol.DemandeFourniture.EtatDemande == EtatDemande.Acceptee || dfol.DemandeFourniture.EtatDemande == EtatDemande.EnRupture)
+                               && dfol.DemandeFourniture.EtatLivraison != EtatLivraison.LivreTotalement
+                               && (magasinierId == null || dfol.DemandeFourniture.MagasinierId == null || dfol.DemandeFourniture.MagasinierId == magasinierId))
+                .Where(filtreArticle)
+                .Select(dfol => new DemandeFournitureLigneCB
+                {
+                    Id = dfol.Id,
+                    DemandeFournitureId = dfol.DemandeFournitureId,
+                    NumeroDFO = dfol.DemandeFourniture.Numero,
+                    NumeroArticle = dfol.Article.Numero,
+                    ArticleId = dfol.ArticleId.Value,
+                    Qte = dfol.QteAccepte
+                          - (dfol.BonDeSortieArticles.Sum(bsa => (decimal?)(bsa.QteSortie - bsa.QteReintegree)) ?? 0)
+                          - (dfol.LivraisonLignes.Sum(ll => (decimal?)ll.QteLivree) ?? 0),
+                    MagasinId = dfol.MagasinReservationId.Value,
+                    MagasinNumero = dfol.MagasinReservation.Number,
+                    ArticleMagasinId = dfol.ArticleMagasinId,
+                    MagasinierId = dfol.DemandeFourniture.MagasinierId
+                })
+                .ToList()
+                .Where(cb => cb.Qte > 0)
+                .ToList();
+
+            if (lignes.Count == 0)
+                return lignes.AsQueryable();
+
+            // Slip lines are read for the kept lines only; the latest one of a line wins.
+            var ligneIds = lignes.Select(cb => cb.Id).ToList();
+            var bordereauLignes = Set<BordereauLivLigneDeDemande>().AsNoTracking()
+                .Where(blld => ligneIds.Contains(blld.DemandeFournitureLigneId))
+                .Select(blld => new { blld.Id, blld.DemandeFournitureLigneId, blld.NumeroColis })
+                .ToList()
+                .GroupBy(blld => blld.DemandeFournitureLigneId)
+                .ToDictionary(g => g.Key, g => g.OrderByDescending(blld => blld.Id).First());
+
+            foreach (var cb in lignes)
+            {
+                if (bordereauLignes.TryGetValue(cb.Id, out var blld))
+                {
+                    cb.BordereauLivLigneDeDemandeId = blld.Id;
+                    cb.NumeroColis = blld.NumeroColis;
+                }
+            }
+
+            return lignes.AsQueryable();
         }
 
         /// <summary>

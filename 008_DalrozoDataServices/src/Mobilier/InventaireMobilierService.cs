@@ -1,4 +1,5 @@
 using System.Linq;
+using Dalrozo.Data.Models.Magasins;
 using Dalrozo.Data.Models.Mobilier;
 using Dalrozo.Data.Models.Patrimoine;
 

@@ -127,7 +127,7 @@ namespace Dalrozo.Data.Services.ParcAuto
                 // AsNoTracking keeps the looked-up role row out of the context being saved.
                 BonsRoleTiers bonRoleTiers = BonsRoleTiersService.Queries()
                     .AsNoTracking()
-                    .FirstOrDefault(brt => brt.PatrimoineId != null && brt.PatrimoineId == orv.VehiculeId && brt.RoleId == roleid);
+                    .FirstOrDefault(brt => brt.PatrimoineId != null && brt.PatrimoineId == orv.VehiculeId && brt.RoleId == (RoleId)roleid);
                 if (bonRoleTiers != null)
                 {
                     int? tid = bonRoleTiers.TiersId;
@@ -218,10 +218,11 @@ namespace Dalrozo.Data.Services.ParcAuto
             {
                 query.SelectMany(or => or.Vehicules).SelectMany(ipa => ipa.Controles).Include(or => or.Controle.ModeleControle.PointsAVerifier).Load();
             }
-            // Characteristics of tiers, fuel-card holders, drivers and requesters are loaded into
-            // the context with their category and model. This lets the agent characteristics
-            // included below resolve without further lazy queries.
-            this.Set<Caracteristique>().Where(c => c.CategorieCaracteristique.TypeTiers == enTypeTiers.TIERS || c.CategorieCaracteristique.TypeTiers == enTypeTiers.TITULAIRE_CARTE_CARBURANT || c.CategorieCaracteristique.TypeAutre == enTypeAutre.Chauffeur || c.CategorieCaracteristique.TypeAutre == enTypeAutre.Demandeur).Include(c => c.CategorieCaracteristique).Include(c => c.ModeleCaracteristique).Load();
+            // Characteristics of agent categories (drivers, fuel-card holders) and service
+            // categories (requesters) are loaded into the context with their category and model,
+            // as for work orders. This lets the agent characteristics included below resolve
+            // without further lazy queries.
+            this.Set<Caracteristique>().Where(c => c.CategorieCaracteristique.TypeTiers == TypeTiers.Agent || c.CategorieCaracteristique.TypeTiers == TypeTiers.Service).Include(c => c.CategorieCaracteristique).Include(c => c.ModeleCaracteristique).Load();
 
             if (!Context.IsOracle() || Context.IsOracle12())
             {

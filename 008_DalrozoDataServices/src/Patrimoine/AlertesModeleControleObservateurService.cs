@@ -698,7 +698,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                                         !(ac.DateProchainControle != c.DateProchainControle &&
                                         ac.CompteurProchainControle != c.CompteurProchainControle) &&
                                         ac.DateNotification.Date != today)
-                                    .IsNull())
+                                    == null)
                                     {
                                         ajouter = true;
                                     }
@@ -747,7 +747,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                                     if (ajouter && controlesNotifies.FirstOrDefault(ac => ac.Id == 0 &&
                                         ac.TiersId == agent.Id &&
                                         ac.ControleId == c.Id)
-                                    .IsNull())
+                                    == null)
                                     {
                                         #region Créer un log de contrôle
 
@@ -946,7 +946,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                                                 !(ac.DateProchainControle != c.DateProchainControle &&
                                                 ac.CompteurProchainControle != c.CompteurProchainControle) &&
                                                 ac.DateNotification.Date != today.Date)
-                                            .IsNull())
+                                            == null)
                                             {
                                                 ajouter = true;
                                             }
@@ -982,7 +982,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                                             if (ajouter && controlesNotifies.FirstOrDefault(ac => ac.Id == 0 &&
                                                 ac.TiersId == tiersRole.Tiers.Id &&
                                                 ac.ControleId == c.Id)
-                                               .IsNull())
+                                               == null)
                                             {
                                                 #region Créer un log de contrôle
 

@@ -46,7 +46,7 @@ namespace Dalrozo.Data.Services.Patrimoine
             return Set<EquipementValeurCaracteristique>().Where(c => c.Caracteristique.Actif).Include(evc => evc.EquipementValeurCaracteristiqueListes).Include(evc => evc.EquipementReleveCaracteristiques).Where(evc => evc.PatrimoineId == patrimoineId).AsNoTracking();
         }
 
-        public override IQueryable<EquipementValeurCaracteristique> Queries(DateTime? upsizeTs)
+        public override IQueryable<EquipementValeurCaracteristique> Queries(DateTime? upsizeTs = null)
         {
             return base.Queries(upsizeTs).Include(evc => evc.EquipementValeurCaracteristiqueListes).Include(evc=>evc.EquipementReleveCaracteristiques);
         }
@@ -219,16 +219,16 @@ namespace Dalrozo.Data.Services.Patrimoine
                   /* clé primaire */  pat => pat.Id,
                    evc => evc.PatrimoineId,
                    (pa, evc) => new { pa, evc })
-                 .Where(h => (h.pa is Batiment &&  h.pa.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 107 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
-                || (h.pa is EspaceVert && h.pa.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 203 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
-                || (h.pa is Voirie && h.pa.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 304 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
+                 .Where(h => (h.pa is Models.Patrimoine.Batiment &&  h.pa.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 107 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
+                || (h.pa is Models.Patrimoine.EspaceVert && h.pa.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 203 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
+                || (h.pa is Models.Patrimoine.Voirie && h.pa.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 304 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
                 ).Select(h => h.evc);
 
                 if (includeDefaultValues.HasValue && includeDefaultValues.Value)
                 {
-                    PatrimoineEquipement patrimoine = Set<PatrimoineEquipement>().FirstOrDefault(x => (x is Batiment && x.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 107 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
-                || (x is EspaceVert && x.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 203 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
-                || (x is Voirie && x.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 304 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null));
+                    PatrimoineEquipement patrimoine = Set<PatrimoineEquipement>().FirstOrDefault(x => (x is Models.Patrimoine.Batiment && x.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 107 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
+                || (x is Models.Patrimoine.EspaceVert && x.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 203 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
+                || (x is Models.Patrimoine.Voirie && x.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 304 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null));
                     if (patrimoine != null)
                     {
                         // This is the same default fill, for the first patrimoine whose SIG code
@@ -295,7 +295,7 @@ namespace Dalrozo.Data.Services.Patrimoine
             #region données à exporter
             // Only Batiment, EspaceVert and Voirie rows that have a CodeTypeEquipement are
             // exported. Each criterion given narrows the set further.
-            IQueryable<PatrimoineEquipement> patrimoines = Set<PatrimoineEquipement>().Where(x => (x is Batiment || x is EspaceVert || x is Voirie) && x.CodeTypeEquipement != null).AsNoTracking();
+            IQueryable<PatrimoineEquipement> patrimoines = Set<PatrimoineEquipement>().Where(x => (x is Models.Patrimoine.Batiment || x is Models.Patrimoine.EspaceVert || x is Models.Patrimoine.Voirie) && x.CodeTypeEquipement != null).AsNoTracking();
 
             #region les patrimoines
             if (patrimoineId.HasValue)
@@ -315,9 +315,9 @@ namespace Dalrozo.Data.Services.Patrimoine
 
             if (!string.IsNullOrEmpty(codeSIG))
             {
-                patrimoines = patrimoines.Where(x => (x is Batiment && x.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 107 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
-                || (x is EspaceVert && x.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 203 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
-                || (x is Voirie && x.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 304 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null));
+                patrimoines = patrimoines.Where(x => (x is Models.Patrimoine.Batiment && x.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 107 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
+                || (x is Models.Patrimoine.EspaceVert && x.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 203 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
+                || (x is Models.Patrimoine.Voirie && x.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 304 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null));
             }
             #endregion
             #endregion

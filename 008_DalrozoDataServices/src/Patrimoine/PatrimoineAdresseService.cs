@@ -46,9 +46,9 @@ namespace Dalrozo.Data.Services.Patrimoine
                 // Each asset type is matched only on its own mapping characteristic, so a code
                 // stored under another characteristic never matches.
                 patrimAdresses = patrimAdresses.Where(pad =>
-                   (pad.Patrimoine is Batiment && ((Batiment)pad.Patrimoine).Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == (int)CaracteristiqueEnum.CODE_BATIMENT_SIG && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
-                      || (pad.Patrimoine is EspaceVert && ((EspaceVert)pad.Patrimoine).Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == (int)CaracteristiqueEnum.CODE_ESPACE_VERT && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
-                      || (pad.Patrimoine is Voirie && ((Voirie)pad.Patrimoine).Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == (int)CaracteristiqueEnum.CODE_VOIRIE_SIG && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
+                   (pad.Patrimoine is Models.Patrimoine.Batiment && ((Models.Patrimoine.Batiment)pad.Patrimoine).Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == (int)Models.Commun.CaracteristiqueEnum.CODE_BATIMENT_SIG && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
+                      || (pad.Patrimoine is Models.Patrimoine.EspaceVert && ((Models.Patrimoine.EspaceVert)pad.Patrimoine).Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == (int)Models.Commun.CaracteristiqueEnum.CODE_ESPACE_VERT && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
+                      || (pad.Patrimoine is Models.Patrimoine.Voirie && ((Models.Patrimoine.Voirie)pad.Patrimoine).Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == (int)Models.Commun.CaracteristiqueEnum.CODE_VOIRIE_SIG && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
                 );
             }
 

@@ -43,17 +43,17 @@ namespace Dalrozo.Data.Services.Patrimoine
                 // Each asset kind keeps its GIS code under a different characteristic id (107
                 // building, 203 green space, 304 road); any other asset type never matches a
                 // non-empty code.
-                query = query.Where(pc => pc.Patrimoine is Batiment &&
+                query = query.Where(pc => pc.Patrimoine is Models.Patrimoine.Batiment &&
                                           (pc.Patrimoine as PatrimoineEquipement).Caracteristiques.FirstOrDefault(pct =>
                                               pct.CaracteristiqueId == 107 &&
                                               !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null
                 
-                                          || pc.Patrimoine is EspaceVert &&
+                                          || pc.Patrimoine is Models.Patrimoine.EspaceVert &&
                                           (pc.Patrimoine as PatrimoineEquipement).Caracteristiques.FirstOrDefault(pct =>
                                               pct.CaracteristiqueId == 203 &&
                                               !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null
 
-                                              || pc.Patrimoine is Voirie &&
+                                              || pc.Patrimoine is Models.Patrimoine.Voirie &&
                                               (pc.Patrimoine as PatrimoineEquipement).Caracteristiques.FirstOrDefault(pct =>
                                                   pct.CaracteristiqueId == 304 &&
                                                   !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null            

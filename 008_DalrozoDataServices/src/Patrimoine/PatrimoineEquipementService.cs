@@ -34,7 +34,7 @@ namespace Dalrozo.Data.Services.Patrimoine
             // The first join runs in memory, so listEqtIds enumerates the whole subtype set from
             // the database. Ids of other subtypes or unknown ids drop out through this inner join.
             var batiments = from eqtId in listEqtIds
-                            join eqts in this.Set<PatrimoineEquipement>().Where(x => x is Batiment).AsNoTracking() on eqtId equals eqts.Id
+                            join eqts in this.Set<PatrimoineEquipement>().Where(x => x is Models.Patrimoine.Batiment).AsNoTracking() on eqtId equals eqts.Id
                             join latitude in latitudeBatiment on eqtId equals latitude.PatrimoineId
                             into lats
                             from latitude in lats.DefaultIfEmpty()
@@ -53,7 +53,7 @@ namespace Dalrozo.Data.Services.Patrimoine
             var latitudeEspaceVert = listEQVC.Where(x => x.CaracteristiqueId == 207);
             var longitudeEspaceVert = listEQVC.Where(x => x.CaracteristiqueId == 208);
             var espaceVerts = from eqtId in listEqtIds
-                              join eqts in this.Set<PatrimoineEquipement>().Where(x => x is EspaceVert).AsNoTracking() on eqtId equals eqts.Id
+                              join eqts in this.Set<PatrimoineEquipement>().Where(x => x is Models.Patrimoine.EspaceVert).AsNoTracking() on eqtId equals eqts.Id
                               join latitude in latitudeEspaceVert on eqtId equals latitude.PatrimoineId
                               into lats
                               from latitude in lats.DefaultIfEmpty()
@@ -72,7 +72,7 @@ namespace Dalrozo.Data.Services.Patrimoine
             var latitudeVoirie = listEQVC.Where(x => x.CaracteristiqueId == 308);
             var longitudeVoirie = listEQVC.Where(x => x.CaracteristiqueId == 309);
             var voiries = from eqtId in listEqtIds
-                          join eqts in this.Set<PatrimoineEquipement>().Where(x => x is Voirie).AsNoTracking() on eqtId equals eqts.Id
+                          join eqts in this.Set<PatrimoineEquipement>().Where(x => x is Models.Patrimoine.Voirie).AsNoTracking() on eqtId equals eqts.Id
                           join latitude in latitudeVoirie on eqtId equals latitude.PatrimoineId
                           into lats
                           from latitude in lats.DefaultIfEmpty()

@@ -43,7 +43,7 @@ namespace Dalrozo.Data.Services.Patrimoine
 
             // Context initialization is switched off for these reads and restored in finally, so
             // it is turned back on even if a query throws.
-            Dalrozo.Data.Context.Initialize(false);
+            Context.Initialize(false);
 
             try
             {
@@ -57,19 +57,19 @@ namespace Dalrozo.Data.Services.Patrimoine
                 // value other than these three filters out every row.
                 if (_typePatrimoineId != null)
                     result = result.Where(pe =>
-                        ((TypePatrimoine)_typePatrimoineId == TypePatrimoine.Batiment && pe is Batiment) ||
-                        ((TypePatrimoine)_typePatrimoineId == TypePatrimoine.EspaceVert && pe is EspaceVert) ||
-                        ((TypePatrimoine)_typePatrimoineId == TypePatrimoine.Voirie && pe is Voirie));
+                        ((TypePatrimoine)_typePatrimoineId == TypePatrimoine.Batiment && pe is Models.Patrimoine.Batiment) ||
+                        ((TypePatrimoine)_typePatrimoineId == TypePatrimoine.EspaceVert && pe is Models.Patrimoine.EspaceVert) ||
+                        ((TypePatrimoine)_typePatrimoineId == TypePatrimoine.Voirie && pe is Models.Patrimoine.Voirie));
 
                 // The characteristic that holds the mapping code depends on the entity type: 107,
                 // 203 or 304. The match ignores case.
                 if (!string.IsNullOrEmpty(_codeSIG))
                     result = result.Where(pe =>
-                        (pe is Batiment &&
+                        (pe is Models.Patrimoine.Batiment &&
                             pe.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == 107 && pc.ValeurTexte.ToUpper() == _codeSIG.ToUpper()) != null) ||
-                        (pe is EspaceVert &&
+                        (pe is Models.Patrimoine.EspaceVert &&
                             pe.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == 203 && pc.ValeurTexte.ToUpper() == _codeSIG.ToUpper()) != null) ||
-                        (pe is Voirie &&
+                        (pe is Models.Patrimoine.Voirie &&
                             pe.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == 304 && pc.ValeurTexte.ToUpper() == _codeSIG.ToUpper()) != null));
 
 
@@ -133,20 +133,20 @@ namespace Dalrozo.Data.Services.Patrimoine
             }
             finally
             {
-                Dalrozo.Data.Context.Initialize(true);
+                Context.Initialize(true);
             }
         }
 
         public IQueryable<ElementDeclaratifPatrimoine> GetPatrimoineElementsDeclaratifsActifs()
         {
-            Dalrozo.Data.Context.Initialize(false);
+            Context.Initialize(false);
             // ToList runs here, between the two Initialize calls; unlike the method above, an
             // exception leaves initialization switched off.
             IQueryable<ElementDeclaratifPatrimoine> result = this.Set<ElementDeclaratifPatrimoine>().AsNoTracking().Where(ed => ed.Archivage == false)
                 .Include(ed => ed.Affectations)
                 .Include(e => e.BonsRoleTiers)
                 .ToList().AsQueryable();
-            Dalrozo.Data.Context.Initialize(true);
+            Context.Initialize(true);
 
             return result;
         }
@@ -163,7 +163,7 @@ namespace Dalrozo.Data.Services.Patrimoine
 
         public ElementDeclaratifPatrimoine GetPatrimoineElementDeclaratifById(int id)
         {
-            Dalrozo.Data.Context.Initialize(false);
+            Context.Initialize(false);
             // The archive filter applies, so an archived id returns null, just as an unknown id
             // does.
             ElementDeclaratifPatrimoine result = this.Set<ElementDeclaratifPatrimoine>().AsNoTracking()
@@ -172,7 +172,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                 .Include(e => e.BonsRoleTiers)
                 .Where(el => el.Id == id)
                 .FirstOrDefault();
-            Dalrozo.Data.Context.Initialize(true);
+            Context.Initialize(true);
 
             return result;
         }

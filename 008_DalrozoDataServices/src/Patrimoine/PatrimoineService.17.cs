@@ -44,9 +44,9 @@ namespace Dalrozo.Data.Services.Patrimoine
                 // characteristic id. A parent that is not a Batiment, EspaceVert or Voirie can
                 // never match. The comparison ignores case.
                 pes = pes.Where(pe => pe.Affectations.FirstOrDefault(paf => paf.EquipementParentId != null && paf.EquipementParent != null && paf.DateDebut <= DateTime.Now && (paf.DateFin == null || paf.DateFin >= DateTime.Now) &&
-                    (((paf.EquipementParent is Batiment) && (paf.EquipementParent as PatrimoineEquipement).Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == 107 && pc.ValeurTexte.ToUpper() == codeSIGPere.ToUpper()) != null)
-                    || ((paf.EquipementParent is EspaceVert) && (paf.EquipementParent as PatrimoineEquipement).Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == 203 && pc.ValeurTexte.ToUpper() == codeSIGPere.ToUpper()) != null)
-                    || ((paf.EquipementParent is Voirie) && (paf.EquipementParent as PatrimoineEquipement).Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == 304 && pc.ValeurTexte.ToUpper() == codeSIGPere.ToUpper()) != null)
+                    (((paf.EquipementParent is Models.Patrimoine.Batiment) && (paf.EquipementParent as PatrimoineEquipement).Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == 107 && pc.ValeurTexte.ToUpper() == codeSIGPere.ToUpper()) != null)
+                    || ((paf.EquipementParent is Models.Patrimoine.EspaceVert) && (paf.EquipementParent as PatrimoineEquipement).Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == 203 && pc.ValeurTexte.ToUpper() == codeSIGPere.ToUpper()) != null)
+                    || ((paf.EquipementParent is Models.Patrimoine.Voirie) && (paf.EquipementParent as PatrimoineEquipement).Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == 304 && pc.ValeurTexte.ToUpper() == codeSIGPere.ToUpper()) != null)
                     )) != null);
 
             }

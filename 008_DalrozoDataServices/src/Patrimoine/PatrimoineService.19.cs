@@ -156,7 +156,7 @@ namespace Dalrozo.Data.Services.Patrimoine
             ProcessPatrimoines(patrimoines, bonsRoleTiers, utilisateurAffectations, utilisateurAffectationsTypePatrimoine, utilisateurAffectationsNaturePatrimoine);
 
             // Recherche des patrimoines à afficher (dépend du niveau)
-            var elems = GetAffectationsCourantesFromPatrimoines(patrimoines).ToList();
+            var elems = GetAffectationsCourantesFromPatrimoines(patrimoines).ToList<dynamic>();
             // pafIds holds the ids of the items returned by
             // GetAffectationsCourantesFromPatrimoines. The final result uses these ids to filter
             // everything except articles.

@@ -27,7 +27,7 @@ namespace Dalrozo.Data.Services.Patrimoine
             {
                 // Models and articles skip every permission filter and keep their incoming flags,
                 // but still get their display text.
-                if ((p.TypePatrimoine != TypePatrimoine.Modele) && !(p is PatModels.HOM.PatrimoineArticle))
+                if ((p.TypePatrimoine != TypePatrimoine.Modele) && !(p is Models.HOM.PatrimoineArticle))
                 {
                     // The first assignment row for the asset, or null when it has none. Null
                     // drives the "no community" branches in SetPermissions.
@@ -165,7 +165,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                 {
                     Id = a.pa.Id,
                     Text = a.pa.Text,
-                    CollPere = a.paf.Any() ? (int?)a.paf.FirstOrDefault().CollectiviteId : null,
+                    CollPere = a.paf.Any() ? a.paf.FirstOrDefault().TiersId : null,
                     Code = $"{(a.paf.Any() ? a.paf.FirstOrDefault().CodeComplet : ".")}{a.pa.Id}."
                 })
                 .ToArray();
@@ -186,7 +186,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                 (pa, paf) => new
                 {
                     Id = pa.Id,
-                    Affectation = paf,
+                    AffectationCourante = paf,
                     Affiche = pa.Affiche,
                     Autorise = pa.Autorise,
                     Chemin = paf != null ? paf.CodeComplet : "." + pa.Id.ToString() + ".",

@@ -60,7 +60,7 @@ namespace Dalrozo.Data.Services.Patrimoine
             {
                 // Set.Add returns the same instance it tracks, so every property assigned below is
                 // inserted by the first SaveChanges.
-                Batiment newBatiment = Set<Batiment>().Add(new Batiment());
+                Models.Patrimoine.Batiment newBatiment = Set<Models.Patrimoine.Batiment>().Add(new Models.Patrimoine.Batiment());
                 newBatiment.NumeroPatrimoine1 = numeroPatrimoine;
                 newBatiment.Affiche = true;
                 newBatiment.Archivage = false;
@@ -164,7 +164,7 @@ namespace Dalrozo.Data.Services.Patrimoine
             }
             else if (typePatrimoine == TypePatrimoine.EspaceVert)
             {
-                EspaceVert newEspaceVert = Set<EspaceVert>().Add(new EspaceVert());
+                Models.Patrimoine.EspaceVert newEspaceVert = Set<Models.Patrimoine.EspaceVert>().Add(new Models.Patrimoine.EspaceVert());
                 newEspaceVert.NumeroPatrimoine1 = numeroPatrimoine;
                 newEspaceVert.Affiche = true;
                 newEspaceVert.Archivage = false;
@@ -250,7 +250,7 @@ namespace Dalrozo.Data.Services.Patrimoine
             }
             else if (typePatrimoine == TypePatrimoine.Voirie)
             {
-                Voirie newVoirie = Set<Voirie>().Add(new Voirie());
+                Models.Patrimoine.Voirie newVoirie = Set<Models.Patrimoine.Voirie>().Add(new Models.Patrimoine.Voirie());
                 newVoirie.NumeroPatrimoine1 = numeroPatrimoine;
                 newVoirie.Affiche = true;
                 newVoirie.Archivage = false;

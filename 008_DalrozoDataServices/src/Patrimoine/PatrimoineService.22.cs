@@ -385,7 +385,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                     #region EspaceVert
                     // The green space follows the same steps as the building. Its map code,
                     // coordinate, link and date characteristics use their own ids.
-                    var espaceVert = this.Set<EspaceVert>().Add(new EspaceVert());
+                    var espaceVert = this.Set<Models.Patrimoine.EspaceVert>().Add(new Models.Patrimoine.EspaceVert());
                     espaceVert.NumeroPatrimoine1 = codeSig;
                     espaceVert.Affiche = true;
                     espaceVert.Archivage = false;
@@ -633,7 +633,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                     #region Voirie
                     // A road follows the same steps. It uses the road characteristic ids and
                     // creates two addresses instead of one.
-                    var Voirie = this.Set<Voirie>().Add(new Voirie());
+                    var Voirie = this.Set<Models.Patrimoine.Voirie>().Add(new Models.Patrimoine.Voirie());
                     Voirie.NumeroPatrimoine1 = codeSig;
                     Voirie.Affiche = true;
                     Voirie.Archivage = false;

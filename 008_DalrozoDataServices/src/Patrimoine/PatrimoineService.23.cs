@@ -28,7 +28,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                     // The latitude goes into the characteristic whose name ends in _X and the
                     // longitude into the one ending in _Y. Keep this pairing when adding a type,
                     // or the two values end up swapped.
-                    var caracLatitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(Commun.Caracteristique.POTEAUX_DCLA_SHAPE_X)));
+                    var caracLatitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(CaracteristiqueEnum.POTEAUX_DCLA_SHAPE_X)));
                     // Create-or-update: a missing value is added to the collection, and an
                     // existing one is overwritten in place, so each id keeps a single stored value
                     // per asset.
@@ -36,7 +36,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                     {
                         // DateReleve is only set when the value is created; updating an existing
                         // value leaves its original date unchanged.
-                        caracLatitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(Commun.Caracteristique.POTEAUX_DCLA_SHAPE_X)), DateReleve = DateTime.Now, ValeurNumerique = latitude };
+                        caracLatitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(CaracteristiqueEnum.POTEAUX_DCLA_SHAPE_X)), DateReleve = DateTime.Now, ValeurNumerique = latitude };
                         patrimoineEquipement.Caracteristiques.Add(caracLatitude);
                     }
                     else
@@ -45,10 +45,10 @@ namespace Dalrozo.Data.Services.Patrimoine
                         // DateReleve.
                         caracLatitude.ValeurNumerique = latitude;
                     }
-                    var caracLongitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(Commun.Caracteristique.POTEAUX_DCLA_SHAPE_Y)));
+                    var caracLongitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(CaracteristiqueEnum.POTEAUX_DCLA_SHAPE_Y)));
                     if (caracLongitude == null)
                     {
-                        caracLongitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(Commun.Caracteristique.POTEAUX_DCLA_SHAPE_Y)), DateReleve = DateTime.Now, ValeurNumerique = longitude };
+                        caracLongitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(CaracteristiqueEnum.POTEAUX_DCLA_SHAPE_Y)), DateReleve = DateTime.Now, ValeurNumerique = longitude };
                         patrimoineEquipement.Caracteristiques.Add(caracLongitude);
                     }
                     else
@@ -58,20 +58,20 @@ namespace Dalrozo.Data.Services.Patrimoine
                 }
                 else if (patrimoineEquipement.TypePatrimoine == TypePatrimoine.COFFRET)
                 {
-                    var caracLatitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(Commun.Caracteristique.COFFRETS_BT_DCLA_SHAPE_X)));
+                    var caracLatitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(CaracteristiqueEnum.COFFRETS_BT_DCLA_SHAPE_X)));
                     if (caracLatitude == null)
                     {
-                        caracLatitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(Commun.Caracteristique.COFFRETS_BT_DCLA_SHAPE_X)), DateReleve = DateTime.Now, ValeurNumerique = latitude };
+                        caracLatitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(CaracteristiqueEnum.COFFRETS_BT_DCLA_SHAPE_X)), DateReleve = DateTime.Now, ValeurNumerique = latitude };
                         patrimoineEquipement.Caracteristiques.Add(caracLatitude);
                     }
                     else
                     {
                         caracLatitude.ValeurNumerique = latitude;
                     }
-                    var caracLongitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(Commun.Caracteristique.COFFRETS_BT_DCLA_SHAPE_Y)));
+                    var caracLongitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(CaracteristiqueEnum.COFFRETS_BT_DCLA_SHAPE_Y)));
                     if (caracLongitude == null)
                     {
-                        caracLongitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(Commun.Caracteristique.COFFRETS_BT_DCLA_SHAPE_Y)), DateReleve = DateTime.Now, ValeurNumerique = longitude };
+                        caracLongitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(CaracteristiqueEnum.COFFRETS_BT_DCLA_SHAPE_Y)), DateReleve = DateTime.Now, ValeurNumerique = longitude };
                         patrimoineEquipement.Caracteristiques.Add(caracLongitude);
                     }
                     else
@@ -81,20 +81,20 @@ namespace Dalrozo.Data.Services.Patrimoine
                 }
                 else if (patrimoineEquipement.TypePatrimoine == TypePatrimoine.LUMINAIRE)
                 {
-                    var caracLatitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(Commun.Caracteristique.LUMINAIRES_PUBLICS_COORDONNEE_X)));
+                    var caracLatitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(CaracteristiqueEnum.LUMINAIRES_PUBLICS_COORDONNEE_X)));
                     if (caracLatitude == null)
                     {
-                        caracLatitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(Commun.Caracteristique.LUMINAIRES_PUBLICS_COORDONNEE_X)), DateReleve = DateTime.Now, ValeurNumerique = latitude };
+                        caracLatitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(CaracteristiqueEnum.LUMINAIRES_PUBLICS_COORDONNEE_X)), DateReleve = DateTime.Now, ValeurNumerique = latitude };
                         patrimoineEquipement.Caracteristiques.Add(caracLatitude);
                     }
                     else
                     {
                         caracLatitude.ValeurNumerique = latitude;
                     }
-                    var caracLongitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(Commun.Caracteristique.LUMINAIRES_PUBLICS_COORDONNEE_Y)));
+                    var caracLongitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(CaracteristiqueEnum.LUMINAIRES_PUBLICS_COORDONNEE_Y)));
                     if (caracLongitude == null)
                     {
-                        caracLongitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(Commun.Caracteristique.LUMINAIRES_PUBLICS_COORDONNEE_Y)), DateReleve = DateTime.Now, ValeurNumerique = longitude };
+                        caracLongitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(CaracteristiqueEnum.LUMINAIRES_PUBLICS_COORDONNEE_Y)), DateReleve = DateTime.Now, ValeurNumerique = longitude };
                         patrimoineEquipement.Caracteristiques.Add(caracLongitude);
                     }
                     else
@@ -140,10 +140,10 @@ namespace Dalrozo.Data.Services.Patrimoine
                     // longitude and the pair can disagree until both are sent.
                     if (latitude.HasValue)
                     {
-                        var caracLatitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(Commun.Caracteristique.COFFRETS_BT_DCLA_SHAPE_X)));
+                        var caracLatitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(CaracteristiqueEnum.COFFRETS_BT_DCLA_SHAPE_X)));
                         if (caracLatitude == null)
                         {
-                            caracLatitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(Commun.Caracteristique.COFFRETS_BT_DCLA_SHAPE_X)), DateReleve = DateTime.Now, ValeurNumerique = latitude.Value };
+                            caracLatitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(CaracteristiqueEnum.COFFRETS_BT_DCLA_SHAPE_X)), DateReleve = DateTime.Now, ValeurNumerique = latitude.Value };
                             patrimoineEquipement.Caracteristiques.Add(caracLatitude);
                         }
                         else
@@ -153,11 +153,11 @@ namespace Dalrozo.Data.Services.Patrimoine
                     }
                     if (longitude.HasValue)
                     {
-                        var caracLongitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(Commun.Caracteristique.COFFRETS_BT_DCLA_SHAPE_Y)));
+                        var caracLongitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(CaracteristiqueEnum.COFFRETS_BT_DCLA_SHAPE_Y)));
 
                         if (caracLongitude == null)
                         {
-                            caracLongitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(Commun.Caracteristique.COFFRETS_BT_DCLA_SHAPE_Y)), DateReleve = DateTime.Now, ValeurNumerique = longitude.Value };
+                            caracLongitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(CaracteristiqueEnum.COFFRETS_BT_DCLA_SHAPE_Y)), DateReleve = DateTime.Now, ValeurNumerique = longitude.Value };
                             patrimoineEquipement.Caracteristiques.Add(caracLongitude);
                         }
                         else
@@ -170,13 +170,13 @@ namespace Dalrozo.Data.Services.Patrimoine
                     // an existing link stays as it is.
                     if (!string.IsNullOrEmpty(URLSig))
                     {
-                        var caracURLSig = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(Commun.Caracteristique.COFFRETS_BT_URL_IMAGE_SIG)));
+                        var caracURLSig = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(CaracteristiqueEnum.COFFRETS_BT_URL_IMAGE_SIG)));
 
                         if (caracURLSig == null)
                         {
                             // The URL goes into ValeurTexte, not ValeurNumerique, because it is
                             // text; the coordinates above use ValeurNumerique.
-                            caracURLSig = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(Commun.Caracteristique.COFFRETS_BT_URL_IMAGE_SIG)), DateReleve = DateTime.Now, ValeurTexte = URLSig };
+                            caracURLSig = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(CaracteristiqueEnum.COFFRETS_BT_URL_IMAGE_SIG)), DateReleve = DateTime.Now, ValeurTexte = URLSig };
                             patrimoineEquipement.Caracteristiques.Add(caracURLSig);
                         }
                         else
@@ -190,10 +190,10 @@ namespace Dalrozo.Data.Services.Patrimoine
                 {
                     if (latitude.HasValue)
                     {
-                        var caracLatitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(Commun.Caracteristique.POTEAUX_DCLA_SHAPE_X)));
+                        var caracLatitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(CaracteristiqueEnum.POTEAUX_DCLA_SHAPE_X)));
                         if (caracLatitude == null)
                         {
-                            caracLatitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(Commun.Caracteristique.POTEAUX_DCLA_SHAPE_X)), DateReleve = DateTime.Now, ValeurNumerique = latitude.Value };
+                            caracLatitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(CaracteristiqueEnum.POTEAUX_DCLA_SHAPE_X)), DateReleve = DateTime.Now, ValeurNumerique = latitude.Value };
                             patrimoineEquipement.Caracteristiques.Add(caracLatitude);
                         }
                         else
@@ -203,11 +203,11 @@ namespace Dalrozo.Data.Services.Patrimoine
                     }
                     if (longitude.HasValue)
                     {
-                        var caracLongitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(Commun.Caracteristique.POTEAUX_DCLA_SHAPE_Y)));
+                        var caracLongitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(CaracteristiqueEnum.POTEAUX_DCLA_SHAPE_Y)));
 
                         if (caracLongitude == null)
                         {
-                            caracLongitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(Commun.Caracteristique.POTEAUX_DCLA_SHAPE_Y)), DateReleve = DateTime.Now, ValeurNumerique = longitude.Value };
+                            caracLongitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(CaracteristiqueEnum.POTEAUX_DCLA_SHAPE_Y)), DateReleve = DateTime.Now, ValeurNumerique = longitude.Value };
                             patrimoineEquipement.Caracteristiques.Add(caracLongitude);
                         }
                         else
@@ -219,11 +219,11 @@ namespace Dalrozo.Data.Services.Patrimoine
                     {
                         // Each type has its own URL characteristic id; a new type needs its own id
                         // here as well.
-                        var caracURLSig = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(Commun.Caracteristique.POTEAUX_DCLA_URL_IMAGE_SIG)));
+                        var caracURLSig = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(CaracteristiqueEnum.POTEAUX_DCLA_URL_IMAGE_SIG)));
 
                         if (caracURLSig == null)
                         {
-                            caracURLSig = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(Commun.Caracteristique.POTEAUX_DCLA_URL_IMAGE_SIG)), DateReleve = DateTime.Now, ValeurTexte = URLSig };
+                            caracURLSig = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(CaracteristiqueEnum.POTEAUX_DCLA_URL_IMAGE_SIG)), DateReleve = DateTime.Now, ValeurTexte = URLSig };
                             patrimoineEquipement.Caracteristiques.Add(caracURLSig);
                         }
                         else
@@ -237,10 +237,10 @@ namespace Dalrozo.Data.Services.Patrimoine
                 {
                     if (latitude.HasValue)
                     {
-                        var caracLatitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(Commun.Caracteristique.LUMINAIRES_PUBLICS_COORDONNEE_X)));
+                        var caracLatitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(CaracteristiqueEnum.LUMINAIRES_PUBLICS_COORDONNEE_X)));
                         if (caracLatitude == null)
                         {
-                            caracLatitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(Commun.Caracteristique.LUMINAIRES_PUBLICS_COORDONNEE_X)), DateReleve = DateTime.Now, ValeurNumerique = latitude.Value };
+                            caracLatitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(CaracteristiqueEnum.LUMINAIRES_PUBLICS_COORDONNEE_X)), DateReleve = DateTime.Now, ValeurNumerique = latitude.Value };
                             patrimoineEquipement.Caracteristiques.Add(caracLatitude);
                         }
                         else
@@ -250,11 +250,11 @@ namespace Dalrozo.Data.Services.Patrimoine
                     }
                     if (longitude.HasValue)
                     {
-                        var caracLongitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(Commun.Caracteristique.LUMINAIRES_PUBLICS_COORDONNEE_Y)));
+                        var caracLongitude = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(CaracteristiqueEnum.LUMINAIRES_PUBLICS_COORDONNEE_Y)));
 
                         if (caracLongitude == null)
                         {
-                            caracLongitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(Commun.Caracteristique.LUMINAIRES_PUBLICS_COORDONNEE_Y)), DateReleve = DateTime.Now, ValeurNumerique = longitude.Value };
+                            caracLongitude = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(CaracteristiqueEnum.LUMINAIRES_PUBLICS_COORDONNEE_Y)), DateReleve = DateTime.Now, ValeurNumerique = longitude.Value };
                             patrimoineEquipement.Caracteristiques.Add(caracLongitude);
                         }
                         else
@@ -265,11 +265,11 @@ namespace Dalrozo.Data.Services.Patrimoine
 
                     if (!string.IsNullOrEmpty(URLSig))
                     {
-                        var caracURLSig = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(Commun.Caracteristique.LUMINAIRE_URL_IMAGE_SIG)));
+                        var caracURLSig = patrimoineEquipement.Caracteristiques.FirstOrDefault(x => x.CaracteristiqueId == ((int)(CaracteristiqueEnum.LUMINAIRE_URL_IMAGE_SIG)));
 
                         if (caracURLSig == null)
                         {
-                            caracURLSig = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(Commun.Caracteristique.LUMINAIRE_URL_IMAGE_SIG)), DateReleve = DateTime.Now, ValeurTexte = URLSig };
+                            caracURLSig = new EquipementValeurCaracteristique() { PatrimoineId = patrimoineEquipement.Id, CaracteristiqueId = ((int)(CaracteristiqueEnum.LUMINAIRE_URL_IMAGE_SIG)), DateReleve = DateTime.Now, ValeurTexte = URLSig };
                             patrimoineEquipement.Caracteristiques.Add(caracURLSig);
                         }
                         else

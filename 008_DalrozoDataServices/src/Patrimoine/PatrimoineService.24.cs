@@ -55,11 +55,11 @@ namespace Dalrozo.Data.Services.Patrimoine
                         // entity's Id. Every characteristic, role, classification, assignment and
                         // address built afterwards copies that Id, and each would carry zero if
                         // this save were dropped.
-                        Batiment batiment = CreateEquipement<Batiment>(patrimoineCodeSig, null, naturePatrimoine);
+                        Models.Patrimoine.Batiment batiment = CreateEquipement<Models.Patrimoine.Batiment>(patrimoineCodeSig, null, naturePatrimoine);
                         Context.SaveChanges();
 
                         // On récupère les infos depuis le patrimoine pere
-                        SetInfoPatrimoinePere<Batiment>(batiment, patrimoinePere);
+                        SetInfoPatrimoinePere<Models.Patrimoine.Batiment>(batiment, patrimoinePere);
 
                         // On gère les infos liées aux caractéristiques
                         batiment.Caracteristiques = new List<EquipementValeurCaracteristique>();
@@ -80,17 +80,17 @@ namespace Dalrozo.Data.Services.Patrimoine
                         Context.SaveChanges();
 
                         // On lie au patrimoine Pere via PatrimoineAffectation
-                        CreatePatrimoineAffectation<Batiment>(batiment, patrimoinePere);
+                        CreatePatrimoineAffectation<Models.Patrimoine.Batiment>(batiment, patrimoinePere);
 
                         // On créé les informations liées à l'adresse du bâtiment
                         batiment.Adresses = new List<PatrimoineAdresse>();
                         // Address type 5 is used for buildings, 6 for green spaces, and 7 and 8
                         // for the two addresses of a road. Each call creates its own Adresse row.
-                        batiment.Adresses.Add(CreateAdresse<Batiment>(5, batiment, patrimoinePere));
+                        batiment.Adresses.Add(CreateAdresse<Models.Patrimoine.Batiment>(5, batiment, patrimoinePere));
 
                         // This runs after the assignment exists, since the current assignment is
                         // the one it updates.
-                        SetCodeCompletAffectationCourante<Batiment>(batiment, patrimoinePere);
+                        SetCodeCompletAffectationCourante<Models.Patrimoine.Batiment>(batiment, patrimoinePere);
 
                         Context.SaveChanges();
 
@@ -101,11 +101,11 @@ namespace Dalrozo.Data.Services.Patrimoine
 
                         return batiment;
                     case TypePatrimoine.EspaceVert:
-                        EspaceVert espaceVert = CreateEquipement<EspaceVert>(patrimoineCodeSig, null, naturePatrimoine);
+                        Models.Patrimoine.EspaceVert espaceVert = CreateEquipement<Models.Patrimoine.EspaceVert>(patrimoineCodeSig, null, naturePatrimoine);
                         Context.SaveChanges();
 
                         // On récupère les infos depuis le patrimoine pere
-                        SetInfoPatrimoinePere<EspaceVert>(espaceVert, patrimoinePere);
+                        SetInfoPatrimoinePere<Models.Patrimoine.EspaceVert>(espaceVert, patrimoinePere);
 
                         // On gère les infos liées aux caractéristiques
 
@@ -147,13 +147,13 @@ namespace Dalrozo.Data.Services.Patrimoine
                         Context.SaveChanges();
 
                         // On lie au patrimoine Pere via PatrimoineAffectation
-                        CreatePatrimoineAffectation<EspaceVert>(espaceVert, patrimoinePere);
+                        CreatePatrimoineAffectation<Models.Patrimoine.EspaceVert>(espaceVert, patrimoinePere);
 
                         // On créé les informations liées à l'adresse de l'espace vert
                         espaceVert.Adresses = new List<PatrimoineAdresse>();
-                        espaceVert.Adresses.Add(CreateAdresse<EspaceVert>(6, espaceVert, patrimoinePere));
+                        espaceVert.Adresses.Add(CreateAdresse<Models.Patrimoine.EspaceVert>(6, espaceVert, patrimoinePere));
 
-                        SetCodeCompletAffectationCourante<EspaceVert>(espaceVert, patrimoinePere);
+                        SetCodeCompletAffectationCourante<Models.Patrimoine.EspaceVert>(espaceVert, patrimoinePere);
 
                         Context.SaveChanges();
 
@@ -161,11 +161,11 @@ namespace Dalrozo.Data.Services.Patrimoine
 
                         return espaceVert;
                     case TypePatrimoine.Voirie:
-                        Voirie voirie = CreateEquipement<Voirie>(patrimoineCodeSig, null, naturePatrimoine);
+                        Models.Patrimoine.Voirie voirie = CreateEquipement<Models.Patrimoine.Voirie>(patrimoineCodeSig, null, naturePatrimoine);
                         Context.SaveChanges();
 
                         // On récupère les infos depuis le patrimoine pere
-                        SetInfoPatrimoinePere<Voirie>(voirie, patrimoinePere);
+                        SetInfoPatrimoinePere<Models.Patrimoine.Voirie>(voirie, patrimoinePere);
 
                         // On gère les infos liées aux caractéristiques
                         voirie.Caracteristiques = new List<EquipementValeurCaracteristique>();
@@ -179,14 +179,14 @@ namespace Dalrozo.Data.Services.Patrimoine
                         Context.SaveChanges();
 
                         // On lie au patrimoine Pere via PatrimoineAffectation
-                        CreatePatrimoineAffectation<Voirie>(voirie, patrimoinePere);
+                        CreatePatrimoineAffectation<Models.Patrimoine.Voirie>(voirie, patrimoinePere);
 
                         // On créé les informations liées aux adresses de la voirie
                         voirie.Adresses = new List<PatrimoineAdresse>();
-                        voirie.Adresses.Add(CreateAdresse<Voirie>(7, voirie, patrimoinePere));
-                        voirie.Adresses.Add(CreateAdresse<Voirie>(8, voirie, patrimoinePere));
+                        voirie.Adresses.Add(CreateAdresse<Models.Patrimoine.Voirie>(7, voirie, patrimoinePere));
+                        voirie.Adresses.Add(CreateAdresse<Models.Patrimoine.Voirie>(8, voirie, patrimoinePere));
 
-                        SetCodeCompletAffectationCourante<Voirie>(voirie, patrimoinePere);
+                        SetCodeCompletAffectationCourante<Models.Patrimoine.Voirie>(voirie, patrimoinePere);
 
                         Context.SaveChanges();
 
@@ -264,6 +264,33 @@ namespace Dalrozo.Data.Services.Patrimoine
 
             Set<T>().Add(result);
             return result;
+        }
+
+        /// <summary>
+        /// Retourne le plus grand numéro déjà attribué après le préfixe aux patrimoines de ce type et
+        /// de cette nature, ou 0 s'il n'y en a aucun.
+        /// </summary>
+        /// <param name="typePatrimoine">Type de patrimoine ; Equipement couvre tous les équipements.</param>
+        /// <param name="codeNaturePatrimoine">Identifiant de la nature de patrimoine.</param>
+        /// <param name="prefix">Préfixe des numéros de patrimoine.</param>
+        /// <returns>Le plus grand numéro trouvé, 0 sinon.</returns>
+        private int GetMaxNumber(TypePatrimoine typePatrimoine, int codeNaturePatrimoine, string prefix)
+        {
+            prefix = prefix ?? string.Empty;
+            // TypePatrimoine is not a column, so the type is selected through the entity classes.
+            IQueryable<Models.Patrimoine.Patrimoine> patrimoines = typePatrimoine == TypePatrimoine.Equipement
+                ? Set().OfType<Equipement>()
+                : Set().Where(TypePatrimoineFilter<Models.Patrimoine.Patrimoine>(typePatrimoine));
+            // Archived assets keep their numbers, so they are read too.
+            List<string> numeros = patrimoines.AsNoTracking()
+                .Where(pa => pa.NaturePatrimoineId == codeNaturePatrimoine && pa.NumeroPatrimoine1.StartsWith(prefix))
+                .Select(pa => pa.NumeroPatrimoine1)
+                .ToList();
+            // Only what follows the prefix counts: "BAT00041" gives 41 for the prefix "BAT". A
+            // remainder that is not a number counts as 0.
+            return numeros.Select(numero => int.TryParse(numero.Substring(prefix.Length), out int valeur) ? valeur : 0)
+                .DefaultIfEmpty(0)
+                .Max();
         }
 
         /// <summary>

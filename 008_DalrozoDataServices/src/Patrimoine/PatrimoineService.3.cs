@@ -102,7 +102,7 @@ namespace Dalrozo.Data.Services.Patrimoine
             if (collectiviteDeUtilisateur != null && collectiviteDeUtilisateur.Count() > 0 && tyePatrimoineDeLUtilisateur != null && tyePatrimoineDeLUtilisateur.Count() > 0 && naturePatrimoineDeLUtilisateur != null && naturePatrimoineDeLUtilisateur.Count() > 0)
             {
                 //on bloque l'affectation sur les patrimoines visiblement non utilisé dans homere
-                var patrimoineConcernesParLesDroits = query.Where(p => p is Batiment || p is EspaceVert || p is Voirie || p is Site || p is Vehicule).ToList();
+                var patrimoineConcernesParLesDroits = query.Where(p => p is Models.Patrimoine.Batiment || p is Models.Patrimoine.EspaceVert || p is Models.Patrimoine.Voirie || p is Site || p is Vehicule).ToList();
                 foreach (var i in patrimoineConcernesParLesDroits)
                 {
 

@@ -47,7 +47,7 @@ namespace Dalrozo.Data.Services.Patrimoine
 
             // Rights are checked only for these asset types. Other types keep the Autorise value
             // they arrived with.
-            if (pa is Batiment || pa is EspaceVert || pa is Voirie || pa is Site || pa is Vehicule)
+            if (pa is Models.Patrimoine.Batiment || pa is Models.Patrimoine.EspaceVert || pa is Models.Patrimoine.Voirie || pa is Site || pa is Vehicule)
             {
                 // Contrôle du droit sur les collectivités
                 if (pa.Autorise && collectivitesAutorisees != null && collectivitesAutorisees.Count() > 0)

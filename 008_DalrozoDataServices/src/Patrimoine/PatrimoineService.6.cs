@@ -101,7 +101,7 @@ namespace Dalrozo.Data.Services.Patrimoine
           {
             // Positionne le chemin de patrimoine en fonction de l'utilisateur
             // Controle du type de patrimoine
-            foreach (var pa in Patrimoines.Where(p => p is Data.Models.Patrimoine.Batiment || p is EspaceVert || p is Voirie || p is Data.Models.Patrimoine.Site || p is Vehicule))
+            foreach (var pa in Patrimoines.Where(p => p is Data.Models.Patrimoine.Batiment || p is Models.Patrimoine.EspaceVert || p is Models.Patrimoine.Voirie || p is Data.Models.Patrimoine.Site || p is Vehicule))
             {
               // The checks run in order and each one first tests Autorise, so once an item is
               // rejected the later checks skip it.
@@ -195,6 +195,66 @@ namespace Dalrozo.Data.Services.Patrimoine
           Context.Initialize(true);
         }
       }
+    }
+
+    /// <summary>
+    /// Active equipment and sites, as GetEquipementsActifsList reads them but without their
+    /// characteristics: flat left joins give each asset with its current assignment, nature,
+    /// address and current community, and CreatePatrimoineSansCaracteristique assembles it and
+    /// applies the connected user's rights.
+    /// </summary>
+    private IEnumerable<Data.Models.Patrimoine.Patrimoine> GetEquipementsActifsSansCaracteristiquesList()
+    {
+      Context.Initialize();
+      string text = ((!string.IsNullOrEmpty(Context.SchemaName)) ? (Context.SchemaName + ".") : string.Empty);
+      // Same exclusion as GetEquipementsActifsList: codes of type 1, 2 or 4 with no
+      // PatrimoineEquipement row.
+      List<int> excludedList = Context.Database.SqlQuery<int>("SELECT code_pa FROM " + text + "Patrimoine WHERE code_type_patrimoine IN(1,2,4) AND code_pa NOT IN (SELECT code_pa FROM " + text + "PatrimoineEquipement)").ToList();
+      DateTime maintenant = DateTime.Now;
+      // One row per asset and per current assignment, address and community link; an asset
+      // without them still gives one row, with nulls.
+      var lignes = (from pa in this.Set<Data.Models.Patrimoine.Patrimoine>().AsNoTracking()
+                    where (pa is PatrimoineEquipement || pa is Site) && !pa.Archivage && !excludedList.Contains(pa.Id)
+                    from paf in this.Set<PatrimoineAffectation>().AsNoTracking().Where(x => x.PatrimoineId == pa.Id && (x.DateFin == null || x.DateFin > maintenant)).DefaultIfEmpty()
+                    from nat in this.Set<NaturePatrimoine>().AsNoTracking().Where(x => x.Id == pa.NaturePatrimoineId).DefaultIfEmpty()
+                    from pad in this.Set<PatrimoineAdresse>().AsNoTracking().Where(x => x.PatrimoineId == pa.Id).DefaultIfEmpty()
+                    from adr in this.Set<Models.References.Adresse>().AsNoTracking().Where(x => x.Id == pad.AdresseId).DefaultIfEmpty()
+                    from brt in this.Set<BonsRoleTiers>().AsNoTracking().Where(x => x.PatrimoineId == pa.Id && x.TiersId != null && x.RoleId == RoleId.Collectivite && (x.DateDeFin == null || x.DateDeFin > maintenant)).DefaultIfEmpty()
+                    select new { pa, paf, nat, pad, adr, brt }).ToList();
+      int iduser = UtilisateursService.GetConnectedUserId();
+      List<UtilisateurAffectationTiers> collectivitesAutorisees = UtilisateurAffectationTiersService.GetUtilisateurAffectationsTiers(RoleId.Collectivite, iduser).ToList();
+      List<UtilisateurAffectationTypePatrimoine> typesAutorises = UtilisateurAffectationTypePatrimoineService.GetUtilisateurAffectationsTypePatrimoine(iduser).ToList();
+      List<UtilisateurAffectationNaturePatrimoine> naturesAutorisees = UtilisateurAffectationNaturePatrimoineService.GetUtilisateurAffectationsNaturePatrimoine(iduser).ToList();
+      Context.Initialize();
+      // The first row of each asset gives its assignment, nature, address and community.
+      List<Data.Models.Patrimoine.Patrimoine> result = lignes.GroupBy(l => l.pa.Id)
+        .Select(g => g.First())
+        .Select(l => CreatePatrimoineSansCaracteristique(l.pa, l.paf, l.nat, l.pad != null ? new { pad = l.pad, adr = l.adr } : null, l.brt, collectivitesAutorisees, typesAutorises, naturesAutorisees))
+        .ToList();
+      Context.Initialize(shared: true);
+      return result;
+    }
+
+    /// <summary>
+    /// Active declared elements, as GetElementsDeclaratifsActifsList reads them but without their
+    /// characteristics, each with its current assignment and nature. User rights do not restrict
+    /// them: GetEquipementsActifsSansCaracteristiques shows every one of them.
+    /// </summary>
+    private IEnumerable<Data.Models.Patrimoine.Patrimoine> GetElementsDeclaratifsActifsSansCaracteristiquesList()
+    {
+      Context.Initialize();
+      DateTime maintenant = DateTime.Now;
+      var lignes = (from pa in this.Set<ElementDeclaratifPatrimoine>().AsNoTracking()
+                    where !pa.Archivage
+                    from paf in this.Set<PatrimoineAffectation>().AsNoTracking().Where(x => x.PatrimoineId == pa.Id && (x.DateFin == null || x.DateFin > maintenant)).DefaultIfEmpty()
+                    from nat in this.Set<NaturePatrimoine>().AsNoTracking().Where(x => x.Id == pa.NaturePatrimoineId).DefaultIfEmpty()
+                    select new { pa, paf, nat }).ToList();
+      List<Data.Models.Patrimoine.Patrimoine> result = lignes.GroupBy(l => l.pa.Id)
+        .Select(g => g.First())
+        .Select(l => CreatePatrimoineSansCaracteristique(l.pa, l.paf, l.nat, null, null))
+        .ToList();
+      Context.Initialize(shared: true);
+      return result;
     }
   }
 }

@@ -115,7 +115,7 @@ namespace Dalrozo.Data.Services.Patrimoine
             // archived. Any other equipment subtype carrying the same code is excluded from this
             // lookup.
             var qEquipement = Set<Models.Patrimoine.PatrimoineEquipement>().Where<Equipement>(PatrimoineActifFilter<Equipement>())
-                .Where(a => a is Batiment || a is EspaceVert || a is Voirie)
+                .Where(a => a is Models.Patrimoine.Batiment || a is Models.Patrimoine.EspaceVert || a is Models.Patrimoine.Voirie)
                 .Where(eq => eq.Caracteristiques.Any(eqC => eqC.Caracteristique.ModeleCaracteristiqueId == 7 && eqC.ValeurTexte.Equals(codeSIG)))
                 .Cast<Models.Patrimoine.Patrimoine>();
 
@@ -211,19 +211,19 @@ namespace Dalrozo.Data.Services.Patrimoine
             var ms = Expression.Constant(1, typeof(int));
             var mise = Expression.And(tpb, ms);
             var ezero = Expression.Equal(mise, Expression.Constant(0));
-            var ebool = Expression.TypeIs(parameter, typeof(Batiment));
+            var ebool = Expression.TypeIs(parameter, typeof(Models.Patrimoine.Batiment));
             var ea = Expression.AndAlso(Expression.Not(ezero), ebool);
 
             var ev = Expression.Constant(2, typeof(int));
             var mvse = Expression.And(tpb, ev);
             var bzero = Expression.Equal(mvse, Expression.Constant(0));
-            var bbool = Expression.TypeIs(parameter, typeof(EspaceVert));
+            var bbool = Expression.TypeIs(parameter, typeof(Models.Patrimoine.EspaceVert));
             var ba = Expression.AndAlso(Expression.Not(bzero), bbool);
 
             var vs = Expression.Constant(4, typeof(int));
             var mvs = Expression.And(tpb, vs);
             var vzero = Expression.Equal(mvs, Expression.Constant(0));
-            var vbool = Expression.TypeIs(parameter, typeof(Voirie));
+            var vbool = Expression.TypeIs(parameter, typeof(Models.Patrimoine.Voirie));
             var va = Expression.AndAlso(Expression.Not(vzero), vbool);
 
             var vehics = Expression.Constant(8, typeof(int));

@@ -47,10 +47,10 @@ namespace Dalrozo.Data.Services.References
         public override IQueryable<NatureActivite> Queries(DateTime? upsizeTs = null)
         {
             Utilisateur connectedUser = UtilisateursService.GetConnectedUser();
-            var result = base.Queries(upsizeTs);
+            var result = base.Queries(upsizeTs).ToList();
             // Loaded once into memory so the per-row check below does not query again.
             var natureDActivites = Set<UtilisateurAffectationNatureActivite>().Where(x => x.UtilisateurId == connectedUser.Id).Select(x => x.Id).ToList();
-            // Enumerating here runs the base query; the flags live on the materialized objects,
+            // ToList above ran the base query; the flags live on the materialized objects,
             // and the returned queryable is in-memory over them.
             foreach (var natureDActivite in result)
             {

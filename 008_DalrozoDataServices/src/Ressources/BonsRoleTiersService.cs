@@ -65,9 +65,9 @@ namespace Dalrozo.Data.Services.Ressources
                 // 304); an asset of any other type never matches.
                 query = from pa in Set<PatrimoineEquipement>()
                         join evc in query on (int?)pa.Id equals evc.PatrimoineId
-                        where (pa is Batiment && pa.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 107 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
-                            || (pa is EspaceVert && pa.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 203 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
-                            || (pa is Voirie && pa.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 304 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
+                        where (pa is Models.Patrimoine.Batiment && pa.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 107 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
+                            || (pa is Models.Patrimoine.EspaceVert && pa.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 203 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
+                            || (pa is Models.Patrimoine.Voirie && pa.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 304 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
                         select evc;
             }
 

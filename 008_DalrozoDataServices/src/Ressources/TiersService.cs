@@ -27,22 +27,33 @@ namespace Dalrozo.Data.Services.Ressources
 
         public IQueryable<Tiers> GetServices(params RoleId[] roles)
         {
-            throw new NotImplementedException();
+            // Same filter as GetFournisseurs, on the departments: active, holding one of the roles
+            // at the current date. The query stays deferred.
+            return (from t in Set<Models.Ressources.Service>() join tr in Set<TiersRole>() on t.Id equals tr.TiersId where roles.Contains(tr.RoleId) && tr.DateDeDebut <= DateTime.Now && (tr.DateDeFin == null || tr.DateDeFin > DateTime.Now) && t.Actif select t).Include(x => x.TiersRoles).AsNoTracking().Distinct();
         }
 
         public int GetServicesCount(params RoleId[] roles)
         {
-            throw new NotImplementedException();
+            return this.GetServices(roles).Select(s => s.Id).Count();
         }
 
         public List<Models.Ressources.Service> GetServicesForSynchro(params RoleId[] roles)
         {
-            throw new NotImplementedException();
+            // Same bracketing and filter as GetFournisseursForSynchro, on the departments.
+            Context.Initialize(false);
+            List<Models.Ressources.Service> l = (from t in Set<Models.Ressources.Service>() join tr in Set<TiersRole>() on t.Id equals tr.TiersId where roles.Contains(tr.RoleId) && tr.DateDeDebut <= DateTime.Now && (tr.DateDeFin == null || tr.DateDeFin > DateTime.Now) && t.Actif select t).Include(x => x.TiersRoles).AsNoTracking().Distinct().ToList();
+            Context.Initialize(true);
+            return l;
         }
 
         public List<Tiers> GetAssociationEtDiverTiersFoSynchro(params RoleId[] roles)
         {
-            throw new NotImplementedException();
+            // Associations and miscellaneous third parties have no subtype of their own: they are
+            // the Tiers rows of those two types, filtered like GetFournisseursForSynchro.
+            Context.Initialize(false);
+            List<Tiers> l = (from t in Set<Tiers>() join tr in Set<TiersRole>() on t.Id equals tr.TiersId where (t.Type == TypeTiers.Association || t.Type == TypeTiers.DiversTiers) && roles.Contains(tr.RoleId) && tr.DateDeDebut <= DateTime.Now && (tr.DateDeFin == null || tr.DateDeFin > DateTime.Now) && t.Actif select t).Include(x => x.TiersRoles).AsNoTracking().Distinct().ToList();
+            Context.Initialize(true);
+            return l;
         }
 
         public List<Fournisseur> GetFournisseursForSynchro(params RoleId[] roles)
@@ -129,6 +140,25 @@ namespace Dalrozo.Data.Services.Ressources
         public IQueryable<UtilisateurCB> GetMagasiniers()
         {
             return this.GetUtilisateursCB(RoleId.Magasinier, true);
+        }
+
+        /// <summary>
+        /// Active third parties holding the role at the current date, as UtilisateurCB rows sorted
+        /// like GetLivreurs. With withLogin, Login comes from the user account linked to the third
+        /// party (left join on CodeTiers, so a third party without an account keeps it null). The
+        /// password is not copied: ConnectDalrozoCB does not check the user's own password.
+        /// </summary>
+        private IQueryable<UtilisateurCB> GetUtilisateursCB(RoleId role, bool withLogin)
+        {
+            var query = from t in Set().AsNoTracking()
+                        join tr in Set<TiersRole>() on t.Id equals tr.TiersId
+                        where (int) tr.RoleId == (int) role && tr.DateDeDebut <= DateTime.Now && (tr.DateDeFin == null || tr.DateDeFin > DateTime.Now) && t.Actif
+                        join u in Set<Utilisateur>() on (int?) t.Id equals u.CodeTiers into utilisateurs
+                        from u in utilisateurs.DefaultIfEmpty()
+                        orderby t.Prenom, t.Nom
+                        select new UtilisateurCB { Id = t.Id, Login = withLogin ? u.Login : null, Name = t.Prenom == null ? t.Nom : t.Prenom + " " + t.Nom, Number = t.Numero };
+            // As in GetLivreurs, the result is materialized on PostgreSQL.
+            return Context.IsPostgre() ? query.ToList().AsQueryable() : query;
         }
 
         public IQueryable<UtilisateurCB> GetLivreurs()
