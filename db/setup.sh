@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Starts PostgreSQL on 127.0.0.1 and creates, from scratch, the role and the database that the
-# programs' App.config files name, then loads the schema and the rows the code needs (db/schema.sql).
+# programs' App.config files name, then loads the schema and the rows the code needs (db/schema.sql)
+# and the tables of the QUARITO referential (db/quarito.sql, schema quarito).
 set -euo pipefail
 cd "$(dirname "$0")"
 
@@ -23,4 +24,6 @@ DO $$ BEGIN
 END $$;
 CREATE DATABASE dalrozo OWNER dalrozo;
 SQL
-PGPASSWORD=dalrozo psql -h 127.0.0.1 -U dalrozo -d dalrozo -v ON_ERROR_STOP=1 -q -f schema.sql
+for script in schema.sql quarito.sql; do
+    PGPASSWORD=dalrozo psql -h 127.0.0.1 -U dalrozo -d dalrozo -v ON_ERROR_STOP=1 -q -f "$script"
+done

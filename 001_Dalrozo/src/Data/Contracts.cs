@@ -67,6 +67,10 @@ namespace Dalrozo.Data
         /// Attaches the entity as modified, as <see cref="IContext.Update{E}"/> does.
         /// </summary>
         E Update<E>(E entity) where E : class;
+        /// <summary>
+        /// Marks the entity as deleted, as <see cref="IContext.Delete{E}"/> does.
+        /// </summary>
+        E Delete<E>(E entity) where E : class;
 
         System.Data.Entity.Database Database { get; }
         int SaveChanges();

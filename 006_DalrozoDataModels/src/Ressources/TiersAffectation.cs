@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 
@@ -69,6 +70,24 @@ namespace Dalrozo.Data.Models.Ressources
         [JsonIgnore]
         [IgnoreDataMember]
         public virtual Tiers TiersPere { get; set; }
+
+        /// <summary>
+        /// Identifier of the assignment in the HR referential, which the QUARITO synchronisation
+        /// (MAJCodeCompletTiers) matches against the CODECOMPLEXE of the child assignments. No
+        /// column holds it: it is not mapped, so it stays null unless set in memory.
+        /// </summary>
+        [NotMapped]
+        [JsonIgnore]
+        [IgnoreDataMember]
+        public string ID_3E { get; set; }
+
+        /// <summary>
+        /// Identifier of the parent assignment in the HR referential (see ID_3E); not mapped either.
+        /// </summary>
+        [NotMapped]
+        [JsonIgnore]
+        [IgnoreDataMember]
+        public string CODECOMPLEXE { get; set; }
 
     }
 }

@@ -19,7 +19,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
         /// after every lookup check passes; a single failed check leaves the building untouched and
         /// only the errors are logged.
         /// </summary>
-        private void UpdateBatimentDalrozo(Batiment batimentDalrozo, BatimentQUARITO batimentQUARITO, Tiers collAff)
+        private void UpdateBatimentDalrozo(Models.Patrimoine.Batiment batimentDalrozo, BatimentQUARITO batimentQUARITO, Tiers collAff)
         {
             // An Id of 0 means the building has not been saved yet, so nothing is updated or
             // counted for it.

@@ -73,7 +73,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
             if (valide)
             {
                 // Bâtiment DALROZO
-                var bat = Set<Batiment>().Add(new Batiment
+                var bat = Set<Models.Patrimoine.Batiment>().Add(new Models.Patrimoine.Batiment
                 {
                     ComputedProperties = true,
                     NumeroPatrimoine1 = batimentQUARITO.Id,
@@ -304,7 +304,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
         /// Archives a building, cancels its open work requests and archives everything below it. It
         /// does nothing if the building is already archived, which makes repeated calls harmless.
         /// </summary>
-        private void ArchiverBatiments(Batiment batimentDALROZO)
+        private void ArchiverBatiments(Models.Patrimoine.Batiment batimentDALROZO)
         {
             if (!batimentDALROZO.Archivage)
             {
@@ -347,7 +347,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
         /// descendant, found with the same ".id." hierarchy match. Cancelled work requests are not
         /// restored, and the batimentsDALROZO parameter is not read.
         /// </summary>
-        private void DesArchiverBatiments(Patrimoine patrimoineDALROZO, ICollection<Batiment> batimentsDALROZO)
+        private void DesArchiverBatiments(Models.Patrimoine.Patrimoine patrimoineDALROZO, ICollection<Models.Patrimoine.Batiment> batimentsDALROZO)
         {
             if (patrimoineDALROZO.Archivage)
             {

@@ -21,11 +21,11 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
 {
     public partial class QUARITOService : Service, ITPMService
     {
-        private Service CreateServiceDalrozo(ServiceQUARITO serviceQUARITO, Tiers serAff, Collectivite collAff, NatureService nat)
+        private Models.Ressources.Service CreateServiceDalrozo(ServiceQUARITO serviceQUARITO, Tiers serAff, Collectivite collAff, NatureService nat)
         {
             bool canContinue = true;
 
-            Service serviceDALROZO = null;
+            Models.Ressources.Service serviceDALROZO = null;
 
             // check if the given fields are valid
             if (serviceQUARITO.LibelleService == null)
@@ -37,7 +37,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
             if (canContinue)
             {
                 // Create the new service
-                serviceDALROZO = Set<Service>().Add(new Service());
+                serviceDALROZO = Set<Models.Ressources.Service>().Add(new Models.Ressources.Service());
                 // The ComputedProperties flag is raised before any field is set.
                 serviceDALROZO.ComputedProperties = true;
                 serviceDALROZO.Numero = serviceQUARITO.Id;
@@ -136,7 +136,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
         private void DeleteMissingServices()
         {
             // archive all services that are in the DALROZO database but not in the QUARITO database anymore
-            foreach (Service serviceDALROZO in ServicesDALROZO.Where(sa => sa.Id != 0 && sa.Actif == true).OrderByDescending(sa => sa.AffectationCourante.Niveau)) // Order services by their depth in the whole tree 
+            foreach (Models.Ressources.Service serviceDALROZO in ServicesDALROZO.Where(sa => sa.Id != 0 && sa.Actif == true).OrderByDescending(sa => sa.AffectationCourante.Niveau)) // Order services by their depth in the whole tree 
             {
                 // Only services whose collectivité is present in the directory feed are
                 // considered. Services of other collectivités are never archived.
@@ -151,7 +151,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
             }
         }
 
-        private void ArchiverService(Service serviceDALROZO)
+        private void ArchiverService(Models.Ressources.Service serviceDALROZO)
         {
             serviceDALROZO.Actif = false;
             serviceDALROZO.UpsizeTs = DateTime.Now;
@@ -161,7 +161,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
             Log.Info(string.Format("Le service '{0} - {1}' a été archivé.", serviceDALROZO.Numero, serviceDALROZO.Nom));
         }
 
-        private void DesarchiverService(Service serviceDALROZO)
+        private void DesarchiverService(Models.Ressources.Service serviceDALROZO)
         {
             serviceDALROZO.Actif = true;
             serviceDALROZO.UpsizeTs = DateTime.Now;
@@ -184,7 +184,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
                 {
                     // The parent service is matched by Numero among services already loaded or
                     // created in this run. Services must therefore be processed before agents.
-                    Service serviceAffectation = ServicesDALROZO.FirstOrDefault(s => s.Numero == agentQUARITO.CodeServicePere);
+                    Models.Ressources.Service serviceAffectation = ServicesDALROZO.FirstOrDefault(s => s.Numero == agentQUARITO.CodeServicePere);
                     if (serviceAffectation != null)
                     {
                         if (string.IsNullOrEmpty(agentQUARITO.LibelleQualification))

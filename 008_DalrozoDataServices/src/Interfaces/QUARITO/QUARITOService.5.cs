@@ -245,7 +245,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
 			}
 		}
 
-		private void UpdateVoieDalrozoLevel1(Voirie voieDalrozo, VoieQUARITO voieQUARITO)
+		private void UpdateVoieDalrozoLevel1(Models.Patrimoine.Voirie voieDalrozo, VoieQUARITO voieQUARITO)
 		{
 			// A street with Id 0 is skipped and nothing is counted for it.
 			if (voieDalrozo.Id != 0)

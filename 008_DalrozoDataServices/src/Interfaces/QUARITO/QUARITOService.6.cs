@@ -33,7 +33,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
         private void CreateVoieDalrozoLevel1(VoieQUARITO voieQUARITO, Tiers collAff)
         {
             // Création de la voirie principale.
-            var voirieDalrozo = Set<Voirie>().Add(new Voirie
+            var voirieDalrozo = Set<Models.Patrimoine.Voirie>().Add(new Models.Patrimoine.Voirie
             {
                 Libelle = voieQUARITO.LibelleVoie,
                 DateEntree = DateServeur.Date,

@@ -17,7 +17,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
 {
   public partial class QUARITOService : Service, ITPMService
   {
-    private void UpdateVoieDalrozoLevel2(Voirie voieDalrozo, VoieQUARITO voieQUARITO, Voirie voieAff)
+    private void UpdateVoieDalrozoLevel2(Models.Patrimoine.Voirie voieDalrozo, VoieQUARITO voieQUARITO, Models.Patrimoine.Voirie voieAff)
     {
 
       // Only segments that already exist in the register are updated. A segment with Id 0 is left

@@ -19,7 +19,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
         /// created when the managing department named in the source is unknown or lacks the manager
         /// role. Such a row is only logged as an error.
         /// </summary>
-        private void CreateVoieDalrozoLevel2(VoieQUARITO voieQUARITO, Voirie voieAff)
+        private void CreateVoieDalrozoLevel2(VoieQUARITO voieQUARITO, Models.Patrimoine.Voirie voieAff)
         {
             bool fine = true;
             // Exact, case-sensitive match on the department name.
@@ -43,7 +43,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
                 // Each new entity is added to the EF set and also to the in-memory cache. Later
                 // rows in the same run then find it instead of creating a duplicate before
                 // SaveChanges.
-                Voirie voieDALROZO = Set<Voirie>().Add(new Voirie());
+                Models.Patrimoine.Voirie voieDALROZO = Set<Models.Patrimoine.Voirie>().Add(new Models.Patrimoine.Voirie());
                 voieDALROZO.ComputedProperties = true;
                 voieDALROZO.NumeroPatrimoine1 = voieQUARITO.Id;
                 voieDALROZO.Libelle = voieQUARITO.Tronçon;
@@ -304,7 +304,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
             // Sections (level 2) are handled before roads (level 1), so the archive flags set here
             // are visible when the road pass below checks whether all of a road's sections are
             // archived. Id 0 excludes entities added during this run and not yet saved.
-            foreach (Voirie voieATALlevel2 in VoiesDALROZO.Where(va => va.Id != 0 && va.AffectationCourante != null && va.Niveau == 2))
+            foreach (Models.Patrimoine.Voirie voieATALlevel2 in VoiesDALROZO.Where(va => va.Id != 0 && va.AffectationCourante != null && va.Niveau == 2))
             {
                 // Sections are matched on the source id, which is stored in NumeroPatrimoine1 when
                 // the section is created.
@@ -314,7 +314,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
                 }
             }
 
-            foreach (Voirie voieATALlevel1 in VoiesDALROZO.Where(va => va.Id != 0 && va.AffectationCourante != null && va.Niveau == 1))
+            foreach (Models.Patrimoine.Voirie voieATALlevel1 in VoiesDALROZO.Where(va => va.Id != 0 && va.AffectationCourante != null && va.Niveau == 1))
             {
                 // Roads are matched on street name plus commune name taken from the assigned
                 // authority's tiers. A road with no assigned authority never matches and is
@@ -330,10 +330,10 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
                     // left alone, because the flag is only acted on when at least one section
                     // exists.
                     bool allTronconsDésinvestis = true;
-                    IEnumerable<Voirie> tronçonsDALROZO = VoiesDALROZO.Where(va => va.AffectationCourante != null && va.Niveau == 2 && va.AffectationCourante.PatrimoinePere.Id == voieATALlevel1.Id);
+                    IEnumerable<Models.Patrimoine.Voirie> tronçonsDALROZO = VoiesDALROZO.Where(va => va.AffectationCourante != null && va.Niveau == 2 && va.AffectationCourante.PatrimoinePere.Id == voieATALlevel1.Id);
                     if (tronçonsDALROZO != null && tronçonsDALROZO.Count() > 0)
                     {
-                        foreach (Voirie tronçonDALROZO in tronçonsDALROZO)
+                        foreach (Models.Patrimoine.Voirie tronçonDALROZO in tronçonsDALROZO)
                         {
                             if (!tronçonDALROZO.Archivage)
                                 allTronconsDésinvestis = false;
@@ -351,7 +351,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
         /// Archives a road or section, cancels its open work requests, then recurses into every
         /// item whose current assignment points to it.
         /// </summary>
-        private void ArchiverVoies(Voirie voieDALROZO)
+        private void ArchiverVoies(Models.Patrimoine.Voirie voieDALROZO)
         {
             // The archive block runs at most once per road. A second call only walks the children.
             if (!voieDALROZO.Archivage)
@@ -398,7 +398,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
             // Runs even when this road was already archived, so children attached after an earlier
             // archive run are still archived. Recursion is bounded only if the parent links form
             // no cycle.
-            foreach (Voirie enfant in this.VoiesDALROZO.Where(v => v.AffectationCourante != null && v.AffectationCourante.PatrimoinePereId == voieDALROZO.Id))
+            foreach (Models.Patrimoine.Voirie enfant in this.VoiesDALROZO.Where(v => v.AffectationCourante != null && v.AffectationCourante.PatrimoinePereId == voieDALROZO.Id))
             {
                 ArchiverVoies(enfant);
             }

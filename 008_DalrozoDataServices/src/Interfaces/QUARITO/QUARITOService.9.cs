@@ -15,7 +15,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
     public partial class QUARITOService : Service, ITPMService
     {
         // 1 - DESARCHIVER ELEMENTS
-        private void DesArchiverVoies(Patrimoine.Patrimoine patrimoineDALROZO, ICollection<Voirie> voiesDALROZO)
+        private void DesArchiverVoies(Models.Patrimoine.Patrimoine patrimoineDALROZO, ICollection<Models.Patrimoine.Voirie> voiesDALROZO)
         {
             // Restoring clears the exit date together with the archive flag; an asset not archived
             // keeps its exit date as is.
@@ -64,9 +64,9 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
             return SetQUARITO<BatimentQUARITO>().ToList();
         }
 
-        public ICollection<Batiment> GetBatimentsDalrozo()
+        public ICollection<Models.Patrimoine.Batiment> GetBatimentsDalrozo()
         {
-            return Set<Batiment>()
+            return Set<Models.Patrimoine.Batiment>()
                 .Include(b => b.Adresses.Select(adr => adr.Adresse))
                 .Include(b => b.BonsRoleTiers.Select(t => t.Tiers))
                 .Include(b => b.Classifications.Select(cl => cl.Classification))
@@ -77,9 +77,9 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
                 .ToList();
         }
 
-        public ICollection<Patrimoine.Patrimoine> GePatrimoinesDalrozo()
+        public ICollection<Models.Patrimoine.Patrimoine> GePatrimoinesDalrozo()
         {
-            return Set<Patrimoine.Patrimoine>()
+            return Set<Models.Patrimoine.Patrimoine>()
                 .Include(b => b.Affectations.Select(a => a.Patrimoine))
                 .Include(b => b.Affectations.Select(a => a.PatrimoinePere))
                 .ToList();

@@ -63,11 +63,11 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
 
         private ICollection<VoieQUARITO> VoiesQUARITO { get; set; }
 
-        private ICollection<Voirie> VoiesDALROZO { get; set; }
+        private ICollection<Models.Patrimoine.Voirie> VoiesDALROZO { get; set; }
 
         private ICollection<BatimentQUARITO> BatimentsQUARITO { get; set; }
 
-        private ICollection<Batiment> BatimentsDALROZO { get; set; }
+        private ICollection<Models.Patrimoine.Batiment> BatimentsDALROZO { get; set; }
 
         private ICollection<Dalrozo.Data.Models.Patrimoine.Patrimoine> PatrimoinesDALROZO { get; set; }
 
@@ -233,7 +233,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
                     // Only assignments whose end date equals the server timestamp taken at the
                     // start of this method are recomputed, in ascending Niveau order, so a
                     // parent's CodeComplet is rebuilt before its children read it.
-                    foreach (RessourceService s in ServicesDALROZO.Where(x => x.AffectationCourante.DateFin == dateServeur).OrderBy(x => x.AffectationCourante.Niveau))
+                    foreach (RessourceService s in ServicesDALROZO.Where(x => x.AffectationCourante.DateDeFin == dateServeur).OrderBy(x => x.AffectationCourante.Niveau))
                     {
                         // The parent is the service whose ID_3E matches this assignment's
                         // CODECOMPLEXE. When none matches, CodeComplet and Niveau keep their
@@ -257,16 +257,16 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
                     // Agents are processed after every service has been recomputed, so a parent
                     // service's CodeComplet is already up to date when an agent's code is built
                     // from it.
-                    foreach (Agent a in AgentsDALROZO.Where(x => x.AffectationCourante.DateFin == dateServeur).OrderBy(x => x.AffectationCourante.Niveau))
+                    foreach (Agent a in AgentsDALROZO.Where(x => x.AffectationCourante.DateDeFin == dateServeur).OrderBy(x => x.AffectationCourante.Niveau))
                     {
                         //désactivation des affectations sans fin (autre que l'affectation courante)
-                        List<TiersAffectation> affectations = a.Affectations.Where(x => x.DateFin == null).ToList();
+                        List<TiersAffectation> affectations = a.Affectations.Where(x => x.DateDeFin == null).ToList();
                         // Only an agent with more than one open-ended assignment is changed. Every
                         // open assignment except AffectationCourante is detached from the agent
                         // and marked for deletion from the context.
                         if (affectations.Count > 1)
                         {
-                            foreach (TiersAffectation tAffect in affectations.OrderBy(x => x.DateDebut))
+                            foreach (TiersAffectation tAffect in affectations.OrderBy(x => x.DateDeDebut))
                             {
                                 if (tAffect != a.AffectationCourante)
                                 {
@@ -504,11 +504,11 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
         /// Récupération des voies d'Dalrozo.
         /// </summary>
         /// <returns>ICollection</returns>
-        public ICollection<Voirie> GetVoiesDalrozo()
+        public ICollection<Models.Patrimoine.Voirie> GetVoiesDalrozo()
         {
             // The navigation properties are loaded eagerly so that change detection, which is off
             // during processing, never needs lazy loads in the loops.
-            return Set<Voirie>()
+            return Set<Models.Patrimoine.Voirie>()
                     .Include(v => v.Affectations.Select(a => a.Patrimoine))
                     .Include(v => v.Affectations.Select(a => a.PatrimoinePere))
                     .Include(v => v.Adresses.Select(adr => adr.Adresse))

@@ -1,0 +1,9 @@
+namespace Dalrozo.Data.Services.Formatter
+{
+    /// <summary>
+    /// Formatter that writes query results as CSV.
+    /// </summary>
+    interface ICsvWriter
+    {
+    }
+}
