@@ -222,9 +222,9 @@ public class CsvMediaTypeFormatter : MediaTypeFormatter
                 catch (Exception e) { }
             }
 
-            // The whole CSV is built in memory first and written in one call. Disposing the writer
-            // also closes the response stream.
-            using (StreamWriter streamWriter = new StreamWriter(stream))
+            // The whole CSV is built in memory first and written in one call. The writer leaves
+            // the response stream open: Web API buffers the content and reads it back afterwards.
+            using (StreamWriter streamWriter = new StreamWriter(stream, new UTF8Encoding(false), 1024, true))
             {
                 try
                 {
@@ -289,7 +289,7 @@ public class CsvMediaTypeFormatter : MediaTypeFormatter
                 sw.WriteLine(stringBuilder.ToString().TrimEnd(';'));
             }
 
-            using (StreamWriter streamWriter = new StreamWriter(stream))
+            using (StreamWriter streamWriter = new StreamWriter(stream, new UTF8Encoding(false), 1024, true))
             {
                 await streamWriter.WriteAsync(sw.ToString());
                 streamWriter.Flush();

@@ -2,7 +2,6 @@ using Dalrozo.Data.DTOs.Odata.Achats;
 using Dalrozo.Data.DTOs.Odata.Commun;
 using Dalrozo.Data.DTOs.Odata.Intervention;
 using Dalrozo.Data.DTOs.Odata.ParcAuto;
-using Dalrozo.Data.DTOs.Odata.ParcImmobilier;
 using Dalrozo.Data.DTOs.Odata.Patrimoine;
 using Dalrozo.Data.DTOs.Odata.Reference;
 using Dalrozo.Data.DTOs.Odata.Ressources;
@@ -350,7 +349,10 @@ namespace Dalrozo.Data.SelfHosting
                     Type[] interfaces = objectType.GetInterfaces();
                     // The converter assembly is scanned for AutoMapper ITypeConverter,
                     // IValueResolver and IMappingAction implementations. Each is registered as a
-                    // container-wide single instance under the first matching interface.
+                    // container-wide single instance under its own interface (the one the DTO
+                    // attributes name), else under the AutoMapper interface: GetInterfaces may list
+                    // the AutoMapper interface first (it does under Mono).
+                    interfaces = interfaces.OrderBy(t => t.IsGenericType).ToArray();
                     Type registreredInterfaceType = interfaces.FirstOrDefault(t => t.IsSubclassOfGeneric(typeof(ITypeConverter<,>))); ;
                     if (registreredInterfaceType != null)
                         container.RegisterType(registreredInterfaceType, objectType, new ContainerControlledLifetimeManager());
@@ -411,11 +413,6 @@ namespace Dalrozo.Data.SelfHosting
                 Type[] interfaces = objectType.GetInterfaces();
                 foreach (Type currentInterfaceType in interfaces)
                 {
-                    // The first interface listed seeds the choice. It is replaced only by an
-                    // interface that derives from it, so the result depends on the order
-                    // GetInterfaces returns.
-                    if (registreredInterfaceType == null)
-                        registreredInterfaceType = currentInterfaceType;
                     if (currentInterfaceType != serviceInterfaceType &&
                         serviceInterfaceType.IsAssignableFrom(currentInterfaceType))
                     {
@@ -424,9 +421,11 @@ namespace Dalrozo.Data.SelfHosting
                             (currentInterfaceType.GetGenericTypeDefinition() != serviceBaseInterfaceGenericType &&
                              currentInterfaceType.GetGenericTypeDefinition() != serviceInterfaceGenericType))
                         {
-                            // This narrows toward a more derived interface. An unrelated sibling
+                            // The first such interface listed seeds the choice (an interface that
+                            // does not extend IService, IValidator<T> for example, never does). This
+                            // narrows toward a more derived interface. An unrelated sibling
                             // interface never replaces the current pick.
-                            if (registreredInterfaceType.IsAssignableFrom(currentInterfaceType))
+                            if (registreredInterfaceType == null || registreredInterfaceType.IsAssignableFrom(currentInterfaceType))
                                 registreredInterfaceType = currentInterfaceType;
                         }
                     }

@@ -33,6 +33,14 @@ namespace Dalrozo.Data.SelfHosting.Controllers
 
 		protected IContext Context { get; private set; }
 
+		/// <summary>
+		/// Action name and operation names of the License attributes of the create and update
+		/// actions.
+		/// </summary>
+		protected const string DefaultAction = DtoController.DefaultAction;
+		protected const string CreateRoleCode = "Créer";
+		protected const string UpdateRoleCode = "Modifier";
+
 		protected HttpResponseMessage CreatePostResponse<T>(T entity) where T : IKey
 		{
 			var response = Request.CreateResponse(HttpStatusCode.Created, entity);
@@ -222,25 +230,25 @@ namespace Dalrozo.Data.SelfHosting.Controllers
 			// namespaces map to the same value. Unlisted types are logged as Unknown.
 			switch (type.Name)
 			{
-				case nameof(BonDeTravaux):
+				case nameof(Models.Interventions.BonDeTravaux):
 					return MobileLogEntityType.BonDeTravaux;
 
 				case nameof(Intervention):
 					return MobileLogEntityType.Intervention;
 
-				case nameof(Models.Patrimoine.TacheBatiment):
+				case nameof(Models.Batiment.TacheBatiment):
 					return MobileLogEntityType.TacheBatiment;
 
-				case nameof(Models.Patrimoine.TacheEspaceVert):
+				case nameof(Models.EspaceVert.TacheEspaceVert):
 					return MobileLogEntityType.TacheEspaceVert;
 
 				case nameof(Models.Voirie.TacheVoirie):
 					return MobileLogEntityType.TacheVoirie;
 
-                case nameof(Models.BonDeTravaux.HeureAgent):
+                case nameof(Models.Interventions.HeureAgent):
                     return MobileLogEntityType.HeureAgent;
 
-                case nameof(Models.BonDeTravaux.HeureVehicule):
+                case nameof(Models.Interventions.HeureVehicule):
                     return MobileLogEntityType.HeureVehicule;
 
                 case nameof(Models.Commun.PieceJointe):
@@ -270,13 +278,13 @@ namespace Dalrozo.Data.SelfHosting.Controllers
 				case nameof(Models.Magasins.DemandeFourniture):
 					return MobileLogEntityType.DemandeFourniture;
 
-				case nameof(Models.BonDeTravaux.FFReleve):
+				case nameof(Models.Fluides.FFReleve):
 					return MobileLogEntityType.FFReleve;
 
-				case nameof(Models.BonDeTravaux.SPCPrise):
+				case nameof(Models.Carburants.SPCPrise):
 					return MobileLogEntityType.SPCPrise;
 
-				case nameof(Models.BonDeTravaux.InterventionControle):
+				case nameof(Models.Patrimoine.InterventionControle):
 					return MobileLogEntityType.InterventionControle;
 
 				default:

@@ -12,6 +12,7 @@ namespace Dalrozo.Data.SelfHosting.Services
     using System.Web;
     using System.Web.Http;
     using System.Web.Http.Controllers;
+    using Dalrozo.Data.SelfHosting.Controllers.Commun;
 
     /// <summary>
     /// Expose des méthodes pour le transfert de fichiers basée sur un recouvrement de fichiers.

@@ -97,7 +97,7 @@ namespace Dalrozo.Data.Services.Ressources
         /// Retourne une IQuerable de service léger à partir du role passé en paramètre.
         /// </summary>
         /// <returns></returns>
-        IQueryable<Tiers> GetServicesLight(RoleId? role);
+        IQueryable<Tiers> GetServicesLight(RoleId? role = null);
 
         /// <summary>
         /// Retourne un service léger en fonction de son identifiant.

@@ -3,7 +3,7 @@ using System.Net.Http;
 
 namespace Dalrozo.Data.SelfHosting.Controllers.Commun
 {
-    public interface IFilesService : Services.IService
+    public interface IFilesService : Data.Services.IService
     {
         HttpResponseMessage Head(HttpRequestMessage request, string fileName);
 

@@ -277,16 +277,16 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Commun
                     pieceJointe = context.Insert(pieceJointe, true);
                     context.SaveChanges();
 
-                    if (Service is Dalrozo.Data.Services.Configuration.ISupportUtilisateursService serviceUtilisateur && Request.Headers.UserAgent?.FirstOrDefault().Product.Name == "DalrozoMobile")
+                    if (Service is Dalrozo.Data.Services.Configuration.ISupportUtilisateursService serviceUtilisateur && Request.Headers.UserAgent?.FirstOrDefault()?.Product?.Name == "DalrozoMobile")
                     {
-                        AddMobileLog(context, pieceJointe, System.Data.Entity.EntityState.Added, MobileLogStatus.Success, serviceUtilisateur.UtilisateursService, typeof(PieceJointe).Name);
+                        AddMobileLog(context, pieceJointe, EntityState.Added, MobileLogStatus.Success, serviceUtilisateur.UtilisateursService, typeof(PieceJointe).Name);
                     }
                 }
                 catch (Exception)
                 {
                     if (Service is Dalrozo.Data.Services.Configuration.ISupportUtilisateursService serviceUtilisateur)
                     {
-                        AddMobileLog(context, pieceJointe, System.Data.Entity.EntityState.Added, MobileLogStatus.Error, serviceUtilisateur.UtilisateursService, typeof(PieceJointe).Name);
+                        AddMobileLog(context, pieceJointe, EntityState.Added, MobileLogStatus.Error, serviceUtilisateur.UtilisateursService, typeof(PieceJointe).Name);
                     }
                     try
                     {

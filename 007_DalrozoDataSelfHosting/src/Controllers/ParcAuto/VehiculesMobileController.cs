@@ -33,12 +33,12 @@ namespace Dalrozo.Data.SelfHosting.Controllers.ParcAuto
 		[HttpGet]
 		[ActionName("Utilitaires")]
 		public IQueryable<VehiculeMobile> GetVehiculesUtilitaires()
-			=> Project(Service.GetVehicules(genreCarrosserie:true, includeEAU: true));
+			=> Project(Service.GetVehicules(utilitaire: true, eagerLoading: true));
 		
 		[HttpGet]
 		[ActionName("UtilitairesIds")]
 		public IEnumerable<int> GetVehiculesUtilitairesIds()
-			=> Service.GetVehiculesIds(genreCarrosserie:true);
+			=> Service.GetVehiculesIds(utilitaire: true);
 
 		[HttpGet]
 		[ActionName("VehiculesIds")]
@@ -52,7 +52,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.ParcAuto
 
 		[HttpGet]
 		public IQueryable<VehiculeMobile> GetVehicules()
-			=> Project(Service.GetVehicules(includeEAU:true));
+			=> Project(Service.GetVehicules(null, eagerLoading: true));
 
 		[HttpPut]
 		[ActionName("Default")]

@@ -12,7 +12,7 @@ using System.Web.Http;
 namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
 {
 	[IgnoreNullValuesFilter]
-	public class BatimentMobileController : DalrozoDTOController<IBatimentService, Batiment, BatimentMobile>
+	public class BatimentMobileController : DalrozoDTOController<IBatimentService, Models.Patrimoine.Batiment, BatimentMobile>
 	{
 		public BatimentMobileController(IContext context, IBatimentService service)
 			: base(context, service)
@@ -45,7 +45,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
 			}
 
 			var context = Context;
-			Batiment patrimoine;
+			Models.Patrimoine.Batiment patrimoine;
 			if (dto.ArchiveMobile)
 			{
 				patrimoine = dto.Archiver(context, DateTime.Now.Date);
@@ -57,7 +57,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
 				var batiment = Service.GetById(dto.Id);
 
 				var old = batiment.TimeStamp;
-				Mapper.Map<BatimentMobile, Batiment>(dto, batiment); 
+				Mapper.Map<BatimentMobile, Models.Patrimoine.Batiment>(dto, batiment); 
 				batiment.Observations = dto.Observations;
 
 				batiment.TimeStamp = old;

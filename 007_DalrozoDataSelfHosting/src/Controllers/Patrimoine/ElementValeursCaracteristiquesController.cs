@@ -180,7 +180,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
             {
                 throw new HttpResponseException(new HttpResponseMessage(HttpStatusCode.InternalServerError)
                 {
-                    Content = new StringContent(Dalrozo.Data.SelfHosting.Strings.FichierInexistant)
+                    Content = new StringContent(Dalrozo.Data.Strings.FichierInexistant)
                 });
             }
             return m_fileService.Get(this.Request, name);

@@ -57,7 +57,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
     {
       // A row already existing for this property and characteristic turns the create into an
       // update, so repeated posts from a device do not make duplicates.
-      IQueryable<EquipementValeurCaracteristique> elements = Service.GetByCriteres(patrimoineId: dto.PatrimoineId, caracteristiqueId: dto.CaracteristiqueId, mobile: false);
+      IQueryable<EquipementValeurCaracteristique> elements = Service.GetByCriteres(dto.PatrimoineId, null, null, null, dto.CaracteristiqueId);
 
       if (elements != null && elements.Count() > 0)
       {
@@ -172,7 +172,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
             }
             else
             {
-                IQueryable<EquipementValeurCaracteristique> elements = Service.GetByCriteres(patrimoineId: dto.PatrimoineId, caracteristiqueId: dto.CaracteristiqueId, mobile: false);
+                IQueryable<EquipementValeurCaracteristique> elements = Service.GetByCriteres(dto.PatrimoineId, null, null, null, dto.CaracteristiqueId);
                 if (elements != null && elements.Count() > 0)
                 {
                     entity = elements.First();
@@ -272,7 +272,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
             {
                 throw new HttpResponseException(new HttpResponseMessage(HttpStatusCode.InternalServerError)
                 {
-                    Content = new StringContent(Dalrozo.Data.SelfHosting.Strings.FichierInexistant)
+                    Content = new StringContent(Dalrozo.Data.Strings.FichierInexistant)
                 });
             }
             return m_fileService.Get(this.Request, name);

@@ -12,7 +12,7 @@ using System.Web.Http;
 namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
 {
     [IgnoreNullValuesFilter]
-    public class EspaceVertMobileController : DalrozoDTOController<IEspaceVertService, EspaceVert, EspaceVertMobile>
+    public class EspaceVertMobileController : DalrozoDTOController<IEspaceVertService, Models.Patrimoine.EspaceVert, EspaceVertMobile>
     {
         public EspaceVertMobileController(IContext context, IEspaceVertService service)
             : base(context, service)
@@ -45,7 +45,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
             }
 
             var context = Context;
-            EspaceVert patrimoine;
+            Models.Patrimoine.EspaceVert patrimoine;
             if (dto.ArchiveMobile)
             {
                 patrimoine = dto.Archiver(context, DateTime.Now.Date);
@@ -57,7 +57,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
                 var espaceVert = Service.GetById(dto.Id);
 
                 var old = espaceVert.TimeStamp;
-                Mapper.Map<EspaceVertMobile, EspaceVert>(dto, espaceVert);
+                Mapper.Map<EspaceVertMobile, Models.Patrimoine.EspaceVert>(dto, espaceVert);
                 espaceVert.Observations = dto.Observations;
                 espaceVert.TimeStamp = old;
 

@@ -245,7 +245,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
 
         protected virtual Int32 GetObjectId(NameValueCollection formData)
         {
-            return int.Parse(formData[nameof(PieceJointe.ObjectId)]);
+            return int.Parse(formData["ObjectId"]);
         }
     }
 

@@ -12,7 +12,7 @@ using System.Web.Http;
 namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
 {
 	[IgnoreNullValuesFilter]
-	public class VoirieMobileController : DalrozoDTOController<IVoirieService, Voirie, VoirieMobile>
+	public class VoirieMobileController : DalrozoDTOController<IVoirieService, Models.Patrimoine.Voirie, VoirieMobile>
 	{
 		public VoirieMobileController(IContext context, IVoirieService service)
 			: base(context, service)
@@ -45,7 +45,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
 			}
 
 			var context = Context;
-			Voirie patrimoine;
+			Models.Patrimoine.Voirie patrimoine;
 			if (dto.ArchiveMobile)
 			{
 				patrimoine = dto.Archiver(context, DateTime.Now.Date);
@@ -58,7 +58,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
 
 				var old = voirie.TimeStamp;
 
-				Mapper.Map<VoirieMobile, Voirie>(dto, voirie);
+				Mapper.Map<VoirieMobile, Models.Patrimoine.Voirie>(dto, voirie);
 				voirie.Observations = dto.Observations;
 
 				voirie.TimeStamp = old;

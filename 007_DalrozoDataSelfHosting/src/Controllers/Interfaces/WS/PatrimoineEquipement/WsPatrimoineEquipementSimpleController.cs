@@ -15,7 +15,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
     /// </summary>
     [License("PatrimoineEquipements", false)]
     [IgnoreNullValuesFilter]
-    public class WsPatrimoineEquipementSimpleController : DalrozoDTOController<IPatrimoineService, Patrimoine, PatrimoineSimple>
+    public class WsPatrimoineEquipementSimpleController : DalrozoDTOController<IPatrimoineService, Models.Patrimoine.Patrimoine, PatrimoineSimple>
     {
         /// <summary>
         /// The context and the service are passed to the base controller, which exposes the service

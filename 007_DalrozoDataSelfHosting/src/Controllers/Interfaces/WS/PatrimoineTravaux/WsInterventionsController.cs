@@ -14,6 +14,8 @@ using Dalrozo.Data.Services.Interventions;
 
 namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineTravaux
 {
+    using Intervention = Dalrozo.Data.Models.Interventions.Intervention;
+
     /// <summary>
     /// Gestion des interventions
     /// </summary>
@@ -113,7 +115,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineTravaux
                 // fallback to a SIG code.
                 if (!entity.EquipementId.HasValue)
                 {
-                    var responseInfo = Request.CreateResponse<string>(HttpStatusCode.BadRequest, Resources.Strings.VeuillezFournirUnIdentifiantDePatrimoine);
+                    var responseInfo = Request.CreateResponse<string>(HttpStatusCode.BadRequest, Strings.VeuillezFournirUnIdentifiantDePatrimoine);
                     responseInfo.Headers.Location = new Uri(Url.Link("ActionApi", null));
                     return responseInfo;
                 }
@@ -123,7 +125,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineTravaux
                 var patrimoine = PatrimoineService.GetById(entity.EquipementId.Value);
                 if (patrimoine == null)
                 {
-                    var responseInfo = Request.CreateResponse<string>(HttpStatusCode.BadRequest, Resources.Strings.AucunPatrimoineNeCorrespondACetIdentifiant);
+                    var responseInfo = Request.CreateResponse<string>(HttpStatusCode.BadRequest, Strings.AucunPatrimoineNeCorrespondACetIdentifiant);
                     responseInfo.Headers.Location = new Uri(Url.Link("ActionApi", null));
                     return responseInfo;
                 }
@@ -145,7 +147,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineTravaux
             else
             {
                 // A null body means model binding produced nothing, which is reported as 400.
-                var responseInfo = Request.CreateResponse<string>(HttpStatusCode.BadRequest, Resources.Strings.VeuillezRenseignerLesInformationsDeLInterventionACreer);
+                var responseInfo = Request.CreateResponse<string>(HttpStatusCode.BadRequest, Strings.VeuillezRenseignerLesInformationsDeLInterventionACreer);
                 responseInfo.Headers.Location = new Uri(Url.Link("ActionApi", null));
                 return responseInfo;
             }
@@ -166,13 +168,13 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineTravaux
             // code is rejected.
             if (!EquipementId.HasValue && string.IsNullOrEmpty(CodeSIG))
             {
-                var responseInfo = Request.CreateResponse<string>(HttpStatusCode.BadRequest, Resources.Strings.VeuillezFournirUnIdentifiantDePatrimoineOuUnCodeSIG);
+                var responseInfo = Request.CreateResponse<string>(HttpStatusCode.BadRequest, Strings.VeuillezFournirUnIdentifiantDePatrimoineOuUnCodeSIG);
                 responseInfo.Headers.Location = new Uri(Url.Link("ActionApi", null));
                 return responseInfo;
             }
             else
             {
-                Patrimoine patrimoine = null;
+                Models.Patrimoine.Patrimoine patrimoine = null;
                 if (!EquipementId.HasValue)
                 {
                     // If several assets share the SIG code, the first one returned is taken; the
@@ -182,7 +184,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineTravaux
                         EquipementId = patrimoine.Id;
                     else
                     {
-                        var responseInfo = Request.CreateResponse<string>(HttpStatusCode.BadRequest, Resources.Strings.AucunPatrimoineNeCorrespondACeCodeSIG);
+                        var responseInfo = Request.CreateResponse<string>(HttpStatusCode.BadRequest, Strings.AucunPatrimoineNeCorrespondACeCodeSIG);
                         responseInfo.Headers.Location = new Uri(Url.Link("ActionApi", null));
                         return responseInfo;
                     }
@@ -192,7 +194,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineTravaux
                     patrimoine = PatrimoineService.GetById(EquipementId.Value);
                     if (patrimoine == null)
                     {
-                        var responseInfo = Request.CreateResponse<string>(HttpStatusCode.BadRequest, Resources.Strings.AucunPatrimoineNeCorrespondACetIdentifiant);
+                        var responseInfo = Request.CreateResponse<string>(HttpStatusCode.BadRequest, Strings.AucunPatrimoineNeCorrespondACetIdentifiant);
                         responseInfo.Headers.Location = new Uri(Url.Link("ActionApi", null));
                         return responseInfo;
                     }

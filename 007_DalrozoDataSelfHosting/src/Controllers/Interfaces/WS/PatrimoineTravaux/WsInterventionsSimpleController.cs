@@ -15,7 +15,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineTravaux
     /// </summary>
     [License("PatrimoineTravaux")]
     [IgnoreNullValuesFilter]
-    public class WsInterventionsSimpleController : DalrozoDTOController<IInterventionService, Intervention, InterventionSimple>
+    public class WsInterventionsSimpleController : DalrozoDTOController<IInterventionService, Models.Interventions.Intervention, InterventionSimple>
     {
         /// <summary>
         /// Summary-form endpoints for work requests, exposing InterventionSimple under the
