@@ -1,4 +1,4 @@
--- PostgreSQL schema of the QUARITO referential (schema "quarito" of the dalrozo database), generated from the Entity Framework model
+-- PostgreSQL schema of the QUARITO referential (schema "quarito" of the quarito database), generated from the Entity Framework model
 -- (QUARITO.Data.DbContext, Schema=quarito) by the provider's DDL (ObjectContext.CreateDatabaseScript()); the tables that QUARITOService reads.
 CREATE SCHEMA IF NOT EXISTS "quarito";
 CREATE TABLE "quarito"."agent" (
