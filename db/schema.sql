@@ -2499,8 +2499,6 @@ ALTER TABLE "public"."patrimoineeqtcaractliste" ADD FOREIGN KEY ("code_paeq_ct")
 ALTER TABLE "public"."patrimoineeqtcaractliste" ADD FOREIGN KEY ("code_paeq_ct") REFERENCES "public"."patrimoineequipement_caract" ("code_paeq_ct") ON DELETE CASCADE;
 ALTER TABLE "public"."patrimoineequipement_caract" ADD CONSTRAINT "FK_EquipementValeurCaracteristique_Patrimoine" FOREIGN KEY ("code_pa") REFERENCES "public"."patrimoine" ("code_pa") ON DELETE CASCADE;
 ALTER TABLE "public"."patrimoineequipement_caract" ADD CONSTRAINT "FK_EquipementValeurCaracteristique_PieceJointe" FOREIGN KEY ("code_pj") REFERENCES "public"."pieces_jointes" ("code_pj");
-ALTER TABLE "public"."patrimoineequipement_caract" ADD CONSTRAINT "FK_VehiculeBase_Caracteristiques" FOREIGN KEY ("code_pa") REFERENCES "public"."patrimoinevehicule" ("code_pa");
-ALTER TABLE "public"."patrimoineequipement_caract" ADD CONSTRAINT "FK_Equipement_Caracteristiques" FOREIGN KEY ("code_pa") REFERENCES "public"."patrimoineequipement" ("code_pa");
 ALTER TABLE "public"."patrimoine_adresse" ADD CONSTRAINT "FK_PatrimoineAdresse_Adresse" FOREIGN KEY ("code_adresse") REFERENCES "public"."adresse" ("code_adresse") ON DELETE CASCADE;
 ALTER TABLE "public"."patrimoine_adresse" ADD CONSTRAINT "FK_PatrimoineAdresse_Patrimoine" FOREIGN KEY ("code_pa") REFERENCES "public"."patrimoine" ("code_pa") ON DELETE CASCADE;
 ALTER TABLE "public"."patrimoine_adresse" ADD CONSTRAINT "FK_PatrimoineEquipement_Adresses" FOREIGN KEY ("code_pa") REFERENCES "public"."patrimoine" ("code_pa") ON DELETE CASCADE;

@@ -73,14 +73,23 @@ namespace Dalrozo.Data.SelfHosting
             Mapper.Initialize(cfg =>
             {
                 cfg.ConstructServicesUsing(type => container.Resolve(type));
+                // DbContext.Insert/Update map an entity onto its EF proxy (CreateProxyObject): the
+                // proxy's public field _entityWrapper belongs to EF and is no member to map.
+                cfg.ShouldMapField = field => field.IsPublic && field.Name != "_entityWrapper";
 
                 foreach (Profile profile in profiles)
                     cfg.AddProfile(profile);
 
                 // DTO -> entity maps are checked on nothing, as ReverseMap does: the entity has
                 // members the DTO does not carry.
+                // An abstract destination (PatrimoineMobile, ...) is reached through the maps of the
+                // derived types, chosen by the runtime type of the source.
                 foreach (TypePair pair in attributeMaps.Distinct().Where(p => !profileMaps.Contains(p)))
-                    cfg.CreateMap(pair.SourceType, pair.DestinationType, reverseMaps.Contains(pair) ? MemberList.None : MemberList.Destination);
+                {
+                    var map = cfg.CreateMap(pair.SourceType, pair.DestinationType, reverseMaps.Contains(pair) ? MemberList.None : MemberList.Destination);
+                    if (pair.DestinationType.IsAbstract)
+                        map.IncludeAllDerived();
+                }
 
                 // Runs on every map, the profiles' ones included.
                 cfg.ForAllMaps((typeMap, expression) =>

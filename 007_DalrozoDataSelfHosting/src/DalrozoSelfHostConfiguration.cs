@@ -70,6 +70,11 @@ namespace Dalrozo.Data.SelfHosting
 
             //Initialise les parametres bases sur la config
             this.MaxReceivedMessageSize = 20 * 1024 * 1024;
+            // Under Mono each pending receive of the self-host server holds a thread-pool thread: the
+            // default (100 per processor) starves the pool and requests wait from seconds to minutes
+            // (the Argon2 password check needs pool threads too).
+            if (Type.GetType("Mono.Runtime") != null)
+                this.MaxConcurrentRequests = 4 * Environment.ProcessorCount;
             // Dates are written with milliseconds and an offset or zone, for example
             // 2020-01-31T14:05:09.123+01:00, and with a trailing Z for UTC values.
             this.Formatters.JsonFormatter.SerializerSettings.DateFormatString = "yyyy'-'MM'-'dd'T'HH':'mm':'ss.fffK";
@@ -100,6 +105,9 @@ namespace Dalrozo.Data.SelfHosting
 
             // Ajoute un filtre global pour la gestion des exceptions
             this.Filters.Add(new ExceptionHandlingAttribute());
+
+            // Les requêtes renvoyées sont lues avant l'écriture de la réponse (une commande à la fois sous PostgreSQL)
+            this.Filters.Add(new ReadQueryResultsAttribute());
 
             // Ajoute un filtre global pour la vérificaiton de licence
             this.Filters.Add(new CheckLicenseAttribute());

@@ -288,7 +288,8 @@ namespace Npgsql
                         string right;
                         Value rightRow;
                         if (applied.IsPlainFrom && !applied.FromIsJoin)
-                            right = FromItem(applied, out rightRow); // a bare table cannot refer to the left side
+                            // a bare table cannot refer to the left side; a subquery (a UNION of includes) can
+                            right = (applied.From.StartsWith("(") ? "LATERAL " : "") + FromItem(applied, out rightRow);
                         else
                         {
                             var wrapped = Wrap(applied);
@@ -474,6 +475,13 @@ namespace Npgsql
             return Value.Leaf(QuoteIdentifier(alias) + "." + QuoteIdentifier(shape.Sql));
         }
 
+        private static Value MapLeaves(Value shape, Func<string, string> leaf)
+        {
+            if (shape.IsRecord)
+                return Value.Record(shape.Fields.Select(f => f.Key), shape.Fields.Select(f => MapLeaves(f.Value, leaf)).ToList());
+            return Value.Leaf(leaf(shape.Sql));
+        }
+
         private static string ToSql(Select select)
         {
             if (!select.IsProjected)
@@ -617,9 +625,15 @@ namespace Npgsql
                         var select = Relation(((DbElementExpression)e).Argument);
                         if (!select.IsProjected)
                             Project(select, select.Element);
-                        if (select.Columns.Count != 1)
-                            throw new NotSupportedException("The PostgreSQL provider cannot use a row of several columns as a value.");
-                        return Value.Leaf("(" + ToSql(select) + ")");
+                        if (!(e.ResultType.EdmType is StructuralType))
+                        {
+                            if (select.Columns.Count != 1)
+                                throw new NotSupportedException("The PostgreSQL provider cannot use a row of several columns as a value.");
+                            return Value.Leaf("(" + ToSql(select) + ")");
+                        }
+                        // A row (an entity, e.g. FirstOrDefault() != null): one scalar subquery per column.
+                        string row = ToSql(select), rowAlias = QuoteIdentifier(NewAlias("S"));
+                        return MapLeaves(select.Shape, column => "(SELECT " + rowAlias + "." + QuoteIdentifier(column) + " FROM (" + row + ") AS " + rowAlias + ")");
                     }
                 case DbExpressionKind.Any:
                 case DbExpressionKind.All:

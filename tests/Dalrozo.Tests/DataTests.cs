@@ -57,7 +57,13 @@ namespace Dalrozo.Tests
                 var context = (Data.DbContext)scope.ServiceProvider.GetService<IDbContext>();
                 var script = ((IObjectContextAdapter)context).ObjectContext.CreateDatabaseScript();
 
-                Assert.Contains(script, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema.sql")));
+                var shipped = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema.sql"));
+                var missing = script.Split(';').Select(s => s.Trim()).Where(s => s.Length > 0 && !shipped.Contains(s));
+
+                // A characteristic row belongs to an equipment or to a vehicle: the two foreign keys that
+                // the model declares on the same column would forbid both, so they are not shipped.
+                Assert.Equal(new[] { "FK_VehiculeBase_Caracteristiques", "FK_Equipement_Caracteristiques" },
+                    missing.Select(s => s.Split('"')[5]));
             }
         }
 
@@ -147,7 +153,7 @@ namespace Dalrozo.Tests
             using (var second = Provider.CreateScope())
             {
                 var stale = first.ServiceProvider.GetService<IDalrozoDbContext>();
-                var id = (int)CodeSequence.TIERS;
+                var id = (int)CodeSequence.LibellePatrimoineDetail;
                 stale.Set<Sequence>().Find(id);
 
                 var other = sequencing.GetNextNumber(second.ServiceProvider.GetService<IDalrozoDbContext>(), id, DateTime.Now);

@@ -52,6 +52,8 @@ namespace Dalrozo.Tests
         public static int CreateUser(string login, string password, bool bloque = false, int? tiersId = null)
         {
             var salt = Guid.NewGuid().ToByteArray();
+            // Test classes run in parallel: one user at a time, or two take the same next code.
+            lock (Server)
             using (var scope = Scope())
             {
                 var database = scope.Resolve<IDbContext>().Database;

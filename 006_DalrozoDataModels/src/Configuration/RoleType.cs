@@ -6,9 +6,8 @@ namespace Dalrozo.Data.Models.Configuration
     public enum RoleType
     {
         /// <summary>
-        /// Rôle point de vente. Valeur non connue dans ce code : 0 ne correspond à aucun RoleId, à
-        /// remplacer par le code du rôle en base.
+        /// Rôle des agents exécutants (AgentsService.GetAgentsExecutants) : celui d'AgentExecutant.
         /// </summary>
-        PointDeVente_Suite = 0
+        PointDeVente_Suite = (int)Ressources.RoleId.AgentExecutant
     }
 }

@@ -25,10 +25,12 @@ namespace Dalrozo.Data.SelfHosting.Controllers
 
 		/// <summary>
 		/// Maps the whole query through AutoMapper in memory, so every row is loaded before any
-		/// OData or caller filtering applies. Override this to project in the database.
+		/// OData or caller filtering applies. Override this to project in the database. The rows
+		/// are read to the end before mapping: the lazy loads the mapping triggers then run on a
+		/// free connection (PostgreSQL allows one open reader per connection).
 		/// </summary>
 		protected virtual IQueryable<DTO> Project(IQueryable<E> query)
-			=> Mapper.Map<IEnumerable<DTO>>(query).AsQueryable();
+			=> Mapper.Map<IEnumerable<DTO>>(query.ToList()).AsQueryable();
 
 		[HttpGet]
 		[ActionName("Default")]

@@ -37,10 +37,11 @@ namespace Dalrozo.Data.SelfHosting.OdataControllers
 
         /// <summary>
         /// Maps the rows through AutoMapper in memory; the OData query options then apply to the
-        /// mapped DTOs.
+        /// mapped DTOs. The rows are read first, so that the related rows the mapping loads are
+        /// read once the query's reader is closed (PostgreSQL runs one command at a time).
         /// </summary>
         protected virtual IQueryable<DTO> Project(IQueryable<E> query)
-            => Mapper.Map<IEnumerable<DTO>>(query).AsQueryable();
+            => Mapper.Map<IEnumerable<DTO>>(query.ToList()).AsQueryable();
 
         [EnableQuery]
         public virtual IQueryable<DTO> Get()

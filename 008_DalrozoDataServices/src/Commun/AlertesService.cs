@@ -98,11 +98,11 @@ namespace Dalrozo.Data.Services.Commun
                 {
                     // The recipients are the users with a per-user ConfigurationUtilisateur row
                     // for NotificationsEmailViaDalrozo whose BoolValue is true. Users without that
-                    // row are left out. The query is deferred and only runs in the foreach of
-                    // whichever branch is taken.
+                    // row are left out. They are read before the loop, whose alert queries need the
+                    // connection (PostgreSQL runs one command at a time).
                     IEnumerable<Utilisateur> utilisateurs = Set<Utilisateur>()
                         .Join(Set<ConfigurationUtilisateur>().Where(c => c.CodeParametre == (int)ParametreConfigApplication.NotificationsEmailViaDalrozo && c.BoolValue == true),
-                            u => u.Id, cu => cu.CodeUtilisateur, (u, cu) => u);
+                            u => u.Id, cu => cu.CodeUtilisateur, (u, cu) => u).ToList();
 
                     if (!ConfigApplicationService.GetValue<bool>(ParametreConfigApplication.NotificationsEmailViaInterfaceeV6))
                     {

@@ -234,6 +234,95 @@ namespace Dalrozo.Data.Services.Commun
         }
 
         /// <summary>
+        /// Copies the third parties the mobile app picks from, each once, with the lists it belongs
+        /// to: executing workshops of work orders and of repair orders, requesting and managing
+        /// services of interventions, as the connected user's rights restrict them (the lists of
+        /// api/Tiers). Then copies the executing agents (api/AgentsExecutants) into TiersAgent. Each
+        /// table is written in its own transaction and its synchronisation recorded after the commit.
+        /// </summary>
+        private void LoadTiers(SQLiteConnection connection)
+        {
+            var ateliersExecutants = m_tiersService.GetAteliersExecutants().ToList();
+            var ateliersExecutantsOR = m_tiersService.GetAteliersExecutantsOR().ToList();
+            var servicesDemandeurs = m_tiersService.GetServicesDemandeursDInterventions().ToList();
+            var servicesGestionnaires = m_tiersService.GetServicesGestionnairesDInterventions().ToList();
+            var tiers = ateliersExecutants.Concat(ateliersExecutantsOR).Concat(servicesDemandeurs).Concat(servicesGestionnaires)
+                .GroupBy(t => t.Id).Select(g => g.First()).ToList();
+            string sql = "INSERT INTO Tiers (_id,TimeStamp,EtatEntite,Type,Numero,Nom,Prenom,AtelierExecutant,AtelierExecutantOR,ServiceDemandeur,ServiceGestionnaire) values ($_id,$TimeStamp,$EtatEntite,$Type,$Numero,$Nom,$Prenom,$AtelierExecutant,$AtelierExecutantOR,$ServiceDemandeur,$ServiceGestionnaire)";
+
+            using (var transaction = connection.BeginTransaction())
+            {
+                using (var command = new SQLiteCommand(sql, connection))
+                {
+                    command.Parameters.Add(new SQLiteParameter("$_id", DbType.Int32));
+                    command.Parameters.Add(new SQLiteParameter("$TimeStamp", DbType.String));
+                    command.Parameters.Add(new SQLiteParameter("$EtatEntite", DbType.Int32));
+                    command.Parameters.Add(new SQLiteParameter("$Type", DbType.Int32));
+                    command.Parameters.Add(new SQLiteParameter("$Numero", DbType.String));
+                    command.Parameters.Add(new SQLiteParameter("$Nom", DbType.String));
+                    command.Parameters.Add(new SQLiteParameter("$Prenom", DbType.String));
+                    command.Parameters.Add(new SQLiteParameter("$AtelierExecutant", DbType.Int32));
+                    command.Parameters.Add(new SQLiteParameter("$AtelierExecutantOR", DbType.Int32));
+                    command.Parameters.Add(new SQLiteParameter("$ServiceDemandeur", DbType.Int32));
+                    command.Parameters.Add(new SQLiteParameter("$ServiceGestionnaire", DbType.Int32));
+
+                    foreach (var t in tiers)
+                    {
+                        command.Parameters["$_id"].Value = t.Id;
+                        command.Parameters["$TimeStamp"].Value = t.TimeStamp.ToString("yyyy-MM-ddTHH:mm:ss.fff");
+                        command.Parameters["$EtatEntite"].Value = 0;
+                        command.Parameters["$Type"].Value = (int)t.Type;
+                        command.Parameters["$Numero"].Value = t.Numero;
+                        command.Parameters["$Nom"].Value = t.Nom;
+                        command.Parameters["$Prenom"].Value = t.Prenom;
+                        command.Parameters["$AtelierExecutant"].Value = ateliersExecutants.Any(x => x.Id == t.Id);
+                        command.Parameters["$AtelierExecutantOR"].Value = ateliersExecutantsOR.Any(x => x.Id == t.Id);
+                        command.Parameters["$ServiceDemandeur"].Value = servicesDemandeurs.Any(x => x.Id == t.Id);
+                        command.Parameters["$ServiceGestionnaire"].Value = servicesGestionnaires.Any(x => x.Id == t.Id);
+
+                        command.ExecuteNonQuery();
+                    }
+                    transaction.Commit();
+                }
+            }
+            LoadSynchronisation(connection, IdentifiantSynchro.Tiers);
+
+            var agents = m_agentsService.GetAgentsExecutants(null).ToList();
+            string sqlAgent = "INSERT INTO TiersAgent (_id,TimeStamp,EtatEntite,Numero,Nom,Prenom,TauxHoraire,QualificationId) values ($_id,$TimeStamp,$EtatEntite,$Numero,$Nom,$Prenom,$TauxHoraire,$QualificationId)";
+
+            using (var transaction = connection.BeginTransaction())
+            {
+                using (var command = new SQLiteCommand(sqlAgent, connection))
+                {
+                    command.Parameters.Add(new SQLiteParameter("$_id", DbType.Int32));
+                    command.Parameters.Add(new SQLiteParameter("$TimeStamp", DbType.String));
+                    command.Parameters.Add(new SQLiteParameter("$EtatEntite", DbType.Int32));
+                    command.Parameters.Add(new SQLiteParameter("$Numero", DbType.String));
+                    command.Parameters.Add(new SQLiteParameter("$Nom", DbType.String));
+                    command.Parameters.Add(new SQLiteParameter("$Prenom", DbType.String));
+                    command.Parameters.Add(new SQLiteParameter("$TauxHoraire", DbType.Decimal));
+                    command.Parameters.Add(new SQLiteParameter("$QualificationId", DbType.Int32));
+
+                    foreach (var agent in agents)
+                    {
+                        command.Parameters["$_id"].Value = agent.Id;
+                        command.Parameters["$TimeStamp"].Value = agent.TimeStamp.ToString("yyyy-MM-ddTHH:mm:ss.fff");
+                        command.Parameters["$EtatEntite"].Value = 0;
+                        command.Parameters["$Numero"].Value = agent.Numero;
+                        command.Parameters["$Nom"].Value = agent.Nom;
+                        command.Parameters["$Prenom"].Value = agent.Prenom;
+                        command.Parameters["$TauxHoraire"].Value = agent.TauxHoraire;
+                        command.Parameters["$QualificationId"].Value = agent.QualificationId;
+
+                        command.ExecuteNonQuery();
+                    }
+                    transaction.Commit();
+                }
+            }
+            LoadSynchronisation(connection, IdentifiantSynchro.TiersAgent);
+        }
+
+        /// <summary>
         /// Copies the utility tariff natures, the consumption types, and the readings and their
         /// breakdowns for the points in pedIds. There are four transactions, one per table, and
         /// each table commits on its own. A failure in a later table does not undo the tables
@@ -435,7 +524,7 @@ namespace Dalrozo.Data.Services.Commun
 
             // The vehicle ids are passed as a named argument to GetRelevesCompteur. Which readings
             // come back is decided there.
-            var relevesCompteur = m_SPCPriseService.GetRelevesCompteur(vehiculeIds: vehiculeIds);
+            var relevesCompteur = m_SPCPriseService.GetRelevesCompteur(vehiculesIds: vehiculeIds);
             string sql = "INSERT INTO ReleveCompteur (_id,TimeStamp,EtatEntite,NumeroPrise,PetrolierId,DatePrise,PatrimoineId,Compteur,Observations) values ($_id,$TimeStamp,$EtatEntite,$NumeroPrise,$PetrolierId,$DatePrise,$PatrimoineId,$Compteur,$Observations)";
 
             using (var transaction = connection.BeginTransaction())

@@ -38,17 +38,17 @@ namespace Dalrozo.Data.Services.Commun
 
             //Droit d'accès aux bons de réceptions
             if (menusIds.Contains((int)Enums.FonctionEnum.MARCHANDISE_RECEPTION) &&
-                actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.MARCHANDISE_RECEPTION && x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
+                actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.MARCHANDISE_RECEPTION && (int)x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
             {
                 // RECEPTION_LOT is enabled only when the supplier modification right, client
                 // reception consultation and put-away consultation are all granted. Every other
                 // path adds it disabled.
-                if (actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.MARCHANDISE_RECEPTION && x.TypeAction == (int)Enums.TypeActionEnum.MODIFICATION_FOURNISSEUR && x.Valeur1) != null)
+                if (actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.MARCHANDISE_RECEPTION && (int)x.TypeAction == (int)Enums.TypeActionEnum.MODIFICATION_FOURNISSEUR && x.Valeur1) != null)
                 {
                     dic.Add(1, new DroitStockMobile(true, false, false, false)); //Réception
-                    if (actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.LOGISTIQUE_RECEPTION_CLIENT && x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
+                    if (actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.LOGISTIQUE_RECEPTION_CLIENT && (int)x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
                     {
-                        if (actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.LOGISTIQUE_MISE_EN_STOCK && x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
+                        if (actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.LOGISTIQUE_MISE_EN_STOCK && (int)x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
                         {
                             dic.Add((int)Enums.TablesMobileEnum.RECEPTION_LOT, new DroitStockMobile(true, false, false, false)); //Mettre en stock
                         }
@@ -74,7 +74,7 @@ namespace Dalrozo.Data.Services.Commun
 
                 // The deletion right controls three rows together: id 2, EVENTS_RECEPTION and
                 // RECEPTION_ARTICLE.
-                if (actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.MARCHANDISE_RECEPTION && x.TypeAction == (int)Enums.TypeActionEnum.SUPPRESSION && x.Valeur1) != null)
+                if (actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.MARCHANDISE_RECEPTION && (int)x.TypeAction == (int)Enums.TypeActionEnum.SUPPRESSION && x.Valeur1) != null)
                 {
                     dic.Add(2, new DroitStockMobile(true, false, false, false)); // Suppression
                     dic.Add((int)Enums.TablesMobileEnum.EVENTS_RECEPTION, new DroitStockMobile(true, false, false, false));
@@ -87,7 +87,7 @@ namespace Dalrozo.Data.Services.Commun
                     dic.Add((int)(Enums.TablesMobileEnum.RECEPTION_ARTICLE), new DroitStockMobile(false, false, false, false));
                 }
                 
-                if (actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.MARCHANDISE_RECEPTION && x.TypeAction == (int)Enums.TypeActionEnum.MODIFICATION_LIEU && x.Valeur1) != null)
+                if (actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.MARCHANDISE_RECEPTION && (int)x.TypeAction == (int)Enums.TypeActionEnum.MODIFICATION_LIEU && x.Valeur1) != null)
                 {
                     dic.Add(3, new DroitStockMobile(true, false, false, false));
                 }
@@ -96,7 +96,7 @@ namespace Dalrozo.Data.Services.Commun
                     dic.Add(3, new DroitStockMobile(false, false, false, false));
                 }
 
-                if (actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.MARCHANDISE_RECEPTION && x.TypeAction == (int)Enums.TypeActionEnum.MODIFICATION_COMMENTAIRE && x.Valeur1) != null)
+                if (actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.MARCHANDISE_RECEPTION && (int)x.TypeAction == (int)Enums.TypeActionEnum.MODIFICATION_COMMENTAIRE && x.Valeur1) != null)
                 {
                     dic.Add(5, new DroitStockMobile(true, false, false, false));
                 }
@@ -105,7 +105,7 @@ namespace Dalrozo.Data.Services.Commun
                     dic.Add(5, new DroitStockMobile(false, false, false, false));
                 }
 
-                if (actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.MARCHANDISE_RECEPTION && x.TypeAction == (int)Enums.TypeActionEnum.MODIFICATION_DOMAINE && x.Valeur1) != null)
+                if (actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.MARCHANDISE_RECEPTION && (int)x.TypeAction == (int)Enums.TypeActionEnum.MODIFICATION_DOMAINE && x.Valeur1) != null)
                 {
                     dic.Add((int)Enums.TablesMobileEnum.RECEPTION_ENTETE, new DroitStockMobile(true, false, false, false)); //Domaine
                 }
@@ -140,9 +140,9 @@ namespace Dalrozo.Data.Services.Commun
             {
                 // Id 12 needs three things: the menu, consultation on INVENTAIRE_RANGEES and the
                 // execution action on INVENTAIRE_TERRAIN_RANGEES_EXECUTION.
-                if (actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.INVENTAIRE_RANGEES && x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
+                if (actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.INVENTAIRE_RANGEES && (int)x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
                 {
-                    if (actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.INVENTAIRE_TERRAIN_RANGEES_EXECUTION && x.TypeAction == (int)Enums.TypeActionEnum.EXECUTION && x.Valeur1) != null)
+                    if (actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.INVENTAIRE_TERRAIN_RANGEES_EXECUTION && (int)x.TypeAction == (int)Enums.TypeActionEnum.EXECUTION && x.Valeur1) != null)
                     {
                         dic.Add(12, new DroitStockMobile(true, false, false, false)); // Executer
                     }
@@ -163,7 +163,7 @@ namespace Dalrozo.Data.Services.Commun
 
             if (menusIds.Contains((int)Enums.FonctionEnum.INVENTAIRE_TERRAIN_BALISE))
             {
-                if (actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.INVENTAIRE_TERRAIN_APPROVISIONNEMENT && x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
+                if (actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.INVENTAIRE_TERRAIN_APPROVISIONNEMENT && (int)x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
                 {
                     dic.Add(28, new DroitStockMobile(true, false, false, false)); // balise
                 }
@@ -179,7 +179,7 @@ namespace Dalrozo.Data.Services.Commun
 
             if (menusIds.Contains((int)Enums.FonctionEnum.INVENTAIRE_TERRAIN_APPROVISIONNEMENT))
             {
-                if (actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.INVENTAIRE_TERRAIN_HOROCODATEUR && x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
+                if (actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.INVENTAIRE_TERRAIN_HOROCODATEUR && (int)x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
                 {
                     dic.Add(10, new DroitStockMobile(true, false, false, false)); //Approvisionement
                 }
@@ -195,7 +195,7 @@ namespace Dalrozo.Data.Services.Commun
 
             if (menusIds.Contains((int)Enums.FonctionEnum.INVENTAIRE_TERRAIN_ZONES))
             {
-                if (actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.INVENTAIRE_TERRAIN_ZONES && x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
+                if (actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.INVENTAIRE_TERRAIN_ZONES && (int)x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
                 {
                     // One consultation right enables all three zone rows together.
                     dic.Add(11, new DroitStockMobile(true, false, false, false)); // donner un zone
@@ -218,7 +218,7 @@ namespace Dalrozo.Data.Services.Commun
 
             if (menusIds.Contains((int)Enums.FonctionEnum.INVENTAIRE_TERRAIN_PLAN))
             {
-                if (actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.INVENTAIRE_TERRAIN_RANGEES && x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
+                if (actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.INVENTAIRE_TERRAIN_RANGEES && (int)x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
                 {
                     dic.Add(15, new DroitStockMobile(true, false, false, false)); //Importer plan
                 }
@@ -235,7 +235,7 @@ namespace Dalrozo.Data.Services.Commun
 
             if (menusIds.Contains((int)Enums.FonctionEnum.INVENTAIRE_TERRAIN))
             {
-                if (actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.INVENTAIRE_TERRAIN && x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
+                if (actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.INVENTAIRE_TERRAIN && (int)x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
                 {
                     dic.Add(4, new DroitStockMobile(true, false, false, false)); // Valider avec modification obligatoire
                 }
@@ -251,7 +251,7 @@ namespace Dalrozo.Data.Services.Commun
 
             if (menusIds.Contains((int)Enums.FonctionEnum.INVENTAIRE_TERRAIN_HOROCODATEUR))
             {
-                if (actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.INVENTAIRE_TERRAIN_HISTORIQUE && x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
+                if (actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.INVENTAIRE_TERRAIN_HISTORIQUE && (int)x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
                 {
                     dic.Add(29, new DroitStockMobile(true, false, false, false)); // Historique
                 }
@@ -268,7 +268,7 @@ namespace Dalrozo.Data.Services.Commun
             //Droit d'accès aux Métrage
             if ( menusIds.Contains((int)Enums.FonctionEnum.METRAGE))
             {
-                if (actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.METRAGE && x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
+                if (actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.METRAGE && (int)x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
                 {
                     // Both rows follow the single METRAGE consultation right.
                     dic.Add(20, new DroitStockMobile(true, false, false, false)); // Modifier la fiche
@@ -288,7 +288,7 @@ namespace Dalrozo.Data.Services.Commun
 
             if (menusIds.Contains((int)Enums.FonctionEnum.METRAGE_SAISIE))
             {
-                if (actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.METRAGE_SAISIE && x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
+                if (actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.METRAGE_SAISIE && (int)x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
                 {
                     dic.Add(23, new DroitStockMobile(true, false, false, false)); // Modifier
                 }
@@ -304,7 +304,7 @@ namespace Dalrozo.Data.Services.Commun
 
             if (menusIds.Contains((int)Enums.FonctionEnum.METRAGE_CLOTURE))
             {
-                if (actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.METRAGE_CLOTURE_VALIDATION && x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
+                if (actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.METRAGE_CLOTURE_VALIDATION && (int)x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null)
                 {
                     dic.Add(22, new DroitStockMobile(true, false, false, false)); //Cloturer
                 }
@@ -319,12 +319,12 @@ namespace Dalrozo.Data.Services.Commun
             }
 
             //Droit d'accès à l'état des stocks
-            bool habillementStock = menusIds.Contains((int)Enums.FonctionEnum.ETAT_STOCK_HABILLEMENT) && actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.STOCK_HABILLEMENT && x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null;
+            bool habillementStock = menusIds.Contains((int)Enums.FonctionEnum.ETAT_STOCK_HABILLEMENT) && actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.STOCK_HABILLEMENT && (int)x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null;
             // Each category flag needs both its stock-state menu and consultation on the matching
             // STOCK_ action. The rows below are enabled when at least one category holds, and
             // carry the per-category flags.
-            bool outillageStock = menusIds.Contains((int)Enums.FonctionEnum.ETAT_STOCK_OUTILLAGE) && actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.STOCK_OUTILLAGE && x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null;
-            bool materielStock = menusIds.Contains((int)Enums.FonctionEnum.ETAT_STOCK_MATERIEL) && actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.STOCK_MATERIEL && x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null;
+            bool outillageStock = menusIds.Contains((int)Enums.FonctionEnum.ETAT_STOCK_OUTILLAGE) && actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.STOCK_OUTILLAGE && (int)x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null;
+            bool materielStock = menusIds.Contains((int)Enums.FonctionEnum.ETAT_STOCK_MATERIEL) && actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.STOCK_MATERIEL && (int)x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null;
 
             if (habillementStock || outillageStock || materielStock)
             {
@@ -345,9 +345,9 @@ namespace Dalrozo.Data.Services.Commun
                 dic.Add((int)Enums.TablesMobileEnum.ARTICLE_STOCK_UNITE_MESURE, new DroitStockMobile(false, false, false, false));
             }
 
-            bool habillementSerie = menusIds.Contains((int)Enums.FonctionEnum.STOCK_OUTILLAGE) && actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.STOCK_SERIE_HABILLEMENT && x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null;
-            bool outillageSerie = menusIds.Contains((int)Enums.FonctionEnum.STOCK_MATERIEL) && actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.STOCK_SERIE_OUTILLAGE && x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null;
-            bool materielSerie = menusIds.Contains((int)Enums.FonctionEnum.STOCK_SERIE_HABILLEMENT) && actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.STOCK_SERIE_MATERIEL && x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null;
+            bool habillementSerie = menusIds.Contains((int)Enums.FonctionEnum.STOCK_OUTILLAGE) && actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.STOCK_SERIE_HABILLEMENT && (int)x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null;
+            bool outillageSerie = menusIds.Contains((int)Enums.FonctionEnum.STOCK_MATERIEL) && actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.STOCK_SERIE_OUTILLAGE && (int)x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null;
+            bool materielSerie = menusIds.Contains((int)Enums.FonctionEnum.STOCK_SERIE_HABILLEMENT) && actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.STOCK_SERIE_MATERIEL && (int)x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null;
 
             if (habillementSerie || outillageSerie || materielSerie)
             {
@@ -374,7 +374,7 @@ namespace Dalrozo.Data.Services.Commun
             {
                 // Ecaille and repertoire rows need client reception consultation plus at least one
                 // serie flag. Their category flags copy the serie flags, not the stock flags.
-                if (actionsUtilisateur.FirstOrDefault(x => x.Fonction == (int)Enums.FonctionEnum.LOGISTIQUE_RECEPTION_CLIENT && x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null &&
+                if (actionsUtilisateur.FirstOrDefault(x => (int)x.Fonction == (int)Enums.FonctionEnum.LOGISTIQUE_RECEPTION_CLIENT && (int)x.TypeAction == (int)Enums.TypeActionEnum.CONSULTATION && x.Valeur1) != null &&
                     (habillementSerie || outillageSerie || materielSerie))
                 {
                     dic.Add((int)Enums.TablesMobileEnum.ARTICLE_STOCK_ECAILLE, new DroitStockMobile(true, habillementSerie, outillageSerie, materielSerie));

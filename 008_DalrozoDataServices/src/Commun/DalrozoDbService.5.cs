@@ -1,3 +1,4 @@
+using Dalrozo.Data.DTOs;
 using Dalrozo.Data.Models;
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Interventions;

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Data.SQLite;
 using System.Data;
 using Dalrozo.Data;
+using Dalrozo.Data.DTOs;
 using Dalrozo.Data.Models;
 using Dalrozo.Data.Models.Interventions;
 using Dalrozo.Data.Models.ParcAuto;

@@ -7,7 +7,6 @@ using Dalrozo.Data.Models.Fluides;
 using Dalrozo.Data.Models.HOM;
 using Dalrozo.Data.Models.Interventions;
 using Dalrozo.Data.Models.Magasins;
-using Dalrozo.Data.Models.Models;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.Ressources;
 using Dalrozo.Data.Services.Carburants;
@@ -269,10 +268,10 @@ namespace Dalrozo.Data.Services.Commun
             var filename = string.Concat("database_", deviceId, "_", DateTime.Now.ToString("yyyyMMddHHmmss"), ".sqlite");
             // The schema script is read from the application base folder on every call; a missing
             // file throws FileNotFoundException before any existing database is removed.
-            var script = File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + @"\CreateDalrozoDb.sql");
+            var script = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CreateDalrozoDb.sql"));
             // Every user has a separate folder named after their numeric id, so clearing the
             // folder only affects that user's files.
-            var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory + @"\MobileDatabases", connectedUser.Id.ToString());
+            var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MobileDatabases", connectedUser.Id.ToString());
             var databaseFullPath = Path.GetFullPath(Path.Combine(path, filename));
             // The file name embeds deviceId, so a value holding separators or ".." could resolve
             // outside the user's folder; the full path's directory must equal the user folder

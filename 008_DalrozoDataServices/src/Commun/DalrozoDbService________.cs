@@ -30,7 +30,6 @@ using Dalrozo.Data.DTOs.Interventions;
 using System.ComponentModel.DataAnnotations;
 using Dalrozo.Data.Models.Services.V2.Common;
 using static Dalrozo.Data.Models.ParcAuto.Vehicule;
-using static Dalrozo.Data.Mappings.RX2030.Reclamation.ReclamationMap;
 
 namespace Dalrozo.Data.Services.Commun
 {
@@ -47,7 +46,7 @@ namespace Dalrozo.Data.Services.Commun
             #region ListeTemp
 
             //Tmp
-            List<Interventions.BonDeTravaux> bonsTravaux;
+            List<BonDeTravaux> bonsTravaux;
             List<Tache> taches;
             List<Intervention> interventions;
             List<OrdreDeReparation> ordreDeReparations;
@@ -134,7 +133,7 @@ namespace Dalrozo.Data.Services.Commun
             // These Ids decide which work-order interventions count as extra; an intervention
             // already in this list is not added again.
             List<int> interventionIds = interventions.Select(x => x.Id).ToList(); // Id seront utilisé leurs accès
-            List<Interventions.Intervention> intSansBt = null;
+            List<Intervention> intSansBt = null;
 
             var interventionsOfBt = bonsTravaux.Select(x => x.InterventionId).ToList();
             // Keeps only the interventions that are referenced by a work order but are not already
@@ -401,7 +400,7 @@ namespace Dalrozo.Data.Services.Commun
                     var demandeFournitures = m_demandeFournituresService.GetDemandesFournitureForSynchro().Where(df => (df.OrdreDeReparationId != null && ordreDeReparations.Select(or => or.Id).ToList().Contains((int)df.OrdreDeReparationId))
                     || (df.BonDeTravauxId != null && bonsTravaux.Select(bt => bt.Id).ToList().Contains((int)df.BonDeTravauxId))
                     || (df.MagasinId != null && magasins.Select(mag => mag.Id).ToList().Contains((int)df.MagasinId))
-                    || (df.TypeVentil == 6 && df.TiersDemandeurId != null && servicesIds.Contains((int)df.TiersDemandeurId)
+                    || (df.TypeVentil == TypeVentil.Service && df.TiersDemandeurId != null && servicesIds.Contains((int)df.TiersDemandeurId)
                         && (df.PatrimoineId == null || listPat.Contains((int)df.PatrimoineId))));
                     LoadDemandesFournitures(connection, demandeFournitures);
 

@@ -12,7 +12,7 @@ namespace Dalrozo.Data.Services.Commun
         /// <summary>
         /// Characteristics since the upsizeTs timestamp, where null presumably means all.
         /// </summary>
-        IQueryable<Caracteristique> GetPatrimoineCaracteristiques(DateTime? upsizeTs);
+        IQueryable<Caracteristique> GetPatrimoineCaracteristiques(DateTime? upsizeTs = null);
         int GetCount(DateTime? upsizeTs);
         /// <summary>
         /// Every criterion is nullable, so callers may leave any of them unset.

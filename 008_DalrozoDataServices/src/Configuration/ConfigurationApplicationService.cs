@@ -146,6 +146,7 @@ namespace Dalrozo.Data.Services.Configuration
         /// </summary>
         public T GetValue<T>(ParametreConfigApplication param)
         {
+            // Null when the parameter has no row: the value is then default(T).
             var config = this.GetEntity(param);
             object val = null;
 
@@ -167,19 +168,19 @@ namespace Dalrozo.Data.Services.Configuration
             // result is default(T) unless a form setting supplies a value.
             if (type.Equals(typeof(bool)))
             {
-                val = config.BoolValue;
+                val = config?.BoolValue;
             }
             else if (type.Equals(typeof(string)))
             {
-                val = config.TextValue;
+                val = config?.TextValue;
             }
             else if (type.Equals(typeof(short)) || type.Equals(typeof(int)) || type.Equals(typeof(long)))
             {
-                val = config.IntValue;
+                val = config?.IntValue;
             }
             else if (type.Equals(typeof(float)) || type.Equals(typeof(double)) || type.Equals(typeof(decimal)))
             {
-                val = config.RealValue;
+                val = config?.RealValue;
             }
 
             var appSettingFormSetting = ApplicationSettingFormSettingService.Get(param);
@@ -253,19 +254,19 @@ namespace Dalrozo.Data.Services.Configuration
 
             if (type.Equals(typeof(bool)))
             {
-                val = config.BoolValue;
+                val = config?.BoolValue;
             }
             else if (type.Equals(typeof(string)))
             {
-                val = config.TextValue;
+                val = config?.TextValue;
             }
             else if (type.Equals(typeof(short)) || type.Equals(typeof(int)) || type.Equals(typeof(long)))
             {
-                val = config.IntValue;
+                val = config?.IntValue;
             }
             else if (type.Equals(typeof(float)) || type.Equals(typeof(double)) || type.Equals(typeof(decimal)))
             {
-                val = config.RealValue;
+                val = config?.RealValue;
             }
 
             if (val == null)

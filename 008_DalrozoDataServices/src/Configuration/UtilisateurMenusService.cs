@@ -25,6 +25,9 @@ namespace Dalrozo.Data.Services.Configuration
         public IQueryable<int> GetMenuIds()
         {
             var utilisateur = UtilisateursService.GetConnectedUser();
+            // Sans enregistrement de licence, aucun module n'est sous licence : aucun menu.
+            if (LicenceService.GetLicence210() == null)
+                return new List<int>().AsQueryable();
             // modules auquel l'utilisateur a accès
             var userModuleIds = Set<UtilisateurModule>().Where(umodule => umodule.UtilisateurId == utilisateur.Id).Select(umodule => umodule.ModuleId);
             // menus à masquer au niveau des groupes dont appartient l'utilisateur

@@ -349,7 +349,7 @@ namespace Dalrozo.Data.Services.Interventions
                        .Join(Set<CommandeLigne>(), cmde => cmde.Id, cmdeLigne => cmdeLigne.CommandeId, (cmde, cmdeLigne) => new { cmde, cmdeLigne })
                        .Join(Set<CommandeVentilLigne>().Where(cvl => cvl.BonDeTravauxId == entity.Id),
                              h => h.cmdeLigne.Id, cmdeVentilLigne => cmdeVentilLigne.CommandeLigneId,
-                             (h, cmdeVentilLigne) => h.cmde.DateCommande).Min();
+                             (h, cmdeVentilLigne) => (DateTime?)h.cmde.DateCommande).Min();
 
             // Min over nullable values ignores nulls and gives null only when all five sources are
             // empty, so a work order with only a vehicle hour on 3 May gets 3 May as its start.
@@ -374,7 +374,7 @@ namespace Dalrozo.Data.Services.Interventions
                        .Join(Set<CommandeLigne>(), cmde => cmde.Id, cmdeLigne => cmdeLigne.CommandeId, (cmde, cmdeLigne) => new { cmde, cmdeLigne })
                        .Join(Set<CommandeVentilLigne>().Where(cvl => cvl.BonDeTravauxId == entity.Id),
                              h => h.cmdeLigne.Id, cmdeVentilLigne => cmdeVentilLigne.CommandeLigneId,
-                             (h, cmdeVentilLigne) => h.cmde.DateCommande).Max();
+                             (h, cmdeVentilLigne) => (DateTime?)h.cmde.DateCommande).Max();
             // Max ignores nulls the same way; the latest date across hours, supplies, exit slips
             // and linked orders becomes the candidate end date.
             DateTime? dateAuPlusTard = new DateTime?[] { dateFinMo, dateFinPJ, dateFinDF, dateFinBS, dateFinCmd }.Max();

@@ -15,7 +15,7 @@ namespace Dalrozo.Data.Services.Patrimoine
         /// </summary>
         /// <param name="upsizeTs"></param>
         /// <returns></returns>
-        IQueryable<CaracteristiqueValeurDefaut> GetPatrimoineCaracteristiqueValeursDefaut(DateTime? upsizeTs);
+        IQueryable<CaracteristiqueValeurDefaut> GetPatrimoineCaracteristiqueValeursDefaut(DateTime? upsizeTs = null);
         /// <summary>
         /// retourne la caracteristique valeur par défaut du patrimoine
         /// </summary>

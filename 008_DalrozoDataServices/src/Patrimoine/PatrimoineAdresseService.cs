@@ -44,11 +44,12 @@ namespace Dalrozo.Data.Services.Patrimoine
             if (!string.IsNullOrEmpty(codeSIG))
             {
                 // Each asset type is matched only on its own mapping characteristic, so a code
-                // stored under another characteristic never matches.
+                // stored under another characteristic never matches. LINQ to Entities takes "as",
+                // not a cast, to reach the members of a derived type.
                 patrimAdresses = patrimAdresses.Where(pad =>
-                   (pad.Patrimoine is Models.Patrimoine.Batiment && ((Models.Patrimoine.Batiment)pad.Patrimoine).Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == (int)Models.Commun.CaracteristiqueEnum.CODE_BATIMENT_SIG && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
-                      || (pad.Patrimoine is Models.Patrimoine.EspaceVert && ((Models.Patrimoine.EspaceVert)pad.Patrimoine).Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == (int)Models.Commun.CaracteristiqueEnum.CODE_ESPACE_VERT && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
-                      || (pad.Patrimoine is Models.Patrimoine.Voirie && ((Models.Patrimoine.Voirie)pad.Patrimoine).Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == (int)Models.Commun.CaracteristiqueEnum.CODE_VOIRIE_SIG && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
+                   (pad.Patrimoine is Models.Patrimoine.Batiment && (pad.Patrimoine as Models.Patrimoine.Batiment).Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == (int)Models.Commun.CaracteristiqueEnum.CODE_BATIMENT_SIG && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
+                      || (pad.Patrimoine is Models.Patrimoine.EspaceVert && (pad.Patrimoine as Models.Patrimoine.EspaceVert).Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == (int)Models.Commun.CaracteristiqueEnum.CODE_ESPACE_VERT && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
+                      || (pad.Patrimoine is Models.Patrimoine.Voirie && (pad.Patrimoine as Models.Patrimoine.Voirie).Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == (int)Models.Commun.CaracteristiqueEnum.CODE_VOIRIE_SIG && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
                 );
             }
 

@@ -155,8 +155,8 @@ namespace Dalrozo.Data.Services.Patrimoine
             return listPatrimoine
                 .GroupJoin(this.Set<PatModels.PatrimoineAffectation>()
                 .Where(x => (x.DateFin == null || x.DateFin > DateTime.Now)).Include(x => x.PatrimoinePere).Include(x => x.PatrimoinePere.Affectations).AsNoTracking(),
-                pa => pa.Id,
-                paf => paf.PatrimoinePere.Id,
+                pa => (int?)pa.Id,
+                paf => paf.PatrimoinePereId,
                 (pa, paf) => new { pa, paf }
                 )
                 .SelectMany(
@@ -164,7 +164,22 @@ namespace Dalrozo.Data.Services.Patrimoine
                 (a, paf) => new PatrimoineDalrozoDb
                 {
                     Id = a.pa.Id,
+                    TimeStamp = a.pa.TimeStamp,
                     Text = a.pa.Text,
+                    Libelle = a.pa.Libelle,
+                    CompleteText = a.pa.CompleteText,
+                    TypePatrimoine = (int)a.pa.TypePatrimoine,
+                    PatrimoinePereId = a.pa.AffectationCourante?.PatrimoinePereId,
+                    NumeroPatrimoine1 = a.pa.NumeroPatrimoine1,
+                    NumeroPatrimoine2 = a.pa.NumeroPatrimoine2,
+                    NumeroPatrimoine3 = a.pa.NumeroPatrimoine3,
+                    Quantite = a.pa.AffectationCourante?.Quantite ?? decimal.One,
+                    CodeAnalytique = a.pa.CodeAnalytique,
+                    Autorise = a.pa.Autorise,
+                    Affiche = a.pa.Affiche,
+                    NaturePatrimoineId = a.pa.NaturePatrimoineId,
+                    EtatPatrimoineId = a.pa.EtatPatrimoineId,
+                    PiecesJointes = a.pa.PiecesJointes,
                     CollPere = a.paf.Any() ? a.paf.FirstOrDefault().TiersId : null,
                     Code = $"{(a.paf.Any() ? a.paf.FirstOrDefault().CodeComplet : ".")}{a.pa.Id}."
                 })

@@ -81,9 +81,11 @@ namespace Dalrozo.Data.Services.Patrimoine
             .Where(this.CurrentAffectationFilter<Data.Models.Patrimoine.Patrimoine>())
             .Include(e => e.Affectations)
             .Include(e => e.BonsRoleTiers)
-            .Include(e => e.CollectiviteDAffectation)
             .Include(e => e.NaturePatrimoine)
-            .Include(e => e.ServiceDAffectation);
+            // Read into memory: the flags set below (Autorise, Affiche) and the community and
+            // service of assignment (computed from BonsRoleTiers) have no column.
+            .ToList()
+            .AsQueryable();
 
           // All three assignment lists must be non-empty for any filtering to happen; if one is
           // empty, every active asset passes through unfiltered.

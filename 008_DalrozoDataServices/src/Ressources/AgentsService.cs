@@ -174,8 +174,9 @@ namespace Dalrozo.Data.Services.Ressources
                                 h__TransparentIdentifier0.t.Actif)
                             .Select(h__TransparentIdentifier0 => h__TransparentIdentifier0.t)
                             .Include((a) => a.Affectations);
-                        return query
-                            .Include((a) => a.AffectationCourante);
+                        // AffectationCourante is computed from the included Affectations: it is no
+                        // navigation property that EF could include.
+                        return query;
                     },
                     t => t.AffectationCourante.TiersPereId).Select(t => t.Id).ToList().AsQueryable().Count();
                 return count;

@@ -242,15 +242,11 @@ namespace Dalrozo.Data.Services.Ressources
         public IQueryable<Tiers> GetTiersFromIds(IEnumerable<int> listTiersIds)
         {
             Context.Initialize(false);
-            // The ids are joined as an in-memory sequence. An empty or null-free empty list yields
-            // no rows, and duplicate ids repeat the matching third party.
+            // A membership filter on the in-memory ids: an empty list yields no rows, and a
+            // duplicate id still gives its third party once.
             return Set<Tiers>()
                 .AsNoTracking()
-                .Where(t => t.Actif)
-                .Join(
-                    listTiersIds, tiers => tiers.Id, tiersId => tiersId,
-                    (tiers, tiersId) => tiers
-                );
+                .Where(t => t.Actif && listTiersIds.Contains(t.Id));
         }
 
         public IQueryable<Tiers> GetServicesByType(params TypeTiers[] typeTiers)

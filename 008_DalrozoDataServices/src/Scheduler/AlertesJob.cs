@@ -1,3 +1,4 @@
+using System;
 using Dalrozo.Data.Services.Configuration;
 using Dalrozo.Data.Services.Patrimoine;
 using FluentScheduler;
@@ -20,7 +21,11 @@ namespace Dalrozo.Data.Services.Scheduler
 			Log = logManager.Log;
 			// Registering with the ASP.NET hosting environment lets it call Stop during app-domain
 			// shutdown.
-			HostingEnvironment.RegisterObject(this);
+			// Only ASP.NET hosts (which mark their domains with .appVPath) take registered objects: outside
+			// them the call does nothing on .NET, but under Mono it sets up System.Web, whose configuration
+			// system then no longer reads an application domain's own configuration file.
+			if (AppDomain.CurrentDomain.GetData(".appVPath") != null)
+				HostingEnvironment.RegisterObject(this);
 		}
 
 		private ILog Log { get; }
@@ -60,7 +65,8 @@ namespace Dalrozo.Data.Services.Scheduler
 				_shuttingDown = true;
 			}
 
-			HostingEnvironment.UnregisterObject(this);
+			if (AppDomain.CurrentDomain.GetData(".appVPath") != null)
+				HostingEnvironment.UnregisterObject(this);
 		}
 	}
 }

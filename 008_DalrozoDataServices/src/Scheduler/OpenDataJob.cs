@@ -44,7 +44,11 @@ namespace Dalrozo.Data.Services.Scheduler
         {
             _serviceProvider = catalogueService;
             // Registering here lets the host call Stop before the application domain shuts down.
-            HostingEnvironment.RegisterObject(this);
+            // Only ASP.NET hosts (which mark their domains with .appVPath) take registered objects: outside
+            // them the call does nothing on .NET, but under Mono it sets up System.Web, whose configuration
+            // system then no longer reads an application domain's own configuration file.
+            if (AppDomain.CurrentDomain.GetData(".appVPath") != null)
+                HostingEnvironment.RegisterObject(this);
 
             ConfigurationApplicationService = configurationApplicationService;
         }
@@ -294,7 +298,8 @@ namespace Dalrozo.Data.Services.Scheduler
                 _shuttingDown = true;
             }
 
-            HostingEnvironment.UnregisterObject(this);
+            if (AppDomain.CurrentDomain.GetData(".appVPath") != null)
+                HostingEnvironment.UnregisterObject(this);
         }
 
         /// <summary>

@@ -35,7 +35,9 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Configuration
                 // is cached.
                 if (_crossDomainFile == null)
                 {
-                    _crossDomainFile = File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + "crossdomain.xml", Encoding.UTF8);
+                    // Combined rather than appended: the base directory may lack its trailing
+                    // separator (it does in some Mono hosts).
+                    _crossDomainFile = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "crossdomain.xml"), Encoding.UTF8);
                 }
 
                 return _crossDomainFile;

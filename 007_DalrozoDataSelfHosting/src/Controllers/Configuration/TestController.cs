@@ -2,9 +2,9 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Configuration
 {
     using System;
     using System.Linq;
+    using System.Net;
     using System.Net.Http;
     using System.Net.Http.Headers;
-    using System.Web;
     using System.Web.Http;
 
     using Dalrozo.Data.Services.Configuration;
@@ -38,8 +38,10 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Configuration
             // The selected DateTime.Now is evaluated when the query is sent, so the call goes to
             // the data store and proves that the connection works. FirstOrDefault gives the
             // default DateTime when the users table is empty. Both pieces of text are HTML-encoded
-            // before they are concatenated into the page.
-            resp.Content = new StringContent("<!DOCTYPE html><html><body>" + HttpUtility.HtmlEncode(Service.Queries().Select(l => DateTime.Now).FirstOrDefault()) + "</br>" + HttpUtility.HtmlEncode(Strings.ConnexionOK) + "</body></html>");
+            // before they are concatenated into the page, with WebUtility: under Mono, System.Web's
+            // HttpUtility.HtmlEncode swaps in the web configuration, after which the appSettings
+            // and connection strings of the program's own config file are no longer found.
+            resp.Content = new StringContent("<!DOCTYPE html><html><body>" + WebUtility.HtmlEncode(Service.Queries().Select(l => DateTime.Now).FirstOrDefault().ToString()) + "</br>" + WebUtility.HtmlEncode(Strings.ConnexionOK) + "</body></html>");
             resp.Content.Headers.ContentType = new MediaTypeHeaderValue("text/html");
 
             return resp;

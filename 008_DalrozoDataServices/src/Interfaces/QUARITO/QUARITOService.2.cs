@@ -60,11 +60,13 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
         {
             return this.Set<Service>().ToList();
         }
+        // The role ids are compared as RoleId?: a cast of an unset id to RoleId would fail when Entity
+        // Framework reads the value, before the null test could apply.
         public ICollection<TiersRole> GetServicesGestionnairesDeVoirieDalrozo()
         {
             return this.Set<TiersRole>()
                 .Where(tr => RoleGestionnaireDeVoirieId != null
-                          && tr.RoleId == (RoleId)RoleGestionnaireDeVoirieId
+                          && (RoleId?)tr.RoleId == RoleGestionnaireDeVoirieId
                           && tr.DateDeDebut <= DateServeur && (tr.DateDeFin == null || tr.DateDeFin >= DateServeur))
                 .ToList();
         }
@@ -72,7 +74,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
         {
             return this.Set<TiersRole>()
                 .Where(tr => RoleGestionnaireDeBatimentId != null
-                          && tr.RoleId == (RoleId)RoleGestionnaireDeBatimentId
+                          && (RoleId?)tr.RoleId == RoleGestionnaireDeBatimentId
                           && tr.DateDeDebut <= DateServeur && (tr.DateDeFin == null || tr.DateDeFin >= DateServeur))
                 .ToList();
         }
@@ -80,7 +82,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
         {
             return this.Set<TiersRole>()
                 .Where(tr => RoleProprietaireDeBatimentId != null
-                          && tr.RoleId == (RoleId)RoleProprietaireDeBatimentId
+                          && (RoleId?)tr.RoleId == RoleProprietaireDeBatimentId
                           && tr.DateDeDebut <= DateServeur && (tr.DateDeFin == null || tr.DateDeFin >= DateServeur))
                 .ToList();
         }

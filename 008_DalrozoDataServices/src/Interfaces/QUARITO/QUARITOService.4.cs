@@ -136,7 +136,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
         private void DeleteMissingServices()
         {
             // archive all services that are in the DALROZO database but not in the QUARITO database anymore
-            foreach (Models.Ressources.Service serviceDALROZO in ServicesDALROZO.Where(sa => sa.Id != 0 && sa.Actif == true).OrderByDescending(sa => sa.AffectationCourante.Niveau)) // Order services by their depth in the whole tree 
+            foreach (Models.Ressources.Service serviceDALROZO in ServicesDALROZO.Where(sa => sa.Id != 0 && sa.Actif == true).OrderByDescending(sa => sa.AffectationCourante?.Niveau ?? 0)) // Order services by their depth in the whole tree (a service with no assignment counts as a root)
             {
                 // Only services whose collectivité is present in the directory feed are
                 // considered. Services of other collectivités are never archived.

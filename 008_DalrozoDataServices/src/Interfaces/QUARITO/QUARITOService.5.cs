@@ -132,7 +132,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
 				// Agents are archived only when their collectivity is present in the source.
 				// Agents of other collectivities are never touched, even if they are missing from
 				// the source.
-				if (CollectivitesQUARITO.FirstOrDefault(c => !string.IsNullOrEmpty(c.Id) && agentDALROZO.Collectivite.Collectivite != null && agentDALROZO.Collectivite.Numero != null && c.Id.Trim() == agentDALROZO.Collectivite.Numero.Trim()) != null)
+				if (CollectivitesQUARITO.FirstOrDefault(c => !string.IsNullOrEmpty(c.Id) && agentDALROZO.Collectivite != null && agentDALROZO.Collectivite.Numero != null && c.Id.Trim() == agentDALROZO.Collectivite.Numero.Trim()) != null)
 				{
 					// An agent with a null Numero never matches a source agent, so it is archived
 					// whenever its collectivity qualifies.

@@ -231,14 +231,14 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
                     //Services
                     ServicesDALROZO = GetTiersServicesDalrozo();
                     // Only assignments whose end date equals the server timestamp taken at the
-                    // start of this method are recomputed, in ascending Niveau order, so a
+                    // start of this method are recomputed (tiers with no assignment are left out), in ascending Niveau order, so a
                     // parent's CodeComplet is rebuilt before its children read it.
-                    foreach (RessourceService s in ServicesDALROZO.Where(x => x.AffectationCourante.DateDeFin == dateServeur).OrderBy(x => x.AffectationCourante.Niveau))
+                    foreach (RessourceService s in ServicesDALROZO.Where(x => x.AffectationCourante != null && x.AffectationCourante.DateDeFin == dateServeur).OrderBy(x => x.AffectationCourante.Niveau))
                     {
                         // The parent is the service whose ID_3E matches this assignment's
                         // CODECOMPLEXE. When none matches, CodeComplet and Niveau keep their
                         // stored values and only the normalisation below is applied.
-                        RessourceService srvParent = ServicesDALROZO.FirstOrDefault(r => r.AffectationCourante.ID_3E == s.AffectationCourante.CODECOMPLEXE);
+                        RessourceService srvParent = ServicesDALROZO.FirstOrDefault(r => r.AffectationCourante != null && r.AffectationCourante.ID_3E == s.AffectationCourante.CODECOMPLEXE);
                         if (srvParent != null)
                         {
                             // The code is the parent's code followed by this service's Id between
@@ -257,7 +257,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
                     // Agents are processed after every service has been recomputed, so a parent
                     // service's CodeComplet is already up to date when an agent's code is built
                     // from it.
-                    foreach (Agent a in AgentsDALROZO.Where(x => x.AffectationCourante.DateDeFin == dateServeur).OrderBy(x => x.AffectationCourante.Niveau))
+                    foreach (Agent a in AgentsDALROZO.Where(x => x.AffectationCourante != null && x.AffectationCourante.DateDeFin == dateServeur).OrderBy(x => x.AffectationCourante.Niveau))
                     {
                         //désactivation des affectations sans fin (autre que l'affectation courante)
                         List<TiersAffectation> affectations = a.Affectations.Where(x => x.DateDeFin == null).ToList();
@@ -311,6 +311,9 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
             // ORGANIGRAMME : Récupérer les collectivités et les services QUARITO à ajouter ou à modifier dans la base de données DALROZO
             if (m_doOrganigramme == 1)
             {
+                // The collectivities come first: the services are attached to them.
+                UpdateOrCreateCollectivitesDalrozo();
+
                 UpdateOrCreateServicesDalrozo();
 
                 DeleteMissingServices();

@@ -12,15 +12,16 @@ namespace Dalrozo.Data.SelfHosting.Converters.Patrimoine
     public class PatrimoineDTOConverter : IPatrimoineDTOConverter
     {
         /// <summary>
-        /// Fills the destination in place and returns it; equipment gets addresses, district and
-        /// sector, while declarative elements get only characteristics.
+        /// Fills the destination in place (a new one when AutoMapper maps to a new object) and returns
+        /// it; equipment gets addresses, district and sector, while declarative elements get only
+        /// characteristics.
         /// </summary>
         public PatrimoineDTO Convert(
             Dalrozo.Data.Models.Patrimoine.Patrimoine source,
             PatrimoineDTO destination,
             ResolutionContext context)
         {
-            PatrimoineDTO patrimoineDTO = destination;
+            PatrimoineDTO patrimoineDTO = destination ?? new PatrimoineDTO();
             Dalrozo.Data.Models.Patrimoine.Patrimoine patrimoine1 = source;
             patrimoineDTO.Id = patrimoine1.Id;
             patrimoineDTO.TimeStamp = new System.DateTime?(patrimoine1.TimeStamp);

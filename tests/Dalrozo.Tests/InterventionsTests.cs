@@ -1,0 +1,254 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Entity;
+using System.Linq;
+using System.Security.Principal;
+using Dalrozo.Data;
+using Dalrozo.Data.Models.Commun;
+using Dalrozo.Data.Models.Configuration;
+using Dalrozo.Data.Models.Achats;
+using Dalrozo.Data.Models.Interventions;
+using Dalrozo.Data.Models.Magasins;
+using Dalrozo.Data.Models.ParcAuto;
+using Dalrozo.Data.Models.Patrimoine;
+using Dalrozo.Data.Models.Ressources;
+using Dalrozo.Data.Services.Configuration;
+using Dalrozo.Data.Services.Interventions;
+using Dalrozo.Data.Services.Magasins;
+using Dalrozo.Data.Services.ParcAuto;
+using Unity;
+using Xunit;
+
+namespace Dalrozo.Tests
+{
+    /// <summary>
+    /// Rows the intervention jobs need, created as the desktop application or the services create them.
+    /// </summary>
+    internal static class InterventionsData
+    {
+        public static string Suffix() => Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        /// <summary>A request scope whose connected user is <paramref name="login"/>, as BasicAuthMessageHandler sets it.</summary>
+        public static IUnityContainer Scope(string login)
+        {
+            var scope = Host.Scope();
+            scope.Resolve<IUtilisateursService>().CurrentPrincipal = new GenericPrincipal(new GenericIdentity(login, "Basic"), new string[0]);
+            return scope;
+        }
+
+        /// <summary>An application parameter, as the desktop application's configuration stores it.</summary>
+        public static void SetParametre(ParametreConfigApplication parametre, int? valeurInt = null, string valeurText = null, bool? valeurBool = null)
+        {
+            using (var scope = Host.Scope())
+                scope.Resolve<IDbContext>().Database.ExecuteSqlCommand(
+                    "INSERT INTO application_configuration (code_parametre, valeur_int, valeur_text, valeur_bool, upsize_ts) VALUES (@p0, @p1, @p2, @p3, LOCALTIMESTAMP) " +
+                    "ON CONFLICT (code_parametre) DO UPDATE SET valeur_int = @p1, valeur_text = @p2, valeur_bool = @p3, upsize_ts = LOCALTIMESTAMP",
+                    (int)parametre, (object)valeurInt ?? DBNull.Value, (object)valeurText ?? DBNull.Value, (object)valeurBool ?? DBNull.Value);
+        }
+
+        private static readonly Random Ids = new Random();
+
+        /// <summary>A row the program never creates itself (the desktop application does), inserted with an id of its own.</summary>
+        public static int Insert(string table, string columns, params object[] values)
+        {
+            int id;
+            lock (Ids)
+                id = Ids.Next(100000000, int.MaxValue);
+            var parameters = string.Join(", ", Enumerable.Range(0, values.Length + 1).Select(i => "@p" + i));
+            using (var scope = Host.Scope())
+                scope.Resolve<IDbContext>().Database.ExecuteSqlCommand("INSERT INTO " + table + " (" + columns + ", upsize_ts) VALUES (" + parameters + ", LOCALTIMESTAMP)",
+                    new object[] { id }.Concat(values).ToArray());
+            return id;
+        }
+
+        /// <summary>A stocked supply article sold at <paramref name="prix"/>, with its model, domain, family and VAT rate (the desktop application's catalogue).</summary>
+        public static int Article(string suffix, decimal prix)
+        {
+            var modele = Insert("article_modele", "code_article_modele, designation, hors_stock, generique, code_type_article, code_nature_article, code_domaine, code_famille, faffecter, divisibilite, archivage, fnepluscommander, gestion_lot, fpret, quantite_en_commande, code_taux_tva",
+                "Modèle " + suffix, false, false, (short)TypeArticle.Fourniture, (short)NatureArticle.Consommable, Insert("domaine", "code_domaine, libelle", "Domaine"), Insert("famille", "code_famille, libelle", "Famille"), false, false, false, false, false, false, 0m, Insert("taux_tva", "code_taux_tva, taux_de_tva", 20m));
+            return Insert("article", "code_article, numero_article, code_article_modele, prix_de_vente, archivage", "A" + suffix, modele, prix, false);
+        }
+
+        public static T Add<T>(IUnityContainer scope, T entity) where T : class
+        {
+            var context = scope.Resolve<IContext>();
+            entity = context.Insert(entity, false);
+            context.SaveChanges();
+            return entity;
+        }
+
+        public static Tiers Tiers(IUnityContainer scope, string nom)
+            => Add(scope, new Tiers { Type = TypeTiers.DiversTiers, Nom = nom, Actif = true, InsizeTs = DateTime.Now });
+
+        public static Service Service(IUnityContainer scope, string nom, decimal tauxHoraire = 0)
+        {
+            var nature = Add(scope, new NatureService { Libelle = "Nature " + nom });
+            return Add(scope, new Service { Type = TypeTiers.Service, Nom = nom, Actif = true, InsizeTs = DateTime.Now, CodeNatureService = nature.Id, TauxHoraire = tauxHoraire, UpsizeTs = DateTime.Now });
+        }
+
+        public static Agent Agent(IUnityContainer scope, string nom, decimal tauxHoraire)
+        {
+            var qualification = Add(scope, new Qualification { Libelle = "Q " + nom, TauxHoraire = tauxHoraire });
+            return Add(scope, new Agent { Type = TypeTiers.Agent, Nom = nom, Actif = true, InsizeTs = DateTime.Now, QualificationId = qualification.Id, TauxHoraire = tauxHoraire, UpsizeTs = DateTime.Now });
+        }
+
+        /// <summary>A vehicle with its current assignment, as the fleet module stores it.</summary>
+        public static Vehicule Vehicule(IUnityContainer scope, string libelle)
+            => Add(scope, new Vehicule
+            {
+                Libelle = libelle, LibelleComplet = libelle, DateEntree = DateTime.Now.AddYears(-1),
+                Affectations = new List<PatrimoineAffectation> { new PatrimoineAffectation { DateDebut = DateTime.Now.AddYears(-1), Quantite = 1 } },
+            });
+
+        /// <summary>An intervention added as the controllers add one: inserted, OnAdded, saved.</summary>
+        public static Intervention Intervention(IUnityContainer scope, string objet, int tiersDemandeurId, int? tiersGestionnaireId = null, EtatDemande etat = EtatDemande.Envoyee)
+        {
+            var context = scope.Resolve<IContext>();
+            var intervention = context.Insert(new Intervention { Objet = objet, TiersDemandeurId = tiersDemandeurId, TiersGestionnaireId = tiersGestionnaireId, EtatDemande = etat, DateDeLaDemande = DateTime.Now, EtatTravaux = EtatTravaux.PasCommence }, true);
+            scope.Resolve<IInterventionService>().OnAdded(intervention);
+            context.SaveChanges();
+            return intervention;
+        }
+
+        public static BonDeTravaux BonDeTravaux(IUnityContainer scope, Intervention intervention, int serviceExecutantId)
+        {
+            var context = scope.Resolve<IContext>();
+            var bon = context.Insert(new BonDeTravaux { Intervention = intervention, InterventionId = intervention.Id, ServiceExecutantId = serviceExecutantId, DateDuBon = DateTime.Now, EtatTravaux = EtatTravaux.PasCommence }, true);
+            scope.Resolve<IBonsDeTravauxService>().OnAdded(bon);
+            context.SaveChanges();
+            return bon;
+        }
+    }
+
+    public class InterventionsTests
+    {
+        [Fact]
+        public void InterventionIsNumberedSentAndGetsItsBillingRow()
+        {
+            var login = "int" + InterventionsData.Suffix();
+            Host.CreateUser(login, "secret");
+            using (var scope = InterventionsData.Scope(login))
+            {
+                var demandeur = InterventionsData.Tiers(scope, "Demandeur " + login);
+
+                var intervention = InterventionsData.Intervention(scope, "Fuite " + login, demandeur.Id, etat: EtatDemande.Protocole);
+
+                Assert.Matches(@"^\d+$", intervention.Numero);
+                Assert.Equal(EtatDemande.Envoyee, intervention.EtatDemande);
+                Assert.True(scope.Resolve<IDbContext>().Set<BonsFacturation>().Any(b => b.InterventionId == intervention.Id));
+            }
+        }
+
+        [Fact]
+        public void AgentHoursAddTheirComputedAmountToTheWorkOrderAndItsDeletionTakesItBack()
+        {
+            var login = "int" + InterventionsData.Suffix();
+            Host.CreateUser(login, "secret");
+            InterventionsData.SetParametre(ParametreConfigApplication.ModeGestionTauxHoraire, (int)ModeGestionTauxHoraire.Agent);
+            using (var scope = InterventionsData.Scope(login))
+            {
+                var service = InterventionsData.Service(scope, "Atelier " + login);
+                var agent = InterventionsData.Agent(scope, "Agent " + login, 20m);
+                var intervention = InterventionsData.Intervention(scope, "Peinture " + login, service.Id);
+                var bon = InterventionsData.BonDeTravaux(scope, intervention, service.Id);
+                Assert.Matches(@"^\d+$", bon.Numero);
+
+                var context = scope.Resolve<IContext>();
+                var heures = scope.Resolve<IHeuresAgentService>();
+                heures.UpdateTauxHoraire = true;
+                var heure = context.Insert(new HeureAgent { BonDeTravauxId = bon.Id, AgentId = agent.Id, ServiceId = service.Id, NbHeures = 3, TauxHeuresSupplementaires = 0.5m, NbFrais = 2, TauxFrais = 5, DateRealisation = DateTime.Now }, true);
+                heures.OnAdded(heure);
+                context.SaveChanges();
+
+                Assert.Equal(20m, heure.TauxHoraire);
+                Assert.Equal(3 * 20 * 1.5m + 2 * 5, heure.MontantTotal);
+                Assert.Equal(100m, bon.MontantMainDOeuvre);
+                Assert.Equal(3m, bon.NombreDHeures);
+
+                heures.OnDeleted(heure);
+                context.Delete(heure);
+                context.SaveChanges();
+                Assert.Equal(0m, bon.MontantMainDOeuvre);
+            }
+        }
+
+        [Fact]
+        public void SupplyRequestIsNumberedAndItsLinesTakeTheArticlePriceOrLoseAnUnknownArticle()
+        {
+            var login = "dfo" + InterventionsData.Suffix();
+            Host.CreateUser(login, "secret");
+            using (var scope = InterventionsData.Scope(login))
+            {
+                var article = InterventionsData.Article(login, 12.5m);
+                var context = scope.Resolve<IContext>();
+                var demandes = scope.Resolve<IDemandeFournituresService>();
+                var lignes = scope.Resolve<IDemandeFournitureLigneService>();
+
+                var demande = context.Insert(new DemandeFourniture { Objet = "Demande " + login, DateDemande = DateTime.Now, EtatDemande = EtatDemande.EnRupture }, true);
+                demandes.OnAdded(demande);
+                context.SaveChanges();
+                var avecArticle = context.Insert(new DemandeFournitureLigne { DemandeFournitureId = demande.Id, ArticleId = article, QteDemandee = 4, PrixDeVenteUnitaireHT = 99 }, true);
+                var inconnu = context.Insert(new DemandeFournitureLigne { DemandeFournitureId = demande.Id, ArticleId = int.MaxValue, Designation = "Divers", QteDemandee = 1, PrixDeVenteUnitaireHT = 99 }, true);
+                lignes.OnAdded(avecArticle);
+                lignes.OnAdded(inconnu);
+                context.SaveChanges();
+
+                Assert.Matches(@"^\d+$", demande.Numero);
+                Assert.Equal(EtatDemande.NonDefini, demande.EtatDemande);
+                Assert.True(scope.Resolve<IDbContext>().Set<BonsFacturation>().Any(b => b.DemandeFournitureId == demande.Id));
+                Assert.Equal(12.5m, avecArticle.PrixDeVenteUnitaireHT);
+                Assert.Null(inconnu.ArticleId);
+                Assert.Equal(0m, inconnu.PrixDeVenteUnitaireHT);
+                Assert.Equal(2, scope.Resolve<IDbContext>().Set<DemandeFournitureLigne>().Count(l => l.DemandeFournitureId == demande.Id));
+            }
+        }
+
+        [Fact]
+        public void RepairOrderOfAVehicleIsNumberedGrantedAndTakesTheVehicleAssignment()
+        {
+            var login = "orv" + InterventionsData.Suffix();
+            Host.CreateUser(login, "secret");
+            using (var scope = InterventionsData.Scope(login))
+            {
+                var atelier = InterventionsData.Service(scope, "Garage " + login);
+                var vehicule = InterventionsData.Vehicule(scope, "Camion " + login);
+                var context = scope.Resolve<IContext>();
+
+                var ordre = context.Insert(new OrdreDeReparation { Objet = "Freins " + login, Vehicule = vehicule, VehiculeId = vehicule.Id, ServiceExecutantId = atelier.Id, DateOR = DateTime.Now, EtatDemande = EtatDemande.Aucun, EtatTravaux = EtatTravaux.PasCommence }, true);
+                scope.Resolve<IOrdresDeReparationService>().OnAdded(ordre);
+                context.SaveChanges();
+
+                Assert.Matches(@"^\d+$", ordre.Numero);
+                Assert.Equal(EtatDemande.Accorde, ordre.EtatDemande);
+                Assert.Equal(vehicule.Affectations.Single().Id, ordre.PatrimoineAffectationId);
+                Assert.NotNull(ordre.DateEntree);
+                Assert.True(scope.Resolve<IDbContext>().Set<BonsFacturation>().Any(b => b.OrdreDeReparationId == ordre.Id));
+            }
+        }
+
+        [Fact]
+        public void DeliverySlipLineQuantitiesAddUpAndTheSlipEndsWhenAllIsDelivered()
+        {
+            var login = "bl" + InterventionsData.Suffix();
+            var bordereau = InterventionsData.Insert("bordereaulivraison", "code_bl, code_etat_travaux", (short)EtatTravaux.EnCours);
+            var transfert = InterventionsData.Insert("bon_de_transfert_article", "code_bta, code_bon_de_transfert, quantite_transferee, code_article", InterventionsData.Insert("bon_de_transfert", "code_bon_de_transfert"), 5m, InterventionsData.Article(login, 1));
+            var ligne = InterventionsData.Insert("bordereaulivlignetransfert", "code_blt, code_bta, code_bl, qte_livree", transfert, bordereau, 0m);
+            Func<decimal, EtatLivraison?> livrer = quantite =>
+            {
+                using (var scope = Host.Scope())
+                {
+                    var service = scope.Resolve<IBordereauLivraisonService>();
+                    service.UpdateLignes(new[] { new BordereauLivLigneTransfert { Id = ligne, BordereauLivraisonId = bordereau, QuantiteLivree = quantite } });
+                    scope.Resolve<IContext>().SaveChanges();
+                }
+                using (var scope = Host.Scope())
+                    return scope.Resolve<IDbContext>().Set<BordereauLivraison>().AsNoTracking().Single(b => b.Id == bordereau).EtatLivraison;
+            };
+
+            Assert.Equal(EtatLivraison.Partielle, livrer(2));
+            Assert.Equal(EtatLivraison.Termine, livrer(3));
+            using (var scope = Host.Scope())
+                Assert.Equal(5m, scope.Resolve<IDbContext>().Set<BordereauLivLigneTransfert>().AsNoTracking().Single(l => l.Id == ligne).QuantiteLivree);
+        }
+    }
+}

@@ -1,0 +1,314 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Entity;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Web.Http;
+using Dalrozo.Data;
+using Dalrozo.Data.DTOs.Odata.Achats;
+using Dalrozo.Data.DTOs.Odata.Commun;
+using Dalrozo.Data.DTOs.Odata.Intervention;
+using Dalrozo.Data.Models.Achats;
+using Dalrozo.Data.Models.Commun;
+using Dalrozo.Data.Models.Configuration;
+using Dalrozo.Data.Models.Interventions;
+using Dalrozo.Data.Models.Patrimoine;
+using Dalrozo.Data.SelfHosting.OdataControllers.Achat;
+using Dalrozo.Data.SelfHosting.OdataControllers.Commun;
+using Dalrozo.Data.SelfHosting.OdataControllers.Intervention;
+using Dalrozo.Data.Services.Scheduler;
+using Dalrozo.Stubs;
+using FluentScheduler;
+using Microsoft.AspNet.OData;
+using Microsoft.AspNet.OData.Extensions;
+using Microsoft.AspNet.OData.Query;
+using Newtonsoft.Json.Linq;
+using Unity;
+using Xunit;
+
+namespace Dalrozo.Tests
+{
+    /// <summary>
+    /// OData feeds (behind the licence check), the open-data catalogue, the ad-hoc query, the alerts, the
+    /// schedulers and the QUARITO sync. The scheduler (JobManager) and the mail settings are shared by the
+    /// whole process, so these tests stay in one class, which xunit runs one test at a time.
+    /// </summary>
+    public class ODataAndJobsTests
+    {
+        /// <summary>The OData query options of <paramref name="query"/> applied to a feed, as [EnableQuery] applies them.</summary>
+        private static (List<object> Rows, long? Count) OData<T>(IQueryable<T> feed, string query)
+        {
+            var request = new HttpRequestMessage(HttpMethod.Get, Host.BaseAddress + "/odata/Feed?" + query);
+            request.SetConfiguration(Host.Configuration);
+            request.CreateRequestContainer("ODataRoute");
+            var options = new ODataQueryOptions<T>(new ODataQueryContext(request.GetModel(), typeof(T), null), request);
+            var rows = options.ApplyTo(feed).Cast<object>().ToList();
+            return (rows, request.ODataProperties().TotalCount);
+        }
+
+        /// <summary>An application parameter, as the desktop application's configuration stores it.</summary>
+        private static void Parametre(ParametreConfigApplication parametre, int? valeurInt = null, string valeurText = null, bool? valeurBool = null)
+        {
+            using (var scope = Host.Scope())
+                scope.Resolve<IDbContext>().Database.ExecuteSqlCommand(
+                    "INSERT INTO application_configuration (code_parametre, valeur_int, valeur_text, valeur_bool, upsize_ts) VALUES (@p0, @p1, @p2, @p3, LOCALTIMESTAMP) " +
+                    "ON CONFLICT (code_parametre) DO UPDATE SET valeur_int = @p1, valeur_text = @p2, valeur_bool = @p3, upsize_ts = LOCALTIMESTAMP",
+                    (int)parametre, (object)valeurInt ?? DBNull.Value, (object)valeurText ?? DBNull.Value, (object)valeurBool ?? DBNull.Value);
+        }
+
+        private static int Periodicite(IUnityContainer scope, TypePeriodicite type, DateTime debut)
+            => Behind.Insert(scope, "periodicite", "code_periodicite", "code_type_periodicite, date_debut, periodicite, jourdumois, flundi, fmardi, fmercredi, fjeudi, fvendredi, fsamedi, fdimanche",
+                "@p0, @p1, 1, 1, false, false, false, false, false, false, false", (short)type, debut);
+
+        /// <summary>
+        /// A saved open-data query (MC14_Requete), as the desktop application saves it: its SQL in a file,
+        /// its export written as <paramref name="format"/> under <paramref name="dossier"/>.
+        /// </summary>
+        private static int Requete(IUnityContainer scope, string suffix, string sql, string dossier, string format = "CSV", TypePeriodicite periodicite = TypePeriodicite.AucunRepetitionAuDebut, DateTime? debut = null)
+        {
+            Directory.CreateDirectory(dossier);
+            var fichierSql = Path.Combine(dossier, "requete.sql");
+            File.WriteAllText(fichierSql, sql);
+            var collectivite = Behind.Tiers(scope, "Commune " + suffix).Id;
+            var source = Behind.Insert(scope, "mc14_source", "code_src", "libelle", "@p0", "Source " + suffix);
+            var theme = Behind.Insert(scope, "mc14_thematique", "code_theme", "libelle", "@p0", "Thème " + suffix);
+            var periode = Periodicite(scope, periodicite, debut ?? DateTime.Now.AddDays(1));
+            return Behind.Insert(scope, "mc14_requete", "code_rqt",
+                "code_tiers_collectivite, identifiant, titre, description, code_theme, code_src, producteur, producteur_siret, couverture_spaciale, couv_spat_maille, couv_temp_fin, fmaj_auto_date_fin, " +
+                "date_premiere_publication, date_maj, freq_maj, mot_cles, code_licence, format_sortie, url, nombre_ressources, code_periodicite, heure_export, requete_export, fichier_export, chemin_export, " +
+                "fsansentete, fgenerer_fpj, fenvoyererreurparmail, repertoire_log",
+                "@p0, @p1, @p2, 'Jeu de test', @p3, @p4, 'Commune', '00000000000000', 'Commune', 0, LOCALTIMESTAMP, false, LOCALTIMESTAMP, LOCALTIMESTAMP, 0, '', 0, @p5, '', 1, @p6, @p7, @p8, @p9, @p10, false, false, false, @p10",
+                collectivite, "ID" + suffix, "Titre " + suffix, theme, source, format, periode, (debut ?? DateTime.Now).Hour * 60 + (debut ?? DateTime.Now).Minute, fichierSql, "export" + suffix, dossier);
+        }
+
+        /// <summary>The export file the job writes: the code joins folder and name with a backslash, which Mono keeps in the name.</summary>
+        private static string Export(string dossier, string suffix, string extension)
+        {
+            var slash = Path.Combine(dossier, "export" + suffix + extension);
+            return File.Exists(slash) ? slash : dossier + "\\export" + suffix + extension;
+        }
+
+        private static string Dossier(string suffix) => Path.Combine(Path.GetTempPath(), "dalrozo-opendata-" + suffix);
+
+        [Fact]
+        public void ODataFeedWithoutLicenceIsRefusedThroughTheHost()
+        {
+            var login = "od" + Behind.Suffix();
+            Host.CreateUser(login, "secret");
+
+            var response = Host.Client(login, "secret").GetAsync("odata/CommandeOData").Result;
+
+            Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
+            Assert.DoesNotContain("value", response.Content.ReadAsStringAsync().Result);
+        }
+
+        [Fact]
+        public void J46_OrderFeedAppliesFilterSelectAndCount()
+        {
+            var suffix = Behind.Suffix();
+            using (var scope = Behind.Scope("od" + suffix))
+            {
+                var commande = Behind.Commande(scope, suffix);
+                Behind.Commande(scope, "X" + suffix);
+
+                var (rows, count) = OData(Behind.Controller<CommandeODataController>(scope).Get(), "$filter=NumeroCommandeCompta eq 'GF" + suffix + "'&$select=Id,NumeroEngagement&$count=true");
+
+                Assert.Equal(1, count);
+                var row = ((ISelectExpandWrapper)rows.Single()).ToDictionary();
+                Assert.Equal(commande, row["Id"]);
+                Assert.Equal("ENG" + suffix, row["NumeroEngagement"]);
+                Assert.False(row.ContainsKey("NumeroCommandeCompta"));
+            }
+        }
+
+        [Fact]
+        public void J47_ServiceFaitSetsTheStateAndDateOfTheDelivery()
+        {
+            var suffix = Behind.Suffix();
+            using (var scope = Behind.Scope("od" + suffix))
+            {
+                var livraison = Behind.Insert(scope, "livraison_commande", "code_liv", "date_de_livraison, code_cde, code_etat_servfait, numero_de_livraison", "LOCALTIMESTAMP, @p0, 0, @p1", Behind.Commande(scope, suffix), "L" + suffix);
+
+                var response = Behind.Controller<LivraisonODataController>(scope, HttpMethod.Post).ServiceFait(livraison, new ODataActionParameters { { "code_etat_service_fait", 1 } });
+
+                Assert.Equal(HttpStatusCode.Created, response.StatusCode);
+                var stored = scope.Resolve<IDbContext>().Set<BonDeLivraison>().AsNoTracking().Single(l => l.Id == livraison);
+                Assert.Equal(1, (int)stored.EtatServiceFait);
+                Assert.InRange(stored.DateServiceFait.Value, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
+            }
+        }
+
+        [Fact]
+        public void J49_InterventionFeedCreatesAnInterventionAndReadsItBack()
+        {
+            var suffix = Behind.Suffix();
+            using (var scope = Behind.Scope("od" + suffix))
+            {
+                var demandeur = Behind.Tiers(scope, "Demandeur " + suffix);
+                var dto = new InterventionOdataDTO { Objet = "Vitre " + suffix, DateDeLaDemande = DateTime.Now, EtatDemande = EtatDemande.Envoyee, TiersDemandeur = new Data.DTOs.Odata.Ressources.TiersOdataDTO { Id = demandeur.Id, Nom = demandeur.Nom } };
+
+                var response = Behind.Controller<InterventionODataController>(scope, HttpMethod.Post).Post(dto);
+
+                Assert.Equal(HttpStatusCode.Created, response.StatusCode);
+                var id = response.Content.ReadAsAsync<InterventionOdataDTO>().Result.Id;
+                var (rows, _) = OData(Behind.Controller<InterventionODataController>(scope).Get(), "$filter=Id eq " + id);
+                Assert.Equal("Vitre " + suffix, ((InterventionOdataDTO)rows.Single()).Objet);
+            }
+        }
+
+        [Fact]
+        public void J50_CharacteristicCategoryFeedListsACategory()
+        {
+            var suffix = Behind.Suffix();
+            using (var scope = Behind.Scope("od" + suffix))
+            {
+                var categorie = Behind.Insert(scope, "categoriecaracteristique", "code_cat", "libelle, masq_type_tiers, masq_type_patrimoine, masq_type_autre, ordre, factif", "@p0, 0, @p1, 0, 0, true", "Toiture " + suffix, (int)TypePatrimoine.Batiment);
+
+                var (rows, _) = OData(Behind.Controller<CategorieCaracteristiqueODataController>(scope).Get(), "$filter=Libelle eq 'Toiture " + suffix + "'");
+
+                Assert.Equal(categorie, ((CategorieCaracteristiqueOdataDTO)rows.Single()).Id);
+            }
+        }
+
+        [Fact]
+        public void J52_SavedQueryRunsNowAndAnswersItsRows()
+        {
+            var suffix = Behind.Suffix();
+            var login = "od" + suffix;
+            Host.CreateUser(login, "secret");
+            int requete;
+            using (var scope = Behind.Scope(login))
+                requete = Requete(scope, suffix, "SELECT 'Rozoy' AS commune\nUNION ALL\nSELECT 'Sancy'", Dossier(suffix));
+            var client = Host.Client(login, "secret");
+
+            var json = JArray.Parse(client.GetAsync("api/Catalogue/JeuDeDonneeJSON/" + requete).Result.Content.ReadAsStringAsync().Result);
+            var csv = client.GetAsync("api/Catalogue/JeuDeDonneeCSV/" + requete + "?format=csv").Result.Content.ReadAsStringAsync().Result;
+            var xml = client.GetAsync("api/Catalogue/JeuDeDonneeXML/" + requete).Result.Content.ReadAsStringAsync().Result;
+
+            Assert.Equal(new[] { "Rozoy", "Sancy" }, json.Select(r => (string)r["commune"]));
+            Assert.Equal(new[] { "commune", "Rozoy", "Sancy" }, csv.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
+            Assert.Contains("Sancy", xml);
+        }
+
+        [Fact]
+        public void J53_J59_ScheduledQueryRunsAndWritesItsFileAndUnschedulingRemovesIt()
+        {
+            var suffix = Behind.Suffix();
+            var login = "od" + suffix;
+            Host.CreateUser(login, "secret");
+            var dossier = Dossier(suffix);
+            int requete;
+            using (var scope = Behind.Scope(login))
+                requete = Requete(scope, suffix, "SELECT 'Rozoy' AS commune", dossier, debut: DateTime.Now.AddSeconds(3));
+            var client = Host.Client(login, "secret");
+
+            // J53: a new job is added; planning it again replaces it and restarts the scheduler.
+            Assert.Equal("\"Ajout de la planification réussi.\"", client.GetAsync("api/Catalogue/PlanifierRequete/" + requete).Result.Content.ReadAsStringAsync().Result);
+            Assert.Equal("\"Modification de la planification réussie.\"", client.GetAsync("api/Catalogue/PlanifierRequete/" + requete).Result.Content.ReadAsStringAsync().Result);
+            Assert.NotNull(JobManager.GetSchedule(requete.ToString()));
+            for (var i = 0; i < 100 && !File.Exists(Export(dossier, suffix, ".csv")); i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.Equal(new[] { "commune", "Rozoy" }, File.ReadAllLines(Export(dossier, suffix, ".csv")));
+
+            Assert.Equal("\"Suppression de la planification réussie.\"", client.GetAsync("api/Catalogue/SupprimerRequete/" + requete).Result.Content.ReadAsStringAsync().Result);
+            Assert.Null(JobManager.GetSchedule(requete.ToString()));
+
+            // J59: the registry as the host starts it runs every saved query once and schedules it.
+            File.Delete(Export(dossier, suffix, ".csv"));
+            Host.Configuration.Container.Resolve<IScheduledJobRegistry>().Initialiser();
+            Assert.True(File.Exists(Export(dossier, suffix, ".csv")));
+            Assert.NotNull(JobManager.GetSchedule(requete.ToString()));
+            client.GetAsync("api/Catalogue/SupprimerRequete/" + requete).Wait();
+        }
+
+        [Fact]
+        public void J54_AdHocQueryAnswersItsRowsOrTheDatabaseError()
+        {
+            var login = "od" + Behind.Suffix();
+            Host.CreateUser(login, "secret");
+            var client = Host.Client(login, "secret");
+
+            var rows = JArray.Parse(client.GetAsync("api/Query/ExecuteQuery?query=" + Uri.EscapeDataString("SELECT 5 AS total")).Result.Content.ReadAsStringAsync().Result);
+            var error = client.GetAsync("api/Query/ExecuteQuery?query=" + Uri.EscapeDataString("SELEC 1")).Result;
+
+            Assert.Equal(5, (int)rows.Single()["total"]);
+            Assert.Equal(HttpStatusCode.InternalServerError, error.StatusCode);
+            Assert.StartsWith("42601: syntax error", error.Content.ReadAsStringAsync().Result);
+        }
+
+        [Fact]
+        public void J55_AlertDigestReachesTheSmtpServerWithTheUsersAlerts()
+        {
+            var suffix = Behind.Suffix();
+            var login = "od" + suffix;
+            var email = login + "@mairie.example";
+            var userId = Host.CreateUser(login, "secret");
+            using (var smtp = new SmtpServer())
+            {
+                Parametre(ParametreConfigApplication.SmtpServeur, valeurText: "127.0.0.1");
+                Parametre(ParametreConfigApplication.SmtpPort, valeurInt: smtp.Port);
+                Parametre(ParametreConfigApplication.Ssl, valeurBool: false);
+                Parametre(ParametreConfigApplication.SenderEmailActif, valeurBool: false);
+                Parametre(ParametreConfigApplication.NotificationsEmailViaInterfaceeV6, valeurBool: false);
+                using (var scope = Host.Scope())
+                {
+                    var database = scope.Resolve<IDbContext>().Database;
+                    database.ExecuteSqlCommand("UPDATE utilisateur SET email = @p0 WHERE code_user = @p1", email, userId);
+                    database.ExecuteSqlCommand("INSERT INTO utilisateur_configuration (code_user, code_parametre, valeur_bool, upsize_ts) VALUES (@p0, @p1, true, LOCALTIMESTAMP)",
+                        userId, (int)ParametreConfigApplication.NotificationsEmailViaDalrozo);
+                    Behind.Insert(scope, "utilisateur_alertepersonnel", "code_uap", "libelle, date_prochain_controle, code_periodicite, nbjouranticipationalerte, factif, code_user",
+                        "@p0, CURRENT_DATE, @p1, 0, true, @p2", "Extincteurs " + suffix, Periodicite(scope, TypePeriodicite.PeriodiqueJour, DateTime.Today), userId);
+                }
+
+                var response = Host.Client(login, "secret").GetAsync("api/Alertes/SendMails").Result;
+
+                Assert.True(response.IsSuccessStatusCode);
+                var mail = smtp.WaitFor(m => m.To.Contains(email), TimeSpan.FromSeconds(60));
+                Assert.NotNull(mail);
+                Assert.Contains("Extincteurs " + suffix, mail.Data);
+            }
+        }
+
+        [Fact]
+        public void J57_DailyObserverMailingIsPlannedThenRemoved()
+        {
+            var login = "od" + Behind.Suffix();
+            Host.CreateUser(login, "secret");
+            var client = Host.Client(login, "secret");
+            try
+            {
+                Parametre(ParametreConfigApplication.AlerteObservateurHeureEnvoiMail, valeurInt: 7 * 60 + 30);
+                Parametre(ParametreConfigApplication.AlerteObservateurActif, valeurBool: true);
+                var planifie = JObject.Parse(client.GetAsync("api/SchedulerAlertes").Result.Content.ReadAsStringAsync().Result);
+                Assert.True((bool)planifie["Success"]);
+                Assert.NotNull(JobManager.GetSchedule("Alertes"));
+
+                Parametre(ParametreConfigApplication.AlerteObservateurActif, valeurBool: false);
+                var retire = JObject.Parse(client.GetAsync("api/SchedulerAlertes").Result.Content.ReadAsStringAsync().Result);
+                Assert.Equal("OK : Suppression de la planification réussie.", (string)retire["Retour"]);
+                Assert.Null(JobManager.GetSchedule("Alertes"));
+            }
+            finally
+            {
+                JobManager.Start();
+            }
+        }
+    }
+
+    [CollectionDefinition("QUARITO", DisableParallelization = true)]
+    public class QuaritoCollection
+    {
+    }
+
+    /// <summary>
+    /// The QUARITO referential is the master of the org chart, the roads and the buildings: the sync archives
+    /// the top-level buildings and roads it does not list, whoever created them. This test therefore runs
+    /// alone, once the tests run in parallel are done, and it empties the referential first (it is its only user).
+    /// </summary>
+    [Collection("QUARITO")]
+    public class QuaritoSyncTests
+    {
+    }
+}

@@ -1,0 +1,201 @@
+using System;
+using System.Configuration;
+using System.Data.Common;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Dalrozo.Utils;
+using Dalrozo.WindowsServiceInstaller;
+using Dalrozo.WindowsServiceInstaller.Controls;
+using Dalrozo.WindowsServiceInstaller.Providers;
+using Npgsql;
+using Xunit;
+
+namespace Dalrozo.Tests
+{
+    /// <summary>
+    /// The other programs: the Windows service (J01), RestServiceCall (J04) and the installer's
+    /// connection-string editor (J06).
+    /// </summary>
+    public class ProgramsTests
+    {
+        private static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
+        private static readonly object DisplayLock = new object();
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private static string TempDirectory() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dalrozo-" + Guid.NewGuid().ToString("N"))).FullName;
+
+        /// <summary>
+        /// A folder with the service's configuration and settings files of its own: Url 127.0.0.1 and a
+        /// free port.
+        /// </summary>
+        private static string ServiceDirectory(int port)
+        {
+            var directory = TempDirectory();
+            File.Copy(Path.Combine(Bin, "Dalrozo.WindowsService.exe.config"), Path.Combine(directory, "Dalrozo.WindowsService.exe.config"));
+            File.Copy(Path.Combine(Bin, "Connections.config"), Path.Combine(directory, "Connections.config"));
+            File.WriteAllText(Path.Combine(directory, "AppSettings.config"),
+                $"<appSettings><add key=\"ServiceName\" value=\"DalrozoTest\" /><add key=\"Url\" value=\"http://127.0.0.1\" /><add key=\"Port\" value=\"{port}\" /><add key=\"DatabaseName\" value=\"Dalrozo\" /></appSettings>");
+            return directory;
+        }
+
+        /// <summary>
+        /// The service class in an application domain that reads those settings, OnStart and OnStop
+        /// called by reflection as mono-service calls them. The server starts once per domain (its
+        /// AutoMapper configuration is static) and Mono does not run a second such domain well after
+        /// the first: this is the tests' only one, and it stays loaded.
+        /// </summary>
+        public sealed class ServiceDomain : MarshalByRefObject
+        {
+            private readonly Dalrozo.WindowsService.Service m_service = new Dalrozo.WindowsService.Service();
+
+            public void Call(string method, params object[] args) => m_service.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m_service, args);
+        }
+
+        private static HttpStatusCode Get(string url)
+        {
+            using (var client = new HttpClient())
+                return client.GetAsync(url).Result.StatusCode;
+        }
+
+        [Fact]
+        public void TheWindowsServiceOpensTheServerOnStartAndClosesItOnStop()
+        {
+            var port = FreePort();
+            var domain = AppDomain.CreateDomain("DalrozoWindowsService", null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = Path.Combine(ServiceDirectory(port), "Dalrozo.WindowsService.exe.config") });
+            var service = (ServiceDomain)domain.CreateInstanceAndUnwrap(typeof(ServiceDomain).Assembly.FullName, typeof(ServiceDomain).FullName);
+            var url = $"http://127.0.0.1:{port}/api/Licence/GetLicence";
+
+            service.Call("OnStart", (object)new string[0]);
+            Assert.Equal(HttpStatusCode.OK, Get(url));
+            service.Call("OnStop");
+            Assert.ThrowsAny<Exception>(() => Get(url));
+        }
+
+        private static int RestServiceCall(string arguments)
+        {
+            using (var process = Process.Start(new ProcessStartInfo("mono", "RestServiceCall.exe " + arguments) { WorkingDirectory = Bin, UseShellExecute = false }))
+            {
+                if (!process.WaitForExit(120000))
+                    process.Kill();
+                process.WaitForExit();
+                return process.ExitCode;
+            }
+        }
+
+        [Fact]
+        public void RestServiceCallExitsWithZeroOnSuccessTwoOnARefusedCallAndOneWithoutUrl()
+        {
+            var login = "rest" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Host.CreateUser(login, "secret");
+            // The host: the service run by mono-service as the README starts it, from a copy of the exe
+            // beside those settings (the other assemblies taken from the tests' folder).
+            var port = FreePort();
+            var directory = ServiceDirectory(port);
+            File.Copy(Path.Combine(Bin, "Dalrozo.WindowsService.exe"), Path.Combine(directory, "Dalrozo.WindowsService.exe"));
+            var start = new ProcessStartInfo("mono-service", $"--no-daemon -l:{directory}/service.lock {directory}/Dalrozo.WindowsService.exe") { UseShellExecute = false };
+            start.EnvironmentVariables["MONO_PATH"] = Bin;
+            var url = $"http://127.0.0.1:{port}/api/Test";
+            using (var service = Process.Start(start))
+            {
+                try
+                {
+                    for (var i = 0; i < 120 && !service.HasExited; i++)
+                    {
+                        try { Get($"http://127.0.0.1:{port}/api/Licence/GetLicence"); break; }
+                        catch (Exception) { Thread.Sleep(1000); }
+                    }
+                    Assert.Equal(0, RestServiceCall($"{url} {login} secret"));
+                    Assert.Equal(2, RestServiceCall($"{url} {login} wrong"));
+                }
+                finally
+                {
+                    // SIGTERM: mono-service calls OnStop and ends.
+                    Process.Start("kill", service.Id.ToString()).WaitForExit();
+                    service.WaitForExit(60000);
+                }
+            }
+            Assert.Equal(1, RestServiceCall(""));
+        }
+
+        /// <summary>
+        /// Windows Forms under Mono needs an X display: without one, a virtual X server of its own,
+        /// stopped when this process ends.
+        /// </summary>
+        private static void EnsureDisplay()
+        {
+            lock (DisplayLock)
+            {
+                if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
+                    return;
+                var xvfb = Process.Start(new ProcessStartInfo("sh", $"-c \"Xvfb -displayfd 1 -nolisten tcp & while kill -0 {Process.GetCurrentProcess().Id}; do sleep 1; done; kill $!\"") { UseShellExecute = false, RedirectStandardOutput = true });
+                Environment.SetEnvironmentVariable("DISPLAY", ":" + xvfb.StandardOutput.ReadLine());
+            }
+        }
+
+        private static Control Find(Control parent, string name) => parent.Controls.Find(name, true)[0];
+
+        [Fact]
+        public void TheInstallerSavesAPostgreSqlConnectionWithItsPasswordEncryptedAndTestsItAgainstTheServer()
+        {
+            EnsureDisplay();
+            var local = new NpgsqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["Dalrozo"].ConnectionString);
+            var password = new DalrozoEncrypter().Decrypt(local.Password);
+            // The service's settings files are created beside a copy of the service, from its resources.
+            var exe = Path.Combine(TempDirectory(), "Dalrozo.WindowsService.exe");
+            File.Copy(Path.Combine(Bin, "Dalrozo.WindowsService.exe"), exe);
+            File.Copy(Path.Combine(Bin, "Dalrozo.WindowsService.exe.config"), exe + ".config");
+            var settings = new AppSettings();
+            settings.Load(exe);
+            var name = "Essai" + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+            // "Nouvelle connexion": the editor filled in as a user does, OK tests the connection, the
+            // form adds it and saves it.
+            using (var editor = new ConnectionStringEditor(settings, new ConnectionStringSettings(), true))
+            {
+                Find(editor, "txtConnectionName").Text = name;
+                ((ComboBox)Find(editor, "cbBaseCible")).SelectedIndex = (int)eConnectionType.POSTGRE;
+                var page = Find(editor, "ucPostgreConnectionString");
+                Find(page, "txtServer").Text = local.Host;
+                Find(page, "txtPort").Text = local.Port.ToString();
+                Find(page, "txtDatabase").Text = local.Database;
+                Find(page, "txtUser").Text = local.Username;
+                Find(page, "txtPassword").Text = password;
+                ((UcConnectionString)Find(editor, "ucConnectionString")).TryConnection();
+                typeof(ConnectionStringEditor).GetMethod("btnOK_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { null, EventArgs.Empty });
+                Assert.Equal(DialogResult.OK, editor.DialogResult);
+                settings.ConnectionStrings.Add(editor.ConnString);
+                settings.Save();
+            }
+
+            var saved = new AppSettings();
+            saved.Load(exe);
+            var stored = saved.ConnectionStrings[name];
+            Assert.Equal("Npgsql", stored.ProviderName);
+            Assert.Equal(new DalrozoEncrypter().Encrypt(password), new DbConnectionStringBuilder { ConnectionString = stored.ConnectionString }["Password"]);
+            // "Modifier": the saved connection read back, its password shown in clear, tested again.
+            using (var editor = new ConnectionStringEditor(saved, stored, false))
+            {
+                var page = Find(editor, "ucPostgreConnectionString");
+                var connection = (UcConnectionString)Find(editor, "ucConnectionString");
+                Assert.Equal(password, Find(page, "txtPassword").Text);
+                connection.TryConnection();
+                Find(page, "txtPort").Text = FreePort().ToString();
+                Assert.ThrowsAny<Exception>(() => connection.TryConnection());
+            }
+        }
+    }
+}
