@@ -92,6 +92,15 @@ namespace Dalrozo.Tests
 
         private static string Dossier(string suffix) => Path.Combine(Path.GetTempPath(), "dalrozo-opendata-" + suffix);
 
+        /// <summary>Removes the query's folder and the files named after it (the job's backslash paths).</summary>
+        private static void Nettoyer(string suffix)
+        {
+            foreach (var fichier in Directory.GetFiles(Path.GetTempPath(), "dalrozo-opendata-" + suffix + "*"))
+                File.Delete(fichier);
+            if (Directory.Exists(Dossier(suffix)))
+                Directory.Delete(Dossier(suffix), true);
+        }
+
         [Fact]
         public void ODataFeedWithoutLicenceIsRefusedThroughTheHost()
         {
@@ -141,6 +150,21 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
+        public void J48_StoreFeedListsAStore()
+        {
+            var suffix = Behind.Suffix();
+            using (var scope = Behind.Scope("od" + suffix))
+            {
+                var magasin = Behind.Insert(scope, "magasin", "code_magasin", "libelle, code_tiers_collectivite", "@p0, @p1", "Magasin " + suffix, Behind.Tiers(scope, "Commune " + suffix).Id);
+
+                var (rows, count) = OData(Behind.Controller<Data.SelfHosting.OdataControllers.Magasins.MagasinODataController>(scope).Get(), "$filter=Libelle eq 'Magasin " + suffix + "'&$count=true");
+
+                Assert.Equal(1, count);
+                Assert.Equal(magasin, ((Data.DTOs.Odata.Stock.MagasinOdataDTO)rows.Single()).Id);
+            }
+        }
+
+        [Fact]
         public void J49_InterventionFeedCreatesAnInterventionAndReadsItBack()
         {
             var suffix = Behind.Suffix();
@@ -173,6 +197,24 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
+        public void J51_FleetFeedListsAVehicle()
+        {
+            var suffix = Behind.Suffix();
+            using (var scope = Behind.Scope("od" + suffix))
+            {
+                var vehicule = Behind.Add(scope, new Data.Models.ParcAuto.Vehicule
+                {
+                    Libelle = "Camion " + suffix, LibelleComplet = "Camion " + suffix, DateEntree = DateTime.Now.AddYears(-1),
+                    Affectations = new List<PatrimoineAffectation> { new PatrimoineAffectation { DateDebut = DateTime.Now.AddYears(-1), Quantite = 1 } },
+                });
+
+                var (rows, _) = OData(Behind.Controller<Data.SelfHosting.OdataControllers.ParcAuto.VehiculeODataController>(scope).Get(), "$filter=Id eq " + vehicule.Id);
+
+                Assert.Equal(vehicule.Id, ((Data.DTOs.Odata.ParcAuto.VehiculeOdataDTO)rows.Single()).Id);
+            }
+        }
+
+        [Fact]
         public void J52_SavedQueryRunsNowAndAnswersItsRows()
         {
             var suffix = Behind.Suffix();
@@ -190,6 +232,7 @@ namespace Dalrozo.Tests
             Assert.Equal(new[] { "Rozoy", "Sancy" }, json.Select(r => (string)r["commune"]));
             Assert.Equal(new[] { "commune", "Rozoy", "Sancy" }, csv.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
             Assert.Contains("Sancy", xml);
+            Nettoyer(suffix);
         }
 
         [Fact]
@@ -221,6 +264,7 @@ namespace Dalrozo.Tests
             Assert.True(File.Exists(Export(dossier, suffix, ".csv")));
             Assert.NotNull(JobManager.GetSchedule(requete.ToString()));
             client.GetAsync("api/Catalogue/SupprimerRequete/" + requete).Wait();
+            Nettoyer(suffix);
         }
 
         [Fact]
@@ -272,6 +316,56 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
+        public void J56_J60_ObserverOfADueControlIsMailedAndTheAlertIsLogged()
+        {
+            var suffix = Behind.Suffix();
+            var email = "obs" + suffix + "@mairie.example";
+            using (var smtp = new SmtpServer())
+            {
+                Parametre(ParametreConfigApplication.EnvoyerMailSmtpServeurAdresse, valeurText: "127.0.0.1");
+                Parametre(ParametreConfigApplication.EnvoyerMailSmtpServeurPort, valeurInt: smtp.Port);
+                Parametre(ParametreConfigApplication.EnvoyerMailSmtpServeurIsSSLEnabled, valeurBool: false);
+                Parametre(ParametreConfigApplication.EnvoyerMailSmtpServeurLogin);
+                Parametre(ParametreConfigApplication.EnvoyerMailSmtpServeurPassword);
+                Parametre(ParametreConfigApplication.EnvoyerMailPersonnaliser, valeurBool: false);
+                Parametre(ParametreConfigApplication.EnvoyerMailAdresse);
+                Parametre(ParametreConfigApplication.EnvoyerMailDisplayName);
+                Parametre(ParametreConfigApplication.EnvoyerMailJeton, valeurBool: false);
+                Parametre(ParametreConfigApplication.EnvoyerMailObjet, valeurText: "Contrôles à prévoir");
+                Parametre(ParametreConfigApplication.EnvoyerMailCorps, valeurText: "Bonjour,");
+                Parametre(ParametreConfigApplication.LibelleMonAsterCourt, valeurText: "Patrimoine");
+                int alerte;
+                using (var scope = Behind.Scope("od" + suffix))
+                {
+                    var qualification = Behind.Add(scope, new Data.Models.Ressources.Qualification { Libelle = "Q " + suffix });
+                    var observateur = Behind.Add(scope, new Data.Models.Ressources.Agent { Type = Data.Models.Ressources.TypeTiers.Agent, Nom = "Observateur " + suffix, Actif = true, InsizeTs = DateTime.Now, QualificationId = qualification.Id, UpsizeTs = DateTime.Now });
+                    var adresse = Behind.Add(scope, new Data.Models.References.Adresse { CodeTypeAdresse = 1, Email = email });
+                    Behind.Add(scope, new Data.Models.Ressources.TiersAdresse { TiersId = observateur.Id, AdresseId = adresse.Id });
+                    var vehicule = Behind.Add(scope, new Data.Models.ParcAuto.Vehicule
+                    {
+                        Libelle = "Nacelle " + suffix, LibelleComplet = "Nacelle " + suffix, DateEntree = DateTime.Now.AddYears(-1),
+                        Affectations = new List<PatrimoineAffectation> { new PatrimoineAffectation { DateDebut = DateTime.Now.AddYears(-1), Quantite = 1 } },
+                    });
+                    var categorie = Behind.Insert(scope, "categorieetatcontrole", "code_cec", "libelle_categorie, masq_type_patrimoine", "@p0, 0", "Etats " + suffix);
+                    var modele = Behind.Insert(scope, "modelecontrole", "code_mco", "libelle, code_cec, code_type_controle, masq_type_patrimoine, mask_type_bon, fpersonnalisermail", "@p0, @p1, 0, 0, 0, false", "Levage " + suffix, categorie);
+                    Behind.Insert(scope, "patrimoinecontrole_affectation", "code_pco", "code_pa, code_mco, falertable, date_debut, date_prochain_controle, nbjouranticipationalerte, compteuranticipationalerte, nbcontroleseffectues",
+                        "@p0, @p1, true, @p2, CURRENT_DATE, 0, 0, 0", vehicule.Id, modele, DateTime.Today.AddYears(-1));
+                    alerte = Behind.Insert(scope, "roletiers_alertecontrole", "code_tac", "code_mco, code_tiers_observateur, nbjouranticipationalerte, compteuranticipationalerte, factif", "@p0, @p1, 0, 0, true", modele, observateur.Id);
+                }
+
+                // J60: the job the daily schedule runs, resolved in its own scope as the registry resolves it.
+                using (var scope = Host.Scope())
+                    scope.Resolve<IAlertesJob>().Execute();
+
+                var mail = smtp.WaitFor(m => m.To.Contains(email), TimeSpan.FromSeconds(30));
+                Assert.NotNull(mail);
+                Assert.Contains("Nacelle " + suffix, mail.Data);
+                using (var scope = Host.Scope())
+                    Assert.True(scope.Resolve<IDbContext>().Set<RoleTiersAlerteControleLog>().Any(l => l.RoleTiersAlerteControleId == alerte));
+            }
+        }
+
+        [Fact]
         public void J57_DailyObserverMailingIsPlannedThenRemoved()
         {
             var login = "od" + Behind.Suffix();
@@ -295,20 +389,40 @@ namespace Dalrozo.Tests
                 JobManager.Start();
             }
         }
-    }
 
-    [CollectionDefinition("QUARITO", DisableParallelization = true)]
-    public class QuaritoCollection
-    {
-    }
+        [Fact]
+        public void J58_QuaritoSyncImportsAnAgentARoadAndABuilding()
+        {
+            var suffix = Behind.Suffix();
+            using (var scope = Behind.Scope("od" + suffix))
+            {
+                // The natures of the road and the building are the application's reference data.
+                Behind.Nature(scope, "Voie " + suffix, TypePatrimoine.Voirie);
+                Behind.Nature(scope, "Enseignement " + suffix, TypePatrimoine.Batiment);
+                // The referential (this test is its only user) holds one collectivity, service, agent, road and building.
+                var quarito = scope.Resolve<Data.QUARITO.ITPMDbContext>().Database;
+                quarito.ExecuteSqlCommand("DELETE FROM quarito.agent; DELETE FROM quarito.organigramme; DELETE FROM quarito.collectivite; DELETE FROM quarito.voie; DELETE FROM quarito.batiment");
+                foreach (var domaine in new[] { "ORGANIGRAMME", "AGENT", "VOIRIE", "BATIMENT" })
+                    quarito.ExecuteSqlCommand("INSERT INTO quarito.exploit (domaine, load_date) VALUES (@p0, LOCALTIMESTAMP) ON CONFLICT (domaine) DO UPDATE SET load_date = LOCALTIMESTAMP", domaine);
+                quarito.ExecuteSqlCommand("INSERT INTO quarito.collectivite (cd_collectivite, lb_collectivite) VALUES (@p0, @p1)", "C" + suffix, "Ville " + suffix);
+                quarito.ExecuteSqlCommand("INSERT INTO quarito.organigramme (cd_orga, cd_collectivite, lb_orga, lb_nature, lb_niveau) VALUES (@p0, @p1, @p2, 'Direction', '1')", "O" + suffix, "C" + suffix, "Direction " + suffix);
+                quarito.ExecuteSqlCommand("INSERT INTO quarito.agent (cd_agent, cd_orga, nom, prenom, lb_civilite, lb_qualification) VALUES (@p0, @p1, @p2, 'Jeanne', 'Mme', 'Technicienne')", "A" + suffix, "O" + suffix, "Martin" + suffix);
+                quarito.ExecuteSqlCommand("INSERT INTO quarito.voie (cd_voie, lb_voie, troncon, type_voie, lb_nature, code_postal, lb_commune) VALUES (@p0, @p1, '1', 'RUE', @p3, '02210', @p2)", "V" + suffix, "des Lilas " + suffix, "Ville " + suffix, "Voie " + suffix);
+                quarito.ExecuteSqlCommand("INSERT INTO quarito.batiment (cd_bat, lb_batiment, lb_nature, numero, rue, code_postal, lb_commune, superficie) VALUES (@p0, @p1, @p3, '3', 'rue des Lilas', '02210', @p2, 420)", "B" + suffix, "Ecole " + suffix, "Ville " + suffix, "Enseignement " + suffix);
 
-    /// <summary>
-    /// The QUARITO referential is the master of the org chart, the roads and the buildings: the sync archives
-    /// the top-level buildings and roads it does not list, whoever created them. This test therefore runs
-    /// alone, once the tests run in parallel are done, and it empties the referential first (it is its only user).
-    /// </summary>
-    [Collection("QUARITO")]
-    public class QuaritoSyncTests
-    {
+                // The referential is the master: the sync archives the top-level buildings and roads it does not
+                // list, whoever created them. It runs in a transaction rolled back at the end, so that the tests
+                // running meanwhile keep theirs.
+                var db = scope.Resolve<IDbContext>();
+                using (((System.Data.Entity.DbContext)db).Database.BeginTransaction())
+                {
+                    Behind.Controller<Data.SelfHosting.Controllers.Interfaces.QUARITO.QUARITOController>(scope).Synchronize();
+
+                    Assert.True(db.Set<Data.Models.Ressources.Agent>().Any(t => t.Nom == "Martin" + suffix && t.Prenom == "Jeanne"));
+                    Assert.True(db.Set<Voirie>().Any(p => p.Libelle.Contains("des Lilas " + suffix)));
+                    Assert.True(db.Set<Batiment>().Any(p => p.Libelle.Contains("Ecole " + suffix)));
+                }
+            }
+        }
     }
 }
