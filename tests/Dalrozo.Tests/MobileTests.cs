@@ -259,7 +259,8 @@ namespace Dalrozo.Tests
         {
             var login = NewLogin();
             Host.CreateUser(login, Password);
-            var date = InterventionsData.Insert("caracteristique", "code_ct, libelle, code_cat, code_type_val_caracteristique, ordre, obligatoire, freleve, factif", "Mise en service " + login, 1, (int)TypeValeurCaracteristique.Date, 0, false, false, true);
+            var categorie = InterventionsData.Insert("categoriecaracteristique", "code_cat, libelle, masq_type_tiers, masq_type_patrimoine, masq_type_autre, ordre, factif", "Dates " + login, 0, (int)TypePatrimoine.Batiment, 0, 0, true);
+            var date = InterventionsData.Insert("caracteristique", "code_ct, libelle, code_cat, code_type_val_caracteristique, ordre, obligatoire, freleve, factif", "Mise en service " + login, categorie, (int)TypeValeurCaracteristique.Date, 0, false, false, true);
             var nomFichier = "plan-" + login + ".txt";
             System.IO.File.WriteAllText(System.IO.Path.Combine(DossierPiecesJointes(), nomFichier), "Plan " + login);
             int batiment, pieceJointe;
