@@ -20,6 +20,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Unity;
 using Xunit;
+using static Dalrozo.Tests.InterventionsData;
 
 namespace Dalrozo.Tests
 {
@@ -92,24 +93,6 @@ namespace Dalrozo.Tests
             Type = TypeTiers.Agent, Nom = "Nom" + Unique(), Prenom = "Prénom", Numero = "M" + Unique(), Actif = true, InsizeTs = DateTime.Now, UpsizeTs = DateTime.Now,
             Qualification = new Qualification { Libelle = "Qualif " + Unique() },
         };
-
-        private static readonly Random Ids = new Random();
-
-        /// <summary>
-        /// Inserts a row the server never creates itself (articles, stores, slips, inventory sheets: the
-        /// desktop application creates them), with a random key: its columns, then their values.
-        /// </summary>
-        private static int Insert(string table, string columns, params object[] values)
-        {
-            int id;
-            lock (Ids)
-                id = Ids.Next(100000000, int.MaxValue);
-            var parameters = string.Join(", ", Enumerable.Range(0, values.Length + 1).Select(i => "@p" + i));
-            using (var scope = Host.Scope())
-                scope.Resolve<IDbContext>().Database.ExecuteSqlCommand("INSERT INTO " + table + " (" + columns + ", upsize_ts) VALUES (" + parameters + ", LOCALTIMESTAMP)",
-                    new object[] { id }.Concat(values).ToArray());
-            return id;
-        }
 
         /// <summary>A stocked supply article of the given nature, to be assigned (fAffecter); its id, number and designation.</summary>
         private static (int id, string numero, string designation) NewArticle(decimal prix, NatureArticle nature = NatureArticle.Consommable)

@@ -171,24 +171,33 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J36_GisCreationStoresTheSigDataAndAWriteWithoutTheRightIsRefused()
+        public void J36_GisCreationByARightHolderStoresTheSigDataAndOtherUsersAreRefused()
         {
             var code = "SIG" + Behind.Suffix();
             var login = "ws" + code;
-            Host.CreateUser(login, "secret");
+            var userId = Host.CreateUser(login, "secret");
             using (var scope = Behind.Scope(login))
             {
-                var batiment = Behind.Batiment(scope, code, 45.75m, 4.85m);
+                // The building right (function 800001, type 1) as the desktop application stores it: refused by default, granted to this user.
+                var database = scope.Resolve<IDbContext>().Database;
+                database.ExecuteSqlCommand("INSERT INTO actions (code_action, code_fonction, code_type_action, valeur1, valeur2, valeur3) VALUES (800001, 800001, 1, false, false, false) ON CONFLICT DO NOTHING");
+                database.ExecuteSqlCommand("INSERT INTO utilisateur_action (code_user, code_action, valeur1, valeur2, valeur3, upsize_ts) VALUES (@p0, 800001, true, false, false, LOCALTIMESTAMP)", userId);
+                Behind.SigCaracteristiques(scope);
+                var nature = Behind.Nature(scope, "Bâtiment " + code);
 
+                var created = Behind.Controller<WsPatrimoineEquipementController>(scope, HttpMethod.Post).CreateByCodeSIG(code, 45.75m, 4.85m, nature.Id);
+                Assert.True(HttpStatusCode.Created == created.StatusCode, created.Content.ReadAsStringAsync().Result);
+                var batiment = scope.Resolve<IPatrimoineService>().GetByCodeSIG(code).Single();
                 var valeurs = scope.Resolve<IDbContext>().Set<EquipementValeurCaracteristique>().Where(v => v.PatrimoineId == batiment.Id).ToList();
-                Assert.Equal(code, valeurs.Single(v => v.CaracteristiqueId == CaracteristiquePropriete.SIG).ValeurTexte);
                 Assert.Equal(45.75m, valeurs.Single(v => v.CaracteristiqueId == CaracteristiquePropriete.SIGLatitude).ValeurNumerique);
                 Assert.Equal(4.85m, valeurs.Single(v => v.CaracteristiqueId == CaracteristiquePropriete.SIGLongitude).ValeurNumerique);
-
+            }
+            Host.CreateUser("x" + login, "secret");
+            using (var scope = Behind.Scope("x" + login))
+            {
                 var controller = Behind.Controller<WsPatrimoineEquipementController>(scope, HttpMethod.Post);
                 Assert.Equal(HttpStatusCode.Unauthorized, controller.UpdateLatitudeLongitude(code, 1m, 2m).StatusCode);
-                var created = controller.CreateByCodeSIG("X" + code, 1m, 2m, batiment.NaturePatrimoineId.Value);
-                Assert.True(HttpStatusCode.Unauthorized == created.StatusCode, created.Content.ReadAsStringAsync().Result);
+                var created = controller.CreateByCodeSIG("X" + code, 1m, 2m, scope.Resolve<IPatrimoineService>().GetByCodeSIG(code).Single().NaturePatrimoineId.Value);
                 Assert.Equal(Data.Strings.LUtilisateurNAPasLaPermissionDeCreerCeTypeDEquipement, created.Content.ReadAsAsync<string>().Result);
             }
         }

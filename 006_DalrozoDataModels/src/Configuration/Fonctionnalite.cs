@@ -2,15 +2,16 @@ namespace Dalrozo.Data.Models.Configuration
 {
     /// <summary>
     /// Fonctionnalités dont ActionsService retient les actions; comparées, après conversion en
-    /// int, au code_fonction d'une Action. Aucune ne porte le nom d'une valeur de Fonction, et
-    /// leurs codes (900001 et suivants) sont hors des plages de ModuleId pour ne jamais
-    /// retenir les actions d'une Fonction.
+    /// int, au code_fonction d'une Action. Les trois premières portent les codes des racines
+    /// Batiments, Voiries et EspacesVerts de Fonction (800001, 810001, 820001), dont
+    /// WsPatrimoineEquipementController lit les droits de création et de modification; les
+    /// autres (900001 et suivants) sont hors des plages de ModuleId.
     /// </summary>
     public enum Fonctionnalite
     {
-        PlanifierSauvegardeExportationImportation = 900001,
-        CSVImportSQL = 900002,
-        GestionSauvagardeExportationImportation = 900003,
+        PlanifierSauvegardeExportationImportation = 800001,
+        CSVImportSQL = 810001,
+        GestionSauvagardeExportationImportation = 820001,
         GestionArchives = 900004,
         PlagesFichesEmploi = 900005,
         GestionPostesRattaches = 900006,
