@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Data.Common;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -19,8 +20,8 @@ using Xunit;
 namespace Dalrozo.Tests
 {
     /// <summary>
-    /// The other programs: the Windows service (J01), RestServiceCall (J04) and the installer's
-    /// connection-string editor (J06).
+    /// The other programs: the Windows service (J01), the console host (J03), RestServiceCall (J04) and
+    /// the installer (J05, J06, J10).
     /// </summary>
     public class ProgramsTests
     {
@@ -85,6 +86,43 @@ namespace Dalrozo.Tests
             Assert.ThrowsAny<Exception>(() => Get(url));
         }
 
+        [Fact]
+        public void TheConsoleHostServesSwaggerOnItsCommandLinePortAndPassesTheInstallersVersionCheck()
+        {
+            var port = FreePort();
+            var directory = Path.GetFullPath(Path.Combine(Bin, "..", "..", "..", "..", "..", "012_ConsoleApplication", "bin", "Debug", "net48"));
+            // Keys are read whatever their case.
+            var start = new ProcessStartInfo("mono", $"ConsoleApplication.exe port={port}") { WorkingDirectory = directory, UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
+            start.EnvironmentVariables["MONO_URI_DOTNETRELATIVEORABSOLUTE"] = "true";
+            using (var console = Process.Start(start))
+            {
+                try
+                {
+                    string line;
+                    while ((line = console.StandardOutput.ReadLine()) != null && !line.StartsWith("Press Enter"))
+                    {
+                    }
+                    var address = $"http://localhost:{port}";
+                    using (var client = new HttpClient())
+                        Assert.Contains("DalrozoWeb", client.GetStringAsync(address + "/swagger/docs/v1").Result);
+
+                    // "Tester le serveur": the version, read as the installer reads XML, is the 5.x it wants; its
+                    // calls with the placeholder admin password are refused.
+                    Assert.StartsWith("5.", DalrozoWindowsServiceInstaller.GetWithoutAuth<string>(address + "/api/ParametresServeurOffline/CurrentVersion", null));
+                    var refused = Assert.Throws<WebException>(() => DalrozoWindowsServiceInstaller.TestConnection(address, "DalrozoAdmin", "<password>", out _));
+                    Assert.Equal(HttpStatusCode.Unauthorized, ((HttpWebResponse)refused.Response).StatusCode);
+
+                    console.StandardInput.WriteLine();
+                    Assert.True(console.WaitForExit(60000));
+                }
+                finally
+                {
+                    if (!console.HasExited)
+                        console.Kill();
+                }
+            }
+        }
+
         private static int RestServiceCall(string arguments)
         {
             using (var process = Process.Start(new ProcessStartInfo("mono", "RestServiceCall.exe " + arguments) { WorkingDirectory = Bin, UseShellExecute = false }))
@@ -147,6 +185,41 @@ namespace Dalrozo.Tests
         }
 
         private static Control Find(Control parent, string name) => parent.Controls.Find(name, true)[0];
+
+        [Fact]
+        public void TheInstallerFormSavesTheServiceSettingsOnCloseWithThePathBasePrefixed()
+        {
+            EnsureDisplay();
+            // The form edits the settings of the service beside it, here the tests' folder: put back afterwards.
+            var files = new[] { "Dalrozo.WindowsService.exe.config", "AppSettings.config", "Connections.config" }.Select(f => Path.Combine(Bin, f)).ToDictionary(f => f, f => File.Exists(f) ? File.ReadAllBytes(f) : null);
+            try
+            {
+                using (var form = new DalrozoWindowsServiceInstaller())
+                {
+                    form.Show();
+                    // No such service is installed: the fields can be edited.
+                    Assert.False(((TextBox)Find(form, "txtPort")).ReadOnly);
+                    Find(form, "txtPort").Text = "9190";
+                    Find(form, "txtPathBase").Text = "dalrozo";
+                    ((CheckBox)Find(form, "chkBoxOpenData")).Checked = true;
+                    form.ValidateChildren();
+                    form.Close();
+                }
+                var saved = new AppSettings();
+                saved.Load(Path.Combine(Bin, "Dalrozo.WindowsService.exe"));
+                Assert.Equal(9190, saved.Port);
+                Assert.Equal("/dalrozo", saved.PathBase);
+                Assert.True(saved.ExecuteOpenData);
+            }
+            finally
+            {
+                foreach (var file in files)
+                    if (file.Value == null)
+                        File.Delete(file.Key);
+                    else
+                        File.WriteAllBytes(file.Key, file.Value);
+            }
+        }
 
         [Fact]
         public void TheInstallerSavesAPostgreSqlConnectionWithItsPasswordEncryptedAndTestsItAgainstTheServer()
