@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -12,6 +13,7 @@ using System.Web.Http.Routing;
 using Dalrozo.Data;
 using Dalrozo.Data.Models.Achats;
 using Dalrozo.Data.Models.Commun;
+using Dalrozo.Data.Models.Configuration;
 using Dalrozo.Data.Models.Interventions;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.Enums.Patrimoine;
@@ -319,9 +321,12 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J45_OrderDeliveryTrackingListsTheDeliveries()
+        public void J45_OrderDeliveryTrackingListsTheDeliveriesAndAnAttachmentUploadedByTheAccountingNumber()
         {
             var suffix = Behind.Suffix();
+            Host.CreateUser("ws" + suffix, "secret");
+            var dossier = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "DalrozoPiecesJointes")).FullName;
+            InterventionsData.SetParametre(ParametreConfigApplication.RepertoirePiecesJointes, valeurText: dossier);
             using (var scope = Behind.Scope("ws" + suffix))
             {
                 var commande = Behind.Commande(scope, suffix);
@@ -329,10 +334,20 @@ namespace Dalrozo.Tests
                 var controller = Behind.Controller<CommandeController>(scope);
 
                 var suivi = controller.SuiviLivraison(numeroEngagement: "ENG" + suffix);
-
                 Assert.Equal(commande, suivi.Id);
-                Assert.Empty(controller.PiecesJointes(commandeId: commande, inclureDevis: true).ToList());
+
+                // The accounting software names the order by its own number, through the host (past the licence filter as a mobile client).
+                var upload = Host.Client("ws" + suffix, "secret", "DalrozoMobile").PostAsync("api/CommandePiecesJointes", new MultipartFormDataContent
+                {
+                    { new StringContent("GF" + suffix), "NumeroCommandeCompta" },
+                    { new StringContent("Bon signé"), "Libelle" },
+                    { new StringContent("application/pdf"), "MimeType" },
+                    { new ByteArrayContent(new byte[] { 37, 80, 68, 70 }), "file", "bon.pdf" },
+                }).Result;
+                Assert.True(upload.StatusCode == HttpStatusCode.Created, upload.Content.ReadAsStringAsync().Result);
+                Assert.Equal(new[] { "Bon signé" }, controller.PiecesJointes(commandeId: commande, inclureDevis: true).Select(p => p.Libelle).ToList());
             }
         }
+
     }
 }
