@@ -187,7 +187,7 @@ namespace Dalrozo.Tests
         private static Control Find(Control parent, string name) => parent.Controls.Find(name, true)[0];
 
         [Fact]
-        public void TheInstallerFormSavesTheServiceSettingsOnCloseWithThePathBasePrefixed()
+        public void TheInstallerFormChecksTheChosenDatabaseAndSavesTheServiceSettingsOnCloseWithThePathBasePrefixed()
         {
             EnsureDisplay();
             // The form edits the settings of the service beside it, here the tests' folder: put back afterwards.
@@ -202,7 +202,12 @@ namespace Dalrozo.Tests
                     Find(form, "txtPort").Text = "9190";
                     Find(form, "txtPathBase").Text = "dalrozo";
                     ((CheckBox)Find(form, "chkBoxOpenData")).Checked = true;
+                    ((ComboBox)Find(form, "cbConnectionName")).SelectedItem = "QUARITO";
                     form.ValidateChildren();
+                    // The database check of "Installer" and "Tester le serveur" on the chosen connection.
+                    var check = new object[] { null };
+                    Assert.True((bool)typeof(DalrozoWindowsServiceInstaller).GetMethod("CheckDataBaseConnection", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, check));
+                    Assert.StartsWith("PostGre ", (string)check[0]);
                     form.Close();
                 }
                 var saved = new AppSettings();
@@ -210,6 +215,7 @@ namespace Dalrozo.Tests
                 Assert.Equal(9190, saved.Port);
                 Assert.Equal("/dalrozo", saved.PathBase);
                 Assert.True(saved.ExecuteOpenData);
+                Assert.Equal("QUARITO", saved.DatabaseName);
             }
             finally
             {
