@@ -191,6 +191,7 @@ namespace Dalrozo.Tests
                 Assert.True(HttpStatusCode.Created == created.StatusCode, created.Content.ReadAsStringAsync().Result);
                 var batiment = scope.Resolve<IPatrimoineService>().GetByCodeSIG(code).Single();
                 var valeurs = scope.Resolve<IDbContext>().Set<EquipementValeurCaracteristique>().Where(v => v.PatrimoineId == batiment.Id).ToList();
+                Assert.Equal(code, valeurs.Single(v => v.CaracteristiqueId == CaracteristiquePropriete.SIG).ValeurTexte);
                 Assert.Equal(45.75m, valeurs.Single(v => v.CaracteristiqueId == CaracteristiquePropriete.SIGLatitude).ValeurNumerique);
                 Assert.Equal(4.85m, valeurs.Single(v => v.CaracteristiqueId == CaracteristiquePropriete.SIGLongitude).ValeurNumerique);
             }
@@ -200,6 +201,7 @@ namespace Dalrozo.Tests
                 var controller = Behind.Controller<WsPatrimoineEquipementController>(scope, HttpMethod.Post);
                 Assert.Equal(HttpStatusCode.Unauthorized, controller.UpdateLatitudeLongitude(code, 1m, 2m).StatusCode);
                 var created = controller.CreateByCodeSIG("X" + code, 1m, 2m, scope.Resolve<IPatrimoineService>().GetByCodeSIG(code).Single().NaturePatrimoineId.Value);
+                Assert.True(HttpStatusCode.Unauthorized == created.StatusCode, created.Content.ReadAsStringAsync().Result);
                 Assert.Equal(Data.Strings.LUtilisateurNAPasLaPermissionDeCreerCeTypeDEquipement, created.Content.ReadAsAsync<string>().Result);
             }
         }
@@ -348,6 +350,5 @@ namespace Dalrozo.Tests
                 Assert.Equal(new[] { "Bon signé" }, controller.PiecesJointes(commandeId: commande, inclureDevis: true).Select(p => p.Libelle).ToList());
             }
         }
-
     }
 }
