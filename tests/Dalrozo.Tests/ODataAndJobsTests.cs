@@ -90,6 +90,21 @@ namespace Dalrozo.Tests
             return File.Exists(slash) ? slash : dossier + "\\export" + suffix + extension;
         }
 
+        /// <summary>The lines of the export once the job has written it whole (read while it writes, it is locked or short).</summary>
+        private static string[] Exporte(string dossier, string suffix)
+        {
+            for (var fin = DateTime.Now.AddSeconds(20); ; System.Threading.Thread.Sleep(50))
+                try
+                {
+                    var lignes = File.ReadAllLines(Export(dossier, suffix, ".csv"));
+                    if (lignes.Length == 2 || DateTime.Now > fin)
+                        return lignes;
+                }
+                catch (IOException) when (DateTime.Now < fin)
+                {
+                }
+        }
+
         private static string Dossier(string suffix) => Path.Combine(Path.GetTempPath(), "dalrozo-opendata-" + suffix);
 
         /// <summary>Removes the query's folder and the files named after it (the job's backslash paths).</summary>
@@ -247,22 +262,26 @@ namespace Dalrozo.Tests
                 requete = Requete(scope, suffix, "SELECT 'Rozoy' AS commune", dossier, debut: DateTime.Now.AddSeconds(3));
             var client = Host.Client(login, "secret");
 
-            // J53: a new job is added; planning it again replaces it and restarts the scheduler.
+            // J53: the query planned once is exported at its time.
             Assert.Equal("\"Ajout de la planification réussi.\"", client.GetAsync("api/Catalogue/PlanifierRequete/" + requete).Result.Content.ReadAsStringAsync().Result);
-            Assert.Equal("\"Modification de la planification réussie.\"", client.GetAsync("api/Catalogue/PlanifierRequete/" + requete).Result.Content.ReadAsStringAsync().Result);
             Assert.NotNull(JobManager.GetSchedule(requete.ToString()));
-            for (var i = 0; i < 100 && !File.Exists(Export(dossier, suffix, ".csv")); i++)
-                System.Threading.Thread.Sleep(100);
-            Assert.Equal(new[] { "commune", "Rozoy" }, File.ReadAllLines(Export(dossier, suffix, ".csv")));
+            Assert.Equal(new[] { "commune", "Rozoy" }, Exporte(dossier, suffix));
 
             Assert.Equal("\"Suppression de la planification réussie.\"", client.GetAsync("api/Catalogue/SupprimerRequete/" + requete).Result.Content.ReadAsStringAsync().Result);
             Assert.Null(JobManager.GetSchedule(requete.ToString()));
 
-            // J59: the registry as the host starts it runs every saved query once and schedules it.
+            // J59: the registry as the host starts it runs every saved query once and schedules it; the host then
+            // removes the observer alerts (off, none planned) and the query is still exported at its next time.
             File.Delete(Export(dossier, suffix, ".csv"));
+            using (var scope = Behind.Scope(login))
+                scope.Resolve<IDbContext>().Database.ExecuteSqlCommand("UPDATE periodicite SET date_debut = @p0 WHERE code_periodicite = (SELECT code_periodicite FROM mc14_requete WHERE code_rqt = @p1)", DateTime.Now.AddSeconds(5), requete);
+            var registre = Host.Configuration.Container.Resolve<IScheduledAlertesRegistry>();
             Host.Configuration.Container.Resolve<IScheduledJobRegistry>().Initialiser();
             Assert.True(File.Exists(Export(dossier, suffix, ".csv")));
             Assert.NotNull(JobManager.GetSchedule(requete.ToString()));
+            File.Delete(Export(dossier, suffix, ".csv"));
+            Assert.Equal("OK", registre.SupprimerAlertes());
+            Assert.Equal(new[] { "commune", "Rozoy" }, Exporte(dossier, suffix));
             client.GetAsync("api/Catalogue/SupprimerRequete/" + requete).Wait();
             Nettoyer(suffix);
         }

@@ -128,6 +128,7 @@ namespace Dalrozo.Data.Services.Scheduler
 			}
 			catch
 			{
+				JobManager.Start();
 				return "Echec de la modification de la planification.";
 			}
 		}
@@ -152,11 +153,12 @@ namespace Dalrozo.Data.Services.Scheduler
 					JobManager.Start();
 					return "OK : Suppression de la planification réussie.";
 				}
-				// Nothing was scheduled, so the job manager is left stopped and blocked.
+				JobManager.Start();
 				return "OK";
 			}
 			catch
 			{
+				JobManager.Start();
 				return "Echec de la suppression de la planification.";
 			}
 		}

@@ -326,9 +326,8 @@ namespace Dalrozo.Data.Services.Scheduler
                     return "Modification de la planification réussie.";
                 }
             }
-            // On this path, where no job existed yet, JobManager.Start is not called again after
-            // StopAndBlock.
             ScheduleJob(req);
+            JobManager.Start();
             return "Ajout de la planification réussi.";
         }
         /// <summary>
@@ -340,8 +339,6 @@ namespace Dalrozo.Data.Services.Scheduler
         {
             try
             {
-                // The scheduler is restarted only when a matching job is found; when none is found
-                // or removal throws, it stays stopped.
                 JobManager.StopAndBlock();
                 foreach (var job in JobManager.AllSchedules)
                 {
@@ -352,10 +349,12 @@ namespace Dalrozo.Data.Services.Scheduler
                         return "Suppression de la planification réussie.";
                     }
                 }
+                JobManager.Start();
                 return "Planification non trouvée.";
             }
             catch
             {
+               JobManager.Start();
                return "Echec de la suppression de la planification.";
             }
         }
