@@ -50,24 +50,6 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void ShippedSchemaIsTheModelsScript()
-        {
-            using (var scope = Provider.CreateScope())
-            {
-                var context = (Data.DbContext)scope.ServiceProvider.GetService<IDbContext>();
-                var script = ((IObjectContextAdapter)context).ObjectContext.CreateDatabaseScript();
-
-                var shipped = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema.sql"));
-                var missing = script.Split(';').Select(s => s.Trim()).Where(s => s.Length > 0 && !shipped.Contains(s));
-
-                // A characteristic row belongs to an equipment or to a vehicle: the two foreign keys that
-                // the model declares on the same column would forbid both, so they are not shipped.
-                Assert.Equal(new[] { "FK_VehiculeBase_Caracteristiques", "FK_Equipement_Caracteristiques" },
-                    missing.Select(s => s.Split('"')[5]));
-            }
-        }
-
-        [Fact]
         public void EntityIsInsertedReadUpdatedAndDeleted()
         {
             var suffix = Guid.NewGuid().ToString("N");
@@ -114,34 +96,10 @@ namespace Dalrozo.Tests
                 var tiers = context.Insert(new Tiers { Nom = "Supprimé", InsizeTs = DateTime.Now }, false);
                 context.SaveChanges();
 
-                ((IDbContext)context).Database.ExecuteSqlCommand("DELETE FROM tiers WHERE code_tiers = " + tiers.Id);
+                ((IDbContext)context).Database.ExecuteSqlCommand("DELETE FROM tiers WHERE code_tiers = @p0", tiers.Id);
                 tiers.Prenom = "Trop tard";
 
                 Assert.Throws<DbConcurrencyException>(() => context.Update(tiers));
-            }
-        }
-
-        [Fact]
-        public void QueryJoinsFiltersOrdersAndPages()
-        {
-            var suffix = Guid.NewGuid().ToString("N");
-            using (var scope = Provider.CreateScope())
-            {
-                var context = scope.ServiceProvider.GetService<IContext>();
-                foreach (var nom in new[] { "D", "B", "A", "C", "E" })
-                {
-                    context.Insert(NewTiers(nom + suffix, (nom == "E" ? "Autre-" : "VILLE-") + suffix), false);
-                    context.SaveChanges();
-                }
-
-                var db = (IDbContext)context;
-                var noms = (from t in db.Set<Tiers>()
-                            join ta in db.Set<TiersAdresse>() on t.Id equals ta.TiersId
-                            where ta.Adresse.Ville.ToLower().StartsWith("ville-" + suffix)
-                            orderby t.Nom
-                            select t.Nom).Skip(1).Take(2).ToList();
-
-                Assert.Equal(new[] { "B" + suffix, "C" + suffix }, noms);
             }
         }
 

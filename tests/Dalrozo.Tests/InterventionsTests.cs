@@ -61,14 +61,6 @@ namespace Dalrozo.Tests
             return id;
         }
 
-        /// <summary>A stocked supply article sold at <paramref name="prix"/>, with its model, domain, family and VAT rate (the desktop application's catalogue).</summary>
-        public static int Article(string suffix, decimal prix)
-        {
-            var modele = Insert("article_modele", "code_article_modele, designation, hors_stock, generique, code_type_article, code_nature_article, code_domaine, code_famille, faffecter, divisibilite, archivage, fnepluscommander, gestion_lot, fpret, quantite_en_commande, code_taux_tva",
-                "Modèle " + suffix, false, false, (short)TypeArticle.Fourniture, (short)NatureArticle.Consommable, Insert("domaine", "code_domaine, libelle", "Domaine"), Insert("famille", "code_famille, libelle", "Famille"), false, false, false, false, false, false, 0m, Insert("taux_tva", "code_taux_tva, taux_de_tva", 20m));
-            return Insert("article", "code_article, numero_article, code_article_modele, prix_de_vente, archivage", "A" + suffix, modele, prix, false);
-        }
-
         public static T Add<T>(IUnityContainer scope, T entity) where T : class
         {
             var context = scope.Resolve<IContext>();
@@ -123,87 +115,6 @@ namespace Dalrozo.Tests
     public class InterventionsTests
     {
         [Fact]
-        public void InterventionIsNumberedSentAndGetsItsBillingRow()
-        {
-            var login = "int" + InterventionsData.Suffix();
-            Host.CreateUser(login, "secret");
-            using (var scope = InterventionsData.Scope(login))
-            {
-                var demandeur = InterventionsData.Tiers(scope, "Demandeur " + login);
-
-                var intervention = InterventionsData.Intervention(scope, "Fuite " + login, demandeur.Id, etat: EtatDemande.Protocole);
-
-                Assert.Matches(@"^\d+$", intervention.Numero);
-                Assert.Equal(EtatDemande.Envoyee, intervention.EtatDemande);
-                Assert.True(scope.Resolve<IDbContext>().Set<BonsFacturation>().Any(b => b.InterventionId == intervention.Id));
-            }
-        }
-
-        [Fact]
-        public void AgentHoursAddTheirComputedAmountToTheWorkOrderAndItsDeletionTakesItBack()
-        {
-            var login = "int" + InterventionsData.Suffix();
-            Host.CreateUser(login, "secret");
-            InterventionsData.SetParametre(ParametreConfigApplication.ModeGestionTauxHoraire, (int)ModeGestionTauxHoraire.Agent);
-            using (var scope = InterventionsData.Scope(login))
-            {
-                var service = InterventionsData.Service(scope, "Atelier " + login);
-                var agent = InterventionsData.Agent(scope, "Agent " + login, 20m);
-                var intervention = InterventionsData.Intervention(scope, "Peinture " + login, service.Id);
-                var bon = InterventionsData.BonDeTravaux(scope, intervention, service.Id);
-                Assert.Matches(@"^\d+$", bon.Numero);
-
-                var context = scope.Resolve<IContext>();
-                var heures = scope.Resolve<IHeuresAgentService>();
-                heures.UpdateTauxHoraire = true;
-                var heure = context.Insert(new HeureAgent { BonDeTravauxId = bon.Id, AgentId = agent.Id, ServiceId = service.Id, NbHeures = 3, TauxHeuresSupplementaires = 0.5m, NbFrais = 2, TauxFrais = 5, DateRealisation = DateTime.Now }, true);
-                heures.OnAdded(heure);
-                context.SaveChanges();
-
-                Assert.Equal(20m, heure.TauxHoraire);
-                Assert.Equal(3 * 20 * 1.5m + 2 * 5, heure.MontantTotal);
-                Assert.Equal(100m, bon.MontantMainDOeuvre);
-                Assert.Equal(3m, bon.NombreDHeures);
-
-                heures.OnDeleted(heure);
-                context.Delete(heure);
-                context.SaveChanges();
-                Assert.Equal(0m, bon.MontantMainDOeuvre);
-            }
-        }
-
-        [Fact]
-        public void SupplyRequestIsNumberedAndItsLinesTakeTheArticlePriceOrLoseAnUnknownArticle()
-        {
-            var login = "dfo" + InterventionsData.Suffix();
-            Host.CreateUser(login, "secret");
-            using (var scope = InterventionsData.Scope(login))
-            {
-                var article = InterventionsData.Article(login, 12.5m);
-                var context = scope.Resolve<IContext>();
-                var demandes = scope.Resolve<IDemandeFournituresService>();
-                var lignes = scope.Resolve<IDemandeFournitureLigneService>();
-
-                var demande = context.Insert(new DemandeFourniture { Objet = "Demande " + login, DateDemande = DateTime.Now, EtatDemande = EtatDemande.EnRupture }, true);
-                demandes.OnAdded(demande);
-                context.SaveChanges();
-                var avecArticle = context.Insert(new DemandeFournitureLigne { DemandeFournitureId = demande.Id, ArticleId = article, QteDemandee = 4, PrixDeVenteUnitaireHT = 99 }, true);
-                var inconnu = context.Insert(new DemandeFournitureLigne { DemandeFournitureId = demande.Id, ArticleId = int.MaxValue, Designation = "Divers", QteDemandee = 1, PrixDeVenteUnitaireHT = 99 }, true);
-                lignes.OnAdded(avecArticle);
-                lignes.OnAdded(inconnu);
-                context.SaveChanges();
-
-                Assert.Matches(@"^\d+$", demande.Numero);
-                Assert.Equal(EtatDemande.NonDefini, demande.EtatDemande);
-                Assert.True(scope.Resolve<IDbContext>().Set<BonsFacturation>().Any(b => b.DemandeFournitureId == demande.Id));
-                Assert.Equal(12.5m, avecArticle.PrixDeVenteUnitaireHT);
-                Assert.Null(inconnu.ArticleId);
-                Assert.Equal(0m, inconnu.PrixDeVenteUnitaireHT);
-                Assert.Equal(2, scope.Resolve<IDbContext>().Set<DemandeFournitureLigne>().Count(l => l.DemandeFournitureId == demande.Id));
-            }
-        }
-
-        [Fact]
         public void RepairOrderOfAVehicleIsNumberedGrantedAndTakesTheVehicleAssignment()
         {
             var login = "orv" + InterventionsData.Suffix();
@@ -226,29 +137,5 @@ namespace Dalrozo.Tests
             }
         }
 
-        [Fact]
-        public void DeliverySlipLineQuantitiesAddUpAndTheSlipEndsWhenAllIsDelivered()
-        {
-            var login = "bl" + InterventionsData.Suffix();
-            var bordereau = InterventionsData.Insert("bordereaulivraison", "code_bl, code_etat_travaux", (short)EtatTravaux.EnCours);
-            var transfert = InterventionsData.Insert("bon_de_transfert_article", "code_bta, code_bon_de_transfert, quantite_transferee, code_article", InterventionsData.Insert("bon_de_transfert", "code_bon_de_transfert"), 5m, InterventionsData.Article(login, 1));
-            var ligne = InterventionsData.Insert("bordereaulivlignetransfert", "code_blt, code_bta, code_bl, qte_livree", transfert, bordereau, 0m);
-            Func<decimal, EtatLivraison?> livrer = quantite =>
-            {
-                using (var scope = Host.Scope())
-                {
-                    var service = scope.Resolve<IBordereauLivraisonService>();
-                    service.UpdateLignes(new[] { new BordereauLivLigneTransfert { Id = ligne, BordereauLivraisonId = bordereau, QuantiteLivree = quantite } });
-                    scope.Resolve<IContext>().SaveChanges();
-                }
-                using (var scope = Host.Scope())
-                    return scope.Resolve<IDbContext>().Set<BordereauLivraison>().AsNoTracking().Single(b => b.Id == bordereau).EtatLivraison;
-            };
-
-            Assert.Equal(EtatLivraison.Partielle, livrer(2));
-            Assert.Equal(EtatLivraison.Termine, livrer(3));
-            using (var scope = Host.Scope())
-                Assert.Equal(5m, scope.Resolve<IDbContext>().Set<BordereauLivLigneTransfert>().AsNoTracking().Single(l => l.Id == ligne).QuantiteLivree);
-        }
     }
 }

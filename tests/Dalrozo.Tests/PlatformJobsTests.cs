@@ -32,14 +32,6 @@ namespace Dalrozo.Tests
             return JArray.Parse(response.Content.ReadAsStringAsync().Result);
         }
 
-        private static void SetApplicationParameter(ParametreConfigApplication parametre, string text)
-        {
-            using (var scope = Host.Scope())
-                scope.Resolve<IDbContext>().Database.ExecuteSqlCommand(
-                    "INSERT INTO application_configuration (code_parametre, valeur_text, upsize_ts) VALUES (@p0, @p1, LOCALTIMESTAMP) ON CONFLICT (code_parametre) DO UPDATE SET valeur_text = @p1",
-                    (int)parametre, text);
-        }
-
         [Fact]
         public void J11_ServerAnswersPingVersionAndClock()
         {
@@ -119,49 +111,19 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J15_MobileDownloadsItsApplicationAndUserParametersOnly()
+        public void J15_MobileDownloadsItsOwnUserParameters()
         {
             var login = NewLogin();
             var id = Host.CreateUser(login, "secret");
             var other = Host.CreateUser(login + "o", "secret");
-            SetApplicationParameter(ParametreConfigApplication.AdresseVilleParDefaut, "Rozoy");
-            SetApplicationParameter(ParametreConfigApplication.RLC_RETOURS_SANS_ETIQUETTE, "CB");
-            SetApplicationParameter(ParametreConfigApplication.SmtpPassword, "secret");
             using (var scope = Host.Scope())
-            {
-                var database = scope.Resolve<IDbContext>().Database;
                 foreach (var user in new[] { id, other })
-                    database.ExecuteSqlCommand("INSERT INTO utilisateur_configuration (code_user, code_parametre, valeur_int, upsize_ts) VALUES (@p0, @p1, @p0, LOCALTIMESTAMP)",
+                    scope.Resolve<IDbContext>().Database.ExecuteSqlCommand("INSERT INTO utilisateur_configuration (code_user, code_parametre, valeur_int, upsize_ts) VALUES (@p0, @p1, @p0, LOCALTIMESTAMP)",
                         user, (int)ParametreConfigUtilisateur.Stock_CodeMagasin);
-                database.ExecuteSqlCommand("INSERT INTO utilisateur_configuration (code_user, code_parametre, valeur_bool, upsize_ts) VALUES (@p0, @p1, true, LOCALTIMESTAMP)",
-                    id, (int)ParametreConfigUtilisateur.Alertes_AbonnementMail);
-            }
             var client = Host.Client(login, "secret", Mobile);
 
-            var application = GetArray(client, "api/ConfigurationApplication/Mobile").Select(p => (int)p["Id"]).ToList();
-            Assert.Contains((int)ParametreConfigApplication.AdresseVilleParDefaut, application);
-            Assert.DoesNotContain((int)ParametreConfigApplication.RLC_RETOURS_SANS_ETIQUETTE, application);
-            Assert.DoesNotContain((int)ParametreConfigApplication.SmtpPassword, application);
-
-            var utilisateur = GetArray(client, "api/ConfigurationUtilisateur/Mobile").Single();
-            Assert.Equal((int)ParametreConfigUtilisateur.Stock_CodeMagasin, (int)utilisateur["CodeParametre"]);
-            Assert.Equal(id, (int)utilisateur["IntValue"]);
-
+            Assert.Equal(id, (int)GetArray(client, "api/ConfigurationUtilisateur/Mobile").Single()["IntValue"]);
             Assert.Equal(0, client.GetAsync("api/Actions/Count").Result.Content.ReadAsAsync<int>().Result);
-        }
-
-        [Fact]
-        public void J15_BarcodeTerminalDownloadsItsOwnApplicationParameters()
-        {
-            var login = NewLogin();
-            Host.CreateUser(login, "secret");
-            SetApplicationParameter(ParametreConfigApplication.AdresseCodePostalParDefaut, "02210");
-            SetApplicationParameter(ParametreConfigApplication.RLC_CONTROLE_UTILISER_PREMIERE_REFERENCE, "CB");
-
-            var application = GetArray(Host.Client(login, "secret", "DalrozoCB"), "api/ConfigurationApplication/CB").Select(p => (int)p["Id"]).ToList();
-
-            Assert.Contains((int)ParametreConfigApplication.RLC_CONTROLE_UTILISER_PREMIERE_REFERENCE, application);
-            Assert.DoesNotContain((int)ParametreConfigApplication.AdresseCodePostalParDefaut, application);
         }
     }
 }

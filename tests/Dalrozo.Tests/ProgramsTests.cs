@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
@@ -28,13 +29,23 @@ namespace Dalrozo.Tests
         private static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
         private static readonly object DisplayLock = new object();
 
+        private static readonly Random Ports = new Random();
+
+        /// <summary>
+        /// A port that nothing listens on, below the ephemeral range (from 32768), from which the system
+        /// hands out the ports of outgoing connections and of port-0 listeners: between this check and
+        /// the program's bind, no other connection can take it.
+        /// </summary>
         private static int FreePort()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
+            while (true)
+            {
+                int port;
+                lock (Ports)
+                    port = Ports.Next(20000, 32768);
+                if (!IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners().Any(e => e.Port == port))
+                    return port;
+            }
         }
 
         private static string TempDirectory() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dalrozo-" + Guid.NewGuid().ToString("N"))).FullName;
@@ -151,11 +162,12 @@ namespace Dalrozo.Tests
             {
                 try
                 {
-                    for (var i = 0; i < 120 && !service.HasExited; i++)
+                    // Until the service answers on its port (or has ended), at most two minutes.
+                    SpinWait.SpinUntil(() =>
                     {
-                        try { Get($"http://127.0.0.1:{port}/api/Licence/GetLicence"); break; }
-                        catch (Exception) { Thread.Sleep(1000); }
-                    }
+                        try { return Get($"http://127.0.0.1:{port}/api/Licence/GetLicence") > 0; }
+                        catch (Exception) { return service.HasExited; }
+                    }, TimeSpan.FromMinutes(2));
                     Assert.Equal(0, RestServiceCall($"{url} {login} secret"));
                     Assert.Equal(2, RestServiceCall($"{url} {login} wrong"));
                 }

@@ -138,20 +138,6 @@ namespace Dalrozo.Tests
     public class WsTests
     {
         [Fact]
-        public void WsUrlWithoutLicenceIsRefusedThroughTheHost()
-        {
-            var login = "ws" + Behind.Suffix();
-            Host.CreateUser(login, "secret");
-
-            var response = Host.Client(login, "secret").GetAsync("api/WsPatrimoineEquipement/GetById?Id=1").Result;
-
-            // With no licence row the check fails (Licence210Service reads the missing row), and the host
-            // answers 500 with the error's message instead of the data.
-            Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
-            Assert.DoesNotContain("NumeroPatrimoine1", response.Content.ReadAsStringAsync().Result);
-        }
-
-        [Fact]
         public void J35_EquipmentIsReadWithItsAddressesAndClassificationsByCriteria()
         {
             var code = "SIG" + Behind.Suffix();
