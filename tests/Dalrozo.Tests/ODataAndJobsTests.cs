@@ -417,10 +417,16 @@ namespace Dalrozo.Tests
                 using (((System.Data.Entity.DbContext)db).Database.BeginTransaction())
                 {
                     Behind.Controller<Data.SelfHosting.Controllers.Interfaces.QUARITO.QUARITOController>(scope).Synchronize();
+                    // A second run, after the referential renamed the building: the imported rows are updated, not duplicated.
+                    quarito.ExecuteSqlCommand("UPDATE quarito.batiment SET lb_batiment = @p0 WHERE cd_bat = @p1", "Lycée " + suffix, "B" + suffix);
+                    // The referential is read afresh, as by the next request's context.
+                    foreach (var entry in ((System.Data.Entity.DbContext)scope.Resolve<Data.QUARITO.ITPMDbContext>()).ChangeTracker.Entries().ToList())
+                        entry.State = System.Data.Entity.EntityState.Detached;
+                    Behind.Controller<Data.SelfHosting.Controllers.Interfaces.QUARITO.QUARITOController>(scope).Synchronize();
 
-                    Assert.True(db.Set<Data.Models.Ressources.Agent>().Any(t => t.Nom == "Martin" + suffix && t.Prenom == "Jeanne"));
-                    Assert.True(db.Set<Voirie>().Any(p => p.Libelle.Contains("des Lilas " + suffix)));
-                    Assert.True(db.Set<Batiment>().Any(p => p.Libelle.Contains("Ecole " + suffix)));
+                    Assert.Equal(1, db.Set<Data.Models.Ressources.Agent>().Count(t => t.Nom == "Martin" + suffix && t.Prenom == "Jeanne"));
+                    Assert.Equal(1, db.Set<Voirie>().Count(p => p.Libelle.Contains("des Lilas " + suffix)));
+                    Assert.Equal(new[] { "Lycée " + suffix }, db.Set<Batiment>().AsNoTracking().Where(p => p.Libelle.Contains(suffix)).Select(p => p.Libelle).ToList());
                 }
             }
         }

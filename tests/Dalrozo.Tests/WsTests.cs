@@ -29,6 +29,7 @@ using Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.References;
 using Dalrozo.Data.SelfHosting.Controllers.Patrimoine;
 using Dalrozo.Data.Services.Configuration;
 using Dalrozo.Data.Services.Patrimoine;
+using Newtonsoft.Json.Linq;
 using Unity;
 using Xunit;
 
@@ -173,6 +174,22 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
+        public void J35_EquipmentIsFoundByATextCharacteristicValue()
+        {
+            var code = "SIG" + Behind.Suffix();
+            using (var scope = Behind.Scope("ws" + code))
+            {
+                var batiment = Behind.Batiment(scope, code);
+                // A text characteristic as the desktop application stores it (value type Texte).
+                var categorie = Behind.Insert(scope, "categoriecaracteristique", "code_cat", "libelle, masq_type_tiers, masq_type_patrimoine, masq_type_autre, ordre, factif", "@p0, 0, @p1, 0, 0, true", "Façade " + code, (int)TypePatrimoine.Batiment);
+                var couleur = Behind.Insert(scope, "caracteristique", "code_ct", "libelle, code_cat, code_type_val_caracteristique, ordre, obligatoire, freleve, factif", "@p0, @p1, @p2, 0, false, false, true", "Couleur " + code, categorie, (int)TypeValeurCaracteristique.Texte);
+                Behind.Add(scope, new EquipementValeurCaracteristique { PatrimoineId = batiment.Id, CaracteristiqueId = couleur, ValeurTexte = "Blanc " + code, DateReleve = DateTime.Today });
+
+                Assert.Equal(new[] { batiment.Id }, Behind.Controller<WsPatrimoineEquipementController>(scope).GetByValeurCaracteristique(couleur, "blanc " + code).Select(p => p.Id).ToList());
+            }
+        }
+
+        [Fact]
         public void J36_GisCreationByARightHolderStoresTheSigDataAndOtherUsersAreRefused()
         {
             var code = "SIG" + Behind.Suffix();
@@ -284,6 +301,29 @@ namespace Dalrozo.Tests
                 Assert.Equal(new[] { tiers.Id }, Behind.Controller<WsTiersController>(scope).GetByCriteres(NomPrenom: "Dupont" + suffix).Select(t => t.Id).ToList());
                 Assert.Equal(new[] { tiers.Id }, Behind.Controller<WsTiersSimpleController>(scope).GetByCriteres(NomPrenom: "Dupont" + suffix).Select(t => t.Id).ToList());
             }
+        }
+
+        [Fact]
+        public void J42_WorkshopsRequestingServicesAndAgentsAreListedThroughTheHost()
+        {
+            var suffix = Behind.Suffix();
+            Host.CreateUser("ws" + suffix, "secret");
+            var ids = new Dictionary<RoleId, int>();
+            using (var scope = Behind.Scope("ws" + suffix))
+                foreach (var role in new[] { RoleId.AtelierExecutantDOR, RoleId.ServiceDemandeurDInterventions, RoleId.AgentExecutant })
+                {
+                    ids[role] = Behind.Tiers(scope, role + suffix).Id;
+                    Behind.Add(scope, new TiersRole { TiersId = ids[role], RoleId = role, DateDeDebut = DateTime.Today.AddDays(-1) });
+                }
+
+            var client = Host.Client("ws" + suffix, "secret", "DalrozoMobile");
+            foreach (var (action, role) in new[] { ("GetAteliersExecutants", RoleId.AtelierExecutantDOR), ("GetServicesDemandeurs", RoleId.ServiceDemandeurDInterventions), ("GetAgentsExecutants", RoleId.AgentExecutant) })
+                foreach (var controller in new[] { "WsTiers", "WsTiersSimple" })
+                {
+                    var body = client.GetAsync("api/" + controller + "/" + action + "?NomPrenom=" + suffix).Result.Content.ReadAsStringAsync().Result;
+                    Assert.True(body.StartsWith("["), controller + "/" + action + ": " + body);
+                    Assert.Equal(new[] { ids[role] }, JArray.Parse(body).Select(t => (int)t["Id"]).ToArray());
+                }
         }
 
         [Fact]

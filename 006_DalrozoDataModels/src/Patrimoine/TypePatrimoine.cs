@@ -27,23 +27,26 @@ namespace Dalrozo.Data.Models.Patrimoine
 
 		/// <summary>
 		/// Mobilier to Consommable take the bits 1024 to 1073741824 (bit 30, the last positive bit of an
-		/// int). Aucun, Sans and Undefined are 0 (no bit); BATIMENT, ESPACE_VERT, SITE and
-		/// Elements_declaratifs are other names for existing values.
+		/// int), but for the other names of existing values: Equipement and Utilitaire are the three
+		/// equipment types, HOM the three HOM types, RUBRIQUE and BatimentCommunal the building,
+		/// Immobilisation the road, Element and Cotisant the declarative element. Aucun, Sans and
+		/// Undefined are 0 (no bit); BATIMENT, ESPACE_VERT, SITE and Elements_declaratifs are other
+		/// names for existing values too.
 		/// </summary>
 		Mobilier = 1024,
 		Lot = 2048,
-		Equipement = 4096,
-		Immobilisation = 8192,
-		HOM = 16384,
-		RUBRIQUE = 32768,
-		Utilitaire = 65536,
+		Equipement = Batiment | EspaceVert | Voirie,
+		Immobilisation = Voirie,
+		HOM = Habillement | Outillage | Materiel,
+		RUBRIQUE = Batiment,
+		Utilitaire = Batiment | EspaceVert | Voirie,
 		ENSEMBLE = 131072,
-		EQUIPEMENT = 262144,
+		EQUIPEMENT = Equipement,
 		PatrimoineMobile = 524288,
 		Pret = 1048576,
-		Element = 2097152,
-		Cotisant = 4194304,
-		BatimentCommunal = 8388608,
+		Element = ElementDeclaratif,
+		Cotisant = ElementDeclaratif,
+		BatimentCommunal = Batiment,
 		Modele = 16777216,
 		POTEAU = 33554432,
 		COFFRET = 67108864,

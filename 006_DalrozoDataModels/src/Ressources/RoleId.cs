@@ -89,40 +89,14 @@ namespace Dalrozo.Data.Models.Ressources
 		CabinetDExpertise = 700,
 
 		/// <summary>
-		/// The roles added later take 800-831, ending with RC_PATRIMOINEAFFECTATIONSERVICE.
+		/// The roles added later take 800-804: the QUARITO service roles and the billable and
+		/// recoverable service roles.
 		/// </summary>
-		ResponsableInformatique = 800,
-		Service,
-		Artisan,
-		ServiceExecutantInterne,
-		Collectivite,
-		SERVICE_VOL_ASS,
+		SERVICE_VOL_ASS = 800,
 		SERVICE_VOL_SAP,
 		SERVICE_ATTACHE,
-		Collaborateur,
-		AGENT,
-		CollectiviteTerritoriale,
-		AgentDepot,
-		ResponsableParc,
-		AgentDeTerrain,
 		ServiceFacturable,
 		ServiceRecouvrable,
-		TechnicienPrincipal,
-		TechnicienReferent,
-		Administratif,
-		Technicien,
-		C_DBGestionnaireDeVoirie,
-		ServiceAT,
-		ProprietaireTechnique,
-		ServicePatrimoine_CC,
-		AtelierExecutant,
-		GestionnaireDeService,
-		ComiteCharte,
-		Collectivites,
-		GESTIONNAIRE_TECHNIQUE_DEMANDEUR_GDT,
-		NoticeSuperviseur,
-		RC_PATRIMOINEAFFECTATIONCOLLECTIVITE,
-		RC_PATRIMOINEAFFECTATIONSERVICE,
 
 		/// <summary>
 		/// Other names for existing roles; they add no value.
@@ -134,6 +108,33 @@ namespace Dalrozo.Data.Models.Ressources
 		GestionnaireInterventions = ServiceGestionnaireDIntervention,
 		ExecutantBonDeTravaux = ServiceExecutantBT,
 		ServiceAffectation = ServiceDAffectation,
-		Collectivité_d_affectation = CollectiviteDAffectation
+		Collectivité_d_affectation = CollectiviteDAffectation,
+		Collectivite = CollectiviteDAffectation,
+		Collectivites = CollectiviteDAffectation,
+		CollectiviteTerritoriale = CollectiviteDAffectation,
+		C_DBGestionnaireDeVoirie = CollectiviteDAffectation,
+		ResponsableParc = CollectiviteDAffectation,
+		RC_PATRIMOINEAFFECTATIONCOLLECTIVITE = CollectiviteDAffectation,
+		AgentDepot = CollectiviteDAffectation,
+		GestionnaireDeService = CollectiviteDAffectation,
+		GESTIONNAIRE_TECHNIQUE_DEMANDEUR_GDT = CollectiviteDAffectation,
+		NoticeSuperviseur = CollectiviteDAffectation,
+		Service = ServiceDAffectation,
+		ServiceAT = ServiceDAffectation,
+		ServicePatrimoine_CC = ServiceDAffectation,
+		ResponsableInformatique = ServiceDAffectation,
+		RC_PATRIMOINEAFFECTATIONSERVICE = ServiceDAffectation,
+		ProprietaireTechnique = ProprietaireDePatrimoine,
+		AtelierExecutant = AtelierExecutantDOR,
+		Artisan = AtelierExecutantDOR,
+		ServiceExecutantInterne = ServiceExecutantBT,
+		TechnicienPrincipal = AtelierExecutantDOR,
+		TechnicienReferent = ServiceExecutantBT,
+		Administratif = ServiceDemandeurDInterventions,
+		AgentDeTerrain = AgentExecutant,
+		AGENT = AgentExecutant,
+		Collaborateur = AgentExecutant,
+		Technicien = AgentExecutant,
+		ComiteCharte = ServiceGestionnaireDeControle
 	}
 }

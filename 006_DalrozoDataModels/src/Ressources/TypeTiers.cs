@@ -23,12 +23,12 @@ namespace Dalrozo.Data.Models.Ressources
 		Organisme = 256,
 
 		/// <summary>
-		/// Aucun is 0 (no bit); TechnicienInterfAPC and Interne take the next bits. Collectivite is another
-		/// name for Collectivité.
+		/// Aucun is 0 (no bit). Collectivite is another name for Collectivité; TechnicienInterfAPC and
+		/// Interne (the agents the QUARITO sync creates) are other names for Agent.
 		/// </summary>
 		Aucun = 0,
-		TechnicienInterfAPC = 512,
-		Interne = 1024,
+		TechnicienInterfAPC = Agent,
+		Interne = Agent,
 		Collectivite = Collectivité
 	}
 }

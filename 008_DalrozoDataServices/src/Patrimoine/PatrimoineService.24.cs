@@ -436,7 +436,6 @@ namespace Dalrozo.Data.Services.Patrimoine
                     case TypeValeurCaracteristique.Date:
                         result.ValeurDate = Convert.ToDateTime(valeur);
                         break;
-                    case TypeValeurCaracteristique.Nombre:
                     case TypeValeurCaracteristique.Decimal:
                     case TypeValeurCaracteristique.NombreDefaut:
                     case TypeValeurCaracteristique.DecimalDefaut:

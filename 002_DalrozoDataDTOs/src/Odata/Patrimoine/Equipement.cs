@@ -402,7 +402,7 @@ namespace Dalrozo.Data.DTOs.Odata.Patrimoine
 
         [OdataAttribute("Type de patrimoine")]
 
-        public override TypePatrimoine TypePatrimoine => TypePatrimoine.Equipement;
+        public override TypePatrimoine TypePatrimoine => TypePatrimoine.Voirie;
         [OdataAttribute("Code type d'équipement")]
         public int CodeTypeEquipement => 2;
         [OdataAttribute("Rue de l'adresse de début")]
@@ -497,7 +497,7 @@ namespace Dalrozo.Data.DTOs.Odata.Patrimoine
     }
     public class VoirieOdataDTO : PatrimoineEquipementOdataDTO
     {
-        public override TypePatrimoine TypePatrimoine => TypePatrimoine.Equipement;
+        public override TypePatrimoine TypePatrimoine => TypePatrimoine.Voirie;
         public override int CodeIcone => 3;
 
         public override int CodeTypeEquipement => 2;

@@ -307,7 +307,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
                     }
                     // Status values match case-insensitively under the "Statut" domain; an unknown
                     // value is created and cached for later records.
-                    if (!string.IsNullOrEmpty(batimentQUARITO.LibelleStatut.Trim()))
+                    if (!string.IsNullOrEmpty(batimentQUARITO.LibelleStatut?.Trim()))
                     {
                         clValueStatut = ClassificationsDALROZO.FirstOrDefault(c => c.Libelle.ToUpper() == batimentQUARITO.LibelleStatut.Trim().ToUpper() && c.ClassificationPereId == clStatut.Id);
                         if (clValueStatut == null)
