@@ -125,6 +125,24 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
+        public void ARangedDownloadOfTheDatabaseAnswersPartialContentWithTheFilesLength()
+        {
+            var suffix = Guid.NewGuid().ToString("N");
+            var login = "odb" + suffix.Substring(0, 8);
+            Host.CreateUser(login, "secret");
+            var request = new HttpRequestMessage(HttpMethod.Get, "api/DalrozoDb/GetDalrozoDb?deviceId=dev1");
+            request.Headers.Range = new System.Net.Http.Headers.RangeHeaderValue(6, 15);
+
+            var response = Mobile(login, "dev-" + suffix.Substring(0, 8)).SendAsync(request).Result;
+
+            Assert.Equal(HttpStatusCode.PartialContent, response.StatusCode);
+            Assert.Equal(" format 3\0", System.Text.Encoding.ASCII.GetString(response.Content.ReadAsByteArrayAsync().Result));
+            var range = response.Content.Headers.ContentRange;
+            Assert.Equal(new long?[] { 6, 15 }, new[] { range.From, range.To });
+            Assert.True(range.Length > 16);
+        }
+
+        [Fact]
         public void AUserWithoutRightsOnTheManagingServiceGetsADatabaseWithoutItsInterventions()
         {
             var suffix = Guid.NewGuid().ToString("N");

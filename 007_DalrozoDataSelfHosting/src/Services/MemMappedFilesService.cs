@@ -98,9 +98,7 @@ namespace Dalrozo.Data.SelfHosting.Services
 
             if (contentInfo.IsPartial)
             {
-                // Built from From, To and Length, so the third value carries the range length
-                // rather than the file size.
-                contentHeaders.ContentRange = new ContentRangeHeaderValue(contentInfo.From, contentInfo.To, contentInfo.Length);
+                contentHeaders.ContentRange = new ContentRangeHeaderValue(contentInfo.From, contentInfo.To, new FileInfo(fileName).Length);
             }
         }
 
@@ -218,21 +216,10 @@ namespace Dalrozo.Data.SelfHosting.Services
             {
                 var mappedStream = contentInfo.IsPartial ? mappedFile.CreateViewStream(contentInfo.From, contentInfo.Length, MemoryMappedFileAccess.Read) : mappedFile.CreateViewStream(0, contentInfo.Length, MemoryMappedFileAccess.Read);
 
-                // Status is always 200 and no Content-Range is set, even when a range was asked
-                // for; the body is still only that range.
-                var response = new HttpResponseMessage
-                {
-                    Content = new StreamContent(mappedStream),
-                    Headers = { AcceptRanges = { "bytes" } },
-                    StatusCode = HttpStatusCode.OK
-                };
-
-                var contentHeaders = response.Content.Headers;
-                contentHeaders.ContentDisposition = new ContentDispositionHeaderValue("attachment");
-                contentHeaders.ContentDisposition.FileName = Path.GetFileName(fileName);
+                var response = new HttpResponseMessage { Content = new StreamContent(mappedStream) };
+                SetResponseHeaders(response, contentInfo, fileName);
                 // The mobile database is served as SQLite whatever the extension.
-                contentHeaders.ContentType = new MediaTypeHeaderValue("application/x-sqlite3");
-                contentHeaders.ContentLength = contentInfo.Length;
+                response.Content.Headers.ContentType = new MediaTypeHeaderValue("application/x-sqlite3");
 
                 // Ajout des en-têtes pour la vérification d'intégrité des fichiers de base de données.
                 response.Headers.Add("x-md5hex", checksum);
