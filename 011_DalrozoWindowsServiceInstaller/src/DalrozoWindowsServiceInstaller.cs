@@ -382,8 +382,8 @@ namespace Dalrozo.WindowsServiceInstaller
 		}
 
 		/// <summary>
-		/// Finds the setting by name, ignoring case, and replaces it at the same index once the
-		/// editor returns OK.
+		/// Finds the setting by name, ignoring case, and replaces it once the editor returns OK
+		/// (removed, then added at the end: Mono's collection has no replacing setter).
 		/// </summary>
 		private void Modify(ListViewItem item)
 		{
@@ -398,7 +398,8 @@ namespace Dalrozo.WindowsServiceInstaller
 					{
 						if (frm.ShowDialog(this) == DialogResult.OK)
 						{
-							this.AppSettings.ConnectionStrings[i] = frm.ConnString;
+							this.AppSettings.ConnectionStrings.RemoveAt(i);
+							this.AppSettings.ConnectionStrings.Add(frm.ConnString);
 							this.AppSettings.Save();
 
 							this.RefeshListView();

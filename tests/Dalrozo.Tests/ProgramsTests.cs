@@ -228,6 +228,56 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
+        public void TheInstallerKeepsAConnectionStringModifiedWithItsNewValue()
+        {
+            EnsureDisplay();
+            var files = new[] { "Dalrozo.WindowsService.exe.config", "AppSettings.config", "Connections.config" }.Select(f => Path.Combine(Bin, f)).ToDictionary(f => f, f => File.Exists(f) ? File.ReadAllBytes(f) : null);
+            var database = new NpgsqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["Dalrozo"].ConnectionString).Database;
+            var errors = new System.Collections.Generic.List<string>();
+            try
+            {
+                using (var form = new DalrozoWindowsServiceInstaller())
+                using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+                {
+                    form.Show();
+                    ((ListView)Find(form, "listView1")).Items.Cast<ListViewItem>().Single(i => i.Text == "QUARITO").Selected = true;
+                    // In the dialog "Modifier" opens: the database changed and OK, which tests it; any message box closed.
+                    timer.Tick += (sender, e) =>
+                    {
+                        foreach (var open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+                            if (open is ConnectionStringEditor editor && editor.DialogResult == DialogResult.None)
+                            {
+                                Find(Find(editor, "ucPostgreConnectionString"), "txtDatabase").Text = database;
+                                typeof(ConnectionStringEditor).GetMethod("btnOK_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { null, EventArgs.Empty });
+                            }
+                            else
+                            {
+                                errors.Add(open.Text);
+                                open.Close();
+                            }
+                    };
+                    timer.Start();
+                    ((ToolStrip)Find(form, "toolStrip1")).Items["tsbModify"].PerformClick();
+                    timer.Stop();
+                    form.Close();
+                }
+                Assert.Empty(errors);
+                var saved = new AppSettings();
+                saved.Load(Path.Combine(Bin, "Dalrozo.WindowsService.exe"));
+                Assert.Equal(database, new DbConnectionStringBuilder { ConnectionString = saved.ConnectionStrings["QUARITO"].ConnectionString }["Database"]);
+                Assert.NotNull(saved.ConnectionStrings["Dalrozo"]);
+            }
+            finally
+            {
+                foreach (var file in files)
+                    if (file.Value == null)
+                        File.Delete(file.Key);
+                    else
+                        File.WriteAllBytes(file.Key, file.Value);
+            }
+        }
+
+        [Fact]
         public void TheInstallerSavesAPostgreSqlConnectionWithItsPasswordEncryptedAndTestsItAgainstTheServer()
         {
             EnsureDisplay();
