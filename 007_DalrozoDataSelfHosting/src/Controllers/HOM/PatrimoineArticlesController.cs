@@ -44,7 +44,8 @@ namespace Dalrozo.Data.SelfHosting.Controllers.HOM
         [HttpGet]
         [ActionName("CBIds")]
         public IEnumerable<int> GetIds([FromUri] IEnumerable<int> articleIds)
-            => from i in Service.GetPatrimoineArticleByIds(articleIds).OrderBy(i => i.Id)
+            => from i in Service.GetPatrimoineArticleByIds(null).OrderBy(i => i.Id)
+               where articleIds.Contains(i.ArticleId)
                select i.Id;
 
         /// <summary>

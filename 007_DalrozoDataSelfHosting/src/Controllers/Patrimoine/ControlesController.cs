@@ -43,7 +43,8 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
         public IEnumerable<int> GetIds([FromUri] IEnumerable<int> patrimoineIds)
         {
             // Sorted by Id so that clients comparing ID lists get the same order on every call.
-            return Service.GetControlesByIds(patrimoineIds)
+            return Service.GetControlesByIds(null)
+                          .Where(i => patrimoineIds.Contains(i.PatrimoineId))
                           .OrderBy(i => i.Id)
                           .Select(i => i.Id);
         }
