@@ -198,10 +198,8 @@ namespace Dalrozo.Data.Services.Magasins
             // Prix de vente
             demandeFournitureLigne.PrixDeVenteUnitaireHT = art.PrixDeVente;
 
-            // Taux de TVA
-            var tauxDeTva = Set<TauxDeTVA>().FirstOrDefault();
-            // The first VAT rate row found is used whatever the article; with no rows the rate
-            // stays zero.
+            // Taux de TVA : celui du modèle de l'article ; sans taux, il reste à zéro.
+            var tauxDeTva = Set<ArticleModele>().Where(m => m.Id == art.ArticleModeleId).Select(m => m.TauxDeTVA).FirstOrDefault();
             if (tauxDeTva != null) demandeFournitureLigne.TauxDeTva = tauxDeTva.Taux;
 
             // Affecter la ligne à l'article de l'inventaire magasin demandeur
