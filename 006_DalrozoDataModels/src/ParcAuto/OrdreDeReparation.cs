@@ -19,7 +19,7 @@ namespace Dalrozo.Data.Models.ParcAuto
         public string Objet { get; set; }
         public string Description { get; set; }
 
-        public EtatDemande EtatDemande { get; set; }
+        public EtatDemande EtatDemande { get; set; } = EtatDemande.Aucun;
 
         public DateTime DateOR { get; set; }
         public DateTime? DateEntree { get; set; }
