@@ -200,9 +200,10 @@ namespace Dalrozo.Data.SelfHosting
 
             var livraison = builder.EntitySet<LivraisonOdataDTO>("LivraisonOData");
             // This declares a bound action on Livraison entities that takes one integer
-            // code_etat_service_fait parameter.
+            // code_etat_service_fait parameter and answers the updated delivery.
             var serviceFaitAction = livraison.EntityType.Action("ServiceFait");
             serviceFaitAction.Parameter<int>("code_etat_service_fait");
+            serviceFaitAction.ReturnsFromEntitySet<LivraisonOdataDTO>("LivraisonOData");
 
             var facture = builder.EntitySet<FactureOdataDTO>("FactureOData");
             var marche = builder.EntitySet<MarcheOdataDTO>("MarcheOData");

@@ -197,6 +197,46 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
+        public void J50_EquipmentOpenDataFeedListsABuildingThroughTheHost()
+        {
+            var suffix = Behind.Suffix();
+            var login = "od" + suffix;
+            Host.CreateUser(login, "secret");
+            using (var scope = Behind.Scope(login))
+                Behind.Batiment(scope, "EQ" + suffix);
+
+            var response = Host.Client(login, "secret", "DalrozoMobile").GetAsync("odata/EquipementOData").Result;
+
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Contains("Bâtiment EQ" + suffix, response.Content.ReadAsStringAsync().Result);
+        }
+
+        [Fact]
+        public void J46_J50_InvoiceLineContractYearAndAssetTypeCarryTheirStoredValuesThroughTheHost()
+        {
+            var suffix = Behind.Suffix();
+            var login = "od" + suffix;
+            Host.CreateUser(login, "secret");
+            int facture, marche, exercice, batiment;
+            using (var scope = Behind.Scope(login))
+            {
+                var fournisseur = Behind.Add(scope, new Data.Models.Ressources.Fournisseur { Type = Data.Models.Ressources.TypeTiers.Fournisseur, Nom = "Fournisseur " + suffix, Actif = true, InsizeTs = DateTime.Now }).Id;
+                var collectivite = Behind.Add(scope, new Data.Models.Ressources.Collectivite { Type = Data.Models.Ressources.TypeTiers.Collectivite, Nom = "Commune " + suffix, Actif = true, InsizeTs = DateTime.Now }).Id;
+                facture = Behind.Insert(scope, "facture_commande", "code_fact", "date_facture, code_etat_facture, code_etat_comptable, code_tiers_fournisseur, code_type_facture", "LOCALTIMESTAMP, 0, 0, @p0, 0", fournisseur);
+                Behind.Insert(scope, "facturecommande_ligne", "code_fact_ligne", "code_fact, qte_fact, remise_ligne_fact, remise_globale_fact, prix_ht_fact, taux_de_tva", "@p0, 1, 0, 0, 10, 20", facture);
+                marche = Behind.Insert(scope, "marche", "code_marche", "date_de_notification, code_tiers_collectivite, code_tiers_fournisseur", "LOCALTIMESTAMP, @p0, @p1", collectivite, fournisseur);
+                exercice = Behind.Insert(scope, "marche_exercice", "code_marche_ex", "date_debut, date_fin, encours, code_marche, code_tiers_fournisseur", "LOCALTIMESTAMP, LOCALTIMESTAMP, true, @p0, @p1", marche, fournisseur);
+                batiment = Behind.Batiment(scope, "TP" + suffix).Id;
+            }
+            var client = Host.Client(login, "secret", "DalrozoMobile");
+            JToken Get(string url) => JObject.Parse(client.GetAsync(url).Result.Content.ReadAsStringAsync().Result)["value"].Single();
+
+            Assert.Equal(facture, (int)Get("odata/FactureOData?$expand=Lignes&$filter=Id eq " + facture)["Lignes"].Single()["IdFact"]);
+            Assert.Equal(exercice, (int)Get("odata/MarcheOData?$expand=MarcheExercice&$filter=Id eq " + marche)["MarcheExercice"].Single()["Id"]);
+            Assert.Equal((int)TypePatrimoine.Batiment, (int)Get("odata/PatrimoineOData?$filter=Id eq " + batiment)["TypePatrimoineId"]);
+        }
+
+        [Fact]
         public void J51_FleetFeedListsAVehicle()
         {
             var suffix = Behind.Suffix();

@@ -70,7 +70,7 @@ namespace Dalrozo.Data.Models.Achats
         /// <summary>
         /// Enumération des marchés par exercice
         /// </summary>
-        public ICollection<MarcheExercice> MarcheExercice { get; set; }
+        public virtual ICollection<MarcheExercice> MarcheExercice { get; set; }
 
         /// <summary>
         /// Pièces jointes

@@ -12,6 +12,8 @@ namespace Dalrozo.Data.DTOs.Converters.Achats
         {
             CreateMap<Facture, FactureOdataDTO>()
                 .ForMember(dest => dest.EtatComptable, opt => opt.MapFrom(src => (EtatComptableDalrozo)src.EtatComptable));
+            CreateMap<FactureLigne, FactureLigneOdataDTO>()
+                .ForMember(dest => dest.IdFact, opt => opt.MapFrom(src => src.FactureID));
         }
     }
 }

@@ -12,7 +12,8 @@ namespace Dalrozo.Data.DTOs.Converters.Odata.Patrimoine
     {
         public PatrimoineSimpleOdataProfile()
         {
-            CreateMap<Models.Patrimoine.Patrimoine, PatrimoineSimpleOdataDTO>();
+            CreateMap<Models.Patrimoine.Patrimoine, PatrimoineSimpleOdataDTO>()
+                .ForMember(dest => dest.TypePatrimoineId, opt => opt.MapFrom(src => (int)src.TypePatrimoine));
         }
     }
 }
