@@ -262,6 +262,16 @@ namespace Dalrozo.Data.Services.Interventions
             });
         }
 
+        /// <summary>
+        /// The billing row's link to its request is optional: loaded here, the context clears that
+        /// link when the request is deleted, and the row stays.
+        /// </summary>
+        public override void OnDeleted(Intervention intervention)
+        {
+            base.OnDeleted(intervention);
+            Set<BonsFacturation>().Where(bf => bf.InterventionId == intervention.Id).Load();
+        }
+
 		/// <summary>
 		/// Keeps EquipementId, TypePatrimoine and NombreDEquipements in line with the linked
 		/// equipment. A request with exactly one equipment row gets that asset as its main
