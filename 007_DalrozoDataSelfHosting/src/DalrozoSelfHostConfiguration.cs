@@ -432,9 +432,11 @@ namespace Dalrozo.Data.SelfHosting
                         {
                             // The first such interface listed seeds the choice (an interface that
                             // does not extend IService, IValidator<T> for example, never does). This
-                            // narrows toward a more derived interface. An unrelated sibling
-                            // interface never replaces the current pick.
-                            if (registreredInterfaceType == null || registreredInterfaceType.IsAssignableFrom(currentInterfaceType))
+                            // narrows toward a more derived interface, and the class's own interface
+                            // replaces one it only inherits from its base class (IBonFacturableService
+                            // for example): Mono's GetInterfaces order is not the declaration order.
+                            if (registreredInterfaceType == null || registreredInterfaceType.IsAssignableFrom(currentInterfaceType) ||
+                                (registreredInterfaceType.IsAssignableFrom(objectType.BaseType) && !currentInterfaceType.IsAssignableFrom(objectType.BaseType)))
                                 registreredInterfaceType = currentInterfaceType;
                         }
                     }
