@@ -9,6 +9,7 @@ using System.Data.Entity.Core.Metadata.Edm;
 using System.Data.Entity.Core.Objects;
 using System.Data.Entity.Infrastructure;
 using System.Data.Entity.Infrastructure.Interception;
+using System.Data.Entity.Validation;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
@@ -264,6 +265,20 @@ namespace Dalrozo.Data
             {
                 ObjectInitializers.TryInvoke(e.Entity);
             }
+        }
+
+        /// <summary>
+        /// EF's validation of an added or modified entity runs the registered IValidator of its type
+        /// first (it may fill in defaults), then adds its results to EF's own.
+        /// </summary>
+        protected override DbEntityValidationResult ValidateEntity(DbEntityEntry entityEntry, IDictionary<object, object> items)
+        {
+            var validationResults = new List<System.ComponentModel.DataAnnotations.ValidationResult>();
+            Validators.TryInvoke(entityEntry.Entity, (EntityState)entityEntry.State, validationResults);
+            var result = base.ValidateEntity(entityEntry, items);
+            foreach (var validationResult in validationResults)
+                result.ValidationErrors.Add(new DbValidationError(validationResult.MemberNames.FirstOrDefault(), validationResult.ErrorMessage));
+            return result;
         }
 
         /// <summary>

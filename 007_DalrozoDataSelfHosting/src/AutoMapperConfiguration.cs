@@ -89,6 +89,15 @@ namespace Dalrozo.Data.SelfHosting
                     var map = cfg.CreateMap(pair.SourceType, pair.DestinationType, reverseMaps.Contains(pair) ? MemberList.None : MemberList.Destination);
                     if (pair.DestinationType.IsAbstract)
                         map.IncludeAllDerived();
+                    // DTO -> entity sets the …Id members and leaves the related entities alone: a
+                    // detached related object copied over would be inserted as a new row, and a
+                    // stored entity's child rows replaced. Children are mapped onto a new entity only.
+                    if (reverseMaps.Contains(pair))
+                        foreach (PropertyInfo property in pair.DestinationType.GetProperties())
+                            if (typeof(Models.Entity).IsAssignableFrom(property.PropertyType))
+                                map.ForMember(property.Name, opt => opt.Ignore());
+                            else if (typeof(IEnumerable<Models.Entity>).IsAssignableFrom(property.PropertyType))
+                                map.ForMember(property.Name, opt => opt.PreCondition((source, destination, context) => !(property.GetValue(destination) as IEnumerable<Models.Entity>)?.Any() ?? true));
                 }
 
                 // Runs on every map, the profiles' ones included.

@@ -32,8 +32,13 @@ namespace Dalrozo.Tests
 
         public static DalrozoSelfHostConfiguration Configuration => (DalrozoSelfHostConfiguration)Server.Value.Configuration;
 
-        /// <summary>A child container, as Web API opens one for each request.</summary>
-        public static IUnityContainer Scope() => Configuration.Container.CreateChildContainer();
+        /// <summary>A child container, as Web API opens one for each request (BeginScope), serving itself as the IServiceProvider of its context.</summary>
+        public static IUnityContainer Scope()
+        {
+            var scope = Configuration.Container.CreateChildContainer();
+            new ServiceProvider(scope);
+            return scope;
+        }
 
         public static HttpClient Client(string login = null, string password = null, string product = null)
         {

@@ -55,6 +55,7 @@ namespace Dalrozo.Tests
             using (var scope = Host.Scope())
             {
                 var context = scope.Resolve<IContext>();
+                ((IDbContext)context).ValidateOnSaveEnabled = false;
                 context.Insert(entity, false);
                 context.SaveChanges();
                 return entity;

@@ -80,6 +80,69 @@ namespace Dalrozo.Tests
             Assert.Equal(0, (int)inconnu["Id"]);
         }
 
+        /// <summary>An intervention of the user's managing service, with a vehicle as its asset.</summary>
+        private static (int intervention, int lien) InterventionAvecEquipement(string login, int userId)
+        {
+            using (var scope = InterventionsData.Scope(login))
+            {
+                var gestionnaire = InterventionsData.Service(scope, "Gestion " + login).Id;
+                var intervention = InterventionsData.Intervention(scope, "Mienne " + login, InterventionsData.Tiers(scope, "Demandeur " + login).Id, gestionnaire).Id;
+                scope.Resolve<IDbContext>().Database.ExecuteSqlCommand("INSERT INTO utilisateur_affectation (code_user, code_type_affectation, code_entite, upsize_ts) VALUES (@p0, @p1, @p2, LOCALTIMESTAMP)",
+                    userId, (short)AffectationType.ServicesGestionnaires, gestionnaire);
+                var lien = InterventionsData.Add(scope, new InterventionPatrimoine { InterventionId = intervention, PatrimoineId = InterventionsData.Vehicule(scope, "Benne " + login).Id, Repartition = 1 }).Id;
+                return (intervention, lien);
+            }
+        }
+
+        [Fact]
+        public void J17_J21_IdentifiersGroupTheIdsOfTheRowsAndOfTheEntitiesTheyReach()
+        {
+            var login = NewLogin();
+            var (intervention, lien) = InterventionAvecEquipement(login, Host.CreateUser(login, Password));
+            int batiment;
+            using (var scope = InterventionsData.Scope(login))
+                batiment = Batiment(scope, "I" + InterventionsData.Suffix()).Id;
+            var client = Client(login);
+
+            var interventions = Get(client, "api/InterventionsMobile/Identifiers");
+            Assert.Equal(new[] { intervention }, interventions.Single(g => (string)g["Key"] == "Intervention")["Value"].Values<int>());
+            Assert.Contains(lien, interventions.Single(g => (string)g["Key"] == "InterventionPatrimoine")["Value"].Values<int>());
+            Assert.Contains(batiment, Get(client, "api/PatrimoineMobile/Identifiers").Single(g => (string)g["Key"] == "Batiment")["Value"].Values<int>());
+        }
+
+        [Fact]
+        public void J17_InterventionPutBackAsServedWritesNoRelatedRows()
+        {
+            var login = NewLogin();
+            var (intervention, lien) = InterventionAvecEquipement(login, Host.CreateUser(login, Password));
+            var client = Client(login);
+
+            var servie = Get(client, "api/InterventionsMobile").Single();
+            servie["Objet"] = "Modifiée " + login;
+            Read(Send(client, HttpMethod.Put, "api/InterventionsMobile", servie));
+
+            Assert.Equal(new[] { intervention }, Get(client, "api/InterventionsMobile").Select(i => (int)i["Id"]));
+            Assert.Equal("Modifiée " + login, Db(db => db.Set<Intervention>().AsNoTracking().Single(i => i.Id == intervention).Objet));
+            Assert.Equal(1, Db(db => db.Set<Tiers>().Count(t => t.Nom == "Demandeur " + login)));
+            Assert.Equal(new[] { lien }, Db(db => db.Set<InterventionPatrimoine>().Where(l => l.InterventionId == intervention).Select(l => l.Id).ToList()));
+        }
+
+        [Fact]
+        public void J17_WorkOrderCreatedFromTheMobileIsValidatedDatedTodayAndLogged()
+        {
+            var login = NewLogin();
+            var userId = Host.CreateUser(login, Password);
+            var (intervention, _) = InterventionAvecEquipement(login, userId);
+            var atelier = Db(db => db.Set<Intervention>().Single(i => i.Id == intervention).TiersGestionnaireId);
+            var client = Device(login);
+
+            var bon = Read(Send(client, HttpMethod.Put, "api/BonsDeTravauxMobile", new { Id = 0, InterventionId = intervention, ServiceExecutantId = atelier, DescriptionDesTravaux = "Bon " + login }), HttpStatusCode.Created);
+
+            int bonId = (int)bon["Id"];
+            Assert.Equal(DateTime.Today, Db(db => db.Set<BonDeTravaux>().Single(b => b.Id == bonId).DateDuBon).Date);
+            Assert.Contains(Db(db => db.Set<MobileLog>().Where(l => l.UtilisateurId == userId).ToList()), l => l.EntityType == MobileLogEntityType.BonDeTravaux && l.EntityId == bonId.ToString() && l.Statut == MobileLogStatus.Done);
+        }
+
         [Fact]
         public void J18_AgentHoursOnAWorkOrderAddTheirAmountAreLoggedForTheDeviceAndTheirDeletionTakesItBack()
         {

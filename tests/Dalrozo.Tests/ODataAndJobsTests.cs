@@ -168,6 +168,7 @@ namespace Dalrozo.Tests
         public void J49_InterventionFeedCreatesAnInterventionAndReadsItBack()
         {
             var suffix = Behind.Suffix();
+            Host.CreateUser("od" + suffix, "secret");
             using (var scope = Behind.Scope("od" + suffix))
             {
                 var demandeur = Behind.Tiers(scope, "Demandeur " + suffix);
@@ -394,6 +395,7 @@ namespace Dalrozo.Tests
         public void J58_QuaritoSyncImportsAnAgentARoadAndABuilding()
         {
             var suffix = Behind.Suffix();
+            Host.CreateUser("od" + suffix, "secret");
             using (var scope = Behind.Scope("od" + suffix))
             {
                 // The natures of the road and the building are the application's reference data.

@@ -32,6 +32,8 @@ namespace Dalrozo.Tests
             {
                 var context = scope.Resolve<IContext>();
                 var database = ((IDbContext)context).Database;
+                // Rows the desktop application stores, without this server's validation.
+                ((IDbContext)context).ValidateOnSaveEnabled = false;
                 // Settings and the characteristics catalogue come from the desktop application.
                 database.ExecuteSqlCommand("INSERT INTO application_configuration (code_parametre, valeur_bool, upsize_ts) SELECT @p0, false, LOCALTIMESTAMP WHERE NOT EXISTS (SELECT 1 FROM application_configuration WHERE code_parametre = @p0)",
                     (int)ParametreConfigApplication.GestionCMBox);

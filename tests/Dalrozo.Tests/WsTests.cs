@@ -239,6 +239,7 @@ namespace Dalrozo.Tests
         public void J39_J40_InterventionRequestIsCreatedBySigCodeAndFoundWithItsWorkOrder()
         {
             var code = "SIG" + Behind.Suffix();
+            Host.CreateUser("ws" + code, "secret");
             using (var scope = Behind.Scope("ws" + code))
             {
                 var batiment = Behind.Batiment(scope, code);

@@ -68,14 +68,15 @@ namespace Dalrozo.Data.SelfHosting.Controllers
 		{
 			var values = new Dictionary<string, ICollection<int>>();
 			var properties = new Dictionary<Type, List<PropertyInfo>>();
+			var visited = new HashSet<Entity>();
 
-			foreach(var entity in query)
-				GetIdentifiers(properties, values, entity);
+			foreach(var entity in query.ToList())
+				GetIdentifiers(properties, values, entity, visited);
 
 			return values.AsQueryable();
 		}
 
-		private void GetIdentifiers(IDictionary<Type, List<PropertyInfo>> properties, IDictionary<string, ICollection<int>> ids, Entity entity)
+		private void GetIdentifiers(IDictionary<Type, List<PropertyInfo>> properties, IDictionary<string, ICollection<int>> ids, Entity entity, ISet<Entity> visited)
 		{
 			if (null == entity)
 				return;
@@ -98,6 +99,9 @@ namespace Dalrozo.Data.SelfHosting.Controllers
 				collection.Add(entity.Id);
 				ids[propertyName] = collection;
 			}
+
+			if (!visited.Add(entity))
+				return;
 
 			List<PropertyInfo> entityProperties;
 
@@ -129,8 +133,6 @@ namespace Dalrozo.Data.SelfHosting.Controllers
 				}
 			}
 
-			// There is no visited set, so a cycle of navigation references (for example parent to
-			// child and back) recurses without end.
 			foreach (var property in entityProperties)
 			{
 				var value = property.GetValue(entity, null);
@@ -138,11 +140,11 @@ namespace Dalrozo.Data.SelfHosting.Controllers
 				if (null != value)
 				{
 					if (value is Entity)
-						GetIdentifiers(properties, ids, value as Entity);
+						GetIdentifiers(properties, ids, value as Entity, visited);
 					else
 					{
 						foreach (var subEntity in (IEnumerable)value)
-							GetIdentifiers(properties, ids, subEntity as Entity);
+							GetIdentifiers(properties, ids, subEntity as Entity, visited);
 					}
 				}
 			}

@@ -8,7 +8,7 @@ namespace Dalrozo.Data.Services.Interventions
     /// <summary>
 	/// Interface du service des bons de travaux
 	/// </summary>
-	public interface IBonsDeTravauxService : IService<BonDeTravaux>, IBonHeuresService
+	public interface IBonsDeTravauxService : IService<BonDeTravaux>, IBonHeuresService, Configuration.ISupportUtilisateursService
     {
         /// <summary>
         /// Retourne la liste des bons de travaux non terminés

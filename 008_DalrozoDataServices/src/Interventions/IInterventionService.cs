@@ -8,7 +8,7 @@ namespace Dalrozo.Data.Services.Interventions
     /// <summary>
     /// Interface du service des interventions
     /// </summary>
-    public interface IInterventionService : IService<Intervention>, IBonEtatTravauxService, IBonFacturableService
+    public interface IInterventionService : IService<Intervention>, IBonEtatTravauxService, IBonFacturableService, Configuration.ISupportUtilisateursService
     {
         /// <summary>
         /// Retourne la liste des interventions autorisées du service gestionnaire uniquement

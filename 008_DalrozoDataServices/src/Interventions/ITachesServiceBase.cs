@@ -5,7 +5,7 @@ namespace Dalrozo.Data.Services.Interventions
     /// <summary>
     /// Interface de base des services de tâches
     /// </summary>
-    public interface ITachesServiceBase<T> : IService<T>, IBonHeuresService where T : Tache
+    public interface ITachesServiceBase<T> : IService<T>, IBonHeuresService, Configuration.ISupportUtilisateursService where T : Tache
     {
     }
 }

@@ -295,7 +295,7 @@ namespace Dalrozo.Data.Services.Patrimoine
 
             using (var dbContextTransaction = Context.Database.BeginTransaction())
             {
-                foreach (var caracteristique in caracteristiques)
+                foreach (var caracteristique in caracteristiques.ToList())
                 {
                     CaracteristiqueValeurDefaut valeurDefaut =
                     caracteristiquesDefaut.FirstOrDefault(x => x.CaracteristiqueId == caracteristique.Id);

@@ -85,7 +85,7 @@ namespace Dalrozo.Data.Services.Patrimoine
             // The query is materialised here so that Autorise and Affiche can be changed in
             // memory; later filters run on these loaded objects.
             var query = dbset
-                .Where(p => !(p is Models.HOM.PatrimoineArticle))
+                .Where(p => p is Equipement || p is Site || p is ElementDeclaratifPatrimoine)
                 .Where(PatrimoineActifFilter<Models.Patrimoine.Patrimoine>())
                 .Where(CurrentAffectationFilter<Models.Patrimoine.Patrimoine>())
                 .Include(e => e.Affectations)
