@@ -68,15 +68,17 @@ namespace Dalrozo.Data.SelfHosting.Controllers
 		{
 			var values = new Dictionary<string, ICollection<int>>();
 			var properties = new Dictionary<Type, List<PropertyInfo>>();
-			var visited = new HashSet<Entity>();
+			var visited = new HashSet<Tuple<Type, int>>();
+			// Entities still to walk: a queue rather than recursion, as a graph can be deeper than the stack.
+			var pending = new Queue<Entity>(query.ToList());
 
-			foreach(var entity in query.ToList())
-				GetIdentifiers(properties, values, entity, visited);
+			while (pending.Count > 0)
+				GetIdentifiers(properties, values, pending.Dequeue(), visited, pending);
 
 			return values.AsQueryable();
 		}
 
-		private void GetIdentifiers(IDictionary<Type, List<PropertyInfo>> properties, IDictionary<string, ICollection<int>> ids, Entity entity, ISet<Entity> visited)
+		private void GetIdentifiers(IDictionary<Type, List<PropertyInfo>> properties, IDictionary<string, ICollection<int>> ids, Entity entity, ISet<Tuple<Type, int>> visited, Queue<Entity> pending)
 		{
 			if (null == entity)
 				return;
@@ -100,7 +102,8 @@ namespace Dalrozo.Data.SelfHosting.Controllers
 				ids[propertyName] = collection;
 			}
 
-			if (!visited.Add(entity))
+			// By type and id: rows read without tracking come back as new instances.
+			if (!visited.Add(Tuple.Create(type, entity.Id)))
 				return;
 
 			List<PropertyInfo> entityProperties;
@@ -140,11 +143,11 @@ namespace Dalrozo.Data.SelfHosting.Controllers
 				if (null != value)
 				{
 					if (value is Entity)
-						GetIdentifiers(properties, ids, value as Entity, visited);
+						pending.Enqueue(value as Entity);
 					else
 					{
 						foreach (var subEntity in (IEnumerable)value)
-							GetIdentifiers(properties, ids, subEntity as Entity, visited);
+							pending.Enqueue(subEntity as Entity);
 					}
 				}
 			}
