@@ -68,14 +68,17 @@ namespace Dalrozo.Data.SelfHosting.Controllers
 		{
 			var values = new Dictionary<string, ICollection<int>>();
 			var properties = new Dictionary<Type, List<PropertyInfo>>();
+			var visited = new HashSet<Tuple<Type, int>>();
+			// Entities still to walk: a queue rather than recursion, as a graph can be deeper than the stack.
+			var pending = new Queue<Entity>(query.ToList());
 
-			foreach(var entity in query)
-				GetIdentifiers(properties, values, entity);
+			while (pending.Count > 0)
+				GetIdentifiers(properties, values, pending.Dequeue(), visited, pending);
 
 			return values.AsQueryable();
 		}
 
-		private void GetIdentifiers(IDictionary<Type, List<PropertyInfo>> properties, IDictionary<string, ICollection<int>> ids, Entity entity)
+		private void GetIdentifiers(IDictionary<Type, List<PropertyInfo>> properties, IDictionary<string, ICollection<int>> ids, Entity entity, ISet<Tuple<Type, int>> visited, Queue<Entity> pending)
 		{
 			if (null == entity)
 				return;
@@ -98,6 +101,10 @@ namespace Dalrozo.Data.SelfHosting.Controllers
 				collection.Add(entity.Id);
 				ids[propertyName] = collection;
 			}
+
+			// By type and id: rows read without tracking come back as new instances.
+			if (!visited.Add(Tuple.Create(type, entity.Id)))
+				return;
 
 			List<PropertyInfo> entityProperties;
 
@@ -129,8 +136,6 @@ namespace Dalrozo.Data.SelfHosting.Controllers
 				}
 			}
 
-			// There is no visited set, so a cycle of navigation references (for example parent to
-			// child and back) recurses without end.
 			foreach (var property in entityProperties)
 			{
 				var value = property.GetValue(entity, null);
@@ -138,11 +143,11 @@ namespace Dalrozo.Data.SelfHosting.Controllers
 				if (null != value)
 				{
 					if (value is Entity)
-						GetIdentifiers(properties, ids, value as Entity);
+						pending.Enqueue(value as Entity);
 					else
 					{
 						foreach (var subEntity in (IEnumerable)value)
-							GetIdentifiers(properties, ids, subEntity as Entity);
+							pending.Enqueue(subEntity as Entity);
 					}
 				}
 			}
