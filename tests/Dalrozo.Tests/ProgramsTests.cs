@@ -203,7 +203,7 @@ namespace Dalrozo.Tests
         {
             EnsureDisplay();
             // The form edits the settings of the service beside it, here the tests' folder: put back afterwards.
-            var files = new[] { "Dalrozo.WindowsService.exe.config", "AppSettings.config", "Connections.config" }.Select(f => Path.Combine(Bin, f)).ToDictionary(f => f, f => File.Exists(f) ? File.ReadAllBytes(f) : null);
+            var files = InstallerFiles();
             try
             {
                 using (var form = new DalrozoWindowsServiceInstaller())
@@ -231,19 +231,29 @@ namespace Dalrozo.Tests
             }
             finally
             {
-                foreach (var file in files)
-                    if (file.Value == null)
-                        File.Delete(file.Key);
-                    else
-                        File.WriteAllBytes(file.Key, file.Value);
+                Restore(files);
             }
+        }
+
+        /// <summary>The settings files the installer edits beside the service, as they are now (null: not there).</summary>
+        private static System.Collections.Generic.Dictionary<string, byte[]> InstallerFiles()
+            => new[] { "Dalrozo.WindowsService.exe.config", "AppSettings.config", "Connections.config" }.Select(f => Path.Combine(Bin, f)).ToDictionary(f => f, f => File.Exists(f) ? File.ReadAllBytes(f) : null);
+
+        /// <summary>Puts the installer's settings files back as they were (removes those that were not there).</summary>
+        private static void Restore(System.Collections.Generic.Dictionary<string, byte[]> files)
+        {
+            foreach (var file in files)
+                if (file.Value == null)
+                    File.Delete(file.Key);
+                else
+                    File.WriteAllBytes(file.Key, file.Value);
         }
 
         [Fact]
         public void TheInstallerKeepsAConnectionStringModifiedWithItsNewValue()
         {
             EnsureDisplay();
-            var files = new[] { "Dalrozo.WindowsService.exe.config", "AppSettings.config", "Connections.config" }.Select(f => Path.Combine(Bin, f)).ToDictionary(f => f, f => File.Exists(f) ? File.ReadAllBytes(f) : null);
+            var files = InstallerFiles();
             var database = new NpgsqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["Dalrozo"].ConnectionString).Database;
             var errors = new System.Collections.Generic.List<string>();
             try
@@ -281,11 +291,7 @@ namespace Dalrozo.Tests
             }
             finally
             {
-                foreach (var file in files)
-                    if (file.Value == null)
-                        File.Delete(file.Key);
-                    else
-                        File.WriteAllBytes(file.Key, file.Value);
+                Restore(files);
             }
         }
 
