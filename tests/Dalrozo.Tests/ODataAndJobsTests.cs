@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Text;
 using System.Web.Http;
 using Dalrozo.Data;
 using Dalrozo.Data.DTOs.Odata.Achats;
@@ -24,6 +25,7 @@ using FluentScheduler;
 using Microsoft.AspNet.OData;
 using Microsoft.AspNet.OData.Extensions;
 using Microsoft.AspNet.OData.Query;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Unity;
 using Xunit;
@@ -249,6 +251,32 @@ namespace Dalrozo.Tests
             Assert.Equal(facture, (int)Get("odata/FactureOData?$expand=Lignes&$filter=Id eq " + facture)["Lignes"].Single()["IdFact"]);
             Assert.Equal(exercice, (int)Get("odata/MarcheOData?$expand=MarcheExercice&$filter=Id eq " + marche)["MarcheExercice"].Single()["Id"]);
             Assert.Equal((int)TypePatrimoine.Batiment, (int)Get("odata/PatrimoineOData?$filter=Id eq " + batiment)["TypePatrimoineId"]);
+        }
+
+        [Fact]
+        public void J50_RoadPostedToTheFeedIsListedWithItsNatureAndParentThroughTheHost()
+        {
+            var suffix = Behind.Suffix();
+            var login = "od" + suffix;
+            Host.CreateUser(login, "secret");
+            NaturePatrimoine nature;
+            using (var scope = Behind.Scope(login))
+                nature = Behind.Nature(scope, "Rue " + suffix, TypePatrimoine.Voirie);
+            var client = Host.Client(login, "secret", "DalrozoMobile");
+            // A road as the feed lists it with $expand: its nature and its assignment under its parent (none for a root).
+            int Post(string libelle, int? pere) => (int)JObject.Parse(client.PostAsync("odata/VoirieOData2", new StringContent(JsonConvert.SerializeObject(new
+            {
+                Libelle = libelle, DateEntree = "2024-01-01T00:00:00Z", TimeStamp = "2024-01-01T00:00:00Z", LibelleNaturePatrimoine = nature.Libelle, NaturePatrimoine = new { nature.Id, nature.Libelle },
+                Affectations = new[] { new { PatrimoinePereId = pere, DateDebut = "2024-01-01T00:00:00Z", Quantite = 1, CodeComplet = ".", LibelleComplet = libelle, Niveau = pere == null ? 1 : 2 } }
+            }), Encoding.UTF8, "application/json")).Result.Content.ReadAsStringAsync().Result)["Id"];
+
+            var quartier = Post("Quartier " + suffix, null);
+            var voie = Post("Rue des Lilas " + suffix, quartier);
+
+            var listee = JObject.Parse(client.GetAsync("odata/VoirieOData2?$expand=Affectations,NaturePatrimoine&$filter=Id eq " + voie).Result.Content.ReadAsStringAsync().Result)["value"].Single();
+            Assert.Equal(nature.Id, (int)listee["NaturePatrimoine"]["Id"]);
+            Assert.Equal(quartier, (int)listee["Affectations"].Single()["PatrimoinePereId"]);
+            Assert.Equal("." + quartier + "." + voie + ".", (string)listee["Affectations"].Single()["CodeComplet"]);
         }
 
         [Fact]

@@ -55,7 +55,10 @@ namespace Dalrozo.Data.Services.Patrimoine
         {
             base.OnAfterAdded(entity);
             // Throws if the new road has no current assignment.
-            entity.AffectationCourante.CodeComplet = entity.CodeComplet;
+            var affectation = entity.AffectationCourante;
+            // The code is built from the parent's: the parent is loaded first.
+            affectation.PatrimoinePere = this.Set<Models.Patrimoine.Patrimoine>().FirstOrDefault(p => p.Id == affectation.PatrimoinePereId);
+            affectation.CodeComplet = entity.CodeComplet;
             this.Context.SaveChanges();
         }
 

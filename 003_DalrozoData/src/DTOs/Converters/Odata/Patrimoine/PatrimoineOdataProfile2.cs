@@ -16,8 +16,10 @@ namespace Dalrozo.Data.DTOs.Converters.Odata.Patrimoine
                 .IncludeAllDerived();
 
             // The reverse map has no IncludeAllDerived; derived reverse maps opt in themselves
-            // through IncludeBase.
-            CreateMap<PatrimoineOdata2DTO, Models.Patrimoine.Patrimoine>();
+            // through IncludeBase. The nature is given by its id (NaturePatrimoine.Id), never
+            // created again from the DTO.
+            CreateMap<PatrimoineOdata2DTO, Models.Patrimoine.Patrimoine>()
+                .ForMember(d => d.NaturePatrimoine, o => o.Ignore());
         }
     }
 }
