@@ -26,16 +26,6 @@ namespace Dalrozo.Tests
     /// </summary>
     internal static class InterventionsData
     {
-        public static string Suffix() => Guid.NewGuid().ToString("N").Substring(0, 8);
-
-        /// <summary>A request scope whose connected user is <paramref name="login"/>, as BasicAuthMessageHandler sets it.</summary>
-        public static IUnityContainer Scope(string login)
-        {
-            var scope = Host.Scope();
-            scope.Resolve<IUtilisateursService>().CurrentPrincipal = new GenericPrincipal(new GenericIdentity(login, "Basic"), new string[0]);
-            return scope;
-        }
-
         /// <summary>An application parameter, as the desktop application's configuration stores it.</summary>
         public static void SetParametre(ParametreConfigApplication parametre, int? valeurInt = null, string valeurText = null, bool? valeurBool = null)
         {
@@ -61,32 +51,24 @@ namespace Dalrozo.Tests
             return id;
         }
 
-        public static T Add<T>(IUnityContainer scope, T entity) where T : class
-        {
-            var context = scope.Resolve<IContext>();
-            entity = context.Insert(entity, false);
-            context.SaveChanges();
-            return entity;
-        }
-
         public static Tiers Tiers(IUnityContainer scope, string nom)
-            => Add(scope, new Tiers { Type = TypeTiers.DiversTiers, Nom = nom, Actif = true, InsizeTs = DateTime.Now });
+            => Behind.Add(scope, new Tiers { Type = TypeTiers.DiversTiers, Nom = nom, Actif = true, InsizeTs = DateTime.Now });
 
         public static Service Service(IUnityContainer scope, string nom, decimal tauxHoraire = 0)
         {
-            var nature = Add(scope, new NatureService { Libelle = "Nature " + nom });
-            return Add(scope, new Service { Type = TypeTiers.Service, Nom = nom, Actif = true, InsizeTs = DateTime.Now, CodeNatureService = nature.Id, TauxHoraire = tauxHoraire, UpsizeTs = DateTime.Now });
+            var nature = Behind.Add(scope, new NatureService { Libelle = "Nature " + nom });
+            return Behind.Add(scope, new Service { Type = TypeTiers.Service, Nom = nom, Actif = true, InsizeTs = DateTime.Now, CodeNatureService = nature.Id, TauxHoraire = tauxHoraire, UpsizeTs = DateTime.Now });
         }
 
         public static Agent Agent(IUnityContainer scope, string nom, decimal tauxHoraire)
         {
-            var qualification = Add(scope, new Qualification { Libelle = "Q " + nom, TauxHoraire = tauxHoraire });
-            return Add(scope, new Agent { Type = TypeTiers.Agent, Nom = nom, Actif = true, InsizeTs = DateTime.Now, QualificationId = qualification.Id, TauxHoraire = tauxHoraire, UpsizeTs = DateTime.Now });
+            var qualification = Behind.Add(scope, new Qualification { Libelle = "Q " + nom, TauxHoraire = tauxHoraire });
+            return Behind.Add(scope, new Agent { Type = TypeTiers.Agent, Nom = nom, Actif = true, InsizeTs = DateTime.Now, QualificationId = qualification.Id, TauxHoraire = tauxHoraire, UpsizeTs = DateTime.Now });
         }
 
         /// <summary>A vehicle with its current assignment, as the fleet module stores it.</summary>
         public static Vehicule Vehicule(IUnityContainer scope, string libelle)
-            => Add(scope, new Vehicule
+            => Behind.Add(scope, new Vehicule
             {
                 Libelle = libelle, LibelleComplet = libelle, DateEntree = DateTime.Now.AddYears(-1),
                 Affectations = new List<PatrimoineAffectation> { new PatrimoineAffectation { DateDebut = DateTime.Now.AddYears(-1), Quantite = 1 } },
@@ -117,9 +99,9 @@ namespace Dalrozo.Tests
         [Fact]
         public void RepairOrderOfAVehicleIsNumberedGrantedAndTakesTheVehicleAssignment()
         {
-            var login = "orv" + InterventionsData.Suffix();
+            var login = "orv" + Behind.Suffix();
             Host.CreateUser(login, "secret");
-            using (var scope = InterventionsData.Scope(login))
+            using (var scope = Behind.Scope(login))
             {
                 var atelier = InterventionsData.Service(scope, "Garage " + login);
                 var vehicule = InterventionsData.Vehicule(scope, "Camion " + login);

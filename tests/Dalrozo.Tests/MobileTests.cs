@@ -27,7 +27,7 @@ namespace Dalrozo.Tests
     {
         private const string Password = "secret";
 
-        private static string NewLogin() => "mob" + InterventionsData.Suffix();
+        private static string NewLogin() => "mob" + Behind.Suffix();
 
         private static HttpClient Client(string login) => Host.Client(login, Password, "DalrozoMobile");
 
@@ -55,7 +55,7 @@ namespace Dalrozo.Tests
             var login = NewLogin();
             var userId = Host.CreateUser(login, Password);
             int mienne, demandeur, gestionnaire;
-            using (var scope = InterventionsData.Scope(login))
+            using (var scope = Behind.Scope(login))
             {
                 gestionnaire = InterventionsData.Service(scope, "Gestion " + login).Id;
                 demandeur = InterventionsData.Tiers(scope, "Demandeur " + login).Id;
@@ -83,13 +83,13 @@ namespace Dalrozo.Tests
         /// <summary>An intervention of the user's managing service, with a vehicle as its asset.</summary>
         private static (int intervention, int lien) InterventionAvecEquipement(string login, int userId)
         {
-            using (var scope = InterventionsData.Scope(login))
+            using (var scope = Behind.Scope(login))
             {
                 var gestionnaire = InterventionsData.Service(scope, "Gestion " + login).Id;
                 var intervention = InterventionsData.Intervention(scope, "Mienne " + login, InterventionsData.Tiers(scope, "Demandeur " + login).Id, gestionnaire).Id;
                 scope.Resolve<IDbContext>().Database.ExecuteSqlCommand("INSERT INTO utilisateur_affectation (code_user, code_type_affectation, code_entite, upsize_ts) VALUES (@p0, @p1, @p2, LOCALTIMESTAMP)",
                     userId, (short)AffectationType.ServicesGestionnaires, gestionnaire);
-                var lien = InterventionsData.Add(scope, new InterventionPatrimoine { InterventionId = intervention, PatrimoineId = InterventionsData.Vehicule(scope, "Benne " + login).Id, Repartition = 1 }).Id;
+                var lien = Behind.Add(scope, new InterventionPatrimoine { InterventionId = intervention, PatrimoineId = InterventionsData.Vehicule(scope, "Benne " + login).Id, Repartition = 1 }).Id;
                 return (intervention, lien);
             }
         }
@@ -100,8 +100,8 @@ namespace Dalrozo.Tests
             var login = NewLogin();
             var (intervention, lien) = InterventionAvecEquipement(login, Host.CreateUser(login, Password));
             int batiment;
-            using (var scope = InterventionsData.Scope(login))
-                batiment = Batiment(scope, "I" + InterventionsData.Suffix()).Id;
+            using (var scope = Behind.Scope(login))
+                batiment = Batiment(scope, "I" + Behind.Suffix()).Id;
             var client = Client(login);
 
             var interventions = Get(client, "api/InterventionsMobile/Identifiers");
@@ -150,7 +150,7 @@ namespace Dalrozo.Tests
             var userId = Host.CreateUser(login, Password);
             InterventionsData.SetParametre(ParametreConfigApplication.ModeGestionTauxHoraire, (int)ModeGestionTauxHoraire.Agent);
             int bon, agent, service;
-            using (var scope = InterventionsData.Scope(login))
+            using (var scope = Behind.Scope(login))
             {
                 service = InterventionsData.Service(scope, "Atelier " + login).Id;
                 agent = InterventionsData.Agent(scope, "Agent " + login, 30m).Id;
@@ -189,11 +189,11 @@ namespace Dalrozo.Tests
             var login = NewLogin();
             var userId = Host.CreateUser(login, Password);
             int lien, controle;
-            using (var scope = InterventionsData.Scope(login))
+            using (var scope = Behind.Scope(login))
             {
                 var vehicule = InterventionsData.Vehicule(scope, "Nacelle " + login);
                 var intervention = InterventionsData.Intervention(scope, "Contrôle " + login, InterventionsData.Tiers(scope, "Demandeur " + login).Id);
-                lien = InterventionsData.Add(scope, new InterventionPatrimoine { InterventionId = intervention.Id, PatrimoineId = vehicule.Id, Repartition = 1 }).Id;
+                lien = Behind.Add(scope, new InterventionPatrimoine { InterventionId = intervention.Id, PatrimoineId = vehicule.Id, Repartition = 1 }).Id;
                 var categorie = InterventionsData.Insert("categorieetatcontrole", "code_cec, libelle_categorie, masq_type_patrimoine", "Etats " + login, 0);
                 var modele = InterventionsData.Insert("modelecontrole", "code_mco, libelle, code_cec, code_type_controle, masq_type_patrimoine, mask_type_bon, fpersonnalisermail", "Levage " + login, categorie, 0, 0, 0, false);
                 controle = InterventionsData.Insert("patrimoinecontrole_affectation", "code_pco, code_pa, code_mco, falertable, date_debut, nbjouranticipationalerte, compteuranticipationalerte, nbcontroleseffectues, nboccurencemaxi",
@@ -218,7 +218,7 @@ namespace Dalrozo.Tests
             var login = NewLogin();
             Host.CreateUser(login, Password);
             int atelier;
-            using (var scope = InterventionsData.Scope(login))
+            using (var scope = Behind.Scope(login))
                 atelier = InterventionsData.Service(scope, "Régie " + login).Id;
             var client = Client(login);
 
@@ -244,7 +244,7 @@ namespace Dalrozo.Tests
             foreach (var caracteristique in new[] { (107, TypeValeurCaracteristique.Text), (182, TypeValeurCaracteristique.Decimal), (183, TypeValeurCaracteristique.Decimal) })
                 database.ExecuteSqlCommand("INSERT INTO caracteristique (code_ct, libelle, code_cat, code_type_val_caracteristique, ordre, obligatoire, freleve, factif, upsize_ts) VALUES (@p0, @p1, 1, @p2, 0, false, false, true, LOCALTIMESTAMP) ON CONFLICT DO NOTHING",
                     caracteristique.Item1, "Caractéristique " + caracteristique.Item1, (int)caracteristique.Item2);
-            var nature = InterventionsData.Add(scope, new NaturePatrimoine { Libelle = "Nature " + prefix, LibelleComplet = "Nature " + prefix, CodeComplet = ".", TypePatrimoine = TypePatrimoine.Batiment });
+            var nature = Behind.Add(scope, new NaturePatrimoine { Libelle = "Nature " + prefix, LibelleComplet = "Nature " + prefix, CodeComplet = ".", TypePatrimoine = TypePatrimoine.Batiment });
             return scope.Resolve<IPatrimoineService>().CreateEquipement(1, nature.Id, prefix, x, y);
         }
 
@@ -253,9 +253,9 @@ namespace Dalrozo.Tests
         {
             var login = NewLogin();
             Host.CreateUser(login, Password);
-            var prefix = "M" + InterventionsData.Suffix();
+            var prefix = "M" + Behind.Suffix();
             int id;
-            using (var scope = InterventionsData.Scope(login))
+            using (var scope = Behind.Scope(login))
                 id = Batiment(scope, prefix, 48.5m, 2.25m).Id;
             var client = Client(login);
 
@@ -284,8 +284,8 @@ namespace Dalrozo.Tests
             var login = NewLogin();
             Host.CreateUser(login, Password);
             int batiment;
-            using (var scope = InterventionsData.Scope(login))
-                batiment = Batiment(scope, "E" + InterventionsData.Suffix()).Id;
+            using (var scope = Behind.Scope(login))
+                batiment = Batiment(scope, "E" + Behind.Suffix()).Id;
             var etat = InterventionsData.Insert("etat_patrimoine", "code_etat_patrimoine, masq_type_patrimoine, libelle", 0, "Usé " + login);
             var groupe = InterventionsData.Insert("elementdeclaratif", "code_ed, libelle, masq_type_patrimoine, modifiable, code_icone, code_type_ed", "Mobilier urbain " + login, 0, true, 0, 2);
             var type = InterventionsData.Insert("elementdeclaratif", "code_ed, libelle, masq_type_patrimoine, modifiable, code_icone, code_type_ed, code_ed_pere", "Banc " + login, 0, true, 0, 1, groupe);
@@ -327,10 +327,10 @@ namespace Dalrozo.Tests
             var nomFichier = "plan-" + login + ".txt";
             System.IO.File.WriteAllText(System.IO.Path.Combine(DossierPiecesJointes(), nomFichier), "Plan " + login);
             int batiment, pieceJointe;
-            using (var scope = InterventionsData.Scope(login))
+            using (var scope = Behind.Scope(login))
             {
-                batiment = Batiment(scope, "C" + InterventionsData.Suffix()).Id;
-                pieceJointe = InterventionsData.Add(scope, new PieceJointe { NomDuFichier = nomFichier, Libelle = "Plan" }).Id;
+                batiment = Batiment(scope, "C" + Behind.Suffix()).Id;
+                pieceJointe = Behind.Add(scope, new PieceJointe { NomDuFichier = nomFichier, Libelle = "Plan" }).Id;
             }
             var client = Client(login);
 
