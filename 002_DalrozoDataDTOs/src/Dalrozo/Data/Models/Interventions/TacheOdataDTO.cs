@@ -21,10 +21,9 @@ namespace Dalrozo.Data.Models.Interventions
         public virtual TiersOdataDTO ServiceExecutant { get; set; }
 
         /// <summary>
-        /// Getter-only with no backing assignment here, so it keeps its default value unless a
-        /// subclass or the mapper sets it otherwise.
+        /// Assigned by the mapper from the source task's type.
         /// </summary>
-        public Models.Interventions.TypeTache TypeTache { get; }
+        public Models.Interventions.TypeTache TypeTache { get; set; }
 
         //Type d'activité
         public int? TypeActiviteId { get; set; }
