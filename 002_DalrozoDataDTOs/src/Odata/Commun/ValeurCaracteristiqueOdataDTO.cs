@@ -70,9 +70,9 @@ namespace Dalrozo.Data.DTOs.Odata.Commun
             {
                 case TypeValeurCaracteristique.Date:
                     return ValeurDate.HasValue ? ValeurDate.Value.ToShortDateString() : string.Empty;
-                // DateHeure prints only the time part, for example 14:30, not the date.
+                // DateHeure prints the short date followed by the short time.
                 case TypeValeurCaracteristique.DateHeure:
-                    return ValeurDate.HasValue ? ValeurDate.Value.ToShortTimeString() : string.Empty;
+                    return ValeurDate.HasValue ? ValeurDate.Value.ToString("g") : string.Empty;
                 case TypeValeurCaracteristique.Decimal:
                     return ValeurNumerique.HasValue ? ValeurNumerique.Value.ToString("G") : string.Empty;
                 case TypeValeurCaracteristique.Entier:
