@@ -578,7 +578,7 @@ namespace Dalrozo.Data.DTOs.Odata.Patrimoine
         public int EquipementValeurCaracteristiqueId { get; set; }
         public virtual EquipementValeurCaracteristiqueOdataDTO EquipementValeurCaracteristique { get; set; }
     }
-    [AutoMapperAttribute(typeof(EquipementReleveCaracteristique))]
+    [AutoMapperAttribute(typeof(EquipementValeurCaracteristique))]
     public class EquipementValeurCaracteristiqueOdataDTO : DTO
     {
         public int PatrimoineId { get; set; }
