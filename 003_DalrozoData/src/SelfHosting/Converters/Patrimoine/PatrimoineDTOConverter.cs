@@ -28,8 +28,9 @@ namespace Dalrozo.Data.SelfHosting.Converters.Patrimoine
             patrimoineDTO.Text = patrimoine1.Text;
             patrimoineDTO.CompleteText = patrimoine1.CompleteText;
             patrimoineDTO.TypePatrimoine = (int)patrimoine1.TypePatrimoine;
-            // AffectationCourante must be loaded; a null current assignment throws here.
-            patrimoineDTO.ParentId = patrimoine1.AffectationCourante.PatrimoinePereId;
+            // AffectationCourante must be loaded; a null current assignment leaves ParentId unset.
+            if (patrimoine1.AffectationCourante != null)
+                patrimoineDTO.ParentId = patrimoine1.AffectationCourante.PatrimoinePereId;
 
             if (patrimoine1 is PatrimoineEquipement)
             {
