@@ -22,11 +22,11 @@ namespace Dalrozo.Data.Mappings.Achats
             Property(l => l.BudgetOrdreId).HasColumnName("code_budget_ordre");
             HasOptional(l => l.BudgetOrdre).WithMany().HasForeignKey(l => l.BudgetOrdreId);
             Property(l => l.CommandeLigneId).HasColumnName("code_cde_ligne");
-            // Describes the same foreign key as the VentilationLignes mapping in CommandeLigneMap
-            // but with WithMany() and no collection; both configurations share code_cde_ligne, so
+            // Describes the same foreign key as the VentilationLignes mapping in CommandeLigneMap,
+            // naming the same collection; both configurations share code_cde_ligne, so
             // changing one side without the other can make EF see two relationships over one
             // column.
-            HasRequired(l => l.CommandeLigne).WithMany().HasForeignKey(l => l.CommandeLigneId);
+            HasRequired(l => l.CommandeLigne).WithMany(c => c.VentilationLignes).HasForeignKey(l => l.CommandeLigneId);
             Property(l => l.DemandeFournitureLigneId).HasColumnName("code_dfo_ligne");
             HasOptional(l => l.DemandeFournitureLigne).WithMany().HasForeignKey(l => l.DemandeFournitureLigneId);
             Property(l => l.BonDeTravauxId).HasColumnName("code_bon_de_travaux");
