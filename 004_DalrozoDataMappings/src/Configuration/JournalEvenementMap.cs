@@ -30,10 +30,10 @@ namespace Dalrozo.Data.Mappings.Configuration
             this.Property(x => x.Command).HasColumnName("command").HasMaxLength(250);
             this.Property(x => x.NumeroBon).HasColumnName("numero_bon").HasMaxLength(50);
 
-            // Optional relation: lines may exist without a journal, even though code_je is mapped
+            // Required relation: each line belongs to a journal, code_je being mapped
             // as required on the line side.
             this.HasMany(x => x.Lignes)
-                .WithOptional()
+                .WithRequired()
                 .HasForeignKey(x => x.JournalEvenementId);
         }
     }
