@@ -513,7 +513,7 @@ namespace Dalrozo.Data
                             if (equipement != null)
                             {
                                 IDalrozoDbContext dalrozoDbContext = GetSequencesDbContext(ref serviceScope, ref sequencesDbContext);
-                                TypeNumerotationExterne typeNumerotationExterne = DbContext.NumerosExternes[ObjectContext.GetObjectType((Type)entity1.GetType())];
+                                DbContext.NumerosExternes.TryGetValue(ObjectContext.GetObjectType((Type)entity1.GetType()), out TypeNumerotationExterne typeNumerotationExterne);
                                 // The external patrimoine number is assigned only when the entity
                                 // type has an external numbering type and that numbering exists in
                                 // the database. Otherwise NumeroPatrimoine1 keeps whatever the
