@@ -125,7 +125,7 @@ namespace Dalrozo.Data.Mappings.Interventions
                 .WithOptional()
                 .HasForeignKey(hv => hv.BonDeTravauxId);
             HasMany(bt => bt.DiversFournitures)
-                .WithOptional()
+                .WithOptional(df => df.BonDeTravaux)
                 .HasForeignKey(df => df.BonDeTravauxId);
             HasMany(bt => bt.BonsDeSortie)
                 .WithOptional()
