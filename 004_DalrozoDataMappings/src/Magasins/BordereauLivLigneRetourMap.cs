@@ -22,7 +22,7 @@ namespace Dalrozo.Data.Mappings.Magasins
             Property(bll => bll.BordereauLivraisonId).HasColumnName("code_bl");
 
             // A return line always belongs to one delivery note through code_bl.
-            HasRequired(bll => bll.BordereauLivraison).WithMany().HasForeignKey(bll => bll.BordereauLivraisonId);
+            HasRequired(bll => bll.BordereauLivraison).WithMany(bl => bl.Retours).HasForeignKey(bll => bll.BordereauLivraisonId);
 
             Property(bll => bll.NumeroColis)
                 .HasColumnName("numero_colis")
