@@ -22,9 +22,9 @@ namespace Dalrozo.Data.Mappings.ParcAuto
             Property(cae => cae.ContratAssuranceId).HasColumnName("code_ctass").IsRequired();
             Property(cae => cae.Observations).HasColumnName("observations").HasMaxLength(4000);
 
-            // Asset coverages point here through code_ctass_ex; the relation is declared optional
+            // Asset coverages point here through code_ctass_ex; the relation is declared required
             // on this side.
-            HasMany(cae => cae.AssurancePatrimoine).WithOptional().HasForeignKey(pa => pa.ExerciceId);
+            HasMany(cae => cae.AssurancePatrimoine).WithRequired().HasForeignKey(pa => pa.ExerciceId);
         }
     }
 }
