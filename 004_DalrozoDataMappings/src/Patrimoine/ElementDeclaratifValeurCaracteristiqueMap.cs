@@ -31,9 +31,9 @@ namespace Dalrozo.Data.Mappings.Patrimoine
             HasOptional(vc => vc.PatrimoineElementDeclaratif).WithMany().HasForeignKey(eda => eda.PatrimoineElementDeclaratifId);
 
 
-            // WithOptional makes the readings' foreign key nullable, so a reading may exist
-            // without a value.
-            HasMany(vc => vc.ElementDeclaratifReleveCaracteristiques).WithOptional().HasForeignKey(rc => rc.ElementValeurCaracteristiqueId);
+            // WithRequired makes the readings' foreign key required, so a reading always
+            // belongs to a value.
+            HasMany(vc => vc.ElementDeclaratifReleveCaracteristiques).WithRequired().HasForeignKey(rc => rc.ElementValeurCaracteristiqueId);
 
             // Relation avec les valeurs de liste
             HasMany(vc => vc.ElementDeclaratifValeurCaracteristiqueListes).WithOptional().HasForeignKey(rc => rc.ElementDeclaratifValeurCaracteristiqueId);
