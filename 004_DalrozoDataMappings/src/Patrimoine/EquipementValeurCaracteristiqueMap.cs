@@ -21,10 +21,10 @@ namespace Dalrozo.Data.Mappings.Patrimoine
             Property(vc => vc.PieceJointeId).HasColumnName("code_pj");
             HasOptional(vc => vc.PieceJointe).WithMany().HasForeignKey(vc => vc.PieceJointeId);
 
-            // Both relations are optional, so readings and list entries may exist whose foreign
-            // key is null.
-            HasMany(vc => vc.EquipementReleveCaracteristiques).WithOptional().HasForeignKey(rc => rc.EquipementValeurCaracteristiqueId);
-            HasMany(vc => vc.EquipementValeurCaracteristiqueListes).WithOptional().HasForeignKey(rc => rc.EquipementValeurCaracteristiqueId);
+            // Both relations are required, so every reading and list entry references a value
+            // through its foreign key.
+            HasMany(vc => vc.EquipementReleveCaracteristiques).WithRequired().HasForeignKey(rc => rc.EquipementValeurCaracteristiqueId);
+            HasMany(vc => vc.EquipementValeurCaracteristiqueListes).WithRequired().HasForeignKey(rc => rc.EquipementValeurCaracteristiqueId);
 
             // Ignorer la date de relevé car elle n'est pas dans le résultat de la requete. 
             Ignore(vc => vc.DateReleve);
