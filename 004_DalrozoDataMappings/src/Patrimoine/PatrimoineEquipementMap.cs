@@ -9,10 +9,10 @@ namespace Dalrozo.Data.Mappings.Patrimoine
     {
         public PatrimoineEquipementMap()
         {
-            // All three relations are optional, so addresses, classifications and interventions
-            // may have a null PatrimoineId and exist without an equipment.
-            HasMany(pe => pe.Adresses).WithOptional().HasForeignKey(pad => pad.PatrimoineId);
-            HasMany(pe => pe.Classifications).WithOptional().HasForeignKey(pacl => pacl.PatrimoineId);
+            // Addresses and classifications require an equipment; interventions are optional,
+            // so they may have a null PatrimoineId and exist without an equipment.
+            HasMany(pe => pe.Adresses).WithRequired().HasForeignKey(pad => pad.PatrimoineId);
+            HasMany(pe => pe.Classifications).WithRequired().HasForeignKey(pacl => pacl.PatrimoineId);
             HasMany(pe => pe.Interventions).WithOptional().HasForeignKey(inter => inter.PatrimoineId);
         }
     }
