@@ -14,7 +14,7 @@ namespace Dalrozo.Data.Mappings.Patrimoine
             Property(pn => pn.CaracteristiqueId).HasColumnName("code_ct");
 
             //foreign key
-            HasMany(pn => pn.Natures).WithOptional().HasForeignKey(pnn => pnn.PatrimoineNotationId);
+            HasMany(pn => pn.Natures).WithRequired().HasForeignKey(pnn => pnn.PatrimoineNotationId);
             HasMany(pn => pn.Caracteristiques).WithOptional().HasForeignKey(pnc => pnc.PatrimoineNotationId);
         }
     }
