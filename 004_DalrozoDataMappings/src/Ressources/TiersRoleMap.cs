@@ -19,7 +19,7 @@ namespace Dalrozo.Data.Mappings.Ressources
             Property(tp => tp.TiersId).HasColumnName("CODE_TIERS");
 
             //Map relation to Tiers
-            HasRequired<Tiers>(tp => tp.Tiers).WithMany().HasForeignKey(tp => tp.TiersId);
+            HasRequired<Tiers>(tp => tp.Tiers).WithMany(t => t.TiersRoles).HasForeignKey(tp => tp.TiersId);
 
             Property(tp => tp.RoleId).HasColumnName("CODE_ROLE");
             Property(tp => tp.DateDeDebut).HasColumnName("DATE_DEBUT");
