@@ -57,7 +57,7 @@ namespace Dalrozo.Data.Models.Patrimoine
         #endregion
 
         /// <summary>
-        /// Declared-item values show the full path of the referenced asset, and multiple-choice
+        /// Declared-item values show the full path of the referenced asset when it is loaded, and multiple-choice
         /// values join their labels with ", ", skipping entries without a list item. Otherwise the
         /// base formatting applies. Caracteristique must be loaded.
         /// </summary>
@@ -65,10 +65,10 @@ namespace Dalrozo.Data.Models.Patrimoine
         {
             if (Caracteristique.TypeValeurCaracteristique == TypeValeurCaracteristique.ElementDeclaratif)
             {
-                if (PatrimoineElementDeclaratifId.HasValue)
+                if (PatrimoineElementDeclaratifId.HasValue && PatrimoineElementDeclaratif != null && PatrimoineElementDeclaratif.Patrimoine != null)
                 {
-                    // Requires PatrimoineElementDeclaratif and its Patrimoine to be loaded
-                    // whenever the id is set; the id alone is not enough.
+                    // Uses PatrimoineElementDeclaratif and its Patrimoine when loaded;
+                    // otherwise the base formatting applies.
                     return PatrimoineElementDeclaratif.Patrimoine.CompleteText;
                 }
             }
