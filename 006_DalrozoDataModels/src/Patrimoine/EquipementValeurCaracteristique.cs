@@ -92,10 +92,10 @@ namespace Dalrozo.Data.Models.Patrimoine
             {
                 // In the log, multiple-choice options are joined with "," without a space, unlike
                 // ToString.
-                if (Caracteristique.TypeValeurCaracteristique == TypeValeurCaracteristique.ListeAChoixMultiple)
+                if (Caracteristique.TypeValeurCaracteristique == TypeValeurCaracteristique.ListeAChoixMultiple && EquipementValeurCaracteristiqueListes != null)
                 {
                     List<string> liste = new List<string>();
-                    foreach (var item in EquipementValeurCaracteristiqueListes)
+                    foreach (var item in EquipementValeurCaracteristiqueListes.Where(x => x.CaracteristiqueListe != null))
                     {
                         liste.Add(item.CaracteristiqueListe.Libelle);
                     }
