@@ -209,7 +209,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Commun
                                 catch (IOException)
                                 {
                                     // IO Exception if file exists
-                                    if (!File.Exists(CheminPieceJointe(repertoirePiecesJointes, pieceJointe.NomDuFichier)))
+                                    if (File.Exists(file.LocalFileName))
                                     {
                                         pieceJointe.NomDuFichier = $"{Path.GetFileNameWithoutExtension(file.LocalFileName)}{extension}";
                                         File.Move(file.LocalFileName, CheminPieceJointe(repertoirePiecesJointes, pieceJointe.NomDuFichier));
