@@ -89,8 +89,8 @@ namespace Dalrozo.Data.SelfHosting.Controllers
 		}
 
 		/// <summary>
-		/// A failure of SaveChanges is swallowed here: the caller gets no exception, and only an
-		/// Error mobile log records it, if the service supports user logging.
+		/// A failure of SaveChanges is recorded in an Error mobile log, if the service supports
+		/// user logging, and is then rethrown to the caller.
 		/// </summary>
 		protected void Save(IContext context, E entity, EntityState entityState, string oldCode = "")
 		{
@@ -105,6 +105,8 @@ namespace Dalrozo.Data.SelfHosting.Controllers
 			{
 				if (Service is ISupportUtilisateursService utilisateursSerivce)
 					AddMobileLog(context, entity, entityState, MobileLogStatus.Error, utilisateursSerivce.UtilisateursService, oldCode);
+
+				throw;
 			}
 		}
 	}
