@@ -191,7 +191,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
         {
             // ToList materialises the actions before the lookup, so the collection is enumerated
             // once here.
-            var actions = this.ActionsService.GetActionsUtilisateur().ToList();
+            var actions = this.ActionsService.GetActionsUtilisateur()?.ToList();
 
             if (actions != null)
             {
@@ -560,7 +560,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
         {
             // This is the body variant of CreateEspaceVert. It is the only body create that
             // forwards CodeGenre.
-            var actions = this.ActionsService.GetActionsUtilisateur().ToList();
+            var actions = this.ActionsService.GetActionsUtilisateur()?.ToList();
 
             if (actions != null)
             {
@@ -645,7 +645,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
             // caller. A building nature needs 800001, a green space 820001 and a road 810001, each
             // with TypeAction 1 and Valeur1 set. The nature is resolved before this test because
             // the test needs currentNature.TypePatrimoine.
-            if (actions != null && currentNature.TypePatrimoine == TypePatrimoine.Batiment && actions.FirstOrDefault(x => (int)x.Fonction == 800001 && (int)x.TypeAction == 1 && x.Valeur1) != null || currentNature.TypePatrimoine == TypePatrimoine.EspaceVert && actions.FirstOrDefault(x => (int)x.Fonction == 820001 && (int)x.TypeAction == 1 && x.Valeur1) != null || currentNature.TypePatrimoine == TypePatrimoine.Voirie && actions.FirstOrDefault(x => (int)x.Fonction == 810001 && (int)x.TypeAction == 1 && x.Valeur1) != null)
+            if (actions != null && (currentNature.TypePatrimoine == TypePatrimoine.Batiment && actions.FirstOrDefault(x => (int)x.Fonction == 800001 && (int)x.TypeAction == 1 && x.Valeur1) != null || currentNature.TypePatrimoine == TypePatrimoine.EspaceVert && actions.FirstOrDefault(x => (int)x.Fonction == 820001 && (int)x.TypeAction == 1 && x.Valeur1) != null || currentNature.TypePatrimoine == TypePatrimoine.Voirie && actions.FirstOrDefault(x => (int)x.Fonction == 810001 && (int)x.TypeAction == 1 && x.Valeur1) != null))
             {
                 // The resolved nature object is passed to the service, not its Id, so the service
                 // does not reload it. CodeSIGPere and NumeroPatrimoine1Pere are both passed on and
@@ -696,7 +696,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
 
                 // This uses the same create-right test as the URI variant. The nature is read from
                 // the body and drives which function code is required: 800001, 820001 or 810001.
-                if (actions != null && currentNature.TypePatrimoine == TypePatrimoine.Batiment && actions.FirstOrDefault(x => (int)x.Fonction == 800001 && (int)x.TypeAction == 1 && x.Valeur1) != null || currentNature.TypePatrimoine == TypePatrimoine.EspaceVert && actions.FirstOrDefault(x => (int)x.Fonction == 820001 && (int)x.TypeAction == 1 && x.Valeur1) != null || currentNature.TypePatrimoine == TypePatrimoine.Voirie && actions.FirstOrDefault(x => (int)x.Fonction == 810001 && (int)x.TypeAction == 1 && x.Valeur1) != null)
+                if (actions != null && (currentNature.TypePatrimoine == TypePatrimoine.Batiment && actions.FirstOrDefault(x => (int)x.Fonction == 800001 && (int)x.TypeAction == 1 && x.Valeur1) != null || currentNature.TypePatrimoine == TypePatrimoine.EspaceVert && actions.FirstOrDefault(x => (int)x.Fonction == 820001 && (int)x.TypeAction == 1 && x.Valeur1) != null || currentNature.TypePatrimoine == TypePatrimoine.Voirie && actions.FirstOrDefault(x => (int)x.Fonction == 810001 && (int)x.TypeAction == 1 && x.Valeur1) != null))
                 {
                     var patrimoineRetour = this.Service.CreateFromCodeSig(peCreation.CodeSIG, peCreation.CodeSIGPere, peCreation.Libelle, peCreation.Latitude, peCreation.Longitude, peCreation.DateCreation, peCreation.URLSIG, currentNature, peCreation.NumeroPatrimoine1Pere);
 
