@@ -86,7 +86,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Intervention
                 //Méthode appelée juste avant la sauvegarde en base de données.
                 Service.OnAdded(interventionControle);
                 // SaveChanges and the post-add hook run inside the try, so a database failure
-                // becomes an Error log entry instead of reaching the client.
+                // is recorded as an Error log entry before being rethrown to the client.
                 try
                 {
                     //Sauvegarde des modifications en base.
@@ -134,6 +134,8 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Intervention
                     {
                         AddMobileLog(Context, erreur, svc.UtilisateursService);
                     }
+
+                    throw;
                 }
             }
             else
@@ -158,7 +160,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Intervention
             }
 
             // The response is built from interventionControle in every branch, including when the
-            // insert was refused or failed.
+            // insert was refused.
             return CreatePostResponse<InterventionControleMobile>(Mapper.Map<InterventionControleMobile>(interventionControle));
         }
 
