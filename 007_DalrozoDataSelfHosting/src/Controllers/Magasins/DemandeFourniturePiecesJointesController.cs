@@ -246,17 +246,16 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Magasins
                             pieceJointe.NomDuFichier = string.Format("{0}{1}", Path.GetFileNameWithoutExtension(pieceJointe.NomDuFichier), extension);
                             var cheminPieceJointe = GetCheminPieceJointe(repertoirePiecesJointes, pieceJointe.NomDuFichier);
                             // File.Move does not overwrite. If the target already exists, the
-                            // IOException is absorbed and the existing file is kept under the
-                            // client's name.
+                            // IOException is absorbed and the upload is saved under another name.
                             try
                             {
                                 File.Move(file.LocalFileName, cheminPieceJointe);
                             }
                             catch (IOException)
                             {
-                                // Any other IO failure falls back to the unique buffered name, so
+                                // Any IO failure falls back to the unique buffered name, so
                                 // the upload is still saved.
-                                if (!File.Exists(cheminPieceJointe))
+                                if (File.Exists(file.LocalFileName))
                                 {
                                     pieceJointe.NomDuFichier = string.Format("{0}{1}", Path.GetFileNameWithoutExtension(file.LocalFileName), extension);
                                     File.Move(file.LocalFileName, GetCheminPieceJointe(repertoirePiecesJointes, pieceJointe.NomDuFichier));
@@ -309,7 +308,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Magasins
                     {
                         // This deletes the final file, not the buffered one, since the move has
                         // already happened.
-                        File.Delete(Path.Combine(repertoirePiecesJointes, pieceJointe.NomDuFichier));
+                        File.Delete(GetCheminPieceJointe(repertoirePiecesJointes, pieceJointe.NomDuFichier));
                     }
                     catch (Exception)
                     {
