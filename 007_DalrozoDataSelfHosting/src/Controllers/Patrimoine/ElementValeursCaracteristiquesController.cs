@@ -79,7 +79,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
                 if (entity.Caracteristique.TypeValeurCaracteristique == TypeValeurCaracteristique.Liste)
                 {
                     entity.ElementDeclaratifValeurCaracteristiqueListes = dto.ElementDeclaratifValeurCaracteristiqueListes;
-                    foreach (ElementDeclaratifValeurCaracteristiqueListe elementDeclaratifValeurCaracteristiqueListe in entity.ElementDeclaratifValeurCaracteristiqueListes)
+                    foreach (ElementDeclaratifValeurCaracteristiqueListe elementDeclaratifValeurCaracteristiqueListe in entity.ElementDeclaratifValeurCaracteristiqueListes ?? Enumerable.Empty<ElementDeclaratifValeurCaracteristiqueListe>())
                     {
                         if (elementDeclaratifValeurCaracteristiqueListe.CaracteristiqueListe == null)
                         {
@@ -140,10 +140,10 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
             IContext context = Context;
 
             //populate child caracteristique list
-            if (entity.Caracteristique.TypeValeurCaracteristique == TypeValeurCaracteristique.Liste)
+            if (entity.Caracteristique != null && entity.Caracteristique.TypeValeurCaracteristique == TypeValeurCaracteristique.Liste)
             {
                 entity.ElementDeclaratifValeurCaracteristiqueListes = dto.ElementDeclaratifValeurCaracteristiqueListes;
-                foreach (ElementDeclaratifValeurCaracteristiqueListe elementDeclaratifValeurCaracteristiqueListe in entity.ElementDeclaratifValeurCaracteristiqueListes)
+                foreach (ElementDeclaratifValeurCaracteristiqueListe elementDeclaratifValeurCaracteristiqueListe in entity.ElementDeclaratifValeurCaracteristiqueListes ?? Enumerable.Empty<ElementDeclaratifValeurCaracteristiqueListe>())
                 {
                     if (elementDeclaratifValeurCaracteristiqueListe.CaracteristiqueListe == null)
                     {
