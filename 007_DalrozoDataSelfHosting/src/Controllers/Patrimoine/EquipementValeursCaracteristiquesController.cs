@@ -108,7 +108,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
                 if (entity.Caracteristique.TypeValeurCaracteristique == TypeValeurCaracteristique.Liste)
                 {
                     entity.EquipementValeurCaracteristiqueListes = dto.EquipementValeurCaracteristiqueListes;
-                    foreach (EquipementValeurCaracteristiqueListe equipementValeurCaracteristiqueListe in entity.EquipementValeurCaracteristiqueListes)
+                    foreach (EquipementValeurCaracteristiqueListe equipementValeurCaracteristiqueListe in entity.EquipementValeurCaracteristiqueListes ?? Enumerable.Empty<EquipementValeurCaracteristiqueListe>())
                     {
                         if (equipementValeurCaracteristiqueListe.CaracteristiqueListe == null)
                         {
@@ -220,7 +220,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
                 if (entity.Caracteristique.TypeValeurCaracteristique == TypeValeurCaracteristique.Liste)
                 {
                     entity.EquipementValeurCaracteristiqueListes = dto.EquipementValeurCaracteristiqueListes;
-                    foreach (EquipementValeurCaracteristiqueListe equipementValeurCaracteristiqueListe in entity.EquipementValeurCaracteristiqueListes)
+                    foreach (EquipementValeurCaracteristiqueListe equipementValeurCaracteristiqueListe in entity.EquipementValeurCaracteristiqueListes ?? Enumerable.Empty<EquipementValeurCaracteristiqueListe>())
                     {
                         if (equipementValeurCaracteristiqueListe.CaracteristiqueListe == null)
                         {
