@@ -13,7 +13,7 @@ namespace Dalrozo.Data.SelfHosting.Handlers
 
     /// <summary>
     /// A client-side handler. It chooses decompression from the outgoing request's Accept-Encoding,
-    /// not from the response's Content-Encoding.
+    /// and applies it only when the response's Content-Encoding names the same encoding.
     /// </summary>
     public class DecompressionHandler : HttpClientHandler
     {
@@ -48,7 +48,8 @@ namespace Dalrozo.Data.SelfHosting.Handlers
                             // See whether this DecompressionHandler instance has any compressors that match the preferred encoding.
                             ICompressor compressor = this.Compressors.FirstOrDefault(c => c.EncodingType.Equals(encoding.Value, StringComparison.InvariantCultureIgnoreCase));
                             // When no compressor matches, the content is returned as received.
-                            if (compressor != null)
+                            if (compressor != null && response.Content != null
+                                && response.Content.Headers.ContentEncoding.Any(e => e.Equals(compressor.EncodingType, StringComparison.InvariantCultureIgnoreCase)))
                             {
                                 // Apply the appropriate decompression to the HTTP response.
                                 response.Content = new DecompressedContent(response.Content, compressor);
