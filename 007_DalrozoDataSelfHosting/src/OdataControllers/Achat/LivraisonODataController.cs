@@ -59,15 +59,12 @@ namespace Dalrozo.Data.SelfHosting.OdataControllers.Achat
                 ODataActionParameters parameters
             )
         {
-            // Created up front so the invalid-model branch has an Id for the Location header. That
-            // Id belongs to this new object, not to key.
+            // Created up front, then replaced by the entity returned by Update.
             BonDeLivraison entity = new BonDeLivraison();
             if (!ModelState.IsValid)
             {
-                // An invalid model state answers 304 Not Modified with an empty body instead of an
-                // error status.
-                var response = Request.CreateResponse<LivraisonOdataDTO>(HttpStatusCode.NotModified, null);
-                response.Headers.Location = new Uri(Url.Link("ActionApi", new { id = entity.Id }));
+                // An invalid model state answers 400 Bad Request with the model state errors.
+                var response = Request.CreateErrorResponse(HttpStatusCode.BadRequest, ModelState);
 
                 return response;
             }
