@@ -341,7 +341,7 @@ namespace Dalrozo.Tests
                 controller.ValidationComptable("C", numeroEngagement: "ENG" + suffix, numeroCommandeCompta: "GF" + suffix, dateVisaCompta: DateTime.Today, signataireCompta: "Le maire");
 
                 var stored = scope.Resolve<IDbContext>().Set<Commande>().AsNoTracking().Single(c => c.Id == commande);
-                Assert.Equal(EtatTransfert.TransfertAuto, stored.EtatTransfertCompta);
+                Assert.Equal(EtatTransfert.Accepte, stored.EtatTransfertCompta);
                 Assert.Equal("ENG" + suffix, stored.NumeroEngagement);
                 Assert.Equal("Le maire", stored.SignataireGF);
                 var refused = Assert.Throws<Exception>(() => controller.ValidationComptable("X", numeroCommandeCompta: "GF" + suffix));

@@ -112,7 +112,7 @@ namespace Dalrozo.Data.Services.Achats
 
             switch (status.ToUpper()) {
                 case "C":
-                    etatTransfert = EtatTransfert.TransfertAuto;
+                    etatTransfert = EtatTransfert.Accepte;
 
                     // When a modified credit line is supplied, its string properties replace the
                     // comments, joined by the configured separator. Properties that are not
