@@ -147,7 +147,7 @@ namespace Dalrozo.Data.Services.Commun
                             // An empty configured sender address keeps the default sender and also
                             // ignores the configured name. Here, in the SMTP branch, the name is
                             // used only together with the configured address.
-                            if (senderEmail.Length > 0)
+                            if (!String.IsNullOrEmpty(senderEmail))
                             {
                                 fromAddress = new MailAddress(senderEmail, senderName);
                             }
@@ -190,11 +190,11 @@ namespace Dalrozo.Data.Services.Commun
                             // In the interface branch, address and name override the defaults
                             // independently. A configured name alone is therefore kept with the
                             // default address.
-                            if (email.Length > 0)
+                            if (!String.IsNullOrEmpty(email))
                             {
                                 senderEmail = email;
                             }
-                            if (nom.Length > 0)
+                            if (!String.IsNullOrEmpty(nom))
                             {
                                 senderName = nom;
                             }
