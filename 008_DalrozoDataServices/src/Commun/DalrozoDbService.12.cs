@@ -554,7 +554,7 @@ namespace Dalrozo.Data.Services.Commun
                     foreach (var releve in relevesCompteur)
                     {
                         _id.Value = releve.Id;
-                        timeStamp.Value = releve.Id;
+                        timeStamp.Value = releve.TimeStamp.ToString("yyyy-MM-ddTHH:mm:ss.fff");
                         etatEntite.Value = 0;
                         numeroPrise.Value = releve.NumeroPrise;
                         petrolierId.Value = releve.PetrolierId;
