@@ -98,8 +98,8 @@ namespace Dalrozo.Data.Services.Commun
 
                         // Rows are deduplicated by Id before inserting, keeping the first row of
                         // each group, so a repeated asset Id yields one Patrimoines row. Any
-                        // attachments carried only by the dropped duplicates are not seen by the
-                        // later lookups, which search this deduplicated list.
+                        // attachments carried only by the dropped duplicates are still found by
+                        // the later lookups, which search the full input list.
                         var distinctList = listPaDalrozoDb.GroupBy(p => p.Id)
                             .Select(g => g.First())
                             .ToArray();
@@ -164,10 +164,10 @@ namespace Dalrozo.Data.Services.Commun
                             {
                                 if (PAT.PiecesJointes == null)
                                 {
-                                    // Because distinctList holds one row per Id, this lookup only
-                                    // ever finds PAT itself, whose PiecesJointes is null here, so
-                                    // the query yields no attachments and nothing is inserted.
-                                    var piecesJointes = distinctList.Where(x => x.Id == PAT.Id && x.PiecesJointes != null).SelectMany(x => x.PiecesJointes).ToList();
+                                    // This lookup searches the full input list, so attachments
+                                    // carried by other rows with the same Id are still linked to
+                                    // this asset, each attachment once.
+                                    var piecesJointes = listPaDalrozoDb.Where(x => x.Id == PAT.Id && x.PiecesJointes != null).SelectMany(x => x.PiecesJointes).GroupBy(pj => pj.Id).Select(g => g.First()).ToList();
                                     foreach (var pj in piecesJointes)
                                     {
                                         insertPiecesJointesCommand.Parameters["$PatrimoineId"].Value = PAT.Id;
@@ -192,10 +192,10 @@ namespace Dalrozo.Data.Services.Commun
 
                             if (PAT.PiecesJointes == null)
                             {
-                                // Same lookup as the branch above: after deduplication it matches
-                                // only the current row, whose attachments are null, so no links
-                                // are written.
-                                var piecesJointes = distinctList.Where(x => x.Id == PAT.Id && x.PiecesJointes != null).SelectMany(x => x.PiecesJointes).ToList();
+                                // Same lookup as the branch above: it searches the full input
+                                // list, so attachments on other rows with the same Id are
+                                // linked.
+                                var piecesJointes = listPaDalrozoDb.Where(x => x.Id == PAT.Id && x.PiecesJointes != null).SelectMany(x => x.PiecesJointes).GroupBy(pj => pj.Id).Select(g => g.First()).ToList();
                                 foreach (var pj in piecesJointes)
                                 {
                                     insertPiecesJointesCommand.Parameters["$PatrimoineId"].Value = PAT.Id;
