@@ -141,8 +141,8 @@ namespace Dalrozo.Data.Services.Configuration
 
         /// <summary>
         /// A matching form setting, when present and non-null, takes precedence over the stored
-        /// application value and is converted to T directly rather than through the enum or
-        /// nullable underlying type.
+        /// application value and is converted through the enum or nullable underlying type
+        /// before being returned as T.
         /// </summary>
         public T GetValue<T>(ParametreConfigApplication param)
         {
@@ -189,9 +189,9 @@ namespace Dalrozo.Data.Services.Configuration
                 var value = GetFormSettingValue(this.FormSettingService, appSettingFormSetting);
                 if (value != null)
                 {
-                    // Convert.ChangeType is given typeof(T) itself, so the form value must already
-                    // be convertible to the full requested type.
-                    return (T)Convert.ChangeType(value, typeof(T));
+                    // Convert.ChangeType is given the underlying type, so nullable and enum
+                    // targets accept the form value.
+                    return (T)Convert.ChangeType(value, type);
                 }
             }
 
