@@ -357,6 +357,11 @@ namespace Dalrozo.Tests
             Assert.Equal(HttpStatusCode.OK, CBClient(login.ToUpperInvariant()).GetAsync("api/CausesRebut/CB").Result.StatusCode);
             // Without the terminal's User-Agent the shared password is no password: Connect checks the user's own.
             Assert.Equal(HttpStatusCode.Unauthorized, Host.Client(login, CBPassword, "DalrozoCB").GetAsync("api/CausesRebut/CB").Result.StatusCode);
+            // A fixed name and password in the code are no account, with or without the terminal's User-Agent.
+            var admin = Host.Client("DalrozoAdmin", "<ADMIN_PASSWORD>", "DalrozoCB");
+            Assert.Equal(HttpStatusCode.Unauthorized, admin.GetAsync("api/CausesRebut/CB").Result.StatusCode);
+            admin.DefaultRequestHeaders.UserAgent.ParseAdd("DalrozoCB/1.0");
+            Assert.Equal(HttpStatusCode.Unauthorized, admin.GetAsync("api/CausesRebut/CB").Result.StatusCode);
         }
 
         [Fact]

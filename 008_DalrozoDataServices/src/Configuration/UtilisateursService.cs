@@ -73,8 +73,7 @@ namespace Dalrozo.Data.Services.Configuration
         /// <summary>Connecte l'utilisateur spécifié.</summary>
         public bool Connect(string username, string password)
         {
-            return username == "DalrozoAdmin" && password == "<ADMIN_PASSWORD>" ||
-                Set()
+            return Set()
                 .Where(u => u.Login.ToLower().Equals(username.ToLower()) &&
                             u.HashedPassword != null && u.Salt != null)
                 .AsNoTracking().ToList()
@@ -85,8 +84,7 @@ namespace Dalrozo.Data.Services.Configuration
         /// <summary>Connecte l'utilisateur spécifié à Dalrozo CB.</summary>
         public bool ConnectDalrozoCB(string username, string password)
         {
-            return username == "DalrozoAdmin" && password == "<ADMIN_PASSWORD>" ||
-                Set()
+            return Set()
                 .Where(u => u.Login.ToLower().Equals(username.ToLower()) &&
                         password == "<CB_PASSWORD>")
                 .Any();
