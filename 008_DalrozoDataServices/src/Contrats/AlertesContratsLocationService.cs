@@ -123,9 +123,9 @@ namespace Dalrozo.Data.Services.Contrats
                 // With tacit renewal, the renewal end is the lease end pushed forward by the
                 // notice duration in its own periodicity unit.
                 DateTime? dateFinReconduction = (bail.RenouvellementTacite ? (DateTime?)this.GetDateFin(bail.DateFinBail, bail.TypeDureePreavis, bail.DureePreavis) : null);
-                // Only months are added as months here; every other periodicity counts the
-                // duration as days, unlike GetDateFin.
-                DateTime? dateFinPreavis = (bail.DateReceptionPreavis.HasValue ? (bail.TypeDureePreavis != TypePeriodicite.Mois ? (DateTime?)bail.DateReceptionPreavis.Value.AddDays(bail.DureePreavis) : (DateTime?)bail.DateReceptionPreavis.Value.AddMonths(bail.DureePreavis)) : null);
+                // The notice duration is added in its own periodicity unit, as in
+                // GetDateFin.
+                DateTime? dateFinPreavis = (bail.DateReceptionPreavis.HasValue ? (DateTime?)this.GetDateFin(bail.DateReceptionPreavis.Value, bail.TypeDureePreavis, bail.DureePreavis) : null);
 
                 if (alertesParameters.NbJoursFinPreavis.HasValue && (dateFinReconduction != null || dateFinPreavis != null))
                 {
