@@ -101,7 +101,7 @@ namespace Dalrozo.Data.Services.Formatter
                             // Values holding the separator are wrapped in double quotes so they
                             // stay one field.
                             if (s.Contains(";"))
-                                s = "\"" + s + "\"";
+                                s = "\"" + s.Replace("\"", "\"\"") + "\"";
                             // Line breaks become spaces so each row stays on one line, so "a\r\nb"
                             // becomes "a  b".
                             if (s.Contains("\r"))
