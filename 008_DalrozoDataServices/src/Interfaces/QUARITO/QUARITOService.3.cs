@@ -344,9 +344,9 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
                         serviceDALROZO.Nom = serviceQUARITO.LibelleService;
                         estModifier = true;
                     }
-                    // collAff is dereferenced here without a check. A unit with no authority code
+                    // collAff is checked before use. A unit with no authority code
                     // reaches this with collAff null.
-                    if (collAff.Id != serviceDALROZO.CollectiviteId)
+                    if (collAff != null && collAff.Id != serviceDALROZO.CollectiviteId)
                     {
                         serviceDALROZO.CollectiviteId = collAff.Id;
                         serviceDALROZO.Collectivite = collAff;
