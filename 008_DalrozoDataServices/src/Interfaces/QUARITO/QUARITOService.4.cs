@@ -319,7 +319,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
                     }
 
                     // Update the civility
-                    if (civ != null && agentQUARITO.LibelleCivilite != civ.ContactTitleLabel)
+                    if (civ != null && agentDALROZO.CiviliteId != civ.Id)
                     {
                         agentDALROZO.CiviliteId = civ.Id;
                         isModified = true;
