@@ -75,6 +75,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
             aff.DateDebut = DateServeur;
             aff.Quantite = 1;
             aff.Desinvestissement = false;
+            aff.Niveau = 2;
             voieDalrozo.Affectations.Add(aff);
             isModified = true;
 
