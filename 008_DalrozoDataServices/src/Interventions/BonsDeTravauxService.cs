@@ -381,8 +381,8 @@ namespace Dalrozo.Data.Services.Interventions
 
             // The end date only moves to the latest activity date when it would not be earlier
             // than an end date already set nor earlier than the start date; with a stored end of
-            // 12 March and a latest hour on 15 March, the stored end is kept.
-            if (dateAuPlusTard != null && !((entity.DateFinTravaux.HasValue && entity.DateFinTravaux < dateAuPlusTard) ||
+            // 12 March and a latest hour on 15 March, the end moves to 15 March.
+            if (dateAuPlusTard != null && !((entity.DateFinTravaux.HasValue && entity.DateFinTravaux > dateAuPlusTard) ||
                                             entity.DateDebutTravaux.HasValue && entity.DateDebutTravaux > dateAuPlusTard))
                 entity.DateFinTravaux = dateAuPlusTard;
         }
