@@ -124,7 +124,12 @@ namespace Dalrozo.Data.Services.Interventions
             {
                 // Récupérer le divers fourniture (Non modifié)
                 var dfNoModified = GetByIdAsNoTracking(entity.Id);
-                if (dfNoModified != null)
+                if (dfNoModified != null && dfNoModified.Facturable != entity.Facturable)
+                {
+                    AddDiversFourniture(GetBonParentService(entity), GetBonParent(entity), 0 - dfNoModified.MontantTotal, dfNoModified.Facturable);
+                    AddDiversFourniture(entity, entity.MontantTotal);
+                }
+                else if (dfNoModified != null)
                 {
                     AddDiversFourniture(entity, entity.MontantTotal - dfNoModified.MontantTotal);
                 }
@@ -154,8 +159,8 @@ namespace Dalrozo.Data.Services.Interventions
         /// <param name="montant">Montant de la divers fourniture.</param>
         private void AddDiversFourniture(DiversFourniture entity, decimal montant)
         {
-            // The facturable flag is the supply's current value, so an update that changes only
-            // the flag and not the amount passes a delta of 0.
+            // The facturable flag is the supply's current value; OnUpdated handles a change of
+            // the flag by removing the old amount under the old flag first.
             AddDiversFourniture(GetBonParentService(entity), GetBonParent(entity), montant, entity.Facturable);
         }
 
