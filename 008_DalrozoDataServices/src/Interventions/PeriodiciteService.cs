@@ -36,7 +36,7 @@ namespace Dalrozo.Data.Services.Interventions
                 if (!upsizeTs.HasValue)
                     return dbSetReferences.ToList().AsQueryable();
 
-                Type t = typeof(InterventionControle);
+                Type t = typeof(Periodicite);
                 System.Linq.Expressions.ParameterExpression arg = System.Linq.Expressions.Expression.Parameter(t);
                 return dbSetReferences
                     .Where(System.Linq.Expressions.Expression.Lambda<Func<Periodicite, bool>>(
@@ -213,15 +213,15 @@ namespace Dalrozo.Data.Services.Interventions
                             if (first)
                             {
                                 // The month comes from Valeur and the day from JourDuMois. A day
-                                // that does not exist in that month throws here.
-                                var dateCheck = new DateTime(nextEcheance.Year, periodicite.Valeur, (int)periodicite.JourDuMois); // periodicite.Valeur = mois concernés
+                                // past the end of that month is clamped to its last day.
+                                var dateCheck = new DateTime(nextEcheance.Year, periodicite.Valeur, Math.Min((int)periodicite.JourDuMois, DateTime.DaysInMonth(nextEcheance.Year, periodicite.Valeur))); // periodicite.Valeur = mois concernés
 
                                 if (dateCheck >= startDate)
                                     return dateCheck;
                             }
 
                             nextEcheance = nextEcheance.AddYears(1);
-                            return new DateTime(nextEcheance.Year, periodicite.Valeur, (int)periodicite.JourDuMois); // periodicite.Valeur = mois concernés
+                            return new DateTime(nextEcheance.Year, periodicite.Valeur, Math.Min((int)periodicite.JourDuMois, DateTime.DaysInMonth(nextEcheance.Year, periodicite.Valeur))); // periodicite.Valeur = mois concernés
                         case TypePeriodicite.Chaque1ET3:
                             if (first)
                             {
