@@ -312,7 +312,7 @@ namespace Dalrozo.Data.Services.Magasins
                 fileName = $"photo_{id.ToString()}";
             }
 
-            Context.Initialize(false);
+            Context.Initialize(true);
             using (MemoryStream ms = new MemoryStream(photoData))
             {
                 var result = new HttpResponseMessage();
