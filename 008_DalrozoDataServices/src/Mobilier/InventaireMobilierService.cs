@@ -15,12 +15,11 @@ namespace Dalrozo.Data.Services.Mobilier
         public IQueryable<BonInventaireLigne> GetLignes(TypePatrimoine typePatrimoine = TypePatrimoine.Mobilier)
         {
             // ToList loads every line of every open sheet; the type tests then run in memory on
-            // lazily loaded navigations. A Lot is also kept when its parent equipment matches, and
-            // a Lot whose assignment has no parent equipment throws here.
+            // lazily loaded navigations. A Lot is also kept when its parent equipment matches.
             return Set<BonInventaireLigne>().Where(bil => bil.BonInventaire.EtatInventaire == EtatInventaire.Ouvert).ToList().Where(bil =>
                 bil.PatrimoineIdOrigine != null && (
                     (bil.PatrimoineOrigine.TypePatrimoine & typePatrimoine) > 0 || 
-                    (bil.PatrimoineOrigine.TypePatrimoine == TypePatrimoine.Lot && bil.PatrimoineOrigine.AffectationCourante != null && (bil.PatrimoineOrigine.AffectationCourante.EquipementParent.TypePatrimoine & typePatrimoine) > 0))
+                    (bil.PatrimoineOrigine.TypePatrimoine == TypePatrimoine.Lot && bil.PatrimoineOrigine.AffectationCourante != null && bil.PatrimoineOrigine.AffectationCourante.EquipementParent != null && (bil.PatrimoineOrigine.AffectationCourante.EquipementParent.TypePatrimoine & typePatrimoine) > 0))
             ).AsQueryable();
         }
 
