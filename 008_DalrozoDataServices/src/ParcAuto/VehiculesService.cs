@@ -274,13 +274,13 @@ namespace Dalrozo.Data.Services.ParcAuto
         }        
 
         /// <summary>
-        /// The result can be null when the id is unknown, and SetAutorise reads veh without a null
-        /// check.
+        /// The result is null when the id is unknown; SetAutorise is then skipped.
         /// </summary>
         public override Vehicule GetById(int id)
         {
             var vehicule = Set().Include(v => v.BonsRoleTiers).SingleOrDefault(e => e.Id == id);
-            SetAutorise(vehicule);
+            if (vehicule != null)
+                SetAutorise(vehicule);
             return vehicule;
         }        
 
