@@ -86,13 +86,13 @@ namespace Dalrozo.Data.Services.Patrimoine
 				{
 					// A loan is checked through the parent equipment of its current assignment; if
 					// that is null, the next line skips it.
-					patrimoine = patrimoine.AffectationCourante.EquipementParent;
+					patrimoine = patrimoine.AffectationCourante?.EquipementParent;
 				}
 				// TypePatrimoine is used as flags, so the asset must share at least one bit with
 				// the requested type.
 				if (patrimoine == null || patrimoine.Archivage || (patrimoine.TypePatrimoine & typePatrimoine) == 0 || (patrimoine is PatrimoineArticle && ((PatrimoineArticle)patrimoine).Desinvesti)) continue;
 				// sortir lors d'une désaffectation (l'affectation doit disposer d'une date de fin future ou de la date actuelle)
-				if (!(patrimoine is PatrimoineArticle) || (((PatrimoineArticle)patrimoine).Affecte && patrimoine.Affectations != null && patrimoine.Affectations.Count > 0 && patrimoine.AffectationCourante != null))
+				if (patrimoine.AffectationCourante != null && (!(patrimoine is PatrimoineArticle) || (((PatrimoineArticle)patrimoine).Affecte && patrimoine.Affectations != null && patrimoine.Affectations.Count > 0)))
 				{
 					var affectation = patrimoine.AffectationCourante;
 					if (affectation.Desinvestissement) continue;
