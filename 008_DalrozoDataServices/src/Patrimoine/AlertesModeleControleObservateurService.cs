@@ -41,8 +41,8 @@ namespace Dalrozo.Data.Services.Patrimoine
 
         #region Public methods
         /// <summary>
-        /// async void: the caller cannot await this method, and the exception thrown again in the
-        /// outer catch does not reach the caller as a normal return. Sending runs only when an SMTP
+        /// async void: the caller cannot await this method, so errors are logged in the outer
+        /// catch and not thrown again. Sending runs only when an SMTP
         /// host and port are set, or when the web mail API is switched on.
         /// </summary>
         public async void SendMails()
@@ -329,9 +329,7 @@ namespace Dalrozo.Data.Services.Patrimoine
             }
             catch (Exception ex)
             {
-                Log.Error($"Envois de mails : {ex.Message}");
-                // throw ex resets the stack trace to this line.
-                throw ex;
+                Log.Error($"Envois de mails : {ex.Message}", ex);
             }
         }
 
@@ -588,7 +586,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                             // equipment is null, the element is skipped below.
                             if (patrimoine.TypePatrimoine == TypePatrimoine.Element)
                             {
-                                patrimoine = patrimoine.AffectationCourante.EquipementParent;
+                                patrimoine = patrimoine.AffectationCourante?.EquipementParent;
                             }
 
                             if (patrimoine != null && !patrimoine.Archivage)
@@ -598,15 +596,14 @@ namespace Dalrozo.Data.Services.Patrimoine
                                     if (!(patrimoine is Models.HOM.PatrimoineArticle) || ((Models.HOM.PatrimoineArticle)patrimoine).Affecte)
                                     {
                                         var affectation = patrimoine.AffectationCourante;
-                                        // This reads AffectationCourante with no null check, so a
-                                        // patrimony with no current assignment throws here and
-                                        // ends the whole run.
-                                        if (affectation.Desinvestissement)
+                                        // A patrimony with no current assignment is not excluded
+                                        // by these checks.
+                                        if (affectation != null && affectation.Desinvestissement)
                                         {
                                             // Ne pas envoyer de mail si le patrimoine est déjà désinvesti mais pas archivé (car contrôle encore affecté au service propriétaire)
                                             continue;
                                         }
-                                        if (affectation.DateFin != null && affectation.DateFin < now)
+                                        if (affectation != null && affectation.DateFin != null && affectation.DateFin < now)
                                         {
                                             // Ne pas envoyer de mail si le patrimoine a été desinvesti
                                             continue;
@@ -848,7 +845,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                                 patrimoine.ComputedProperties = false;
                                 if (patrimoine.TypePatrimoine == TypePatrimoine.Element)
                                 {
-                                    patrimoine = patrimoine.AffectationCourante.EquipementParent;
+                                    patrimoine = patrimoine.AffectationCourante?.EquipementParent;
                                 }
 
                                 if (patrimoine != null && !patrimoine.Archivage)
@@ -858,12 +855,12 @@ namespace Dalrozo.Data.Services.Patrimoine
                                         if (!(patrimoine is Models.HOM.PatrimoineArticle) || ((Models.HOM.PatrimoineArticle)patrimoine).Affecte)
                                         {
                                             var affectation = patrimoine.AffectationCourante;
-                                            if (affectation.Desinvestissement)
+                                            if (affectation != null && affectation.Desinvestissement)
                                             {
                                                 // Ne pas envoyer de mail si le patrimoine est déjà désinvesti mais pas archivé (car contrôle encore affecté au service propriétaire)
                                                 continue;
                                             }
-                                            if (affectation.DateFin != null && affectation.DateFin < now)
+                                            if (affectation != null && affectation.DateFin != null && affectation.DateFin < now)
                                             {
                                                 // Ne pas envoyer de mail si le patrimoine a été desinvesti
                                                 continue;
@@ -923,11 +920,10 @@ namespace Dalrozo.Data.Services.Patrimoine
 
                                 if (dateControleOk)
                                 {
-                                    // The ajouter flag is not reset for each role holder, so once
-                                    // it is true for one holder it stays true for the next holders
-                                    // of the same inspection.
+                                    // The ajouter flag is reset for each role holder.
                                     foreach (var tiersRole in tiersRoles)
                                     {
+                                        ajouter = false;
                                         // Only professional addresses count, as the code 1 comment
                                         // says. The first one with an e-mail is used.
                                         var adresseMail = tiersRole.Tiers.Adresses.FirstOrDefault(a => a.Adresse.CodeTypeAdresse == 1 && !string.IsNullOrEmpty(a.Adresse.Email)); // 1  ==> CodeTypeAdresse Mail Professionnelle
