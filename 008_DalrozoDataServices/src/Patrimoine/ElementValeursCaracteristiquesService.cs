@@ -209,6 +209,7 @@ namespace Dalrozo.Data.Services.Patrimoine
 
                 foreach (var vcl in listsToDelete)
                 {
+                    Set<ElementDeclaratifValeurCaracteristiqueListe>().Remove(vcl);
                     listsDb.Remove(vcl);
                 }
 
@@ -260,7 +261,8 @@ namespace Dalrozo.Data.Services.Patrimoine
                 releves.Add(releve);
 
                 //Relevé des listes
-                if (entity.Caracteristique.TypeValeurCaracteristique == TypeValeurCaracteristique.CaracteristiqueEnumeration)
+                if (entity.Caracteristique.TypeValeurCaracteristique == TypeValeurCaracteristique.CaracteristiqueEnumeration
+                    && entity.ElementDeclaratifValeurCaracteristiqueListes != null)
                 {
                     var valeursListe = Set<ValeurCaracteristiqueListeReleve>().ToList();
 
