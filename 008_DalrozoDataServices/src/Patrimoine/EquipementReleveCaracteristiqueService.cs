@@ -46,19 +46,19 @@ namespace Dalrozo.Data.Services.Patrimoine
         }
 
         /// <summary>
-        /// The join starts from the database set with a local list as inner source; EF has to
-        /// translate that list into the SQL, so a large list can produce a very large query.
+        /// The ids of the local list are filtered with Contains; EF has to translate that
+        /// list into the SQL, so a large list can produce a very large query.
         /// </summary>
         public List<EquipementReleveCaracteristique> GetFromEQVC(List<EquipementValeurCaracteristiqueMobile> listEQVC)
         {
             // Caching is disabled for mobile campaign data before the query runs.
             Context.Initialize(useCache: false);
 
-            return Set<EquipementReleveCaracteristique>().AsNoTracking().Join(listEQVC,
-                    EQVCR => EQVCR.EquipementValeurCaracteristiqueId,
-                    EQVC => EQVC.Id,
-                    (EQVCR, EQVC) => EQVCR
-                    ).ToList();
+            var listEQVCIds = listEQVC.Select(EQVC => EQVC.Id).ToList();
+
+            return Set<EquipementReleveCaracteristique>().AsNoTracking()
+                    .Where(EQVCR => listEQVCIds.Contains(EQVCR.EquipementValeurCaracteristiqueId))
+                    .ToList();
         }
     }
 }
