@@ -3,6 +3,7 @@ using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Utils;
 using System;
 using System.Data.Entity;
+using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Web;
@@ -53,13 +54,17 @@ namespace Dalrozo.Data.Services.Patrimoine
                             // Only the calendar day is compared. The caller must send the day as
                             // four-digit year, two-digit month and two-digit day, separated by
                             // dashes.
-                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Date.ToString("yyyy-MM-dd") == valeurCaracteristique1) != null);
+                            DateTime jour1;
+                            bool jour1Valide = DateTime.TryParseExact(valeurCaracteristique1, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out jour1);
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && jour1Valide && pc.ValeurDate != null && DbFunctions.TruncateTime(pc.ValeurDate) == jour1) != null);
                             break;
                         case TypeValeurCaracteristique.Heure:
                             // The time is compared as 24-hour "HH:mm", for example "14:05".
                             // Seconds are ignored. Attributes 2 and 3 use the short time format of
                             // the current culture instead.
-                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).ToString("HH:mm") == valeurCaracteristique1) != null);
+                            DateTime heure1;
+                            bool heure1Valide = DateTime.TryParseExact(valeurCaracteristique1, "HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.None, out heure1);
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && heure1Valide && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Hour == heure1.Hour && ((DateTime)pc.ValeurDate).Minute == heure1.Minute) != null);
                             break;
                         case TypeValeurCaracteristique.Dec:
                             // The stored decimal's own text form must match character for
@@ -69,10 +74,14 @@ namespace Dalrozo.Data.Services.Patrimoine
                             break;
                         case TypeValeurCaracteristique.Int:
                         case TypeValeurCaracteristique.Table_IDEN:
-                            // Convert.ToInt32 rounds to the nearest integer, with halves going to
+                            // The stored value is rounded to the nearest integer, with halves going to
                             // the even neighbour. A stored 2.5 therefore matches "2", and 3.5
                             // matches "4".
-                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
+                            int entier1;
+                            bool entier1Valide = int.TryParse(valeurCaracteristique1, out entier1) && entier1.ToString() == valeurCaracteristique1;
+                            decimal bas1 = entier1 - 0.5m, haut1 = entier1 + 0.5m;
+                            bool pair1 = entier1 % 2 == 0;
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && entier1Valide && pc.ValeurNumerique != null && (pc.ValeurNumerique > bas1 || (pair1 && pc.ValeurNumerique == bas1)) && (pc.ValeurNumerique < haut1 || (pair1 && pc.ValeurNumerique == haut1))) != null);
                             break;
                         case TypeValeurCaracteristique.Monnaie:
                             patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && ((Decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
@@ -80,7 +89,11 @@ namespace Dalrozo.Data.Services.Patrimoine
                         case TypeValeurCaracteristique.Bool:
                             // The flag is held as a number, so the caller sends its integer text,
                             // such as "1" or "0".
-                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
+                            int booleen1;
+                            bool booleen1Valide = int.TryParse(valeurCaracteristique1, out booleen1) && booleen1.ToString() == valeurCaracteristique1;
+                            decimal basBool1 = booleen1 - 0.5m, hautBool1 = booleen1 + 0.5m;
+                            bool pairBool1 = booleen1 % 2 == 0;
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && booleen1Valide && pc.ValeurNumerique != null && (pc.ValeurNumerique > basBool1 || (pairBool1 && pc.ValeurNumerique == basBool1)) && (pc.ValeurNumerique < hautBool1 || (pairBool1 && pc.ValeurNumerique == hautBool1))) != null);
                             break;
                         case TypeValeurCaracteristique.Popup_Cplt:
                         case TypeValeurCaracteristique.Popup_Simp:
@@ -134,7 +147,9 @@ namespace Dalrozo.Data.Services.Patrimoine
                         case TypeValeurCaracteristique.Heure:
                             // ToShortTimeString depends on the current culture, so the expected
                             // text changes with the server's culture settings.
-                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).ToShortTimeString() == valeurCaracteristique2) != null);
+                            DateTime heure2;
+                            bool heure2Valide = DateTime.TryParseExact(valeurCaracteristique2, CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern, CultureInfo.CurrentCulture, DateTimeStyles.None, out heure2) && heure2.ToShortTimeString() == valeurCaracteristique2;
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && heure2Valide && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Hour == heure2.Hour && ((DateTime)pc.ValeurDate).Minute == heure2.Minute) != null);
                             break;
                         case TypeValeurCaracteristique.Dec:
                             patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && ((Decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
@@ -193,7 +208,9 @@ namespace Dalrozo.Data.Services.Patrimoine
                             break;
                         case TypeValeurCaracteristique.Heure:
                             // The rendering depends on the current culture, as for attribute 2.
-                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).ToShortTimeString() == valeurCaracteristique3) != null);
+                            DateTime heure3;
+                            bool heure3Valide = DateTime.TryParseExact(valeurCaracteristique3, CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern, CultureInfo.CurrentCulture, DateTimeStyles.None, out heure3) && heure3.ToShortTimeString() == valeurCaracteristique3;
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && heure3Valide && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Hour == heure3.Hour && ((DateTime)pc.ValeurDate).Minute == heure3.Minute) != null);
                             break;
                         case TypeValeurCaracteristique.Dec:
                             patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurNumerique != null && ((Decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique3) != null);
