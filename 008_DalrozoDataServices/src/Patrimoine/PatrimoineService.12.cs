@@ -5,6 +5,7 @@ namespace Dalrozo.Data.Services.Patrimoine
     using System.Data.Entity;
     using System.Collections;
     using System.Collections.Generic;
+    using System.Globalization;
 
     using models = Data.Models;
 
@@ -100,19 +101,28 @@ namespace Dalrozo.Data.Services.Patrimoine
                     if (caracteristique != null)
                     {
                         // The expected format of valeurCaracteristique1 depends on the
-                        // characteristic's value type. Every case compares against the stored
-                        // value rendered as a string.
+                        // characteristic's value type. Dates, times and whole numbers are compared
+                        // as parsed values; the other cases compare against the stored value
+                        // rendered as a string.
+                        DateTime date1, heure1;
+                        var dateValide1 = DateTime.TryParseExact(valeurCaracteristique1, "yyyy-MM-dd", CultureInfo.CurrentCulture, DateTimeStyles.None, out date1) && date1.ToString("yyyy-MM-dd") == valeurCaracteristique1;
+                        var heureValide1 = DateTime.TryParseExact(valeurCaracteristique1, CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern, CultureInfo.CurrentCulture, DateTimeStyles.None, out heure1) && heure1.ToShortTimeString() == valeurCaracteristique1;
+                        int heures1 = heure1.Hour, minutes1 = heure1.Minute;
+                        int entier1;
+                        var entierValide1 = int.TryParse(valeurCaracteristique1, out entier1) && entier1.ToString() == valeurCaracteristique1;
+                        var pair1 = entier1 % 2 == 0;
+                        decimal min1 = entier1 - 0.5m, max1 = entier1 + 0.5m;
                         switch (caracteristique.TypeValeurCaracteristique)
                         {
                             case models.Commun.TypeValeurCaracteristique.DATE:
                                 // The stored date, without its time part, must equal the input in
                                 // yyyy-MM-dd form.
-                                patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Date.ToString("yyyy-MM-dd") == valeurCaracteristique1) != null);
+                                patrimoineEquipements = patrimoineEquipements.Where(e => dateValide1 && e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && DbFunctions.TruncateTime(pc.ValeurDate) == date1) != null);
                                 break;
                             case models.Commun.TypeValeurCaracteristique.DATETIME:
                                 // Only the short time string of the stored value is compared, so
                                 // the date part of the stored value plays no part in the match.
-                                patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).ToShortTimeString() == valeurCaracteristique1) != null);
+                                patrimoineEquipements = patrimoineEquipements.Where(e => heureValide1 && e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Hour == heures1 && ((DateTime)pc.ValeurDate).Minute == minutes1) != null);
                                 break;
                             case models.Commun.TypeValeurCaracteristique.DECIMAL:
                                 // decimal.ToString keeps the stored scale and follows the current
@@ -122,15 +132,15 @@ namespace Dalrozo.Data.Services.Patrimoine
                                 break;
                             case models.Commun.TypeValeurCaracteristique.ENTIER:
                             case models.Commun.TypeValeurCaracteristique.INTERVALLEENTIER:
-                                // Convert.ToInt32 rounds half to even, so a stored 2.5 is compared
+                                // Stored values are rounded half to even, so a stored 2.5 is compared
                                 // as "2" and a stored 3.5 as "4".
-                                patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
+                                patrimoineEquipements = patrimoineEquipements.Where(e => entierValide1 && e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && ((pair1 && pc.ValeurNumerique >= min1 && pc.ValeurNumerique <= max1) || (!pair1 && pc.ValeurNumerique > min1 && pc.ValeurNumerique < max1))) != null);
                                 break;
                             case models.Commun.TypeValeurCaracteristique.INTERVALLEDECIMAL:
                                 patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && ((decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
                                 break;
                             case models.Commun.TypeValeurCaracteristique.HEURE:
-                                patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
+                                patrimoineEquipements = patrimoineEquipements.Where(e => entierValide1 && e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && ((pair1 && pc.ValeurNumerique >= min1 && pc.ValeurNumerique <= max1) || (!pair1 && pc.ValeurNumerique > min1 && pc.ValeurNumerique < max1))) != null);
                                 break;
                             case models.Commun.TypeValeurCaracteristique.BOOLEEN:
                             case models.Commun.TypeValeurCaracteristique.LISTE:
@@ -170,26 +180,34 @@ namespace Dalrozo.Data.Services.Patrimoine
                     var caracteristique = this.Set<models.Commun.Caracteristique>().Where(c => (int)c.CategorieCaracteristique.TypePatrimoine > 0).AsNoTracking().FirstOrDefault(c => c.Id == caracteristiqueId2);
                     if (caracteristique != null)
                     {
+                        DateTime date2, heure2;
+                        var dateValide2 = DateTime.TryParseExact(valeurCaracteristique2, "yyyy-MM-dd", CultureInfo.CurrentCulture, DateTimeStyles.None, out date2) && date2.ToString("yyyy-MM-dd") == valeurCaracteristique2;
+                        var heureValide2 = DateTime.TryParseExact(valeurCaracteristique2, CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern, CultureInfo.CurrentCulture, DateTimeStyles.None, out heure2) && heure2.ToShortTimeString() == valeurCaracteristique2;
+                        int heures2 = heure2.Hour, minutes2 = heure2.Minute;
+                        int entier2;
+                        var entierValide2 = int.TryParse(valeurCaracteristique2, out entier2) && entier2.ToString() == valeurCaracteristique2;
+                        var pair2 = entier2 % 2 == 0;
+                        decimal min2 = entier2 - 0.5m, max2 = entier2 + 0.5m;
                         switch (caracteristique.TypeValeurCaracteristique)
                         {
                             case models.Commun.TypeValeurCaracteristique.DATE:
-                                patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Date.ToString("yyyy-MM-dd") == valeurCaracteristique2) != null);
+                                patrimoineEquipements = patrimoineEquipements.Where(e => dateValide2 && e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && DbFunctions.TruncateTime(pc.ValeurDate) == date2) != null);
                                 break;
                             case models.Commun.TypeValeurCaracteristique.DATETIME:
-                                patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).ToShortTimeString() == valeurCaracteristique2) != null);
+                                patrimoineEquipements = patrimoineEquipements.Where(e => heureValide2 && e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Hour == heures2 && ((DateTime)pc.ValeurDate).Minute == minutes2) != null);
                                 break;
                             case models.Commun.TypeValeurCaracteristique.DECIMAL:
                                 patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && ((decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
                                 break;
                             case models.Commun.TypeValeurCaracteristique.ENTIER:
                             case models.Commun.TypeValeurCaracteristique.INTERVALLEENTIER:
-                                patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
+                                patrimoineEquipements = patrimoineEquipements.Where(e => entierValide2 && e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && ((pair2 && pc.ValeurNumerique >= min2 && pc.ValeurNumerique <= max2) || (!pair2 && pc.ValeurNumerique > min2 && pc.ValeurNumerique < max2))) != null);
                                 break;
                             case models.Commun.TypeValeurCaracteristique.INTERVALLEDECIMAL:
                                 patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && ((decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
                                 break;
                             case models.Commun.TypeValeurCaracteristique.HEURE:
-                                patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
+                                patrimoineEquipements = patrimoineEquipements.Where(e => entierValide2 && e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && ((pair2 && pc.ValeurNumerique >= min2 && pc.ValeurNumerique <= max2) || (!pair2 && pc.ValeurNumerique > min2 && pc.ValeurNumerique < max2))) != null);
                                 break;
                             case models.Commun.TypeValeurCaracteristique.BOOLEEN:
                             case models.Commun.TypeValeurCaracteristique.LISTE:
@@ -275,6 +293,10 @@ namespace Dalrozo.Data.Services.Patrimoine
                         // The output follows the order of patIds. Ids with no equipment in
                         // listsousequip are dropped.
                         patrimoineEquipements = patIds.Join(listsousequip, patIds2 => patIds2, res3 => res3.Id, (patIds2, res3) => res3).ToList().AsQueryable();
+                    }
+                    else
+                    {
+                        patrimoineEquipements = new List<models.Patrimoine.PatrimoineEquipement>().AsQueryable();
                     }
                 }
                 else
