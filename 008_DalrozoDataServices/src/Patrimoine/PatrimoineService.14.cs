@@ -1,5 +1,6 @@
 using System;
 using System.Data.Entity;
+using System.Globalization;
 using System.Linq;
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Patrimoine;
@@ -40,6 +41,9 @@ namespace Dalrozo.Data.Services.Patrimoine
             {
                 // If no characteristic has this id, no filter is added and the element list is not
                 // narrowed by this criterion.
+                decimal min1, max1;
+                bool pair1;
+                var entier1 = LireEntier(valeurCaracteristique1, out min1, out max1, out pair1);
                 caracteristique = caracteristiques.FirstOrDefault(c => c.Id == caracteristiqueId1);
                 if (caracteristique != null)
                     switch (caracteristique.TypeValeurCaracteristique)
@@ -49,23 +53,26 @@ namespace Dalrozo.Data.Services.Patrimoine
                         // Inside each case, FirstOrDefault(...) != null acts as "the element has
                         // at least one characteristic value meeting the condition".
                         case TypeValeurCaracteristique.Date:
-                            // The date part is rendered as yyyy-MM-dd and compared as a string.
+                            // The text is read as a yyyy-MM-dd date and compared with the date part.
                             // The caller must send the date in exactly that form, with zero-padded
                             // month and day; the time of day is ignored.
+                            var date1 = LireDate(valeurCaracteristique1, "yyyy-MM-dd", CultureInfo.InvariantCulture);
                             ancienElements = ancienElements.Where(e => e.Caracteristiques.FirstOrDefault(pc =>
                                                                            pc.CaracteristiqueId == caracteristiqueId1 &&
                                                                            pc.ValeurDate != null &&
-                                                                           pc.ValeurDate.Value.Date.ToString("yyyy-MM-dd") == valeurCaracteristique1) !=
+                                                                           DbFunctions.TruncateTime(pc.ValeurDate) == date1) !=
                                                                        null);
                             break;
                         case TypeValeurCaracteristique.Heure:
                             // The HH:mm format is 24-hour with zero padding, so a stored time of
                             // quarter past two in the afternoon matches only "14:15", not "2:15
                             // PM".
+                            var heure1 = LireDate(valeurCaracteristique1, "HH:mm", CultureInfo.InvariantCulture);
+                            var temps1 = heure1.HasValue ? heure1.Value.TimeOfDay : (TimeSpan?)null;
                             ancienElements = ancienElements.Where(e => e.Caracteristiques.FirstOrDefault(pc =>
                                                                            pc.CaracteristiqueId == caracteristiqueId1 &&
                                                                            pc.ValeurDate != null &&
-                                                                           pc.ValeurDate.Value.ToString("HH:mm") == valeurCaracteristique1) !=
+                                                                           DbFunctions.CreateTime(pc.ValeurDate.Value.Hour, pc.ValeurDate.Value.Minute, 0) == temps1) !=
                                                                        null);
                             break;
                         case TypeValeurCaracteristique.Decimal:
@@ -85,9 +92,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                             ancienElements = ancienElements.Where(e => e.Caracteristiques.FirstOrDefault(pc =>
                                                                            pc.CaracteristiqueId == caracteristiqueId1 &&
                                                                            pc.ValeurNumerique != null &&
-                                                                           Convert.ToInt32(pc.ValeurNumerique)
-                                                                                   .ToString() ==
-                                                                           valeurCaracteristique1) != null);
+                                                                           entier1 && (pc.ValeurNumerique > min1 || (pair1 && pc.ValeurNumerique == min1)) && (pc.ValeurNumerique < max1 || (pair1 && pc.ValeurNumerique == max1))) != null);
                             break;
                         // Dollar amounts keep their decimal string form, unlike CFA and Euro. A
                         // stored 1500.00 matches "1500.00", not "1500".
@@ -104,9 +109,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                             ancienElements = ancienElements.Where(e => e.Caracteristiques.FirstOrDefault(pc =>
                                                                            pc.CaracteristiqueId == caracteristiqueId1 &&
                                                                            pc.ValeurNumerique != null &&
-                                                                           Convert.ToInt32(pc.ValeurNumerique)
-                                                                                   .ToString() ==
-                                                                           valeurCaracteristique1) != null);
+                                                                           entier1 && (pc.ValeurNumerique > min1 || (pair1 && pc.ValeurNumerique == min1)) && (pc.ValeurNumerique < max1 || (pair1 && pc.ValeurNumerique == max1))) != null);
                             break;
                         // For single-choice lists, the criterion value is the id of the chosen
                         // list entry as text, not its label. Entry id 42 matches "42".
@@ -149,7 +152,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                                                               valeurCaracteristique1.ToUpper()) != null);
                             break;
                         default:
-                            ancienElements = null;
+                            ancienElements = ancienElements.Where(e => false);
                             break;
                     }
             }
@@ -158,27 +161,32 @@ namespace Dalrozo.Data.Services.Patrimoine
             // it is skipped.
             if (caracteristiqueId2.HasValue && !string.IsNullOrEmpty(valeurCaracteristique2))
             {
+                decimal min2, max2;
+                bool pair2;
+                var entier2 = LireEntier(valeurCaracteristique2, out min2, out max2, out pair2);
                 caracteristique = caracteristiques.FirstOrDefault(c => c.Id == caracteristiqueId2);
                 if (caracteristique != null)
                     switch (caracteristique.TypeValeurCaracteristique)
                     {
                         case TypeValeurCaracteristique.Date:
                             // The same yyyy-MM-dd date-part rule as the first criterion applies.
+                            var date2 = LireDate(valeurCaracteristique2, "yyyy-MM-dd", CultureInfo.InvariantCulture);
                             ancienElements = ancienElements.Where(e => e.Caracteristiques.FirstOrDefault(pc =>
                                                               pc.CaracteristiqueId == caracteristiqueId2 &&
                                                               pc.ValeurDate.HasValue &&
-                                                              pc.ValeurDate.Value.Date.ToString("yyyy-MM-dd") ==
-                                                              valeurCaracteristique2) != null);
+                                                              DbFunctions.TruncateTime(pc.ValeurDate) == date2) != null);
                             break;
                         case TypeValeurCaracteristique.Heure:
-                            // This criterion formats the time with ToShortTimeString, so the
-                            // expected text follows that method's short-time pattern rather than a
+                            // This criterion reads the time with the short-time pattern used by
+                            // ToShortTimeString, so the expected text follows that pattern rather than a
                             // fixed HH:mm.
+                            var heure2 = LireDate(valeurCaracteristique2, CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern, CultureInfo.CurrentCulture);
+                            var temps2 = heure2.HasValue ? heure2.Value.TimeOfDay : (TimeSpan?)null;
                             ancienElements = ancienElements.Where(e => e.Caracteristiques.FirstOrDefault(pc =>
                                                               pc.CaracteristiqueId == caracteristiqueId2 &&
                                                               pc.ValeurDate != null &&
-                                                              pc.ValeurDate.Value.ToShortTimeString() ==
-                                                              valeurCaracteristique2) != null);
+                                                              DbFunctions.CreateTime(pc.ValeurDate.Value.Hour, pc.ValeurDate.Value.Minute, 0) ==
+                                                              temps2) != null);
                             break;
                         case TypeValeurCaracteristique.Decimal:
                             ancienElements = ancienElements.Where(e => e.Caracteristiques.FirstOrDefault(pc =>
@@ -195,9 +203,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                             ancienElements = ancienElements.Where(e => e.Caracteristiques.FirstOrDefault(pc =>
                                                               pc.CaracteristiqueId == caracteristiqueId2 &&
                                                               pc.ValeurNumerique != null &&
-                                                              Convert.ToInt32(pc.ValeurNumerique)
-                                                                      .ToString() ==
-                                                              valeurCaracteristique2) != null);
+                                                              entier2 && (pc.ValeurNumerique > min2 || (pair2 && pc.ValeurNumerique == min2)) && (pc.ValeurNumerique < max2 || (pair2 && pc.ValeurNumerique == max2))) != null);
                             break;
                         case TypeValeurCaracteristique.MonnaieDollar:
                             ancienElements = ancienElements.Where(e => e.Caracteristiques.FirstOrDefault(pc =>
@@ -210,8 +216,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                             ancienElements = ancienElements.Where(e => e.Caracteristiques.FirstOrDefault(pc =>
                                                               pc.CaracteristiqueId == caracteristiqueId2 &&
                                                               pc.ValeurNumerique != null &&
-                                                              Convert.ToInt32(pc.ValeurNumerique).ToString() ==
-                                                              valeurCaracteristique2) != null);
+                                                              entier2 && (pc.ValeurNumerique > min2 || (pair2 && pc.ValeurNumerique == min2)) && (pc.ValeurNumerique < max2 || (pair2 && pc.ValeurNumerique == max2))) != null);
                             break;
                         case TypeValeurCaracteristique.Liste_deroulante:
                         case TypeValeurCaracteristique.Radio:
@@ -249,7 +254,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                                                               pc.ValeurTexte == valeurCaracteristique2) != null);
                             break;
                         default:
-                            ancienElements = null;
+                            ancienElements = ancienElements.Where(e => false);
                             break;
                     }
             }
@@ -258,25 +263,31 @@ namespace Dalrozo.Data.Services.Patrimoine
             // a non-empty value are given.
             if (caracteristiqueId3.HasValue && !string.IsNullOrEmpty(valeurCaracteristique3))
             {
+                decimal min3, max3;
+                bool pair3;
+                var entier3 = LireEntier(valeurCaracteristique3, out min3, out max3, out pair3);
                 caracteristique = caracteristiques.FirstOrDefault(c => c.Id == caracteristiqueId3);
                 if (caracteristique != null)
                     switch (caracteristique.TypeValeurCaracteristique)
                     {
                         case TypeValeurCaracteristique.Date:
+                            var date3 = LireDate(valeurCaracteristique3, "yyyy-MM-dd", CultureInfo.InvariantCulture);
                             ancienElements = ancienElements.Where(e => e.Caracteristiques.FirstOrDefault(pc =>
                                                               pc.CaracteristiqueId == caracteristiqueId3 &&
                                                               pc.ValeurDate != null &&
-                                                              pc.ValeurDate.Value.Date.ToString("yyyy-MM-dd") ==
-                                                              valeurCaracteristique3) != null);
+                                                              DbFunctions.TruncateTime(pc.ValeurDate) ==
+                                                              date3) != null);
                             break;
                         case TypeValeurCaracteristique.Heure:
-                            // The time is formatted with ToShortTimeString, the same as the second
+                            // The time is read with the ToShortTimeString pattern, the same as the second
                             // criterion.
+                            var heure3 = LireDate(valeurCaracteristique3, CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern, CultureInfo.CurrentCulture);
+                            var temps3 = heure3.HasValue ? heure3.Value.TimeOfDay : (TimeSpan?)null;
                             ancienElements = ancienElements.Where(e => e.Caracteristiques.FirstOrDefault(pc =>
                                                               pc.CaracteristiqueId == caracteristiqueId3 &&
                                                               pc.ValeurDate != null &&
-                                                              pc.ValeurDate.Value.ToShortTimeString() ==
-                                                              valeurCaracteristique3) != null);
+                                                              DbFunctions.CreateTime(pc.ValeurDate.Value.Hour, pc.ValeurDate.Value.Minute, 0) ==
+                                                              temps3) != null);
                             break;
                         case TypeValeurCaracteristique.Decimal:
                             ancienElements = ancienElements.Where(e => e.Caracteristiques.FirstOrDefault(pc =>
@@ -293,9 +304,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                             ancienElements = ancienElements.Where(e => e.Caracteristiques.FirstOrDefault(pc =>
                                                               pc.CaracteristiqueId == caracteristiqueId3 &&
                                                               pc.ValeurNumerique != null &&
-                                                              Convert.ToInt32(pc.ValeurNumerique)
-                                                                      .ToString() ==
-                                                              valeurCaracteristique3) != null);
+                                                              entier3 && (pc.ValeurNumerique > min3 || (pair3 && pc.ValeurNumerique == min3)) && (pc.ValeurNumerique < max3 || (pair3 && pc.ValeurNumerique == max3))) != null);
                             break;
                         case TypeValeurCaracteristique.MonnaieDollar:
                             ancienElements = ancienElements.Where(e => e.Caracteristiques.FirstOrDefault(pc =>
@@ -308,8 +317,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                             ancienElements = ancienElements.Where(e => e.Caracteristiques.FirstOrDefault(pc =>
                                                               pc.CaracteristiqueId == caracteristiqueId3 &&
                                                               pc.ValeurNumerique != null &&
-                                                              Convert.ToInt32(pc.ValeurNumerique).ToString() ==
-                                                              valeurCaracteristique3) != null);
+                                                              entier3 && (pc.ValeurNumerique > min3 || (pair3 && pc.ValeurNumerique == min3)) && (pc.ValeurNumerique < max3 || (pair3 && pc.ValeurNumerique == max3))) != null);
                             break;
                         case TypeValeurCaracteristique.Liste_deroulante:
                         case TypeValeurCaracteristique.Radio:
@@ -345,7 +353,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                                                               pc.ValeurTexte == valeurCaracteristique3) != null);
                             break;
                         default:
-                            ancienElements = null;
+                            ancienElements = ancienElements.Where(e => false);
                             break;
                     }
             }
@@ -355,6 +363,29 @@ namespace Dalrozo.Data.Services.Patrimoine
             ancienElements = ancienElements.ToList().AsQueryable();
             Context.Initialize(true);
             return ancienElements;
+        }
+
+        private static DateTime? LireDate(string valeur, string format, IFormatProvider culture)
+        {
+            DateTime resultat;
+            if (DateTime.TryParseExact(valeur, format, culture, DateTimeStyles.None, out resultat))
+                return resultat;
+            return null;
+        }
+
+        /// <summary>
+        /// Reads a whole number written as Convert.ToInt32(...).ToString() writes it. Convert.ToInt32
+        /// rounds half to even, so the stored values that give this number lie between min and max,
+        /// both included for an even number and both excluded for an odd one.
+        /// </summary>
+        private static bool LireEntier(string valeur, out decimal min, out decimal max, out bool pair)
+        {
+            int entier;
+            var valide = int.TryParse(valeur, out entier) && entier.ToString() == valeur;
+            min = entier - 0.5m;
+            max = entier + 0.5m;
+            pair = entier % 2 == 0;
+            return valide;
         }
 
     }
