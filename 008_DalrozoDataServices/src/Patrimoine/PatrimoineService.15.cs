@@ -4,6 +4,7 @@ using log4net;
 using System;
 using System.Data.Entity;
 using System.Data.Entity.ModelConfiguration;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using System.Xml.Serialization;
@@ -44,15 +45,19 @@ namespace Dalrozo.Data.Services.Patrimoine
                     switch (objCar.TypeValeurCaracteristique)
                     {
                         case TypeValeurCaracteristique.Date:
-                            // The stored date is reduced to its day and compared as "yyyy-MM-dd"
-                            // text, so the caller must send exactly that form. For example, a
+                            // The stored date is reduced to its day and compared with a "yyyy-MM-dd"
+                            // value, so the caller must send exactly that form. For example, a
                             // value stored as 5 March 2021 at 14:30 matches "2021-03-05" only.
-                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && pc.ValeurDate.Value.Date.ToString("yyyy-MM-dd") == valeurCaracteristique1) != null);
+                            DateTime date1;
+                            var okDate1 = DateTime.TryParseExact(valeurCaracteristique1, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date1);
+                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && okDate1 && DbFunctions.TruncateTime(pc.ValeurDate) == date1) != null);
                             break;
                         case TypeValeurCaracteristique.Heure:
                             // Only hour and minute are compared, in 24-hour "HH:mm" form. For
                             // example, a stored time of 09:05 matches "09:05" but not "9:05".
-                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && pc.ValeurDate.Value.ToString("HH:mm") == valeurCaracteristique1) != null);
+                            DateTime heure1;
+                            var okHeure1 = DateTime.TryParseExact(valeurCaracteristique1, "HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.None, out heure1);
+                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && okHeure1 && pc.ValeurDate.Value.Hour == heure1.Hour && pc.ValeurDate.Value.Minute == heure1.Minute) != null);
                             break;
                         case TypeValeurCaracteristique.Decimal:
                             // The decimal is compared through its default ToString, so the input
@@ -65,7 +70,10 @@ namespace Dalrozo.Data.Services.Patrimoine
                             // Listed integers are converted to Int32 before comparison, so the
                             // caller sends the integer text. For example, a stored 7.00 matches
                             // "7".
-                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
+                            decimal minEntier1, maxEntier1;
+                            bool pairEntier1;
+                            var okEntier1 = LireEntier(valeurCaracteristique1, out minEntier1, out maxEntier1, out pairEntier1);
+                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && okEntier1 && (pc.ValeurNumerique > minEntier1 || (pairEntier1 && pc.ValeurNumerique == minEntier1)) && (pc.ValeurNumerique < maxEntier1 || (pairEntier1 && pc.ValeurNumerique == maxEntier1))) != null);
                             break;
                         case TypeValeurCaracteristique.MonetaireDevise:
                             elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && pc.ValeurNumerique.Value.ToString() == valeurCaracteristique1) != null);
@@ -73,7 +81,10 @@ namespace Dalrozo.Data.Services.Patrimoine
                         case TypeValeurCaracteristique.Pourcentage:
                             // Percentages are also compared as Int32 text, so the input is a whole
                             // number. For example, a stored 15.00 matches "15".
-                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
+                            decimal minPourcentage1, maxPourcentage1;
+                            bool pairPourcentage1;
+                            var okPourcentage1 = LireEntier(valeurCaracteristique1, out minPourcentage1, out maxPourcentage1, out pairPourcentage1);
+                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && okPourcentage1 && (pc.ValeurNumerique > minPourcentage1 || (pairPourcentage1 && pc.ValeurNumerique == minPourcentage1)) && (pc.ValeurNumerique < maxPourcentage1 || (pairPourcentage1 && pc.ValeurNumerique == maxPourcentage1))) != null);
                             break;
                         case TypeValeurCaracteristique.CarteIdentite:
                         case TypeValeurCaracteristique.DureMensualise:
@@ -119,26 +130,35 @@ namespace Dalrozo.Data.Services.Patrimoine
                     switch (objCar.TypeValeurCaracteristique)
                     {
                         case TypeValeurCaracteristique.Date:
-                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && pc.ValeurDate.Value.Date.ToString("yyyy-MM-dd") == valeurCaracteristique2) != null);
+                            DateTime date2;
+                            var okDate2 = DateTime.TryParseExact(valeurCaracteristique2, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date2);
+                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && okDate2 && DbFunctions.TruncateTime(pc.ValeurDate) == date2) != null);
                             break;
                         case TypeValeurCaracteristique.Heure:
-                            // In this slot the time is compared through ToShortTimeString, whose
-                            // form depends on the current culture, so the expected input text
-                            // follows that culture.
-                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && pc.ValeurDate.Value.ToShortTimeString() == valeurCaracteristique2) != null);
+                            // As in the first slot, only hour and minute are compared, in 24-hour
+                            // "HH:mm" form.
+                            DateTime heure2;
+                            var okHeure2 = DateTime.TryParseExact(valeurCaracteristique2, "HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.None, out heure2);
+                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && okHeure2 && pc.ValeurDate.Value.Hour == heure2.Hour && pc.ValeurDate.Value.Minute == heure2.Minute) != null);
                             break;
                         case TypeValeurCaracteristique.Decimal:
                             elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && pc.ValeurNumerique.Value.ToString() == valeurCaracteristique2) != null);
                             break;
                         case TypeValeurCaracteristique.EntierListee:
                         case TypeValeurCaracteristique.EntierListeeMultiple:
-                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
+                            decimal minEntier2, maxEntier2;
+                            bool pairEntier2;
+                            var okEntier2 = LireEntier(valeurCaracteristique2, out minEntier2, out maxEntier2, out pairEntier2);
+                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && okEntier2 && (pc.ValeurNumerique > minEntier2 || (pairEntier2 && pc.ValeurNumerique == minEntier2)) && (pc.ValeurNumerique < maxEntier2 || (pairEntier2 && pc.ValeurNumerique == maxEntier2))) != null);
                             break;
                         case TypeValeurCaracteristique.MonetaireDevise:
                             elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && pc.ValeurNumerique.Value.ToString() == valeurCaracteristique2) != null);
                             break;
                         case TypeValeurCaracteristique.Pourcentage:
-                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
+                            decimal minPourcentage2, maxPourcentage2;
+                            bool pairPourcentage2;
+                            var okPourcentage2 = LireEntier(valeurCaracteristique2, out minPourcentage2, out maxPourcentage2, out pairPourcentage2);
+                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && okPourcentage2 && (pc.ValeurNumerique > minPourcentage2 || (pairPourcentage2 && pc.ValeurNumerique == minPourcentage2)) && (pc.ValeurNumerique < maxPourcentage2 || (pairPourcentage2 && pc.ValeurNumerique == maxPourcentage2))) != null);
                             break;
                         case TypeValeurCaracteristique.CarteIdentite:
                         case TypeValeurCaracteristique.DureMensualise:
@@ -179,23 +199,33 @@ namespace Dalrozo.Data.Services.Patrimoine
                     switch (objCar.TypeValeurCaracteristique)
                     {
                         case TypeValeurCaracteristique.Date:
-                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurDate != null && pc.ValeurDate.Value.Date.ToString("yyyy-MM-dd") == valeurCaracteristique3) != null);
+                            DateTime date3;
+                            var okDate3 = DateTime.TryParseExact(valeurCaracteristique3, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date3);
+                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurDate != null && okDate3 && DbFunctions.TruncateTime(pc.ValeurDate) == date3) != null);
                             break;
                         case TypeValeurCaracteristique.Heure:
-                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurDate != null && pc.ValeurDate.Value.ToShortTimeString() == valeurCaracteristique3) != null);
+                            DateTime heure3;
+                            var okHeure3 = DateTime.TryParseExact(valeurCaracteristique3, "HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.None, out heure3);
+                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurDate != null && okHeure3 && pc.ValeurDate.Value.Hour == heure3.Hour && pc.ValeurDate.Value.Minute == heure3.Minute) != null);
                             break;
                         case TypeValeurCaracteristique.Decimal:
                             elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurNumerique != null && pc.ValeurNumerique.Value.ToString() == valeurCaracteristique3) != null);
                             break;
                         case TypeValeurCaracteristique.EntierListee:
                         case TypeValeurCaracteristique.EntierListeeMultiple:
-                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique3) != null);
+                            decimal minEntier3, maxEntier3;
+                            bool pairEntier3;
+                            var okEntier3 = LireEntier(valeurCaracteristique3, out minEntier3, out maxEntier3, out pairEntier3);
+                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurNumerique != null && okEntier3 && (pc.ValeurNumerique > minEntier3 || (pairEntier3 && pc.ValeurNumerique == minEntier3)) && (pc.ValeurNumerique < maxEntier3 || (pairEntier3 && pc.ValeurNumerique == maxEntier3))) != null);
                             break;
                         case TypeValeurCaracteristique.MonetaireDevise:
                             elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurNumerique != null && pc.ValeurNumerique.Value.ToString() == valeurCaracteristique3) != null);
                             break;
                         case TypeValeurCaracteristique.Pourcentage:
-                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique3) != null);
+                            decimal minPourcentage3, maxPourcentage3;
+                            bool pairPourcentage3;
+                            var okPourcentage3 = LireEntier(valeurCaracteristique3, out minPourcentage3, out maxPourcentage3, out pairPourcentage3);
+                            elementsDeclaratifs = elementsDeclaratifs.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurNumerique != null && okPourcentage3 && (pc.ValeurNumerique > minPourcentage3 || (pairPourcentage3 && pc.ValeurNumerique == minPourcentage3)) && (pc.ValeurNumerique < maxPourcentage3 || (pairPourcentage3 && pc.ValeurNumerique == maxPourcentage3))) != null);
                             break;
                         case TypeValeurCaracteristique.CarteIdentite:
                         case TypeValeurCaracteristique.DureMensualise:
