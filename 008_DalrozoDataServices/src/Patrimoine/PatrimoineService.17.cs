@@ -2,6 +2,7 @@ using Dalrozo.Data.Models;
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Patrimoine;
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Web;
 namespace Dalrozo.Data.Services.Patrimoine
@@ -69,12 +70,18 @@ namespace Dalrozo.Data.Services.Patrimoine
                         case TypeValeurCaracteristique.DATE:
                             // Only the date part is compared, as "yyyy-MM-dd". The search value
                             // must use that exact pattern, with zero-padded month and day.
-                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Date.ToString("yyyy-MM-dd") == valeurCaracteristique1) != null);
+                            DateTime dateCritere1;
+                            bool dateValide1 = DateTime.TryParseExact(valeurCaracteristique1, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out dateCritere1);
+                            DateTime dateFin1 = dateCritere1.AddDays(1);
+                            pes = pes.Where(e => dateValide1 && e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && pc.ValeurDate >= dateCritere1 && pc.ValeurDate < dateFin1) != null);
                             break;
                         case TypeValeurCaracteristique.HEURE:
                             // ToShortTimeString follows the current culture, so the expected text
                             // of the search value changes with the server's culture settings.
-                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).ToShortTimeString() == valeurCaracteristique1) != null);
+                            DateTime heureCritere1;
+                            bool heureValide1 = DateTime.TryParseExact(valeurCaracteristique1, CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern, CultureInfo.CurrentCulture, DateTimeStyles.None, out heureCritere1);
+                            int heure1 = heureCritere1.Hour, minute1 = heureCritere1.Minute;
+                            pes = pes.Where(e => heureValide1 && e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Hour == heure1 && ((DateTime)pc.ValeurDate).Minute == minute1) != null);
                             break;
                         case TypeValeurCaracteristique.ENTIER:
                             // The decimal keeps its stored scale when turned to text: 12.50 gives
@@ -118,7 +125,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                             break;
 
                         default:
-                            pes = null;
+                            pes = pes.Where(e => false);
                             break;
 
                     }
@@ -137,10 +144,16 @@ namespace Dalrozo.Data.Services.Patrimoine
                     switch (carCritere2.TypeValeurCaracteristique)
                     {
                         case TypeValeurCaracteristique.DATE:
-                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Date.ToString("yyyy-MM-dd") == valeurCaracteristique2) != null);
+                            DateTime dateCritere2;
+                            bool dateValide2 = DateTime.TryParseExact(valeurCaracteristique2, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out dateCritere2);
+                            DateTime dateFin2 = dateCritere2.AddDays(1);
+                            pes = pes.Where(e => dateValide2 && e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && pc.ValeurDate >= dateCritere2 && pc.ValeurDate < dateFin2) != null);
                             break;
                         case TypeValeurCaracteristique.HEURE:
-                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).ToShortTimeString() == valeurCaracteristique2) != null);
+                            DateTime heureCritere2;
+                            bool heureValide2 = DateTime.TryParseExact(valeurCaracteristique2, CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern, CultureInfo.CurrentCulture, DateTimeStyles.None, out heureCritere2);
+                            int heure2 = heureCritere2.Hour, minute2 = heureCritere2.Minute;
+                            pes = pes.Where(e => heureValide2 && e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Hour == heure2 && ((DateTime)pc.ValeurDate).Minute == minute2) != null);
                             break;
                         case TypeValeurCaracteristique.ENTIER:
                             pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && ((decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
@@ -175,7 +188,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                             break;
 
                         default:
-                            pes = null;
+                            pes = pes.Where(e => false);
                             break;
 
                     }
