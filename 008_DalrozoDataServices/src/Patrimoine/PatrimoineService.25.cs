@@ -56,8 +56,8 @@ namespace Dalrozo.Data.Services.Patrimoine
             {
                 if (valeurCaracteristique == null)
                 {
-                    // DateReleve is stamped with the local clock when the row is created, so a
-                    // later relevé of this value inherits this creation time.
+                    // DateReleve is stamped with the local clock when the row is created; a
+                    // later relevé of this value stamps it again with the current time.
                     valeurCaracteristique = this.Set<EquipementValeurCaracteristique>().Add(new EquipementValeurCaracteristique
                     {
                         CaracteristiqueId = caracteristique.Id,
@@ -133,12 +133,11 @@ namespace Dalrozo.Data.Services.Patrimoine
                             valeurCaracteristique.ValeurNumerique = (decimal)0;
                         }
                         break;
-                    // Money text is parsed as a whole number, so text with a decimal part throws
-                    // instead of being rounded.
+                    // Money text is parsed as a decimal number, following the current culture.
                     case TypeValeurCaracteristique.Money:
                         if (!string.IsNullOrEmpty(value))
                         {
-                            valeurCaracteristique.ValeurNumerique = Convert.ToInt32(value);
+                            valeurCaracteristique.ValeurNumerique = Convert.ToDecimal(value);
                         }
                         else
                         {
@@ -194,8 +193,9 @@ namespace Dalrozo.Data.Services.Patrimoine
                     valeurCaracteristiqueReleve.ValeurTexte = valeurCaracteristique.ValeurTexte;
                     valeurCaracteristiqueReleve.ValeurDate = valeurCaracteristique.ValeurDate;
 
-                    // This keeps the value's own DateReleve, which holds the time the value row
-                    // was first created. The current time is used only when that date is missing.
+                    // The value's DateReleve is stamped with the current time, and the relevé
+                    // takes that date.
+                    valeurCaracteristique.DateReleve = GetCurrentDateTime();
                     if (valeurCaracteristique.DateReleve.HasValue)
                     {
                         valeurCaracteristiqueReleve.DateReleve = valeurCaracteristique.DateReleve;
