@@ -17,7 +17,7 @@ namespace Dalrozo.Data.Services.Ressources
 
         private ITiersCategorieCaracteristiqueService TiersCategorieCaracteristiqueService { get; set; }
 
-        private Dictionary<DefaultValueKey, object> DefaultValues { get; set; }
+        private Dictionary<DefaultValueKey, object> DefaultValues { get; set; } = new Dictionary<DefaultValueKey, object>();
 
         private T GetDefaultValue<T>(TiersCategorieCaracteristique tcc, ModeleCaracteristiqueEnum mc)
         {
@@ -80,7 +80,7 @@ namespace Dalrozo.Data.Services.Ressources
         private IEnumerable<TiersCategorieCaracteristique> GetAlertesPermisFormation(int utilisateurId, CategorieCaracteristiqueTypeAutre catCt, ModeleCaracteristiqueEnum? mcValidite, Func<TiersCategorieCaracteristique, DateTime?> getDateDeFinDeValidite)
         {
             // The cache is reset here, so default values are read fresh for each listing;
-            // GetDefaultValue called before any listing would find it null.
+            // GetDefaultValue called before any listing uses the initial empty cache.
             DefaultValues = new Dictionary<DefaultValueKey, object>();
             IQueryable<AlertePermisFormation> alertesPermisFormation = Set<AlertePermisFormation>().Include(a => a.TiersCategorieCaracteristique.CategorieCaracteristique).Include(a => a.TiersCategorieCaracteristique.Tiers.Caracteristiques.Select(tvc => tvc.Caracteristique)).Include(a => a.TiersCategorieCaracteristique.Tiers.Affectations.Select(ta => ta.TiersPere)).Where(a => a.Actif && a.UtilisateurId == utilisateurId && a.TiersCategorieCaracteristique.Tiers.Actif && a.TiersCategorieCaracteristique.CategorieCaracteristique.TypeAutre == catCt);
             var today = GetCurrentDateTime().Date;
