@@ -30,6 +30,9 @@ namespace Dalrozo.Data.Services.Scheduler
     {
         private readonly object _lock = new object();
 
+        // Serialises every use of the shared OpenData repository across all jobs.
+        private static readonly object _repositoryLock = new object();
+
         private bool _shuttingDown;
 
         private Requete _requete;
@@ -179,6 +182,8 @@ namespace Dalrozo.Data.Services.Scheduler
 
         public void Execute()
         {
+            lock (_repositoryLock)
+            {
             repository = null;
             // The named OpenData repository is shared by every job and created only on the first
             // run, because creating a repository that already exists throws.
@@ -223,6 +228,7 @@ namespace Dalrozo.Data.Services.Scheduler
             // The early return for shutdown skips this line, so the repository is left open in
             // that case.
             repository.Shutdown();
+            }
         }
 
         public void Export()
