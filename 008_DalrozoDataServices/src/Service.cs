@@ -222,7 +222,12 @@ namespace Dalrozo.Data.Services
 				// Entity search
 				if (timeStampedType.IsAssignableFrom(propertyType))
 				{
-					expression = this.GetExpression(enumerableTypeProcessed, expression, propertyType, Expression.Property(property, property_), dateTime);
+					if (!enumerableTypeProcessed.Contains(propertyType))
+					{
+						enumerableTypeProcessed.Add(propertyType);
+						expression = this.GetExpression(enumerableTypeProcessed, expression, propertyType, Expression.Property(property, property_), dateTime);
+						enumerableTypeProcessed.Remove(propertyType);
+					}
 					continue;
 				}
 				// Enumerable search
