@@ -67,6 +67,10 @@ namespace Dalrozo.Utils
             if (sslPolicyErrors == SslPolicyErrors.None)
                 return true;
 
+            // Un nom d'hôte qui ne correspond pas au certificat est toujours refusé
+            if ((sslPolicyErrors & SslPolicyErrors.RemoteCertificateNameMismatch) != 0)
+                return false;
+
             // Par défaut on construit une nouvelle chaine de certification pour
             // notre certificat et on y ajoute notre propre CA
             var newCertificate = new X509Chain();
