@@ -23,7 +23,7 @@ namespace Dalrozo.Utils
             string[] splits;
             foreach (string arg in args)
             {
-                splits = arg.Split('=');
+                splits = arg.Split(new[] { '=' }, 2);
                 if (splits.Length > 1 && splits[0].Trim().ToUpper() == argName)
                     return splits[1].Trim();
             }
