@@ -160,10 +160,11 @@ namespace Dalrozo.WindowsService
             }
             catch (Exception ex)
             {
-                // Errors are logged and swallowed here, so OnStart returns normally and Windows
-                // reports the service as started even when the server never opened.
+                // Errors are logged here and then rethrown, so Windows reports the start as
+                // failed when the server never opened.
                 this.LogEvent(ex.GetBaseException().Message, EventLogEntryType.Error);
                 this.LogEvent(ex.StackTrace, EventLogEntryType.Error);
+                throw;
             }
         }
 
