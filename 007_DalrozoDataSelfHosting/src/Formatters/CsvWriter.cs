@@ -100,7 +100,7 @@ namespace Dalrozo.Data.SelfHosting.Formatters
 
             string res = Convert.ToString(value, System.Globalization.CultureInfo.CurrentCulture) ?? string.Empty;
             if (res.Contains(";"))
-                res = "\"" + res + "\"";
+                res = "\"" + res.Replace("\"", "\"\"") + "\"";
             return res.Replace("\r", " ").Replace("\n", " ");
         }
     }
