@@ -495,6 +495,8 @@ namespace Dalrozo.Tests
                     quarito.ExecuteSqlCommand("INSERT INTO quarito.exploit (domaine, load_date) VALUES (@p0, LOCALTIMESTAMP) ON CONFLICT (domaine) DO UPDATE SET load_date = LOCALTIMESTAMP", domaine);
                 quarito.ExecuteSqlCommand("INSERT INTO quarito.collectivite (cd_collectivite, lb_collectivite) VALUES (@p0, @p1)", "C" + suffix, "Ville " + suffix);
                 quarito.ExecuteSqlCommand("INSERT INTO quarito.organigramme (cd_orga, cd_collectivite, lb_orga, lb_nature, lb_niveau) VALUES (@p0, @p1, @p2, 'Direction', '1')", "O" + suffix, "C" + suffix, "Direction " + suffix);
+                // A workshop under the direction, with no collectivity code of its own.
+                quarito.ExecuteSqlCommand("INSERT INTO quarito.organigramme (cd_orga, cd_collectivite, cd_orga_pere, lb_orga, lb_nature, lb_niveau) VALUES (@p0, NULL, @p1, @p2, 'Direction', '2')", "S" + suffix, "O" + suffix, "Atelier " + suffix);
                 quarito.ExecuteSqlCommand("INSERT INTO quarito.agent (cd_agent, cd_orga, nom, prenom, lb_civilite, lb_qualification) VALUES (@p0, @p1, @p2, 'Jeanne', 'Mme', 'Technicienne')", "A" + suffix, "O" + suffix, "Martin" + suffix);
                 quarito.ExecuteSqlCommand("INSERT INTO quarito.voie (cd_voie, lb_voie, troncon, type_voie, lb_nature, code_postal, lb_commune) VALUES (@p0, @p1, '1', 'RUE', @p3, '02210', @p2)", "V" + suffix, "des Lilas " + suffix, "Ville " + suffix, "Voie " + suffix);
                 quarito.ExecuteSqlCommand("INSERT INTO quarito.batiment (cd_bat, lb_batiment, lb_nature, numero, rue, code_postal, lb_commune, superficie) VALUES (@p0, @p1, @p3, '3', 'rue des Lilas', '02210', @p2, 420)", "B" + suffix, "Ecole " + suffix, "Ville " + suffix, "Enseignement " + suffix);
@@ -513,6 +515,7 @@ namespace Dalrozo.Tests
                         entry.State = System.Data.Entity.EntityState.Detached;
                     Behind.Controller<Data.SelfHosting.Controllers.Interfaces.QUARITO.QUARITOController>(scope).Synchronize();
 
+                    Assert.Equal(1, db.Set<Data.Models.Ressources.Service>().Count(t => t.Numero == "S" + suffix && t.Nom == "Atelier " + suffix));
                     Assert.Equal(1, db.Set<Data.Models.Ressources.Agent>().Count(t => t.Nom == "Martin" + suffix && t.Prenom == "Jeanne"));
                     Assert.Equal(1, db.Set<Voirie>().Count(p => p.Libelle.Contains("des Lilas " + suffix)));
                     Assert.Equal(new[] { "Lycée " + suffix }, db.Set<Batiment>().AsNoTracking().Where(p => p.Libelle.Contains(suffix)).Select(p => p.Libelle).ToList());

@@ -50,8 +50,8 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
                 serviceDALROZO.UpsizeTs = DateTime.Now;
 
                 // A new Service starts with the default CollectiviteId, so this assigns the
-                // collectivité unless collAff.Id equals that default.
-                if (collAff.Id != serviceDALROZO.CollectiviteId)
+                // collectivité unless collAff is null or collAff.Id equals that default.
+                if (collAff != null && collAff.Id != serviceDALROZO.CollectiviteId)
                 {
                     serviceDALROZO.CollectiviteId = collAff.Id;
                     serviceDALROZO.Collectivite = collAff;
