@@ -371,7 +371,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                 if (entity.Caracteristique.TypeValeurCaracteristique == TypeValeurCaracteristique.ListeMultiple)
                 {
                     // The stored list rows are matched on CaracteristiqueListeId. Stored rows that
-                    // are no longer in the entity's list are dropped from the local list, and
+                    // are no longer in the entity's list are deleted, and
                     // entity items not yet present are appended. When the entity's list is null,
                     // nothing is dropped or added.
                     List<EquipementValeurCaracteristiqueListe> listeMultiples = Set<EquipementValeurCaracteristiqueListe>().Where(x => x.EquipementValeurCaracteristiqueId == entity.Id).ToList();
@@ -386,6 +386,7 @@ namespace Dalrozo.Data.Services.Patrimoine
 
                     foreach (var item in itemsToRemove)
                     {
+                        Set<EquipementValeurCaracteristiqueListe>().Remove(item);
                         listeMultiples.Remove(item);
                     }
 
@@ -429,7 +430,8 @@ namespace Dalrozo.Data.Services.Patrimoine
                     }
 
                     valeurCaracteristiqueReleves.Add(valeurReleve);
-                    if (entity.Caracteristique.TypeValeurCaracteristique == TypeValeurCaracteristique.ListeMultiple)
+                    if (entity.Caracteristique.TypeValeurCaracteristique == TypeValeurCaracteristique.ListeMultiple
+                        && entity.EquipementValeurCaracteristiqueListes != null)
                     {
                         IDbSet<ValeurCaracteristiqueListeReleve> valeurCaracteristiqueListeReleves = Set<ValeurCaracteristiqueListeReleve>();
                         foreach (var vcl in entity.EquipementValeurCaracteristiqueListes)
