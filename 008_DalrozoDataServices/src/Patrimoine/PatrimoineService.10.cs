@@ -142,7 +142,9 @@ namespace Dalrozo.Data.Services.Patrimoine
                     switch (caracteristique.TypeValeurCaracteristique)
                     {
                         case TypeValeurCaracteristique.Date:
-                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Date.ToString("yyyy-MM-dd") == valeurCaracteristique2) != null);
+                            DateTime jour2;
+                            bool jour2Valide = DateTime.TryParseExact(valeurCaracteristique2, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out jour2);
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && jour2Valide && pc.ValeurDate != null && DbFunctions.TruncateTime(pc.ValeurDate) == jour2) != null);
                             break;
                         case TypeValeurCaracteristique.Heure:
                             // ToShortTimeString depends on the current culture, so the expected
@@ -156,13 +158,19 @@ namespace Dalrozo.Data.Services.Patrimoine
                             break;
                         case TypeValeurCaracteristique.Int:
                         case TypeValeurCaracteristique.Table_IDEN:
-                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
+                            decimal bas2, haut2;
+                            bool pair2;
+                            bool entier2Valide = LireEntier(valeurCaracteristique2, out bas2, out haut2, out pair2);
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && entier2Valide && pc.ValeurNumerique != null && (pc.ValeurNumerique > bas2 || (pair2 && pc.ValeurNumerique == bas2)) && (pc.ValeurNumerique < haut2 || (pair2 && pc.ValeurNumerique == haut2))) != null);
                             break;
                         case TypeValeurCaracteristique.Monnaie:
                             patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && ((Decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
                             break;
                         case TypeValeurCaracteristique.Bool:
-                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
+                            decimal basBool2, hautBool2;
+                            bool pairBool2;
+                            bool booleen2Valide = LireEntier(valeurCaracteristique2, out basBool2, out hautBool2, out pairBool2);
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && booleen2Valide && pc.ValeurNumerique != null && (pc.ValeurNumerique > basBool2 || (pairBool2 && pc.ValeurNumerique == basBool2)) && (pc.ValeurNumerique < hautBool2 || (pairBool2 && pc.ValeurNumerique == hautBool2))) != null);
                             break;
                         case TypeValeurCaracteristique.Popup_Cplt:
                         case TypeValeurCaracteristique.Popup_Simp:
@@ -204,7 +212,9 @@ namespace Dalrozo.Data.Services.Patrimoine
                     switch (caracteristique.TypeValeurCaracteristique)
                     {
                         case TypeValeurCaracteristique.Date:
-                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Date.ToString("yyyy-MM-dd") == valeurCaracteristique3) != null);
+                            DateTime jour3;
+                            bool jour3Valide = DateTime.TryParseExact(valeurCaracteristique3, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out jour3);
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && jour3Valide && pc.ValeurDate != null && DbFunctions.TruncateTime(pc.ValeurDate) == jour3) != null);
                             break;
                         case TypeValeurCaracteristique.Heure:
                             // The rendering depends on the current culture, as for attribute 2.
@@ -217,13 +227,19 @@ namespace Dalrozo.Data.Services.Patrimoine
                             break;
                         case TypeValeurCaracteristique.Int:
                         case TypeValeurCaracteristique.Table_IDEN:
-                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique3) != null);
+                            decimal bas3, haut3;
+                            bool pair3;
+                            bool entier3Valide = LireEntier(valeurCaracteristique3, out bas3, out haut3, out pair3);
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && entier3Valide && pc.ValeurNumerique != null && (pc.ValeurNumerique > bas3 || (pair3 && pc.ValeurNumerique == bas3)) && (pc.ValeurNumerique < haut3 || (pair3 && pc.ValeurNumerique == haut3))) != null);
                             break;
                         case TypeValeurCaracteristique.Monnaie:
                             patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurNumerique != null && ((Decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique3) != null);
                             break;
                         case TypeValeurCaracteristique.Bool:
-                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique3) != null);
+                            decimal basBool3, hautBool3;
+                            bool pairBool3;
+                            bool booleen3Valide = LireEntier(valeurCaracteristique3, out basBool3, out hautBool3, out pairBool3);
+                            patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && booleen3Valide && pc.ValeurNumerique != null && (pc.ValeurNumerique > basBool3 || (pairBool3 && pc.ValeurNumerique == basBool3)) && (pc.ValeurNumerique < hautBool3 || (pairBool3 && pc.ValeurNumerique == hautBool3))) != null);
                             break;
                         case TypeValeurCaracteristique.Popup_Cplt:
                         case TypeValeurCaracteristique.Popup_Simp:
