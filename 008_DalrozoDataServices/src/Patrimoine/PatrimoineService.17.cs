@@ -90,16 +90,22 @@ namespace Dalrozo.Data.Services.Patrimoine
                             break;
                         case TypeValeurCaracteristique.FONCTION:
                         case TypeValeurCaracteristique.FONCTIONCOUT:
-                            // Convert.ToInt32 rounds to the nearest integer, with halves going to
+                            // The stored value is rounded to the nearest integer, with halves going to
                             // the even one: 2.5 gives "2" and 3.5 gives "4". The search value must
                             // therefore be the rounded integer text.
-                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
+                            decimal minFonction1, maxFonction1;
+                            bool pairFonction1;
+                            bool valideFonction1 = LireEntier(valeurCaracteristique1, out minFonction1, out maxFonction1, out pairFonction1);
+                            pes = pes.Where(e => valideFonction1 && e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && (pc.ValeurNumerique > minFonction1 || (pairFonction1 && pc.ValeurNumerique == minFonction1)) && (pc.ValeurNumerique < maxFonction1 || (pairFonction1 && pc.ValeurNumerique == maxFonction1))) != null);
                             break;
                         case TypeValeurCaracteristique.COUT:
                             pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && ((decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
                             break;
                         case TypeValeurCaracteristique.ENTIERTEXTE:
-                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
+                            decimal minEntierTexte1, maxEntierTexte1;
+                            bool pairEntierTexte1;
+                            bool valideEntierTexte1 = LireEntier(valeurCaracteristique1, out minEntierTexte1, out maxEntierTexte1, out pairEntierTexte1);
+                            pes = pes.Where(e => valideEntierTexte1 && e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && (pc.ValeurNumerique > minEntierTexte1 || (pairEntierTexte1 && pc.ValeurNumerique == minEntierTexte1)) && (pc.ValeurNumerique < maxEntierTexte1 || (pairEntierTexte1 && pc.ValeurNumerique == maxEntierTexte1))) != null);
                             break;
                         case TypeValeurCaracteristique.LISTEDEROULANTE:
                         case TypeValeurCaracteristique.ICONE:
@@ -160,13 +166,19 @@ namespace Dalrozo.Data.Services.Patrimoine
                             break;
                         case TypeValeurCaracteristique.FONCTION:
                         case TypeValeurCaracteristique.FONCTIONCOUT:
-                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
+                            decimal minFonction2, maxFonction2;
+                            bool pairFonction2;
+                            bool valideFonction2 = LireEntier(valeurCaracteristique2, out minFonction2, out maxFonction2, out pairFonction2);
+                            pes = pes.Where(e => valideFonction2 && e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && (pc.ValeurNumerique > minFonction2 || (pairFonction2 && pc.ValeurNumerique == minFonction2)) && (pc.ValeurNumerique < maxFonction2 || (pairFonction2 && pc.ValeurNumerique == maxFonction2))) != null);
                             break;
                         case TypeValeurCaracteristique.COUT:
                             pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && ((decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
                             break;
                         case TypeValeurCaracteristique.ENTIERTEXTE:
-                            pes = pes.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
+                            decimal minEntierTexte2, maxEntierTexte2;
+                            bool pairEntierTexte2;
+                            bool valideEntierTexte2 = LireEntier(valeurCaracteristique2, out minEntierTexte2, out maxEntierTexte2, out pairEntierTexte2);
+                            pes = pes.Where(e => valideEntierTexte2 && e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && (pc.ValeurNumerique > minEntierTexte2 || (pairEntierTexte2 && pc.ValeurNumerique == minEntierTexte2)) && (pc.ValeurNumerique < maxEntierTexte2 || (pairEntierTexte2 && pc.ValeurNumerique == maxEntierTexte2))) != null);
                             break;
                         case TypeValeurCaracteristique.LISTEDEROULANTE:
                         case TypeValeurCaracteristique.ICONE:
