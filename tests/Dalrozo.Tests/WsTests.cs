@@ -160,7 +160,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J35_EquipmentIsFoundByATextCharacteristicValue()
+        public void J35_EquipmentIsFoundByATextOrADateCharacteristicValue()
         {
             var code = "SIG" + Behind.Suffix();
             using (var scope = Behind.Scope("ws" + code))
@@ -172,6 +172,12 @@ namespace Dalrozo.Tests
                 Behind.Add(scope, new EquipementValeurCaracteristique { PatrimoineId = batiment.Id, CaracteristiqueId = couleur, ValeurTexte = "Blanc " + code, DateReleve = DateTime.Today });
 
                 Assert.Equal(new[] { batiment.Id }, Behind.Controller<WsPatrimoineEquipementController>(scope).GetByValeurCaracteristique(couleur, "blanc " + code).Select(p => p.Id).ToList());
+
+                // A date characteristic is searched by its day, whatever the time stored with it.
+                var reception = Behind.Insert(scope, "caracteristique", "code_ct", "libelle, code_cat, code_type_val_caracteristique, ordre, obligatoire, freleve, factif", "@p0, @p1, @p2, 0, false, false, true", "Réception " + code, categorie, (int)TypeValeurCaracteristique.Date);
+                Behind.Add(scope, new EquipementValeurCaracteristique { PatrimoineId = batiment.Id, CaracteristiqueId = reception, ValeurDate = new DateTime(2023, 4, 5, 14, 30, 0), DateReleve = DateTime.Today });
+                Assert.Equal(new[] { batiment.Id }, Behind.Controller<WsPatrimoineEquipementController>(scope).GetByValeurCaracteristique(reception, "2023-04-05").Select(p => p.Id).ToList());
+                Assert.Empty(Behind.Controller<WsPatrimoineEquipementController>(scope).GetByValeurCaracteristique(reception, "2023-04-06"));
             }
         }
 

@@ -6,6 +6,7 @@ using DTO = Dalrozo.Data.DTOs;
 using System.Linq;
 using System.Data.Entity;
 using System.Data;
+using System.Globalization;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.DTOs.Patrimoine;
 using Dalrozo.Data.Models.Commun;
@@ -66,14 +67,18 @@ namespace Dalrozo.Data.Services.Patrimoine
                         case TypeValeurCaracteristique.Date:
                         // Dates match on the calendar day in yyyy-MM-dd form, so the time part is
                         // ignored: a stored 2023-04-05 14:30 matches "2023-04-05".
-                        request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && pc.ValeurDate.Value.Date.ToString("yyyy-MM-dd") == valeurCaracteristique1) != null);
+                        DateTime date1;
+                        bool date1Valide = DateTime.TryParseExact(valeurCaracteristique1, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date1);
+                        request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && date1Valide && DbFunctions.TruncateTime(pc.ValeurDate) == date1) != null);
                             break;
                         case TypeValeurCaracteristique.Time:
                             // For pair 1, times are compared as HH:mm, for example "09:05". Pairs
                             // 2 and 3 use ToShortTimeString instead, whose format depends on the
                             // current culture, so the same input string can match for pair 1 and
                             // fail for pairs 2 and 3.
-                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && pc.ValeurDate.Value.ToString("HH:mm") == valeurCaracteristique1) != null);
+                            DateTime heure1;
+                            bool heure1Valide = DateTime.TryParseExact(valeurCaracteristique1, "HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.None, out heure1);
+                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && heure1Valide && pc.ValeurDate.Value.Hour == heure1.Hour && pc.ValeurDate.Value.Minute == heure1.Minute) != null);
                             break;
                         case TypeValeurCaracteristique.Decimal:
                             // The stored decimal is turned to text with ToString and compared as
@@ -83,10 +88,13 @@ namespace Dalrozo.Data.Services.Patrimoine
                             break;
                         case TypeValeurCaracteristique.Integer:
                         case TypeValeurCaracteristique.IntegerList:
-                            // Convert.ToInt32 rounds to the nearest whole number, with halves
+                            // The stored value is rounded to the nearest whole number, with halves
                             // going to the even number, before the compare. So 2.5 compares as
                             // "2", 3.5 as "4" and 2.7 as "3".
-                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
+                            decimal minListe1, maxListe1;
+                            bool pairListe1;
+                            bool valideListe1 = LireEntier(valeurCaracteristique1, out minListe1, out maxListe1, out pairListe1);
+                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && valideListe1 && (pc.ValeurNumerique > minListe1 || (pairListe1 && pc.ValeurNumerique == minListe1)) && (pc.ValeurNumerique < maxListe1 || (pairListe1 && pc.ValeurNumerique == maxListe1))) != null);
                             break;
                         case TypeValeurCaracteristique.Currency:
                             request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && pc.ValeurNumerique.Value.ToString() == valeurCaracteristique1) != null);
@@ -95,7 +103,10 @@ namespace Dalrozo.Data.Services.Patrimoine
                             // Money is compared as a rounded integer, while Currency above is
                             // compared as the full decimal text. The two money-like types
                             // therefore expect differently formatted inputs.
-                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
+                            decimal minMonnaie1, maxMonnaie1;
+                            bool pairMonnaie1;
+                            bool valideMonnaie1 = LireEntier(valeurCaracteristique1, out minMonnaie1, out maxMonnaie1, out pairMonnaie1);
+                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && valideMonnaie1 && (pc.ValeurNumerique > minMonnaie1 || (pairMonnaie1 && pc.ValeurNumerique == minMonnaie1)) && (pc.ValeurNumerique < maxMonnaie1 || (pairMonnaie1 && pc.ValeurNumerique == maxMonnaie1))) != null);
                             break;
                         case TypeValeurCaracteristique.Pourcentage:
                         case TypeValeurCaracteristique.ListeSimple:
@@ -147,23 +158,33 @@ namespace Dalrozo.Data.Services.Patrimoine
                         case TypeValeurCaracteristique.Date:
                             // Same per-type rules as pair 1, except for the Time and text
                             // comparisons.
-                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && pc.ValeurDate.Value.Date.ToString("yyyy-MM-dd") == valeurCaracteristique2) != null);
+                            DateTime date2;
+                            bool date2Valide = DateTime.TryParseExact(valeurCaracteristique2, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date2);
+                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && date2Valide && DbFunctions.TruncateTime(pc.ValeurDate) == date2) != null);
                             break;
                         case TypeValeurCaracteristique.Time:
-                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && pc.ValeurDate.Value.ToShortTimeString() == valeurCaracteristique2) != null);
+                            DateTime heure2;
+                            bool heure2Valide = DateTime.TryParseExact(valeurCaracteristique2, CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern, CultureInfo.CurrentCulture, DateTimeStyles.None, out heure2) && heure2.ToShortTimeString() == valeurCaracteristique2;
+                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && heure2Valide && pc.ValeurDate.Value.Hour == heure2.Hour && pc.ValeurDate.Value.Minute == heure2.Minute) != null);
                             break;
                         case TypeValeurCaracteristique.Decimal:
                             request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && pc.ValeurNumerique.Value.ToString() == valeurCaracteristique2) != null);
                             break;
                         case TypeValeurCaracteristique.Integer:
                         case TypeValeurCaracteristique.IntegerList:
-                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
+                            decimal minListe2, maxListe2;
+                            bool pairListe2;
+                            bool valideListe2 = LireEntier(valeurCaracteristique2, out minListe2, out maxListe2, out pairListe2);
+                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && valideListe2 && (pc.ValeurNumerique > minListe2 || (pairListe2 && pc.ValeurNumerique == minListe2)) && (pc.ValeurNumerique < maxListe2 || (pairListe2 && pc.ValeurNumerique == maxListe2))) != null);
                             break;
                         case TypeValeurCaracteristique.Currency:
                             request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && pc.ValeurNumerique.Value.ToString() == valeurCaracteristique2) != null);
                             break;
                         case TypeValeurCaracteristique.Money:
-                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
+                            decimal minMonnaie2, maxMonnaie2;
+                            bool pairMonnaie2;
+                            bool valideMonnaie2 = LireEntier(valeurCaracteristique2, out minMonnaie2, out maxMonnaie2, out pairMonnaie2);
+                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && valideMonnaie2 && (pc.ValeurNumerique > minMonnaie2 || (pairMonnaie2 && pc.ValeurNumerique == minMonnaie2)) && (pc.ValeurNumerique < maxMonnaie2 || (pairMonnaie2 && pc.ValeurNumerique == maxMonnaie2))) != null);
                             break;
                         case TypeValeurCaracteristique.Pourcentage:
                         case TypeValeurCaracteristique.ListeSimple:
@@ -198,23 +219,33 @@ namespace Dalrozo.Data.Services.Patrimoine
                     switch (caracteristique.TypeValeurCaracteristique)
                     {
                         case TypeValeurCaracteristique.Date:
-                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurDate != null && pc.ValeurDate.Value.Date.ToString("yyyy-MM-dd") == valeurCaracteristique3) != null);
+                            DateTime date3;
+                            bool date3Valide = DateTime.TryParseExact(valeurCaracteristique3, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date3);
+                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurDate != null && date3Valide && DbFunctions.TruncateTime(pc.ValeurDate) == date3) != null);
                             break;
                         case TypeValeurCaracteristique.Time:
-                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurDate != null && pc.ValeurDate.Value.ToShortTimeString() == valeurCaracteristique3) != null);
+                            DateTime heure3;
+                            bool heure3Valide = DateTime.TryParseExact(valeurCaracteristique3, CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern, CultureInfo.CurrentCulture, DateTimeStyles.None, out heure3) && heure3.ToShortTimeString() == valeurCaracteristique3;
+                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurDate != null && heure3Valide && pc.ValeurDate.Value.Hour == heure3.Hour && pc.ValeurDate.Value.Minute == heure3.Minute) != null);
                             break;
                         case TypeValeurCaracteristique.Decimal:
                             request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurNumerique != null && pc.ValeurNumerique.Value.ToString() == valeurCaracteristique3) != null);
                             break;
                         case TypeValeurCaracteristique.Integer:
                         case TypeValeurCaracteristique.IntegerList:
-                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique3) != null);
+                            decimal minListe3, maxListe3;
+                            bool pairListe3;
+                            bool valideListe3 = LireEntier(valeurCaracteristique3, out minListe3, out maxListe3, out pairListe3);
+                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurNumerique != null && valideListe3 && (pc.ValeurNumerique > minListe3 || (pairListe3 && pc.ValeurNumerique == minListe3)) && (pc.ValeurNumerique < maxListe3 || (pairListe3 && pc.ValeurNumerique == maxListe3))) != null);
                             break;
                         case TypeValeurCaracteristique.Currency:
                             request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurNumerique != null && pc.ValeurNumerique.Value.ToString() == valeurCaracteristique3) != null);
                             break;
                         case TypeValeurCaracteristique.Money:
-                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique3) != null);
+                            decimal minMonnaie3, maxMonnaie3;
+                            bool pairMonnaie3;
+                            bool valideMonnaie3 = LireEntier(valeurCaracteristique3, out minMonnaie3, out maxMonnaie3, out pairMonnaie3);
+                            request = request.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId3 && pc.ValeurNumerique != null && valideMonnaie3 && (pc.ValeurNumerique > minMonnaie3 || (pairMonnaie3 && pc.ValeurNumerique == minMonnaie3)) && (pc.ValeurNumerique < maxMonnaie3 || (pairMonnaie3 && pc.ValeurNumerique == maxMonnaie3))) != null);
                             break;
                         case TypeValeurCaracteristique.Pourcentage:
                         case TypeValeurCaracteristique.ListeSimple:
