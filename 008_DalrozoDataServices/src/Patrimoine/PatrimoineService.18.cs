@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Data.Entity;
+using System.Globalization;
 using Dalrozo.Data.Models.Commun;
 using Dalrozo.Data.Models.Patrimoine;
 
@@ -93,10 +94,14 @@ namespace Dalrozo.Data.Services.Patrimoine
                     switch (caracteristique.TypeValeurCaracteristique)
                     {
                         case TypeValeurCaracteristique.Date:
-                            results = results.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Date.ToString("yyyy-MM-dd") == valeurCaracteristique1) != null);
+                            DateTime date1;
+                            bool date1Valide = DateTime.TryParseExact(valeurCaracteristique1, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date1);
+                            results = results.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && date1Valide && DbFunctions.TruncateTime(pc.ValeurDate) == date1) != null);
                             break;
                         case TypeValeurCaracteristique.Time:
-                            results = results.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).ToShortTimeString() == valeurCaracteristique1) != null);
+                            DateTime heure1;
+                            bool heure1Valide = DateTime.TryParseExact(valeurCaracteristique1, CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern, CultureInfo.CurrentCulture, DateTimeStyles.None, out heure1) && heure1.ToShortTimeString() == valeurCaracteristique1;
+                            results = results.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurDate != null && heure1Valide && ((DateTime)pc.ValeurDate).Hour == heure1.Hour && ((DateTime)pc.ValeurDate).Minute == heure1.Minute) != null);
                             break;
                         case TypeValeurCaracteristique.Decimal:
                             // A decimal keeps its scale when turned into text, so a stored 12.50
@@ -107,13 +112,19 @@ namespace Dalrozo.Data.Services.Patrimoine
                         case TypeValeurCaracteristique.IntegerPositif:
                             // The stored number is converted to int before comparison, so a stored
                             // 12.0 is matched by "12" but not by "12.0".
-                            results = results.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
+                            decimal minEntier1, maxEntier1;
+                            bool pairEntier1;
+                            bool valideEntier1 = LireEntier(valeurCaracteristique1, out minEntier1, out maxEntier1, out pairEntier1);
+                            results = results.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && valideEntier1 && (pc.ValeurNumerique > minEntier1 || (pairEntier1 && pc.ValeurNumerique == minEntier1)) && (pc.ValeurNumerique < maxEntier1 || (pairEntier1 && pc.ValeurNumerique == maxEntier1))) != null);
                             break;
                         case TypeValeurCaracteristique.Money:
                             results = results.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && ((decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
                             break;
                         case TypeValeurCaracteristique.Percent:
-                            results = results.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique1) != null);
+                            decimal minPourcentage1, maxPourcentage1;
+                            bool pairPourcentage1;
+                            bool validePourcentage1 = LireEntier(valeurCaracteristique1, out minPourcentage1, out maxPourcentage1, out pairPourcentage1);
+                            results = results.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && pc.ValeurNumerique != null && validePourcentage1 && (pc.ValeurNumerique > minPourcentage1 || (pairPourcentage1 && pc.ValeurNumerique == minPourcentage1)) && (pc.ValeurNumerique < maxPourcentage1 || (pairPourcentage1 && pc.ValeurNumerique == maxPourcentage1))) != null);
                             break;
                         case TypeValeurCaracteristique.List:
                         case TypeValeurCaracteristique.Boolean:
@@ -157,23 +168,33 @@ namespace Dalrozo.Data.Services.Patrimoine
                     switch (caracteristique.TypeValeurCaracteristique)
                     {
                         case TypeValeurCaracteristique.Date:
-                            results = results.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).Date.ToString("yyyy-MM-dd") == valeurCaracteristique2) != null);
+                            DateTime date2;
+                            bool date2Valide = DateTime.TryParseExact(valeurCaracteristique2, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date2);
+                            results = results.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && date2Valide && DbFunctions.TruncateTime(pc.ValeurDate) == date2) != null);
                             break;
                         case TypeValeurCaracteristique.Time:
-                            results = results.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && ((DateTime)pc.ValeurDate).ToShortTimeString() == valeurCaracteristique2) != null);
+                            DateTime heure2;
+                            bool heure2Valide = DateTime.TryParseExact(valeurCaracteristique2, CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern, CultureInfo.CurrentCulture, DateTimeStyles.None, out heure2) && heure2.ToShortTimeString() == valeurCaracteristique2;
+                            results = results.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurDate != null && heure2Valide && ((DateTime)pc.ValeurDate).Hour == heure2.Hour && ((DateTime)pc.ValeurDate).Minute == heure2.Minute) != null);
                             break;
                         case TypeValeurCaracteristique.Decimal:
                             results = results.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && ((decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
                             break;
                         case TypeValeurCaracteristique.Integer:
                         case TypeValeurCaracteristique.IntegerPositif:
-                            results = results.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
+                            decimal minEntier2, maxEntier2;
+                            bool pairEntier2;
+                            bool valideEntier2 = LireEntier(valeurCaracteristique2, out minEntier2, out maxEntier2, out pairEntier2);
+                            results = results.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && valideEntier2 && (pc.ValeurNumerique > minEntier2 || (pairEntier2 && pc.ValeurNumerique == minEntier2)) && (pc.ValeurNumerique < maxEntier2 || (pairEntier2 && pc.ValeurNumerique == maxEntier2))) != null);
                             break;
                         case TypeValeurCaracteristique.Money:
                             results = results.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && ((decimal)pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
                             break;
                         case TypeValeurCaracteristique.Percent:
-                            results = results.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && Convert.ToInt32(pc.ValeurNumerique).ToString() == valeurCaracteristique2) != null);
+                            decimal minPourcentage2, maxPourcentage2;
+                            bool pairPourcentage2;
+                            bool validePourcentage2 = LireEntier(valeurCaracteristique2, out minPourcentage2, out maxPourcentage2, out pairPourcentage2);
+                            results = results.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId2 && pc.ValeurNumerique != null && validePourcentage2 && (pc.ValeurNumerique > minPourcentage2 || (pairPourcentage2 && pc.ValeurNumerique == minPourcentage2)) && (pc.ValeurNumerique < maxPourcentage2 || (pairPourcentage2 && pc.ValeurNumerique == maxPourcentage2))) != null);
                             break;
                         case TypeValeurCaracteristique.List:
                         case TypeValeurCaracteristique.Boolean:
