@@ -247,7 +247,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Commun
                             }
                             catch (System.IO.IOException)
                             {
-                                if (!System.IO.File.Exists(GetCheminPieceJointe(repertoirePiecesJointes, pieceJointe.NomDuFichier)))
+                                if (System.IO.File.Exists(file.LocalFileName))
                                 {
 
                                     pieceJointe.NomDuFichier = string.Format("{0}{1}", Path.GetFileNameWithoutExtension(file.LocalFileName), extension);
@@ -290,7 +290,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Commun
                     }
                     try
                     {
-                        System.IO.File.Delete(Path.Combine(repertoirePiecesJointes, pieceJointe.NomDuFichier));
+                        System.IO.File.Delete(GetCheminPieceJointe(repertoirePiecesJointes, pieceJointe.NomDuFichier));
                     }
                     catch (Exception)
                     {
