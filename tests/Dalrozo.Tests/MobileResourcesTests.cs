@@ -232,6 +232,13 @@ namespace Dalrozo.Tests
             var id = (int)JObject.Parse(upload.Content.ReadAsStringAsync().Result)["Id"];
 
             Assert.Equal(contenu, client.GetAsync("api/PatrimoinePiecesJointes/Download/" + id).Result.Content.ReadAsByteArrayAsync().Result);
+            // Two uploads under one file name each get a file of their own.
+            var nom = "plan" + Unique() + ".pdf";
+            Func<byte[], string> envoie = octets => JObject.Parse(client.PostAsync("api/PatrimoinePiecesJointes", new MultipartFormDataContent { { new StringContent(site.Id.ToString()), "ObjectId" }, { new StringContent(nom), "NomDuFichier" }, { new StringContent("application/pdf"), "MimeType" }, { new ByteArrayContent(octets), "file", nom } }).Result.Content.ReadAsStringAsync().Result)["Id"].ToString();
+            byte[] un = Encoding.UTF8.GetBytes("un " + Unique()), deux = Encoding.UTF8.GetBytes("deux " + Unique());
+            string premier = envoie(un), second = envoie(deux);
+            Assert.Equal(un, client.GetAsync("api/PatrimoinePiecesJointes/Download/" + premier).Result.Content.ReadAsByteArrayAsync().Result);
+            Assert.Equal(deux, client.GetAsync("api/PatrimoinePiecesJointes/Download/" + second).Result.Content.ReadAsByteArrayAsync().Result);
             var head = client.SendAsync(new HttpRequestMessage(HttpMethod.Head, "api/PatrimoinePiecesJointes/Download/" + id)).Result;
             Assert.Equal(HttpStatusCode.OK, head.StatusCode);
             Assert.Equal(contenu.Length, head.Content.Headers.ContentLength);

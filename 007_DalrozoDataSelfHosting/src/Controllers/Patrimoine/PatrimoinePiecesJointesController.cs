@@ -193,7 +193,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
                             }
                             catch (IOException)
                             {
-                                if (File.Exists(Path.Combine(repertoirePiecesJointes, pieceJointe.NomDuFichier)) == false)
+                                if (File.Exists(file.LocalFileName))
                                 {
                                     pieceJointe.NomDuFichier = string.Format("{0}{1}", Path.GetFileNameWithoutExtension(file.LocalFileName), extension);
                                     File.Move(file.LocalFileName, Path.Combine(repertoirePiecesJointes, pieceJointe.NomDuFichier));
@@ -232,7 +232,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Patrimoine
                     if (safe != null)
                         this.AddMobileLog(context, pieceJointe, EntityState.Added, MobileLogStatus.Error, ((ISupportUtilisateursService)Service).UtilisateursService, nameof(Models.Patrimoine.Patrimoine));
 
-                    try { File.Delete(Path.Combine(repertoirePiecesJointes, pieceJointe.NomDuFichier)); }
+                    try { File.Delete(Path.Combine(repertoirePiecesJointes, Path.GetFileName(pieceJointe.NomDuFichier))); }
                     catch (Exception) { }
 
                     throw;
