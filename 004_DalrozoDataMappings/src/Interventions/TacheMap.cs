@@ -50,7 +50,7 @@ namespace Dalrozo.Data.Mappings.Interventions
             // task does not cascade to them by convention.
             this.HasMany(t => t.HeuresAgent).WithOptional().HasForeignKey(ha => ha.TacheId);
             this.HasMany(t => t.HeuresVehicule).WithOptional().HasForeignKey(hv => hv.TacheId);
-            this.HasMany(t => t.DiversFournitures).WithOptional().HasForeignKey(df => df.TacheId);
+            this.HasMany(t => t.DiversFournitures).WithOptional(df => df.Tache).HasForeignKey(df => df.TacheId);
 
             // Shares Intervention_Patrimoine with InterventionMap; one row may carry a task code,
             // a request code or both.
