@@ -166,7 +166,7 @@ namespace Dalrozo.Data.Mappings.ParcAuto
                 .HasForeignKey(hv => hv.OrdreDeReparationId);
             
             HasMany(orv => orv.DiversFournitures)
-                .WithOptional()
+                .WithOptional(df => df.OrdreDeReparation)
                 .HasForeignKey(df => df.OrdreDeReparationId);
 
             HasMany(orv => orv.Vehicules)
