@@ -36,7 +36,7 @@ namespace Dalrozo.Data.Mappings.Patrimoine
             HasMany(vc => vc.ElementDeclaratifReleveCaracteristiques).WithRequired().HasForeignKey(rc => rc.ElementValeurCaracteristiqueId);
 
             // Relation avec les valeurs de liste
-            HasMany(vc => vc.ElementDeclaratifValeurCaracteristiqueListes).WithOptional().HasForeignKey(rc => rc.ElementDeclaratifValeurCaracteristiqueId);
+            HasMany(vc => vc.ElementDeclaratifValeurCaracteristiqueListes).WithRequired().HasForeignKey(rc => rc.ElementDeclaratifValeurCaracteristiqueId);
 
             // Ignorer la date de relevé car elle n'est pas dans le résultat de la requete
             Ignore(vc => vc.DateReleve);
