@@ -30,8 +30,7 @@ namespace Dalrozo.Data.Mappings.ParcAuto
             Property(cap => cap.DateFinAssurance).HasColumnName("date_fin_assurance").IsRequired();
             Property(cap => cap.Souscription).HasColumnName("souscription").HasMaxLength(20);
 
-            // Required here, though ContratAssuranceExerciceMap declares the same relation as
-            // optional.
+            // Required here, as ContratAssuranceExerciceMap declares the same relation.
             Property(cap => cap.ExerciceId).HasColumnName("code_ctass_ex").IsRequired();
             Property(cap => cap.Observations).HasColumnName("observations").HasMaxLength(4000);
         }
