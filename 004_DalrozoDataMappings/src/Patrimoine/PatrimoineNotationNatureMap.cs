@@ -16,8 +16,7 @@ namespace Dalrozo.Data.Mappings.Patrimoine
 
             HasKey(pnn => new { pnn.PatrimoineNotationId, pnn.NaturePatrimoineId });
             Property(pnn => pnn.PatrimoineNotationId).HasColumnName("code_pan").IsRequired();
-            // The rating's Natures collection also maps this key as optional, while this side
-            // declares it required.
+            // The rating's Natures collection also maps this key as required, as this side does.
             HasRequired(pnn => pnn.PatrimoineNotation).WithMany().HasForeignKey(pnn => pnn.PatrimoineNotationId);
             Property(pnn => pnn.NaturePatrimoineId).HasColumnName("code_nature_patrimoine").IsRequired();
             HasRequired(pnn => pnn.NaturePatrimoine).WithMany().HasForeignKey(pnn => pnn.NaturePatrimoineId);
