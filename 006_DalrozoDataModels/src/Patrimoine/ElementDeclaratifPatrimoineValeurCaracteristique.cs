@@ -127,12 +127,12 @@ namespace Dalrozo.Data.Models.Patrimoine
         {
             get
             {
-                // Joined with "," and no space, unlike ToString. Every list entry must have
-                // CaracteristiqueListe loaded, and the collection must not be null.
-                if (Caracteristique.TypeValeurCaracteristique == TypeValeurCaracteristique.ListeAChoixMultiple)
+                // Joined with "," and no space, unlike ToString. Entries whose CaracteristiqueListe
+                // is not loaded are skipped, and an unloaded collection falls back to ToString.
+                if (Caracteristique.TypeValeurCaracteristique == TypeValeurCaracteristique.ListeAChoixMultiple && ElementDeclaratifValeurCaracteristiqueListes != null)
                 {
                     var libelles = new List<string>();
-                    foreach (var vcl in ElementDeclaratifValeurCaracteristiqueListes)
+                    foreach (var vcl in ElementDeclaratifValeurCaracteristiqueListes.Where(x => x.CaracteristiqueListe != null))
                     {
                         libelles.Add(vcl.CaracteristiqueListe.Libelle);
                     }
