@@ -186,7 +186,7 @@ public class CsvMediaTypeFormatter : MediaTypeFormatter
                                     // stays one field, for example a;b becomes "a;b".
                                     if (res.Contains(";"))
                                     {
-                                        res = "\"" + res + "\"";
+                                        res = "\"" + res.Replace("\"", "\"\"") + "\"";
                                     }
                                     // Line breaks are turned into spaces so every record stays on
                                     // exactly one output line.
@@ -268,7 +268,7 @@ public class CsvMediaTypeFormatter : MediaTypeFormatter
                         string res = obj.ToString();
                         if (res.Contains(";"))
                         {
-                            res = "\"" + res + "\"";
+                            res = "\"" + res.Replace("\"", "\"\"") + "\"";
                         }
                         if (res.Contains("\r"))
                         {

@@ -316,6 +316,11 @@ namespace Dalrozo.Tests
             Assert.Equal(new[] { "Rozoy", "Sancy" }, json.Select(r => (string)r["commune"]));
             Assert.Equal(new[] { "commune", "Rozoy", "Sancy" }, csv.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
             Assert.Contains("Sancy", xml);
+            // A value holding the separator and quotes is quoted, its quotes doubled.
+            using (var scope = Behind.Scope(login))
+                requete = Requete(scope, suffix + "q", "SELECT 'Rue \"du Pont\"; 3' AS adresse", Dossier(suffix));
+            csv = client.GetAsync("api/Catalogue/JeuDeDonneeCSV/" + requete + "?format=csv").Result.Content.ReadAsStringAsync().Result;
+            Assert.Equal(new[] { "adresse", "\"Rue \"\"du Pont\"\"; 3\"" }, csv.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
             Nettoyer(suffix);
         }
 
