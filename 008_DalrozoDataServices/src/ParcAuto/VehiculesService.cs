@@ -493,27 +493,27 @@ namespace Dalrozo.Data.Services.ParcAuto
 
         private void SetText(Models.Patrimoine.Patrimoine entity, ModeAffichageVehicule modeAffichageVehicule)
         {
-            if (modeAffichageVehicule == ModeAffichageVehicule.Default)
+            if (modeAffichageVehicule == ModeAffichageVehicule.ConfigApplication)
             {
-                // The Default mode falls back to the application-wide setting. If that setting is
-                // also Default, the switch uses its default case: Num1, Libelle, Num2.
+                // The ConfigApplication mode falls back to the application-wide setting. If that setting is
+                // also ConfigApplication, the switch uses its default case: Num1, Libelle, Num2.
                 modeAffichageVehicule = ConfigurationApplicationService.GetValue<ModeAffichageVehicule>(Models.Configuration.ParametreConfigApplication.ModeAffichageVehiculeParDefault);
             }
 
             string part1, part2, part3;
             switch (modeAffichageVehicule)
             {
-                case ModeAffichageVehicule.LibelleNum1Num2:
+                case ModeAffichageVehicule.LibelleImmatriculationCodeParc:
                     part1 = entity.Libelle;
                     part2 = entity.NumeroPatrimoine2;
                     part3 = entity.NumeroPatrimoine1;
                     break;
-                case ModeAffichageVehicule.Num1LibelleNum2:
+                case ModeAffichageVehicule.CodeParcImmatriculationLibelle:
                     part1 = entity.NumeroPatrimoine1;
                     part2 = entity.NumeroPatrimoine2;
                     part3 = entity.Libelle;
                     break;
-                case ModeAffichageVehicule.Num2LibelleNum1:
+                case ModeAffichageVehicule.ImmatriculationLibelleCodeParc:
                     part1 = entity.NumeroPatrimoine2;
                     part2 = entity.Libelle;
                     part3 = entity.NumeroPatrimoine1;

@@ -57,30 +57,30 @@ namespace Dalrozo.Data.Services.Patrimoine
 
                 // The user setting may defer to the application setting, which is then used as the
                 // actual mode.
-                if (modeAffichageUser == ModeAffichageVehicule.A_partir_des_paramètres_de_l_application)
+                if (modeAffichageUser == ModeAffichageVehicule.ConfigApplication)
                     modeAffichageUser = ConfigurationApplicationService.GetValue<ModeAffichageVehicule>(ParametreConfigApplication.ModeAffichageVehicule);
 
                 string text, firstPart, secondPart;
 
-                // Unknown modes fall through to N_Patrimoine_Libelle.
+                // Unknown modes fall through to CodeParcLibelleImmatriculation.
                 switch (modeAffichageUser)
                 {
-                    case ModeAffichageVehicule.Libelle_Plaque_Immat:
+                    case ModeAffichageVehicule.LibelleImmatriculationCodeParc:
                         text = entity.Libelle;
                         firstPart = entity.NumeroPatrimoine2;
                         secondPart = entity.NumeroPatrimoine1;
                         break;
-                    case ModeAffichageVehicule.Plaque_Immat_Libelle:
+                    case ModeAffichageVehicule.CodeParcImmatriculationLibelle:
                         text = entity.NumeroPatrimoine1;
                         firstPart = entity.NumeroPatrimoine2;
                         secondPart = entity.Libelle;
                         break;
-                    case ModeAffichageVehicule.Libelle_N_Patrimoine:
+                    case ModeAffichageVehicule.ImmatriculationLibelleCodeParc:
                         text = entity.NumeroPatrimoine2;
                         firstPart = entity.Libelle;
                         secondPart = entity.NumeroPatrimoine1;
                         break;
-                    case ModeAffichageVehicule.N_Patrimoine_Libelle:
+                    case ModeAffichageVehicule.CodeParcLibelleImmatriculation:
                     default:
                         text = entity.NumeroPatrimoine1;
                         firstPart = entity.Libelle;
