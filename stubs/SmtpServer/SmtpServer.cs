@@ -1,4 +1,4 @@
-// Stand-in for the SMTP server to which Dalrozo sends its alert mails (J55, J56/J60, J59 error mails),
+// Stand-in for the SMTP server to which Dalrozo sends its alert mails (digests, observer alerts, export error mails),
 // which is not here. A minimal SMTP conversation (EHLO/HELO, MAIL FROM, RCPT TO, DATA, RSET, NOOP, QUIT)
 // on 127.0.0.1, on a port chosen by the caller (0: any free port), recording each message received.
 using System;

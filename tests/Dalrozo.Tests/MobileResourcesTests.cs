@@ -25,7 +25,7 @@ using static Dalrozo.Tests.InterventionsData;
 namespace Dalrozo.Tests
 {
     /// <summary>
-    /// Mobile and barcode jobs J26–J34 through HTTP, as the mobile app (X-Product DalrozoMobile) and the
+    /// Mobile and barcode jobs through HTTP, as the mobile app (X-Product DalrozoMobile) and the
     /// barcode terminal (User-Agent DalrozoCB, logged in through ConnectDalrozoCB) call them.
     /// </summary>
     public class MobileResourcesTests
@@ -107,7 +107,7 @@ namespace Dalrozo.Tests
             return (Insert("article", "code_article, numero_article, code_article_modele, prix_de_vente, archivage", numero, modele, prix, false), numero, "Modèle " + numero);
         }
 
-        /// <summary>A supply request with one line, created through the mobile API (J29).</summary>
+        /// <summary>A supply request with one line, created through the mobile API.</summary>
         private static (int demande, int ligne) PostDemandeFourniture(HttpClient client, int? articleId, decimal quantite)
         {
             var demande = SendCreated(client, HttpMethod.Post, "api/DemandeFournitureMobile",
@@ -118,7 +118,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J26_PeopleListsGiveTheExecutingAgentsAndTheStorekeepersWithTheirLogin()
+        public void PeopleListsGiveTheExecutingAgentsAndTheStorekeepersWithTheirLogin()
         {
             var hier = DateTime.Now.AddDays(-1);
             var agent = NewAgent();
@@ -143,7 +143,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J27_VehicleArchivedFromTheMobileLeavesTheListAndOpenRepairOrdersAreListed()
+        public void VehicleArchivedFromTheMobileLeavesTheListAndOpenRepairOrdersAreListed()
         {
             var vehicule = Save(new Vehicule
             {
@@ -169,7 +169,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J28_FluidReadingIsPostedNumberedAndUpdated()
+        public void FluidReadingIsPostedNumberedAndUpdated()
         {
             var site = Save(new Site { Libelle = "Compteur", LibelleComplet = "Compteur", DateEntree = DateTime.Now });
             var client = MobileClient();
@@ -185,7 +185,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J29_SupplyRequestWithTwoLinesTakesTheArticlePriceAndABillingRow()
+        public void SupplyRequestWithTwoLinesTakesTheArticlePriceAndABillingRow()
         {
             var article = NewArticle(12.5m);
             var client = MobileClient();
@@ -204,7 +204,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J30_AttachmentIsUploadedLinkedToItsAssetDownloadedAndItsSizeGivenByHead()
+        public void AttachmentIsUploadedLinkedToItsAssetDownloadedAndItsSizeGivenByHead()
         {
             string repertoire;
             using (var scope = Host.Scope())
@@ -248,7 +248,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J31_ScannedOperationsAreQueuedForTheUserAndAnUnknownStorekeeperRefusedOnRoot()
+        public void ScannedOperationsAreQueuedForTheUserAndAnUnknownStorekeeperRefusedOnRoot()
         {
             var magasinier = Save(NewAgent());
             var article = NewArticle(3);
@@ -274,7 +274,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J32_DeliverySlipEndsWhenItsLinesAreDeliveredAndItsReturnsReturned()
+        public void DeliverySlipEndsWhenItsLinesAreDeliveredAndItsReturnsReturned()
         {
             var article = NewArticle(1);
             var (_, ligneDemande) = PostDemandeFourniture(MobileClient(), article.id, 2);
@@ -300,7 +300,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J33_FurnitureInventoryListsTheLinesOfOpenSheetsAndTheirAssetsByType()
+        public void FurnitureInventoryListsTheLinesOfOpenSheetsAndTheirAssetsByType()
         {
             var article = NewArticle(0, ENatureArticle.MOBILIER_ADMINISTRATIF);
             var materiel = Save(new Materiel { Libelle = "Bureau", LibelleComplet = "Bureau", DateEntree = DateTime.Now, ArticleId = article.id, NumeroPatrimoine1 = "INV" + Unique() });
@@ -316,7 +316,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J34_ArticleTrackedAssetInAStoreIsListedForTheTerminalWithItsPlace()
+        public void ArticleTrackedAssetInAStoreIsListedForTheTerminalWithItsPlace()
         {
             var libelle = "Magasin " + Unique();
             var magasin = Insert("magasin", "code_magasin, libelle, numero, code_tiers_collectivite", libelle, "MG" + Unique().Substring(0, 6), Save(NewTiers(TypeTiers.Collectivité)).Id);

@@ -20,7 +20,7 @@ using Xunit;
 namespace Dalrozo.Tests
 {
     /// <summary>
-    /// Jobs J17–J25: the calls of the mobile application (DalrozoMobile), through the host's HTTP pipeline
+    /// The calls of the mobile application (DalrozoMobile), through the host's HTTP pipeline
     /// with its product header and Basic authentication.
     /// </summary>
     public class MobileTests
@@ -50,7 +50,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J17_OpenInterventionsOfTheUsersManagingServiceArePulledAndANewOneIsPushedWithAWorkOrder()
+        public void OpenInterventionsOfTheUsersManagingServiceArePulledAndANewOneIsPushedWithAWorkOrder()
         {
             var login = NewLogin();
             var userId = Host.CreateUser(login, Password);
@@ -95,7 +95,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J17_J21_IdentifiersGroupTheIdsOfTheRowsAndOfTheEntitiesTheyReach()
+        public void IdentifiersGroupTheIdsOfTheRowsAndOfTheEntitiesTheyReach()
         {
             var login = NewLogin();
             var (intervention, lien) = InterventionAvecEquipement(login, Host.CreateUser(login, Password));
@@ -111,7 +111,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J17_InterventionPutBackAsServedWritesNoRelatedRows()
+        public void InterventionPutBackAsServedWritesNoRelatedRows()
         {
             var login = NewLogin();
             var (intervention, lien) = InterventionAvecEquipement(login, Host.CreateUser(login, Password));
@@ -128,7 +128,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J17_WorkOrderCreatedFromTheMobileIsValidatedDatedTodayAndLogged()
+        public void WorkOrderCreatedFromTheMobileIsValidatedDatedTodayAndLogged()
         {
             var login = NewLogin();
             var userId = Host.CreateUser(login, Password);
@@ -144,7 +144,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J18_AgentHoursOnAWorkOrderAddTheirAmountAreLoggedForTheDeviceAndTheirDeletionTakesItBack()
+        public void AgentHoursOnAWorkOrderAddTheirAmountAreLoggedForTheDeviceAndTheirDeletionTakesItBack()
         {
             var login = NewLogin();
             var userId = Host.CreateUser(login, Password);
@@ -184,7 +184,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J19_ControlResultIsRecordedOnItsControlUntilTheMaximumNumberOfOccurrencesIsReached()
+        public void ControlResultIsRecordedOnItsControlUntilTheMaximumNumberOfOccurrencesIsReached()
         {
             var login = NewLogin();
             var userId = Host.CreateUser(login, Password);
@@ -213,7 +213,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J20_BuildingTaskIsPushedNumberedUpdatedAndPulledWithTheOpenTasks()
+        public void BuildingTaskIsPushedNumberedUpdatedAndPulledWithTheOpenTasks()
         {
             var login = NewLogin();
             Host.CreateUser(login, Password);
@@ -249,7 +249,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J21_BuildingIsListedFoundByNumberWithItsPositionUpdatedAndArchivedFromTheMobile()
+        public void BuildingIsListedFoundByNumberWithItsPositionUpdatedAndArchivedFromTheMobile()
         {
             var login = NewLogin();
             Host.CreateUser(login, Password);
@@ -279,7 +279,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J22_DeclarativeElementIsCreatedUnderItsBuildingThenItsQuantityAndStateUpdatedAndItsTypeLinked()
+        public void DeclarativeElementIsCreatedUnderItsBuildingThenItsQuantityAndStateUpdatedAndItsTypeLinked()
         {
             var login = NewLogin();
             Host.CreateUser(login, Password);
@@ -318,7 +318,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J23_CharacteristicReadingIsUpsertedWithItsMistypedDateRepairedAndItsAttachedFileFetched()
+        public void CharacteristicReadingIsUpsertedWithItsMistypedDateRepairedAndItsAttachedFileFetched()
         {
             var login = NewLogin();
             Host.CreateUser(login, Password);
@@ -352,7 +352,7 @@ namespace Dalrozo.Tests
         private static int[] Order(JToken rows, params int[] ids) => rows.Select(r => (int)r["Id"]).Where(ids.Contains).ToArray();
 
         [Fact]
-        public void J24_CharacteristicCatalogueComesAsTreesWithTheirCategoriesAndDefaultValues()
+        public void CharacteristicCatalogueComesAsTreesWithTheirCategoriesAndDefaultValues()
         {
             var login = NewLogin();
             Host.CreateUser(login, Password);
@@ -377,7 +377,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J25_InterventionReferenceListsAreServed()
+        public void InterventionReferenceListsAreServed()
         {
             var login = NewLogin();
             Host.CreateUser(login, Password);

@@ -131,7 +131,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J46_OrderFeedAppliesFilterSelectAndCount()
+        public void OrderFeedAppliesFilterSelectAndCount()
         {
             var suffix = Behind.Suffix();
             using (var scope = Behind.Scope("od" + suffix))
@@ -150,7 +150,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J47_ServiceFaitSetsTheStateAndDateOfTheDelivery()
+        public void ServiceFaitSetsTheStateAndDateOfTheDelivery()
         {
             var suffix = Behind.Suffix();
             using (var scope = Behind.Scope("od" + suffix))
@@ -167,7 +167,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J48_StoreFeedListsAStore()
+        public void StoreFeedListsAStore()
         {
             var suffix = Behind.Suffix();
             using (var scope = Behind.Scope("od" + suffix))
@@ -182,7 +182,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J49_InterventionFeedCreatesAnInterventionAndReadsItBack()
+        public void InterventionFeedCreatesAnInterventionAndReadsItBack()
         {
             var suffix = Behind.Suffix();
             Host.CreateUser("od" + suffix, "secret");
@@ -201,7 +201,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J50_CharacteristicCategoryFeedListsACategory()
+        public void CharacteristicCategoryFeedListsACategory()
         {
             var suffix = Behind.Suffix();
             using (var scope = Behind.Scope("od" + suffix))
@@ -215,7 +215,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J50_EquipmentOpenDataFeedListsABuildingThroughTheHost()
+        public void EquipmentOpenDataFeedListsABuildingThroughTheHost()
         {
             var suffix = Behind.Suffix();
             var login = "od" + suffix;
@@ -230,7 +230,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J46_J50_InvoiceLineContractYearAndAssetTypeCarryTheirStoredValuesThroughTheHost()
+        public void InvoiceLineContractYearAndAssetTypeCarryTheirStoredValuesThroughTheHost()
         {
             var suffix = Behind.Suffix();
             var login = "od" + suffix;
@@ -255,7 +255,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J50_RoadPostedToTheFeedIsListedWithItsNatureAndParentThroughTheHost()
+        public void RoadPostedToTheFeedIsListedWithItsNatureAndParentThroughTheHost()
         {
             var suffix = Behind.Suffix();
             var login = "od" + suffix;
@@ -281,7 +281,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J51_FleetFeedListsAVehicle()
+        public void FleetFeedListsAVehicle()
         {
             var suffix = Behind.Suffix();
             using (var scope = Behind.Scope("od" + suffix))
@@ -299,7 +299,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J52_SavedQueryRunsNowAndAnswersItsRows()
+        public void SavedQueryRunsNowAndAnswersItsRows()
         {
             var suffix = Behind.Suffix();
             var login = "od" + suffix;
@@ -325,7 +325,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J53_J59_ScheduledQueryRunsAndWritesItsFileAndUnschedulingRemovesIt()
+        public void ScheduledQueryRunsAndWritesItsFileAndUnschedulingRemovesIt()
         {
             var suffix = Behind.Suffix();
             var login = "od" + suffix;
@@ -336,7 +336,7 @@ namespace Dalrozo.Tests
                 requete = Requete(scope, suffix, "SELECT 'Rozoy' AS commune", dossier, debut: DateTime.Now.AddSeconds(3));
             var client = Host.Client(login, "secret");
 
-            // J53: the query planned once is exported at its time.
+            // The query planned once is exported at its time.
             Assert.Equal("\"Ajout de la planification réussi.\"", client.GetAsync("api/Catalogue/PlanifierRequete/" + requete).Result.Content.ReadAsStringAsync().Result);
             Assert.NotNull(JobManager.GetSchedule(requete.ToString()));
             Assert.Equal(new[] { "commune", "Rozoy" }, Exporte(dossier, suffix));
@@ -344,7 +344,7 @@ namespace Dalrozo.Tests
             Assert.Equal("\"Suppression de la planification réussie.\"", client.GetAsync("api/Catalogue/SupprimerRequete/" + requete).Result.Content.ReadAsStringAsync().Result);
             Assert.Null(JobManager.GetSchedule(requete.ToString()));
 
-            // J59: the registry as the host starts it runs every saved query once and schedules it; the host then
+            // The registry as the host starts it runs every saved query once and schedules it; the host then
             // removes the observer alerts (off, none planned) and the query is still exported at its next time.
             File.Delete(Export(dossier, suffix, ".csv"));
             using (var scope = Behind.Scope(login))
@@ -361,7 +361,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J54_AdHocQueryAnswersItsRowsOrTheDatabaseError()
+        public void AdHocQueryAnswersItsRowsOrTheDatabaseError()
         {
             var login = "od" + Behind.Suffix();
             Host.CreateUser(login, "secret");
@@ -376,7 +376,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J55_AlertDigestReachesTheSmtpServerWithTheUsersAlerts()
+        public void AlertDigestReachesTheSmtpServerWithTheUsersAlerts()
         {
             var suffix = Behind.Suffix();
             var login = "od" + suffix;
@@ -409,7 +409,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J56_J60_ObserverOfADueControlIsMailedAndTheAlertIsLogged()
+        public void ObserverOfADueControlIsMailedAndTheAlertIsLogged()
         {
             var suffix = Behind.Suffix();
             var email = "obs" + suffix + "@mairie.example";
@@ -446,7 +446,7 @@ namespace Dalrozo.Tests
                     alerte = Behind.Insert(scope, "roletiers_alertecontrole", "code_tac", "code_mco, code_tiers_observateur, nbjouranticipationalerte, compteuranticipationalerte, factif", "@p0, @p1, 0, 0, true", modele, observateur.Id);
                 }
 
-                // J60: the job the daily schedule runs, resolved in its own scope as the registry resolves it.
+                // The job the daily schedule runs, resolved in its own scope as the registry resolves it.
                 using (var scope = Host.Scope())
                     scope.Resolve<IAlertesJob>().Execute();
 
@@ -459,7 +459,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J57_DailyObserverMailingIsPlannedThenRemoved()
+        public void DailyObserverMailingIsPlannedThenRemoved()
         {
             var login = "od" + Behind.Suffix();
             Host.CreateUser(login, "secret");
@@ -484,7 +484,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J58_QuaritoSyncImportsAnAgentARoadAndABuilding()
+        public void QuaritoSyncImportsAnAgentARoadAndABuilding()
         {
             var suffix = Behind.Suffix();
             Host.CreateUser("od" + suffix, "secret");

@@ -17,7 +17,7 @@ using Xunit;
 
 namespace Dalrozo.Tests
 {
-    /// <summary>J16: the offline database the mobile application downloads (api/DalrozoDb).</summary>
+    /// <summary>The offline database the mobile application downloads (api/DalrozoDb).</summary>
     public class OfflineDatabaseTests
     {
         private class Data { public int Service, Intervention, Batiment, Valeur, Demande; }

@@ -16,7 +16,7 @@ using Xunit;
 namespace Dalrozo.Tests
 {
     /// <summary>
-    /// The platform jobs J11-J15: liveness, licence check, cross-domain policy, user directory and
+    /// The platform jobs: liveness, licence check, cross-domain policy, user directory and
     /// client configuration, through the host's HTTP pipeline as the clients call them.
     /// </summary>
     public class PlatformJobsTests
@@ -33,7 +33,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J11_ServerAnswersPingVersionAndClock()
+        public void ServerAnswersPingVersionAndClock()
         {
             var login = NewLogin();
             Host.CreateUser(login, "secret");
@@ -56,7 +56,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J12_CheckLicenseWithoutALicenceRefusesTheMobileDeviceAndRecordsNothing()
+        public void CheckLicenseWithoutALicenceRefusesTheMobileDeviceAndRecordsNothing()
         {
             var login = NewLogin();
             Host.CreateUser(login, "secret");
@@ -77,7 +77,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J13_CrossDomainPolicyIsServedAnonymously()
+        public void CrossDomainPolicyIsServedAnonymously()
         {
             var response = Host.Client().GetAsync("crossdomain.xml").Result;
 
@@ -87,7 +87,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J14_UserDirectoryHasNoPasswordsAndMapsALoginToItsAgent()
+        public void UserDirectoryHasNoPasswordsAndMapsALoginToItsAgent()
         {
             var login = NewLogin();
             int tiersId;
@@ -111,7 +111,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J15_MobileDownloadsItsOwnUserParameters()
+        public void MobileDownloadsItsOwnUserParameters()
         {
             var login = NewLogin();
             var id = Host.CreateUser(login, "secret");

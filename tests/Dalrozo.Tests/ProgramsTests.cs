@@ -21,8 +21,8 @@ using Xunit;
 namespace Dalrozo.Tests
 {
     /// <summary>
-    /// The other programs: the Windows service (J01), the console host (J03), RestServiceCall (J04) and
-    /// the installer (J05, J06, J10).
+    /// The other programs: the Windows service, the console host, RestServiceCall and
+    /// the installer.
     /// </summary>
     public class ProgramsTests
     {

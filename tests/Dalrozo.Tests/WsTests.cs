@@ -139,7 +139,7 @@ namespace Dalrozo.Tests
     public class WsTests
     {
         [Fact]
-        public void J35_EquipmentIsReadWithItsAddressesAndClassificationsByCriteria()
+        public void EquipmentIsReadWithItsAddressesAndClassificationsByCriteria()
         {
             var code = "SIG" + Behind.Suffix();
             using (var scope = Behind.Scope("ws" + code))
@@ -160,7 +160,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J35_EquipmentIsFoundByATextOrADateCharacteristicValue()
+        public void EquipmentIsFoundByATextOrADateCharacteristicValue()
         {
             var code = "SIG" + Behind.Suffix();
             using (var scope = Behind.Scope("ws" + code))
@@ -182,7 +182,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J36_GisCreationByARightHolderStoresTheSigDataAndOtherUsersAreRefused()
+        public void GisCreationByARightHolderStoresTheSigDataAndOtherUsersAreRefused()
         {
             var code = "SIG" + Behind.Suffix();
             var login = "ws" + code;
@@ -216,7 +216,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J37_DeclarativeElementsAreFoundUnderTheirParentEquipment()
+        public void DeclarativeElementsAreFoundUnderTheirParentEquipment()
         {
             var code = "SIG" + Behind.Suffix();
             using (var scope = Behind.Scope("ws" + code))
@@ -231,7 +231,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J38_CharacteristicValuesOfAnEquipmentAreReadAndExported()
+        public void CharacteristicValuesOfAnEquipmentAreReadAndExported()
         {
             var code = "SIG" + Behind.Suffix();
             using (var scope = Behind.Scope("ws" + code))
@@ -245,7 +245,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J39_J40_InterventionRequestIsCreatedBySigCodeAndFoundWithItsWorkOrder()
+        public void InterventionRequestIsCreatedBySigCodeAndFoundWithItsWorkOrder()
         {
             var code = "SIG" + Behind.Suffix();
             Host.CreateUser("ws" + code, "secret");
@@ -270,7 +270,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J41_ReferenceListsAreSearchedByTheirCriteria()
+        public void ReferenceListsAreSearchedByTheirCriteria()
         {
             var suffix = Behind.Suffix();
             using (var scope = Behind.Scope("ws" + suffix))
@@ -284,7 +284,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J42_TiersDirectoryFindsATiersByName()
+        public void TiersDirectoryFindsATiersByName()
         {
             var suffix = Behind.Suffix();
             using (var scope = Behind.Scope("ws" + suffix))
@@ -297,7 +297,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J42_WorkshopsRequestingServicesAndAgentsAreListedThroughTheHost()
+        public void WorkshopsRequestingServicesAndAgentsAreListedThroughTheHost()
         {
             var suffix = Behind.Suffix();
             Host.CreateUser("ws" + suffix, "secret");
@@ -320,7 +320,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J43_AssetTreeBySigCodeStartsAtTheTopMatchingAsset()
+        public void AssetTreeBySigCodeStartsAtTheTopMatchingAsset()
         {
             var code = "SIG" + Behind.Suffix();
             int batimentId;
@@ -336,7 +336,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J44_AccountingVerdictIsRecordedOnATransferredValidatedOrder()
+        public void AccountingVerdictIsRecordedOnATransferredValidatedOrder()
         {
             var suffix = Behind.Suffix();
             using (var scope = Behind.Scope("ws" + suffix))
@@ -356,7 +356,7 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void J45_OrderDeliveryTrackingListsTheDeliveriesAndAnAttachmentUploadedByTheAccountingNumber()
+        public void OrderDeliveryTrackingListsTheDeliveriesAndAnAttachmentUploadedByTheAccountingNumber()
         {
             var suffix = Behind.Suffix();
             Host.CreateUser("ws" + suffix, "secret");
