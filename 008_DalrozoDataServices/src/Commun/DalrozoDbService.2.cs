@@ -300,13 +300,13 @@ namespace Dalrozo.Data.Services.Commun
             if (connectedUser.CodeTiers != null) {
                 //Requête plus courte pour Oracle 12
                 if (!Context.IsOracle() || Context.IsOracle12()) {
-                    tiersIsMagasinier = Set<Tiers>().AsNoTracking().Include(x => x.TiersRoles).FirstOrDefault(x => x.Id == connectedUser.CodeTiers && x.TiersRoles.Count > 0 && x.TiersRoles.FirstOrDefault(tr => (int)tr.RoleId == 320 && tr.DateDeDebut <= DateTime.Now 
+                    tiersIsMagasinier = Set<Tiers>().AsNoTracking().Include(x => x.TiersRoles).FirstOrDefault(x => x.Id == connectedUser.CodeTiers && x.TiersRoles.Count > 0 && x.TiersRoles.FirstOrDefault(tr => tr.RoleId == RoleId.Magasinier && tr.DateDeDebut <= DateTime.Now 
                              && (tr.DateDeFin == null || tr.DateDeFin > DateTime.Now)) != null) != null;
                 } else {
                     var tiers = Set<Tiers>().AsNoTracking().Include(x => x.TiersRoles).FirstOrDefault(x => x.Id == connectedUser.CodeTiers);
 
                     if (tiers != null) {
-                        tiersIsMagasinier = tiers.TiersRoles.FirstOrDefault(tr => (int)tr.RoleId == 320 && tr.DateDeDebut <= DateTime.Now
+                        tiersIsMagasinier = tiers.TiersRoles.FirstOrDefault(tr => tr.RoleId == RoleId.Magasinier && tr.DateDeDebut <= DateTime.Now
                             && ((tr.DateDeFin == null) || (tr.DateDeFin > DateTime.Now))) != null;
                     }
                 }

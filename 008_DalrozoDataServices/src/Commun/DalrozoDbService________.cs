@@ -293,8 +293,8 @@ namespace Dalrozo.Data.Services.Commun
             Array.Clear(evc, 0, evc.Length);
             Array.Clear(equipementsMobiles, 0, equipementsMobiles.Length);
 
-            // Only displayed assets whose type is 16 are given declarative element values.
-            var eVC = GetElementValeurCaracteristiques(patrimoinesMobiles.Where(x => x.Affiche && x.TypePatrimoine == 16).ToList());
+            // Only displayed declarative elements are given declarative element values.
+            var eVC = GetElementValeurCaracteristiques(patrimoinesMobiles.Where(x => x.Affiche && x.TypePatrimoine == (int)TypePatrimoine.ElementDeclaratif).ToList());
             LoadElementDeclaratifPatrimoineValeurCaracteristique(connection, eVC);
             
             // patrimoinesMobiles is not used after this point; the patrimoines array is still

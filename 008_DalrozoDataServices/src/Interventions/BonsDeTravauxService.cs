@@ -111,10 +111,10 @@ namespace Dalrozo.Data.Services.Interventions
                 .Load();
 
             Set<Caracteristique>().Where(c =>
-                (int)c.CategorieCaracteristique.TypeTiers == 4 ||
-                (int)c.CategorieCaracteristique.TypeTiers == 2 ||
-                (int)c.CategorieCaracteristique.TypeAutre == 2 ||
-                (int)c.CategorieCaracteristique.TypeAutre == 1)
+                c.CategorieCaracteristique.TypeTiers == TypeTiers.Agent ||
+                c.CategorieCaracteristique.TypeTiers == TypeTiers.Service ||
+                c.CategorieCaracteristique.TypeAutre == CategorieCaracteristiqueTypeAutre.Formation ||
+                c.CategorieCaracteristique.TypeAutre == CategorieCaracteristiqueTypeAutre.Permis)
                 .AsNoTracking()
                 .Include(c => c.CategorieCaracteristique)
                 .Include(c => c.ModeleCaracteristique)

@@ -197,19 +197,19 @@ namespace Dalrozo.Data.Services.Interventions
             if (typeTacheId != null)
             {
                 /*TypesTache*/
-                if ((int)typeTacheId == 4)
+                if (typeTacheId == (int)TypeTache.Voirie)
                 {
                     taches = taches.Where(i => i is TacheVoirie);
                 }
-                else if ((int)typeTacheId == 2)
+                else if (typeTacheId == (int)TypeTache.EspaceVert)
                 {
                     taches = taches.Where(i => i is TacheEspaceVert);
                 }
-                else if ((int)typeTacheId == 1)
+                else if (typeTacheId == (int)TypeTache.Batiment)
                 {
                     taches = taches.Where(i => i is TacheBatiment);
                 }
-                else if ((int)typeTacheId == 8)
+                else if (typeTacheId == (int)TypeTache.Administrative)
                 {
                     // With 8, only tasks whose runtime type is none of the three subclasses are
                     // kept. A new Tache subclass would fall into this group unless it is excluded
@@ -377,19 +377,19 @@ namespace Dalrozo.Data.Services.Interventions
             if (typeTacheId != null)
             {
                 /*TypesTache*/
-                if ((int)typeTacheId == 4)
+                if (typeTacheId == (int)TypeTache.Voirie)
                 {
                     taches = taches.Where(i => i is TacheVoirie);
                 }
-                else if ((int)typeTacheId == 2)
+                else if (typeTacheId == (int)TypeTache.EspaceVert)
                 {
                     taches = taches.Where(i => i is TacheEspaceVert);
                 }
-                else if ((int)typeTacheId == 1)
+                else if (typeTacheId == (int)TypeTache.Batiment)
                 {
                     taches = taches.Where(i => i is TacheBatiment);
                 }
-                else if ((int)typeTacheId == 8)
+                else if (typeTacheId == (int)TypeTache.Administrative)
                 {
                     taches = taches.Where(i => !(i is TacheVoirie) && !(i is TacheEspaceVert) && !(i is TacheBatiment));
                 }
