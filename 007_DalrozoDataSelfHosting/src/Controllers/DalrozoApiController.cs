@@ -115,7 +115,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers
 				entityProperties = new List<PropertyInfo>();
 				properties.Add(type, entityProperties);
 
-				var entityType2 = typeof(Entity);
+				var baseEntityType = typeof(Entity);
 				var enumerableType = typeof(IEnumerable);
 				var stringType = typeof(String);
 
@@ -131,7 +131,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers
 					if (propertyType.IsEnum || propertyType.IsValueType || propertyType == stringType)
 						continue;
 
-					if (entityType2.IsAssignableFrom(propertyType) || enumerableType.IsAssignableFrom(propertyType))
+					if (baseEntityType.IsAssignableFrom(propertyType) || enumerableType.IsAssignableFrom(propertyType))
 						entityProperties.Add(property);
 				}
 			}

@@ -64,14 +64,14 @@ namespace Dalrozo.Data.Services.Commun
 						myCommand.Parameters["$NumeroDFO"].Value = string.IsNullOrEmpty(preparationCB.NumeroDFO) ? (object)null : preparationCB.NumeroDFO;
 						// A nullable id without a value boxes to null, so the column receives
 						// NULL.
-						myCommand.Parameters["$ArticleMagasinId"].Value = (object)preparationCB.ArticleMagasinId ?? null;
+						myCommand.Parameters["$ArticleMagasinId"].Value = preparationCB.ArticleMagasinId;
 						myCommand.Parameters["$MagasinId"].Value = preparationCB.MagasinId;
-						myCommand.Parameters["$MagasinierId"].Value = (object)preparationCB.MagasinierId ?? null;
+						myCommand.Parameters["$MagasinierId"].Value = preparationCB.MagasinierId;
 						myCommand.Parameters["$MagasinNumero"].Value = string.IsNullOrEmpty(preparationCB.MagasinNumero) ? (object)null : preparationCB.MagasinNumero;
 						myCommand.Parameters["$NumeroArticle"].Value = string.IsNullOrEmpty(preparationCB.NumeroArticle) ? (object)null : preparationCB.NumeroArticle;
 						myCommand.Parameters["$ArticleId"].Value = preparationCB.ArticleId;
 						myCommand.Parameters["$Qte"].Value = preparationCB.Qte;
-						myCommand.Parameters["$BordereauLivLigneDeDemandeId"].Value = (object)preparationCB.BordereauLivLigneDeDemandeId ?? null;
+						myCommand.Parameters["$BordereauLivLigneDeDemandeId"].Value = preparationCB.BordereauLivLigneDeDemandeId;
 						myCommand.Parameters["$NumeroColis"].Value = string.IsNullOrEmpty(preparationCB.NumeroColis) ? (object)null : preparationCB.NumeroColis;
 						// A duplicate _id in the source makes the insert fail if the local table
 						// enforces a unique key. That failure rolls back the whole table.
@@ -115,14 +115,14 @@ namespace Dalrozo.Data.Services.Commun
 						myCommand.Parameters["$_id"].Value = preparationCB.Id;
 						myCommand.Parameters["$DemandeFournitureId"].Value = preparationCB.DemandeFournitureId;
 						myCommand.Parameters["$NumeroDFO"].Value = string.IsNullOrEmpty(preparationCB.NumeroDFO) ? (object)null : preparationCB.NumeroDFO;
-						myCommand.Parameters["$ArticleMagasinId"].Value = (object)preparationCB.ArticleMagasinId ?? null;
+						myCommand.Parameters["$ArticleMagasinId"].Value = preparationCB.ArticleMagasinId;
 						myCommand.Parameters["$MagasinId"].Value = preparationCB.MagasinId;
-						myCommand.Parameters["$MagasinierId"].Value = (object)preparationCB.MagasinierId ?? null;
+						myCommand.Parameters["$MagasinierId"].Value = preparationCB.MagasinierId;
 						myCommand.Parameters["$MagasinNumero"].Value = string.IsNullOrEmpty(preparationCB.MagasinNumero) ? (object)null : preparationCB.MagasinNumero;
 						myCommand.Parameters["$NumeroArticle"].Value = string.IsNullOrEmpty(preparationCB.NumeroArticle) ? (object)null : preparationCB.NumeroArticle;
 						myCommand.Parameters["$ArticleId"].Value = preparationCB.ArticleId;
 						myCommand.Parameters["$Qte"].Value = preparationCB.Qte;
-						myCommand.Parameters["$BordereauLivLigneDeDemandeId"].Value = (object)preparationCB.BordereauLivLigneDeDemandeId ?? null;
+						myCommand.Parameters["$BordereauLivLigneDeDemandeId"].Value = preparationCB.BordereauLivLigneDeDemandeId;
 						myCommand.Parameters["$NumeroColis"].Value = string.IsNullOrEmpty(preparationCB.NumeroColis) ? (object)null : preparationCB.NumeroColis;
 						myCommand.ExecuteNonQuery();
 					}
@@ -225,7 +225,7 @@ namespace Dalrozo.Data.Services.Commun
 							myCommand.Parameters["$ArticleId"].Value = patrimoineArticle.ArticleId;
 							myCommand.Parameters["$Affecte"].Value = patrimoineArticle.Affecte;
 							myCommand.Parameters["$Inventorie"].Value = patrimoineArticle.Inventorie;
-							myCommand.Parameters["$ArticleMagasinId"].Value = (object)patrimoineArticle.ArticleMagasinId ?? null;
+							myCommand.Parameters["$ArticleMagasinId"].Value = patrimoineArticle.ArticleMagasinId;
 							// The indexer throws KeyNotFoundException when an article has no entry
 							// in the dictionary. That exception leaves the loop before Commit, so
 							// the whole PatrimoineArticle load is rolled back and no sync time is
@@ -286,7 +286,7 @@ namespace Dalrozo.Data.Services.Commun
 						myCommand.Parameters["$PatrimoineId"].Value = patrimoineArticle.PatrimoineId;
 						myCommand.Parameters["$NbControlesEffectues"].Value = patrimoineArticle.NbControlesEffectues;
 						// A missing maximum occurrence count is stored as NULL rather than zero.
-						myCommand.Parameters["$NbOccurenceMaxi"].Value = (object)patrimoineArticle.NbOccurenceMaxi ?? null;
+						myCommand.Parameters["$NbOccurenceMaxi"].Value = patrimoineArticle.NbOccurenceMaxi;
 						myCommand.ExecuteNonQuery();
 					}
 					transaction.Commit();

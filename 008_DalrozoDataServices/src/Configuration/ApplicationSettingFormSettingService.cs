@@ -20,10 +20,8 @@ namespace Dalrozo.Data.Services.Configuration
 
         public ApplicationSettingFormSetting Get(ParametreConfigApplication applicationSettingId)
         {
-            // Both sides are cast to int so the enum parameter compares against the stored id;
             // null is returned when no row matches.
-            var data = GetData().Where(x => (int)x.ApplicationSettingId == (int)applicationSettingId).FirstOrDefault();
-            return data;
+            return GetData().Where(x => x.ApplicationSettingId == applicationSettingId).FirstOrDefault();
         }
     }
 }

@@ -37,7 +37,6 @@ namespace Dalrozo.Data.Services.Patrimoine
         {
             Context.Initialize();
 
-            List<int> travauIds = listPatrimoineIds;
             List<Models.Patrimoine.Patrimoine> patrimoines = null;
 
             string schemaPrefix = !string.IsNullOrEmpty(Context.SchemaName) ? Context.SchemaName + "." : string.Empty;
@@ -90,7 +89,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                         .Include(x => x.PiecesJointes)
                         .AsNoTracking()
                         .ToList()
-                        .Join(travauIds, pa => pa.Id, paId => paId, (pa, paId) => pa)
+                        .Join(listPatrimoineIds, pa => pa.Id, paId => paId, (pa, paId) => pa)
                         .ToList()
                         .AsQueryable();
                 }
@@ -121,7 +120,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                 else
                 {
                     q = q.Union(Set<PatrimoineArticle>()
-                        .Where(x => x.Inventorie && travauIds.Contains(x.Id))
+                        .Where(x => x.Inventorie && listPatrimoineIds.Contains(x.Id))
                         .Include(x => x.PiecesJointes)
                         .Select(pa => pa)
                         .AsNoTracking());

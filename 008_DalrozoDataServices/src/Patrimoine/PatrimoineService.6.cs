@@ -158,8 +158,8 @@ namespace Dalrozo.Data.Services.Patrimoine
             }
 
             // Pour les éléments non autorisé en argument de période mettre affiche à true si un membre de sa période est autorisé
-            var listidNonAutorise = Patrimoines.Where(p => p.Autorise == false).ToList();
-            var listidNonAutorise2 = listidNonAutorise.Select(p => p.Id).ToList();
+            var nonAutorises = Patrimoines.Where(p => p.Autorise == false).ToList();
+            var idsNonAutorises = nonAutorises.Select(p => p.Id).ToList();
             var listExistanceDansPereID = new List<int>();
             // Same parent-marking pass as the Oracle branch: an ancestor of an authorised member
             // is shown without being authorised.
@@ -172,11 +172,11 @@ namespace Dalrozo.Data.Services.Patrimoine
                   var idPereInt = int.Parse(idPere);
                   listExistanceDansPereID.Add(idPereInt);
                   // Si l'id du pere est dans la liste des non autorises on passe à affiche
-                  if (listidNonAutorise2.Contains(idPereInt))
+                  if (idsNonAutorises.Contains(idPereInt))
                   {
                     // Changes are made to materialized entities under AsNoTracking; the final
                     // Where depends on these in-memory Autorise/Affiche values being kept.
-                    var p = listidNonAutorise.FirstOrDefault(p1 => p1.Id == idPereInt);
+                    var p = nonAutorises.FirstOrDefault(p1 => p1.Id == idPereInt);
                     if (p != null)
                       p.Affiche = true;
                   }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Dalrozo.Data.DTOs.Patrimoine;
+using Dalrozo.Data.Models.Enums.Patrimoine;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.References;
 using AutoMapper;
@@ -13,11 +14,8 @@ namespace Dalrozo.Data.SelfHosting.Converters.Patrimoine
             ElementDeclaratifPatrimoineSimple destination, ResolutionContext context)
         {
             var o = new ElementDeclaratifPatrimoineSimple();
-            (ElementDeclaratifPatrimoine elementdeclaratifpatrimoine, ElementDeclaratifPatrimoineSimple elementdeclaratifpatrimoinesimple) p = (source, o);
-            var elementdeclaratifpatrimoine4 = p.elementdeclaratifpatrimoine;
-            var elementdeclaratifpatrimoinesimple4 = p.elementdeclaratifpatrimoinesimple;
-            elementdeclaratifpatrimoinesimple4.Id = elementdeclaratifpatrimoine4.Id;
-            elementdeclaratifpatrimoinesimple4.TimeStamp = elementdeclaratifpatrimoine4.TimeStamp;
+            o.Id = source.Id;
+            o.TimeStamp = source.TimeStamp;
             o.Libelle = source.Libelle;
             // Only an assignment running now counts: started at or before now, and either
             // open-ended or ending at or after now. The first such one is used if several overlap.
@@ -44,7 +42,7 @@ namespace Dalrozo.Data.SelfHosting.Converters.Patrimoine
                     // If no characteristic with that id exists, CodeSIGPere is left unset rather
                     // than cleared.
                     var vcpere = (pafourgroup.EquipementParent as PatrimoineEquipement).Caracteristiques.FirstOrDefault(
-                        pc => pc.CaracteristiqueId == 107); // Code SIG
+                        pc => pc.CaracteristiqueId == CaracteristiquePropriete.SIG);
                     if (vcpere != null)
                     {
                         o.CodeSIGPere = vcpere.ValeurTexte;
@@ -53,7 +51,7 @@ namespace Dalrozo.Data.SelfHosting.Converters.Patrimoine
                 else if (pafourgroup.EquipementParent is EspaceVert)
                 {
                     var vcpere = (pafourgroup.EquipementParent as PatrimoineEquipement).Caracteristiques.FirstOrDefault(
-                        pc => pc.CaracteristiqueId == 203); // Code SIG
+                        pc => pc.CaracteristiqueId == CaracteristiquePropriete.ObellicSIG);
                     if (vcpere != null)
                     {
                         o.CodeSIGPere = vcpere.ValeurTexte;
@@ -62,7 +60,7 @@ namespace Dalrozo.Data.SelfHosting.Converters.Patrimoine
                 else if (pafourgroup.EquipementParent is Voirie)
                 {
                     var vcpere = (pafourgroup.EquipementParent as PatrimoineEquipement).Caracteristiques.FirstOrDefault(
-                        pc => pc.CaracteristiqueId == 304); // Code SIG
+                        pc => pc.CaracteristiqueId == CaracteristiquePropriete.VoirieSIG);
                     if (vcpere != null)
                     {
                         o.CodeSIGPere = vcpere.ValeurTexte;
@@ -71,7 +69,7 @@ namespace Dalrozo.Data.SelfHosting.Converters.Patrimoine
             }
 
             o.DateEntree = source.DateEntree;
-            o.DateSortie = source.DateSortie ?? null;
+            o.DateSortie = source.DateSortie;
             return o;
         }
     }

@@ -14,14 +14,11 @@ namespace Dalrozo.Data.SelfHosting.Converters.Patrimoine
             // Id and TimeStamp are read from the source cast to PatrimoineEquipement, so the
             // source must be that type or a subtype.
             var o = new PatrimoineSimple();
-            (PatrimoineEquipement patrimoine, PatrimoineSimple patrimoinesimple) p =
-                (source as PatrimoineEquipement, o);
-            var patrimoine4 = p.patrimoine;
-            var patrimoinesimple4 = p.patrimoinesimple;
-            patrimoinesimple4.Id = patrimoine4.Id;
-            patrimoinesimple4.TimeStamp = patrimoine4.TimeStamp;
+            var patrimoine = source as PatrimoineEquipement;
+            o.Id = patrimoine.Id;
+            o.TimeStamp = patrimoine.TimeStamp;
             o.DateEntree = source.DateEntree;
-            o.DateSortie = source.DateSortie ?? null;
+            o.DateSortie = source.DateSortie;
 
             o.NaturePatrimoineId = source.NaturePatrimoineId;
             // The enum is sent as its integer value, so its numbering is part of the mobile
