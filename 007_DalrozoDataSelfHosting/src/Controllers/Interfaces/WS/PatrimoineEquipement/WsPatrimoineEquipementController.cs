@@ -163,7 +163,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
                 // A building may be created only if the user holds an action with function 800001,
                 // TypeAction 1 and Valeur1 set. Valeur1 is the flag the create endpoints read. If
                 // any of the three does not match, the request falls through to Unauthorized.
-                if (actions.FirstOrDefault(x => (int)x.Fonction == 800001 && (int)x.TypeAction == 1 && x.Valeur1) != null)
+                if (actions.FirstOrDefault(x => x.Fonction == Fonction.Batiments && x.TypeAction == TypeAction.Standard && x.Valeur1) != null)
                 {
                     return this.CreateEquipement(1, NaturePatrimoineId, Prefixe, Latitude, Longitude, codePere);
                 }
@@ -198,7 +198,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
                 // The green-space create check compares TypeAction with the enum member Création,
                 // where the other create checks compare it with the integer 1. The function code
                 // is 820001 and Valeur1 must be set.
-                if (actions.FirstOrDefault(x => (int)x.Fonction == 820001 && x.TypeAction == TypeAction.Création && x.Valeur1) != null)
+                if (actions.FirstOrDefault(x => x.Fonction == Fonction.EspacesVerts && x.TypeAction == TypeAction.Création && x.Valeur1) != null)
                 {
                     return this.CreateEquipement(2, NaturePatrimoineId, Prefixe, Latitude, Longitude, codePere, CodeGenre);
                 }
@@ -226,7 +226,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
             {
                 // Roads use function 820001's sibling code 810001, with TypeAction 1 and Valeur1
                 // set for the create right.
-                if (actions.FirstOrDefault(x => (int)x.Fonction == 810001 && (int)x.TypeAction == 1 && x.Valeur1) != null)
+                if (actions.FirstOrDefault(x => x.Fonction == Fonction.Voiries && x.TypeAction == TypeAction.Standard && x.Valeur1) != null)
                 {
                     return this.CreateEquipement(4, NaturePatrimoineId, Prefixe, Latitude, Longitude, codePere);
                 }
@@ -347,7 +347,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
                 // have TypeAction 1 with Valeur2 set. Valeur2 is the flag the modify endpoints
                 // read, while the create endpoints read Valeur1 on the same entry. An asset whose
                 // type is none of 1, 2 or 4 matches no entry and always gets Unauthorized.
-                if (actions.FirstOrDefault(x => (((int)patrimoine.TypePatrimoine == 4 && (int)x.Fonction == 810001) || ((int)patrimoine.TypePatrimoine == 1 && (int)x.Fonction == 800001) || ((int)patrimoine.TypePatrimoine == 2 && (int)x.Fonction == 820001)) && (int)x.TypeAction == 1 && x.Valeur2) != null)
+                if (actions.FirstOrDefault(x => ((patrimoine.TypePatrimoine == TypePatrimoine.Voirie && x.Fonction == Fonction.Voiries) || (patrimoine.TypePatrimoine == TypePatrimoine.Batiment && x.Fonction == Fonction.Batiments) || (patrimoine.TypePatrimoine == TypePatrimoine.EspaceVert && x.Fonction == Fonction.EspacesVerts)) && x.TypeAction == TypeAction.Standard && x.Valeur2) != null)
                 {
                     //mise a jour du patrimoine
 
@@ -412,7 +412,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
 
                 if (actions != null)
                 {
-                    if (actions.FirstOrDefault(x => (((int)patrimoineEquipement.TypePatrimoine == 4 && (int)x.Fonction == 810001) || ((int)patrimoineEquipement.TypePatrimoine == 1 && (int)x.Fonction == 800001) || ((int)patrimoineEquipement.TypePatrimoine == 2 && (int)x.Fonction == 820001)) && (int)x.TypeAction == 1 && x.Valeur2) != null)
+                    if (actions.FirstOrDefault(x => ((patrimoineEquipement.TypePatrimoine == TypePatrimoine.Voirie && x.Fonction == Fonction.Voiries) || (patrimoineEquipement.TypePatrimoine == TypePatrimoine.Batiment && x.Fonction == Fonction.Batiments) || (patrimoineEquipement.TypePatrimoine == TypePatrimoine.EspaceVert && x.Fonction == Fonction.EspacesVerts)) && x.TypeAction == TypeAction.Standard && x.Valeur2) != null)
                     {
                         //mise a jour du patrimoine
 
@@ -483,7 +483,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
 
                     if (actions != null)
                     {
-                        if (actions.FirstOrDefault(x => (((int)patrimoineEquipement.TypePatrimoine == 4 && (int)x.Fonction == 810001) || ((int)patrimoineEquipement.TypePatrimoine == 1 && (int)x.Fonction == 800001) || ((int)patrimoineEquipement.TypePatrimoine == 2 && (int)x.Fonction == 820001)) && (int)x.TypeAction == 1 && x.Valeur2) != null)
+                        if (actions.FirstOrDefault(x => ((patrimoineEquipement.TypePatrimoine == TypePatrimoine.Voirie && x.Fonction == Fonction.Voiries) || (patrimoineEquipement.TypePatrimoine == TypePatrimoine.Batiment && x.Fonction == Fonction.Batiments) || (patrimoineEquipement.TypePatrimoine == TypePatrimoine.EspaceVert && x.Fonction == Fonction.EspacesVerts)) && x.TypeAction == TypeAction.Standard && x.Valeur2) != null)
                         {
                             //mise a jour du patrimoine
 
@@ -540,7 +540,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
 
             if (actions != null)
             {
-                if (actions.FirstOrDefault(x => (int)x.Fonction == 800001 && (int)x.TypeAction == 1 && x.Valeur1) != null)
+                if (actions.FirstOrDefault(x => x.Fonction == Fonction.Batiments && x.TypeAction == TypeAction.Standard && x.Valeur1) != null)
                 {
                     return this.CreateEquipement(1, peCreation.NaturePatrimoineId, peCreation.Prefixe, peCreation.Latitude, peCreation.Longitude, peCreation.CodePere);
                 }
@@ -564,7 +564,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
 
             if (actions != null)
             {
-                if (actions.FirstOrDefault(x => (int)x.Fonction == 820001 && x.TypeAction == TypeAction.Création && x.Valeur1) != null)
+                if (actions.FirstOrDefault(x => x.Fonction == Fonction.EspacesVerts && x.TypeAction == TypeAction.Création && x.Valeur1) != null)
                 {
                     return this.CreateEquipement(2, peCreation.NaturePatrimoineId, peCreation.Prefixe, peCreation.Latitude, peCreation.Longitude, peCreation.CodePere, peCreation.CodeGenre);
                 }
@@ -587,7 +587,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
 
             if (actions != null)
             {
-                if (actions.FirstOrDefault(x => (int)x.Fonction == 810001 && (int)x.TypeAction == 1 && x.Valeur1) != null)
+                if (actions.FirstOrDefault(x => x.Fonction == Fonction.Voiries && x.TypeAction == TypeAction.Standard && x.Valeur1) != null)
                 {
                     return this.CreateEquipement(4, peCreation.NaturePatrimoineId, peCreation.Prefixe, peCreation.Latitude, peCreation.Longitude, peCreation.CodePere);
                 }
@@ -645,7 +645,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
             // caller. A building nature needs 800001, a green space 820001 and a road 810001, each
             // with TypeAction 1 and Valeur1 set. The nature is resolved before this test because
             // the test needs currentNature.TypePatrimoine.
-            if (actions != null && (currentNature.TypePatrimoine == TypePatrimoine.Batiment && actions.FirstOrDefault(x => (int)x.Fonction == 800001 && (int)x.TypeAction == 1 && x.Valeur1) != null || currentNature.TypePatrimoine == TypePatrimoine.EspaceVert && actions.FirstOrDefault(x => (int)x.Fonction == 820001 && (int)x.TypeAction == 1 && x.Valeur1) != null || currentNature.TypePatrimoine == TypePatrimoine.Voirie && actions.FirstOrDefault(x => (int)x.Fonction == 810001 && (int)x.TypeAction == 1 && x.Valeur1) != null))
+            if (actions != null && (currentNature.TypePatrimoine == TypePatrimoine.Batiment && actions.FirstOrDefault(x => x.Fonction == Fonction.Batiments && x.TypeAction == TypeAction.Standard && x.Valeur1) != null || currentNature.TypePatrimoine == TypePatrimoine.EspaceVert && actions.FirstOrDefault(x => x.Fonction == Fonction.EspacesVerts && x.TypeAction == TypeAction.Standard && x.Valeur1) != null || currentNature.TypePatrimoine == TypePatrimoine.Voirie && actions.FirstOrDefault(x => x.Fonction == Fonction.Voiries && x.TypeAction == TypeAction.Standard && x.Valeur1) != null))
             {
                 // The resolved nature object is passed to the service, not its Id, so the service
                 // does not reload it. CodeSIGPere and NumeroPatrimoine1Pere are both passed on and
@@ -696,7 +696,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
 
                 // This uses the same create-right test as the URI variant. The nature is read from
                 // the body and drives which function code is required: 800001, 820001 or 810001.
-                if (actions != null && (currentNature.TypePatrimoine == TypePatrimoine.Batiment && actions.FirstOrDefault(x => (int)x.Fonction == 800001 && (int)x.TypeAction == 1 && x.Valeur1) != null || currentNature.TypePatrimoine == TypePatrimoine.EspaceVert && actions.FirstOrDefault(x => (int)x.Fonction == 820001 && (int)x.TypeAction == 1 && x.Valeur1) != null || currentNature.TypePatrimoine == TypePatrimoine.Voirie && actions.FirstOrDefault(x => (int)x.Fonction == 810001 && (int)x.TypeAction == 1 && x.Valeur1) != null))
+                if (actions != null && (currentNature.TypePatrimoine == TypePatrimoine.Batiment && actions.FirstOrDefault(x => x.Fonction == Fonction.Batiments && x.TypeAction == TypeAction.Standard && x.Valeur1) != null || currentNature.TypePatrimoine == TypePatrimoine.EspaceVert && actions.FirstOrDefault(x => x.Fonction == Fonction.EspacesVerts && x.TypeAction == TypeAction.Standard && x.Valeur1) != null || currentNature.TypePatrimoine == TypePatrimoine.Voirie && actions.FirstOrDefault(x => x.Fonction == Fonction.Voiries && x.TypeAction == TypeAction.Standard && x.Valeur1) != null))
                 {
                     var patrimoineRetour = this.Service.CreateFromCodeSig(peCreation.CodeSIG, peCreation.CodeSIGPere, peCreation.Libelle, peCreation.Latitude, peCreation.Longitude, peCreation.DateCreation, peCreation.URLSIG, currentNature, peCreation.NumeroPatrimoine1Pere);
 
@@ -774,7 +774,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
 
             if (actions != null)
             {
-                if (actions.FirstOrDefault(x => (((int)patrimoineEquipement.TypePatrimoine == 4 && (int)x.Fonction == 810001) || ((int)patrimoineEquipement.TypePatrimoine == 1 && (int)x.Fonction == 800001) || ((int)patrimoineEquipement.TypePatrimoine == 2 && (int)x.Fonction == 820001)) && (int)x.TypeAction == 1 && x.Valeur2) != null)
+                if (actions.FirstOrDefault(x => ((patrimoineEquipement.TypePatrimoine == TypePatrimoine.Voirie && x.Fonction == Fonction.Voiries) || (patrimoineEquipement.TypePatrimoine == TypePatrimoine.Batiment && x.Fonction == Fonction.Batiments) || (patrimoineEquipement.TypePatrimoine == TypePatrimoine.EspaceVert && x.Fonction == Fonction.EspacesVerts)) && x.TypeAction == TypeAction.Standard && x.Valeur2) != null)
                 {
 
                     // The service creates the value if the asset has none for this characteristic
@@ -861,7 +861,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
 
                 if (actions != null)
                 {
-                    if (actions.FirstOrDefault(x => (((int)patrimoineEquipement.TypePatrimoine == 4 && (int)x.Fonction == 810001) || ((int)patrimoineEquipement.TypePatrimoine == 1 && (int)x.Fonction == 800001) || ((int)patrimoineEquipement.TypePatrimoine == 2 && (int)x.Fonction == 820001)) && (int)x.TypeAction == 1 && x.Valeur2) != null)
+                    if (actions.FirstOrDefault(x => ((patrimoineEquipement.TypePatrimoine == TypePatrimoine.Voirie && x.Fonction == Fonction.Voiries) || (patrimoineEquipement.TypePatrimoine == TypePatrimoine.Batiment && x.Fonction == Fonction.Batiments) || (patrimoineEquipement.TypePatrimoine == TypePatrimoine.EspaceVert && x.Fonction == Fonction.EspacesVerts)) && x.TypeAction == TypeAction.Standard && x.Valeur2) != null)
                     {
 
                         var patrimoineRetour = this.Service.CreateOrUpdateCaracteristique(patrimoineEquipement.Id, caracteristique, parameter.Value);
@@ -938,7 +938,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
 
             if (actions != null)
             {
-                if (actions.FirstOrDefault(x => (((int)patrimoineEquipement.TypePatrimoine == 4 && (int)x.Fonction == 810001) || ((int)patrimoineEquipement.TypePatrimoine == 1 && (int)x.Fonction == 800001) || ((int)patrimoineEquipement.TypePatrimoine == 2 && (int)x.Fonction == 820001)) && (int)x.TypeAction == 1 && x.Valeur2) != null)
+                if (actions.FirstOrDefault(x => ((patrimoineEquipement.TypePatrimoine == TypePatrimoine.Voirie && x.Fonction == Fonction.Voiries) || (patrimoineEquipement.TypePatrimoine == TypePatrimoine.Batiment && x.Fonction == Fonction.Batiments) || (patrimoineEquipement.TypePatrimoine == TypePatrimoine.EspaceVert && x.Fonction == Fonction.EspacesVerts)) && x.TypeAction == TypeAction.Standard && x.Valeur2) != null)
                 {
 
                     // CreateReleve defaults to false from the query string and is forwarded
@@ -1010,7 +1010,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
 
                 if (actions != null)
                 {
-                    if (actions.FirstOrDefault(x => (((int)patrimoineEquipement.TypePatrimoine == 4 && (int)x.Fonction == 810001) || ((int)patrimoineEquipement.TypePatrimoine == 1 && (int)x.Fonction == 800001) || ((int)patrimoineEquipement.TypePatrimoine == 2 && (int)x.Fonction == 820001)) && (int)x.TypeAction == 1 && x.Valeur2) != null)
+                    if (actions.FirstOrDefault(x => ((patrimoineEquipement.TypePatrimoine == TypePatrimoine.Voirie && x.Fonction == Fonction.Voiries) || (patrimoineEquipement.TypePatrimoine == TypePatrimoine.Batiment && x.Fonction == Fonction.Batiments) || (patrimoineEquipement.TypePatrimoine == TypePatrimoine.EspaceVert && x.Fonction == Fonction.EspacesVerts)) && x.TypeAction == TypeAction.Standard && x.Valeur2) != null)
                     {
 
                         // A missing CreateReleve in the body is treated as false, which matches
@@ -1104,7 +1104,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
 
             if (actions != null)
             {
-                if (actions.FirstOrDefault(x => (((int)patrimoineEquipement.TypePatrimoine == 4 && (int)x.Fonction == 810001) || ((int)patrimoineEquipement.TypePatrimoine == 1 && (int)x.Fonction == 800001) || ((int)patrimoineEquipement.TypePatrimoine == 2 && (int)x.Fonction == 820001)) && (int)x.TypeAction == 1 && x.Valeur2) != null)
+                if (actions.FirstOrDefault(x => ((patrimoineEquipement.TypePatrimoine == TypePatrimoine.Voirie && x.Fonction == Fonction.Voiries) || (patrimoineEquipement.TypePatrimoine == TypePatrimoine.Batiment && x.Fonction == Fonction.Batiments) || (patrimoineEquipement.TypePatrimoine == TypePatrimoine.EspaceVert && x.Fonction == Fonction.EspacesVerts)) && x.TypeAction == TypeAction.Standard && x.Valeur2) != null)
                 {
                     //mise a jour du patrimoine
 
@@ -1193,7 +1193,7 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Interfaces.WS.PatrimoineEquipemen
 
             if (actions != null)
             {
-                if (actions.FirstOrDefault(x => (((int)patrimoineEquipement.TypePatrimoine == 4 && (int)x.Fonction == 810001) || ((int)patrimoineEquipement.TypePatrimoine == 1 && (int)x.Fonction == 800001) || ((int)patrimoineEquipement.TypePatrimoine == 2 && (int)x.Fonction == 820001)) && (int)x.TypeAction == 1 && x.Valeur2) != null)
+                if (actions.FirstOrDefault(x => ((patrimoineEquipement.TypePatrimoine == TypePatrimoine.Voirie && x.Fonction == Fonction.Voiries) || (patrimoineEquipement.TypePatrimoine == TypePatrimoine.Batiment && x.Fonction == Fonction.Batiments) || (patrimoineEquipement.TypePatrimoine == TypePatrimoine.EspaceVert && x.Fonction == Fonction.EspacesVerts)) && x.TypeAction == TypeAction.Standard && x.Valeur2) != null)
                 {
                     //mise a jour du patrimoine
 
