@@ -101,7 +101,7 @@ namespace Dalrozo.Tests
         public void TheConsoleHostServesSwaggerOnItsCommandLinePortAndPassesTheInstallersVersionCheck()
         {
             var port = FreePort();
-            var directory = Path.GetFullPath(Path.Combine(Bin, "..", "..", "..", "..", "..", "012_ConsoleApplication", "bin", "Debug", "net48"));
+            var directory = Path.GetFullPath(Path.Combine(Bin, "..", "..", "..", "..", "..", "ConsoleApplication", "bin", "Debug", "net48"));
             // Keys are read whatever their case.
             var start = new ProcessStartInfo("mono", $"ConsoleApplication.exe port={port}") { WorkingDirectory = directory, UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
             start.EnvironmentVariables["MONO_URI_DOTNETRELATIVEORABSOLUTE"] = "true";
