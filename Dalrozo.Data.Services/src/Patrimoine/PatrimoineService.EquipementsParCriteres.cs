@@ -108,10 +108,9 @@ namespace Dalrozo.Data.Services.Patrimoine
                         var dateValide1 = DateTime.TryParseExact(valeurCaracteristique1, "yyyy-MM-dd", CultureInfo.CurrentCulture, DateTimeStyles.None, out date1) && date1.ToString("yyyy-MM-dd") == valeurCaracteristique1;
                         var heureValide1 = DateTime.TryParseExact(valeurCaracteristique1, CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern, CultureInfo.CurrentCulture, DateTimeStyles.None, out heure1) && heure1.ToShortTimeString() == valeurCaracteristique1;
                         int heures1 = heure1.Hour, minutes1 = heure1.Minute;
-                        int entier1;
-                        var entierValide1 = int.TryParse(valeurCaracteristique1, out entier1) && entier1.ToString() == valeurCaracteristique1;
-                        var pair1 = entier1 % 2 == 0;
-                        decimal min1 = entier1 - 0.5m, max1 = entier1 + 0.5m;
+                        decimal min1, max1;
+                        bool pair1;
+                        var entierValide1 = LireEntier(valeurCaracteristique1, out min1, out max1, out pair1);
                         switch (caracteristique.TypeValeurCaracteristique)
                         {
                             case models.Commun.TypeValeurCaracteristique.DATE:
@@ -184,10 +183,9 @@ namespace Dalrozo.Data.Services.Patrimoine
                         var dateValide2 = DateTime.TryParseExact(valeurCaracteristique2, "yyyy-MM-dd", CultureInfo.CurrentCulture, DateTimeStyles.None, out date2) && date2.ToString("yyyy-MM-dd") == valeurCaracteristique2;
                         var heureValide2 = DateTime.TryParseExact(valeurCaracteristique2, CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern, CultureInfo.CurrentCulture, DateTimeStyles.None, out heure2) && heure2.ToShortTimeString() == valeurCaracteristique2;
                         int heures2 = heure2.Hour, minutes2 = heure2.Minute;
-                        int entier2;
-                        var entierValide2 = int.TryParse(valeurCaracteristique2, out entier2) && entier2.ToString() == valeurCaracteristique2;
-                        var pair2 = entier2 % 2 == 0;
-                        decimal min2 = entier2 - 0.5m, max2 = entier2 + 0.5m;
+                        decimal min2, max2;
+                        bool pair2;
+                        var entierValide2 = LireEntier(valeurCaracteristique2, out min2, out max2, out pair2);
                         switch (caracteristique.TypeValeurCaracteristique)
                         {
                             case models.Commun.TypeValeurCaracteristique.DATE:

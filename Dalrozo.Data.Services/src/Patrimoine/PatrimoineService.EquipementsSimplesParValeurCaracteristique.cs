@@ -77,10 +77,9 @@ namespace Dalrozo.Data.Services.Patrimoine
                             // The stored value is rounded to the nearest integer, with halves going to
                             // the even neighbour. A stored 2.5 therefore matches "2", and 3.5
                             // matches "4".
-                            int entier1;
-                            bool entier1Valide = int.TryParse(valeurCaracteristique1, out entier1) && entier1.ToString() == valeurCaracteristique1;
-                            decimal bas1 = entier1 - 0.5m, haut1 = entier1 + 0.5m;
-                            bool pair1 = entier1 % 2 == 0;
+                            decimal bas1, haut1;
+                            bool pair1;
+                            bool entier1Valide = LireEntier(valeurCaracteristique1, out bas1, out haut1, out pair1);
                             patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && entier1Valide && pc.ValeurNumerique != null && (pc.ValeurNumerique > bas1 || (pair1 && pc.ValeurNumerique == bas1)) && (pc.ValeurNumerique < haut1 || (pair1 && pc.ValeurNumerique == haut1))) != null);
                             break;
                         case TypeValeurCaracteristique.Monnaie:
@@ -89,10 +88,9 @@ namespace Dalrozo.Data.Services.Patrimoine
                         case TypeValeurCaracteristique.Bool:
                             // The flag is held as a number, so the caller sends its integer text,
                             // such as "1" or "0".
-                            int booleen1;
-                            bool booleen1Valide = int.TryParse(valeurCaracteristique1, out booleen1) && booleen1.ToString() == valeurCaracteristique1;
-                            decimal basBool1 = booleen1 - 0.5m, hautBool1 = booleen1 + 0.5m;
-                            bool pairBool1 = booleen1 % 2 == 0;
+                            decimal basBool1, hautBool1;
+                            bool pairBool1;
+                            bool booleen1Valide = LireEntier(valeurCaracteristique1, out basBool1, out hautBool1, out pairBool1);
                             patrimoineEquipements = patrimoineEquipements.Where(e => e.Caracteristiques.FirstOrDefault(pc => pc.CaracteristiqueId == caracteristiqueId1 && booleen1Valide && pc.ValeurNumerique != null && (pc.ValeurNumerique > basBool1 || (pairBool1 && pc.ValeurNumerique == basBool1)) && (pc.ValeurNumerique < hautBool1 || (pairBool1 && pc.ValeurNumerique == hautBool1))) != null);
                             break;
                         case TypeValeurCaracteristique.Popup_Cplt:
