@@ -196,14 +196,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                     // The value's DateReleve is stamped with the current time, and the relevé
                     // takes that date.
                     valeurCaracteristique.DateReleve = GetCurrentDateTime();
-                    if (valeurCaracteristique.DateReleve.HasValue)
-                    {
-                        valeurCaracteristiqueReleve.DateReleve = valeurCaracteristique.DateReleve;
-                    }
-                    else
-                    {
-                        valeurCaracteristiqueReleve.DateReleve = GetCurrentDateTime();
-                    }
+                    valeurCaracteristiqueReleve.DateReleve = valeurCaracteristique.DateReleve;
 
                     dbSetValeurCaracteristiqueReleve.Add(valeurCaracteristiqueReleve);
 
