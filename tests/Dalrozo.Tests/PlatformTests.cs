@@ -16,6 +16,9 @@ namespace Dalrozo.Tests
             Assert.Equal(HttpStatusCode.Unauthorized, Host.Client(login, "wrong").GetAsync("api/Utilisateurs").Result.StatusCode);
             Assert.Equal(HttpStatusCode.Unauthorized, Host.Client(login + "b", "secret").GetAsync("api/Utilisateurs").Result.StatusCode);
             Assert.NotEqual(HttpStatusCode.Unauthorized, Host.Client(login, "secret").GetAsync("api/Utilisateurs").Result.StatusCode);
+            // Whatever its name and password, a blocked account is refused.
+            Host.CreateUser("DalrozoAdmin", "<ADMIN_PASSWORD>", bloque: true);
+            Assert.Equal(HttpStatusCode.Unauthorized, Host.Client("DalrozoAdmin", "<ADMIN_PASSWORD>").GetAsync("api/Utilisateurs").Result.StatusCode);
         }
     }
 }

@@ -101,14 +101,11 @@ namespace Dalrozo.Data.SelfHosting.Handlers
                     }
 
                     var serviceConfigurationUtilisateur = (IConfigurationUtilisateurService)dependencyScope.GetService(typeof(IConfigurationUtilisateurService));
-                    // The blocked-account flag is read for every login except the fixed admin
-                    // username and password pair. It is checked only after a successful connect.
-                    if (username != "DalrozoAdmin" || password != "<ADMIN_PASSWORD>")
-                    {
-                        var compteBloque = serviceConfigurationUtilisateur.GetValue<bool?>(ParametreConfigUtilisateur.Compte_bloque);
-                        if (compteBloque == true)
-                            return StartNewUnauthorizedTask(cancellationToken, Strings.CompteUtilisateurBloque);
-                    }
+                    // The blocked-account flag is read for every login. It is checked only after a
+                    // successful connect.
+                    var compteBloque = serviceConfigurationUtilisateur.GetValue<bool?>(ParametreConfigUtilisateur.Compte_bloque);
+                    if (compteBloque == true)
+                        return StartNewUnauthorizedTask(cancellationToken, Strings.CompteUtilisateurBloque);
                 }
 
 
