@@ -212,6 +212,16 @@ namespace Dalrozo.Tests
             Assert.StartsWith("Impossible d'ajouter un contrôle", logs[1].Libelle);
         }
 
+        /// <summary>The periodicity text the controls carry to the mobile (ControleMobile.Periodicite1).</summary>
+        [Fact]
+        public void AnAdvancedAnnualPeriodicityNamesItsOrdinalAndItsMonthApart()
+        {
+            var libelle = new Periodicite { TypePeriodicite = TypePeriodicite.AnnuelleAvancee, JourDuMois = 1, Valeur = 6, Lundi = true, DateDebut = new DateTime(2026, 1, 5) }.ToString();
+
+            Assert.Contains(Strings.Premier.ToLower(), libelle);
+            Assert.Contains(Strings.DeJuin, libelle);
+        }
+
         [Fact]
         public void BuildingTaskIsPushedNumberedUpdatedAndPulledWithTheOpenTasks()
         {
@@ -276,6 +286,26 @@ namespace Dalrozo.Tests
             Read(Send(client, HttpMethod.Put, "api/BatimentMobile", new { Id = id, ArchiveMobile = true }), HttpStatusCode.Created);
             Assert.True(Db(db => db.Set<Patrimoine>().AsNoTracking().Single(p => p.Id == id).Archivage));
             Assert.DoesNotContain(Get(client, "api/PatrimoineMobile"), p => (int)p["Id"] == id);
+        }
+
+        [Fact]
+        public void AUserRestrictedToAssetTypesListsOnlyThoseTypesWithoutCharacteristics()
+        {
+            var prefix = "T" + Behind.Suffix();
+            var espacesVerts = NewLogin();
+            var batimentsSansCollectivite = NewLogin();
+            var affectations = new[] { (Host.CreateUser(espacesVerts, Password), TypePatrimoine.EspaceVert), (Host.CreateUser(batimentsSansCollectivite, Password), TypePatrimoine.Batiment) };
+            int id;
+            using (var scope = Behind.Scope(espacesVerts))
+            {
+                // The building has no collectivity: a type granted "without collectivity" covers it.
+                id = Batiment(scope, prefix).Id;
+                foreach (var (userId, type) in affectations)
+                    Behind.Insert(scope, "utilisateuraffectationtyppat", "code_uatp", "code_user, code_type_patrimoine, fsans_collectivite", "@p0, @p1, @p2", userId, (int)type, type == TypePatrimoine.Batiment);
+            }
+
+            Assert.DoesNotContain(Get(Client(espacesVerts), "api/PatrimoineMobileSansCaracteristique"), p => (int)p["Id"] == id);
+            Assert.Contains(Get(Client(batimentsSansCollectivite), "api/PatrimoineMobileSansCaracteristique"), p => (int)p["Id"] == id);
         }
 
         [Fact]

@@ -87,8 +87,8 @@ namespace Dalrozo.Data.Services.Patrimoine
             .ToList()
             .AsQueryable();
 
-          // All three assignment lists must be non-empty for any filtering to happen; if one is
-          // empty, every active asset passes through unfiltered.
+          // Filtering happens when any of the three assignment lists is non-empty; each check
+          // below applies only its own non-empty list.
           var lstUTPatrimoines = UtilisateurAffectationTiersService.GetUtilisateurAffectationsTiers(RoleId.NoticeSuperviseur).ToList();
 
           var lstUTTypesPatrimoines = UtilisateurAffectationTypePatrimoineService.GetUtilisateurAffectationsTypePatrimoine().ToList();
@@ -97,8 +97,8 @@ namespace Dalrozo.Data.Services.Patrimoine
 
           // Filtrage des patrimoine selon les affectations de l'utilisateur
           // Si l'utilisateur gère les type de patrimoine patrimoine,bâtiments,espaces verts,voiries et equipements
-          if (lstUTPatrimoines != null && lstUTPatrimoines.Count() > 0 &&
-              lstUTTypesPatrimoines != null && lstUTTypesPatrimoines.Count() > 0 &&
+          if (lstUTPatrimoines != null && lstUTPatrimoines.Count() > 0 ||
+              lstUTTypesPatrimoines != null && lstUTTypesPatrimoines.Count() > 0 ||
               lstUTNaturePatrimoines != null && lstUTNaturePatrimoines.Count() > 0)
           {
             // Positionne le chemin de patrimoine en fonction de l'utilisateur
@@ -122,7 +122,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                 if (lstUTTypesPatrimoines.Where(tp => tp.TypePatrimoine == pa.TypePatrimoine).Any())
                 {
                   // Les type auquels l'utilisateur à droit
-                  if (!(lstUTTypesPatrimoines.Where(tp => (tp.TypePatrimoine == pa.TypePatrimoine) && ((tp.SansCollectivite && pa.CollectiviteDAffectation != null) || (!tp.SansCollectivite && ((tp.CollectiviteId == null) || ((tp.CollectiviteId != null) && (pa.CollectiviteDAffectation != null) && pa.CollectiviteDAffectation.TiersId == tp.CollectiviteId))))).Any()))
+                  if (!(lstUTTypesPatrimoines.Where(tp => (tp.TypePatrimoine == pa.TypePatrimoine) && ((tp.SansCollectivite && pa.CollectiviteDAffectation == null) || (!tp.SansCollectivite && ((tp.CollectiviteId == null) || ((tp.CollectiviteId != null) && (pa.CollectiviteDAffectation != null) && pa.CollectiviteDAffectation.TiersId == tp.CollectiviteId))))).Any()))
                   {
                     pa.Autorise = pa.Affiche = false;
                   }
@@ -144,7 +144,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                 else if (lstUTNaturePatrimoines.Where(tp => tp.NaturePatrimoineId == pa.NaturePatrimoineId).Any())
                 {
                   // Les type auquels l'utilisateur à droit
-                  if (!(lstUTNaturePatrimoines.Where(tp => (tp.NaturePatrimoineId == pa.NaturePatrimoineId) && ((tp.SansCollectivite && pa.CollectiviteDAffectation != null) || (!tp.SansCollectivite && ((tp.CollectiviteId == null) || ((tp.CollectiviteId != null) && (pa.CollectiviteDAffectation != null) && pa.CollectiviteDAffectation.TiersId == tp.CollectiviteId))))).Any()))
+                  if (!(lstUTNaturePatrimoines.Where(tp => (tp.NaturePatrimoineId == pa.NaturePatrimoineId) && ((tp.SansCollectivite && pa.CollectiviteDAffectation == null) || (!tp.SansCollectivite && ((tp.CollectiviteId == null) || ((tp.CollectiviteId != null) && (pa.CollectiviteDAffectation != null) && pa.CollectiviteDAffectation.TiersId == tp.CollectiviteId))))).Any()))
                   {
                     pa.Autorise = pa.Affiche = false;
                   }
