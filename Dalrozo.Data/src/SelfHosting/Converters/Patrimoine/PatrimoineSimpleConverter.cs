@@ -11,12 +11,9 @@ namespace Dalrozo.Data.SelfHosting.Converters.Patrimoine
         public PatrimoineSimple Convert(Models.Patrimoine.Patrimoine source, PatrimoineSimple destination,
             ResolutionContext context)
         {
-            // Id and TimeStamp are read from the source cast to PatrimoineEquipement, so the
-            // source must be that type or a subtype.
             var o = new PatrimoineSimple();
-            var patrimoine = source as PatrimoineEquipement;
-            o.Id = patrimoine.Id;
-            o.TimeStamp = patrimoine.TimeStamp;
+            o.Id = source.Id;
+            o.TimeStamp = source.TimeStamp;
             o.DateEntree = source.DateEntree;
             o.DateSortie = source.DateSortie;
 
