@@ -26,7 +26,7 @@ namespace Dalrozo.Data.Mappings.Achats
             this.HasRequired(m => m.Collectivite).WithMany().HasForeignKey(m => m.CollectiviteId);
             // Only the column is mapped; no navigation to the managing service is configured here.
             this.Property(m => m.ServiceGestionnaireId).HasColumnName("code_tiers_gestionnaire");
-            this.HasMany(m => m.MarcheExercice).WithOptional().HasForeignKey(m => m.MarcheId);
+            this.HasMany(m => m.MarcheExercice).WithRequired(me => me.Marche).HasForeignKey(m => m.MarcheId);
             // Many-to-many through the join table Marche_PieceJointe. code_marche holds this
             // contract's key and code_pj the attachment's. Removing a link deletes only the join
             // row, not the attachment.

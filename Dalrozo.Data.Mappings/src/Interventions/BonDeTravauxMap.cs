@@ -119,7 +119,7 @@ namespace Dalrozo.Data.Mappings.Interventions
             // Hours, supplies and exit slips point back through a nullable BonDeTravauxId, so they
             // can exist without a work order.
             HasMany(bt => bt.HeuresAgent)
-                .WithOptional()
+                .WithOptional(ha => ha.BonDeTravaux)
                 .HasForeignKey(ha => ha.BonDeTravauxId);
             HasMany(bt => bt.HeuresVehicule)
                 .WithOptional()

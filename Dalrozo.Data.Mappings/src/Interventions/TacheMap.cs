@@ -48,7 +48,7 @@ namespace Dalrozo.Data.Mappings.Interventions
 
             // Hour, vehicle and supply lines point back through an optional TacheId, so deleting a
             // task does not cascade to them by convention.
-            this.HasMany(t => t.HeuresAgent).WithOptional().HasForeignKey(ha => ha.TacheId);
+            this.HasMany(t => t.HeuresAgent).WithOptional(ha => ha.Tache).HasForeignKey(ha => ha.TacheId);
             this.HasMany(t => t.HeuresVehicule).WithOptional().HasForeignKey(hv => hv.TacheId);
             this.HasMany(t => t.DiversFournitures).WithOptional(df => df.Tache).HasForeignKey(df => df.TacheId);
 

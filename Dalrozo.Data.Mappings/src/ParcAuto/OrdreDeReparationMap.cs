@@ -158,7 +158,7 @@ namespace Dalrozo.Data.Mappings.ParcAuto
             // exist without an order; removing it from the collection clears the key rather than
             // deleting the line.
             HasMany(orv => orv.HeuresAgent)
-                .WithOptional()
+                .WithOptional(ha => ha.OrdreDeReparation)
                 .HasForeignKey(ha => ha.OrdreDeReparationId);
             
             HasMany(orv => orv.HeuresVehicule)

@@ -15,7 +15,7 @@ namespace Dalrozo.Data.Mappings.Patrimoine
 
             //foreign key
             HasMany(pn => pn.Natures).WithRequired().HasForeignKey(pnn => pnn.PatrimoineNotationId);
-            HasMany(pn => pn.Caracteristiques).WithOptional().HasForeignKey(pnc => pnc.PatrimoineNotationId);
+            HasMany(pn => pn.Caracteristiques).WithRequired().HasForeignKey(pnc => pnc.PatrimoineNotationId);
         }
     }
 }
