@@ -16,14 +16,13 @@ namespace Dalrozo.Data.Models.Patrimoine
         public DateTime? DateFin { get; set; }
 
         /// <summary>
-        /// An interval (days, weeks, months, km, hours) or, for the annual rule, a month number 1
+        /// An interval (days, weeks, months, km, hours) or, for the annual rules, a month number 1
         /// to 12.
         /// </summary>
         public int Valeur { get; set; }
 
         /// <summary>
-        /// Day of the month, or 1 to 4 for an ordinal with any other value meaning the last, or a
-        /// month number for the advanced annual rule.
+        /// Day of the month, or 1 to 4 for an ordinal with any other value meaning the last.
         /// </summary>
         public short JourDuMois { get; set; }
 
@@ -101,11 +100,12 @@ namespace Dalrozo.Data.Models.Patrimoine
         }
 
         /// <summary>
-        /// Maps 2 to 12 to the month phrase. Every other value, including 1, falls to January.
+        /// Maps the month in Valeur, 2 to 12, to the month phrase. Every other value, including 1,
+        /// falls to January.
         /// </summary>
         private string GetDuMoisDe()
         {
-            switch (JourDuMois)
+            switch (Valeur)
             {
                 case 2: return Strings.DeFevrier;
                 case 3: return Strings.DeMars;
