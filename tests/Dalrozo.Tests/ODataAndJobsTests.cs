@@ -406,6 +406,8 @@ namespace Dalrozo.Tests
                 Assert.NotNull(mail);
                 Assert.Contains("Extincteurs " + suffix, mail.Data);
             }
+            // With the SMTP server gone, the send failure is answered to the caller.
+            Assert.Equal(HttpStatusCode.InternalServerError, Host.Client(login, "secret").GetAsync("api/Alertes/SendMails").Result.StatusCode);
         }
 
         [Fact]
@@ -503,6 +505,9 @@ namespace Dalrozo.Tests
                 // A workshop under the direction, with no collectivity code of its own.
                 quarito.ExecuteSqlCommand("INSERT INTO quarito.organigramme (cd_orga, cd_collectivite, cd_orga_pere, lb_orga, lb_nature, lb_niveau) VALUES (@p0, NULL, @p1, @p2, 'Direction', '2')", "S" + suffix, "O" + suffix, "Atelier " + suffix);
                 quarito.ExecuteSqlCommand("INSERT INTO quarito.agent (cd_agent, cd_orga, nom, prenom, lb_civilite, lb_qualification) VALUES (@p0, @p1, @p2, 'Jeanne', 'Mme', 'Technicienne')", "A" + suffix, "O" + suffix, "Martin" + suffix);
+                // An agent with no first name, whose qualification the application already holds.
+                var qualification = Behind.Add(scope, new Data.Models.Ressources.Qualification { Libelle = "Q " + suffix });
+                quarito.ExecuteSqlCommand("INSERT INTO quarito.agent (cd_agent, cd_orga, nom, prenom, lb_civilite, lb_qualification) VALUES (@p0, @p1, @p2, NULL, 'M', @p3)", "D" + suffix, "O" + suffix, "Durand" + suffix, "Q " + suffix);
                 quarito.ExecuteSqlCommand("INSERT INTO quarito.voie (cd_voie, lb_voie, troncon, type_voie, lb_nature, code_postal, lb_commune) VALUES (@p0, @p1, '1', 'RUE', @p3, '02210', @p2)", "V" + suffix, "des Lilas " + suffix, "Ville " + suffix, "Voie " + suffix);
                 quarito.ExecuteSqlCommand("INSERT INTO quarito.batiment (cd_bat, lb_batiment, lb_nature, numero, rue, code_postal, lb_commune, superficie) VALUES (@p0, @p1, @p3, '3', 'rue des Lilas', '02210', @p2, 420)", "B" + suffix, "Ecole " + suffix, "Ville " + suffix, "Enseignement " + suffix);
 
@@ -522,6 +527,7 @@ namespace Dalrozo.Tests
 
                     Assert.Equal(1, db.Set<Data.Models.Ressources.Service>().Count(t => t.Numero == "S" + suffix && t.Nom == "Atelier " + suffix));
                     Assert.Equal(1, db.Set<Data.Models.Ressources.Agent>().Count(t => t.Nom == "Martin" + suffix && t.Prenom == "Jeanne"));
+                    Assert.Equal(qualification.Id, db.Set<Data.Models.Ressources.Agent>().Single(t => t.Nom == "Durand" + suffix && t.Prenom == null).QualificationId);
                     Assert.Equal(1, db.Set<Voirie>().Count(p => p.Libelle.Contains("des Lilas " + suffix)));
                     Assert.Equal(new[] { "Lycée " + suffix }, db.Set<Batiment>().AsNoTracking().Where(p => p.Libelle.Contains(suffix)).Select(p => p.Libelle).ToList());
                 }

@@ -7,6 +7,7 @@ using System.Net.Mail;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
+using System.Threading.Tasks;
 using Dalrozo.Data.Models.Ressources;
 using Dalrozo.Data.Models.Patrimoine;
 using Dalrozo.Data.Models.Configuration;
@@ -80,7 +81,7 @@ namespace Dalrozo.Data.Services.Commun
         /// InterfaceeDalrozoV6Service when NotificationsEmailViaInterfaceeV6 is true. Users with a
         /// blank e-mail, or with no alerts at all, get nothing.
         /// </summary>
-        public async void SendMails()
+        public async Task SendMails()
         {
             // Change tracking is turned off for the whole run because every alert service call
             // only reads. The finally block puts back the caller's earlier setting, even when a

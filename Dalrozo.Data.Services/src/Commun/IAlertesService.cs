@@ -8,6 +8,7 @@ using System.Data.Entity;
 using Dalrozo.Data.Models.Achats;
 using System.Net.Http;
 using System.Web;
+using System.Threading.Tasks;
 using Dalrozo.Data.Mappings;
 using Dalrozo.Utils;
 using Diagnostics = System.Diagnostics;
@@ -23,6 +24,6 @@ namespace Dalrozo.Data.Services.Commun
     /// </summary>
     public interface IAlertesService : IService
     {
-        void SendMails();
+        Task SendMails();
     }
 }

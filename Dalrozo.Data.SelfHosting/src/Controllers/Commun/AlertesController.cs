@@ -1,6 +1,7 @@
 namespace Dalrozo.Data.SelfHosting.Controllers.Commun
 {
     using System.Net.Http;
+    using System.Threading.Tasks;
     using System.Web.Http;
     using Dalrozo.Data.Services.Commun;
 
@@ -25,11 +26,11 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Commun
         /// </summary>
         [HttpGet]
         [License(Bypass = true)]
-        public void SendMails()
+        public async Task SendMails()
         {
             // Unlike the observer alerts controller, no SaveChanges follows here, so any
             // persistence must happen inside the service.
-            this.Service.SendMails();
+            await this.Service.SendMails();
         }
     }
 }
