@@ -41,7 +41,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
 				agentDALROZO.Type = TypeTiers.Interne;
 				agentDALROZO.CodeIcone = 28;
 
-				if (agentQUARITO.PrenomAgent.Length > 50)
+				if (agentQUARITO.PrenomAgent != null && agentQUARITO.PrenomAgent.Length > 50)
 				{
 					Log.Info($"CD_AGENT : {agentQUARITO.Id} - Le prénom de l'agent ({agentQUARITO.PrenomAgent}) excède la longueur maximale de 50 caractères, il sera tronqué.");
 					agentDALROZO.Prenom = agentQUARITO.PrenomAgent.Substring(0, 50);
@@ -64,7 +64,7 @@ namespace Dalrozo.Data.Services.Interfaces.QUARITO
 
 				if (qual != null)
 				{
-					agentDALROZO.Id = qual.Id;
+					agentDALROZO.QualificationId = qual.Id;
 					agentDALROZO.Qualification = qual;
 				}
 
