@@ -21,9 +21,9 @@ namespace Dalrozo.Data.Services.Magasins
             // An empty id list means no filter, not an empty result.
             if (dfoLigneIds.Any())
             {
-                if (Context.IsPostgre())
+                if (!Context.IsPostgre())
                 {
-                    // On PostgreSQL this result stays deferred, while on other databases it is
+                    // On other databases this result stays deferred, while on PostgreSQL it is
                     // loaded into memory; both branches filter the same way.
                     return oq.Where(bld => dfoLigneIds.Contains((int)bld.DemandeFournitureLigneId));
                 }
