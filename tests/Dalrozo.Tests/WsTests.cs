@@ -233,14 +233,16 @@ namespace Dalrozo.Tests
         [Fact]
         public void CharacteristicValuesOfAnEquipmentAreReadAndExported()
         {
-            var code = "SIG" + Behind.Suffix();
+            // The text after the underscore is not a number: the export gives no feature id.
+            var code = "SIG_X" + Behind.Suffix();
             using (var scope = Behind.Scope("ws" + code))
             {
                 var batiment = Behind.Batiment(scope, code, 43.3m);
                 var controller = Behind.Controller<WsEquipementValeursCaracteristiquesController>(scope);
 
                 Assert.Equal(code, controller.GetByCriteres(CodeSIG: code, CaracteristiqueId: CaracteristiquePropriete.SIG).Single().ValeurTexte);
-                Assert.Contains(controller.GetForExport(CodeSIG: code).ToList(), v => v.CaracteristiqueId == CaracteristiquePropriete.SIGLatitude);
+                Assert.Contains(controller.GetByCriteres(PatrimoineId: batiment.Id, CodeSIG: code, IncludeDefaultValues: true).ToList(), v => v.CaracteristiqueId == CaracteristiquePropriete.SIG);
+                Assert.Contains(controller.GetForExport(CodeSIG: code).ToList(), v => v.CaracteristiqueId == CaracteristiquePropriete.SIGLatitude && v.Fid == 0);
             }
         }
 
@@ -317,6 +319,13 @@ namespace Dalrozo.Tests
                     Assert.True(body.StartsWith("["), controller + "/" + action + ": " + body);
                     Assert.Equal(new[] { ids[role] }, JArray.Parse(body).Select(t => (int)t["Id"]).ToArray());
                 }
+
+            using (var scope = Behind.Scope("ws" + suffix))
+            {
+                scope.Resolve<Data.Services.Ressources.ITiersService>().GetAteliersExecutants().ToList();
+                // The request's later queries run in the shared context's usual mode.
+                Assert.True(((System.Data.Entity.DbContext)scope.Resolve<IDbContext>()).Configuration.ProxyCreationEnabled);
+            }
         }
 
         [Fact]

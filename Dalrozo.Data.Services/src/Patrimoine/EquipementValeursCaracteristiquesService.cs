@@ -123,11 +123,10 @@ namespace Dalrozo.Data.Services.Patrimoine
             {
                 // Matching on NumeroPatrimoine1 ignores case, and patrimoines without that number
                 // never match.
-                criteria = Set<Dalrozo.Data.Models.Patrimoine.Patrimoine>().Join(/* clé étrangère */criteria,
-                 /* clé primaire */  pat => pat.Id,
-                  evc => evc.PatrimoineId,
-                  (pat, evc) => new { pat, evc })
-                .Where(h => h.pat.NumeroPatrimoine1 != null && h.pat.NumeroPatrimoine1.ToUpper() == numeroPatrimoine1.ToUpper()).Select(h => h.evc);
+                // The matching patrimoines are read first, so the filter also applies when an
+                // earlier default fill made criteria an in-memory list.
+                var patrimoineIds = Set<Dalrozo.Data.Models.Patrimoine.Patrimoine>().Where(pat => pat.NumeroPatrimoine1 != null && pat.NumeroPatrimoine1.ToUpper() == numeroPatrimoine1.ToUpper()).Select(pat => pat.Id).ToList();
+                criteria = criteria.Where(evc => patrimoineIds.Contains(evc.PatrimoineId));
 
                 if (includeDefaultValues.HasValue && includeDefaultValues.Value)
                 {
@@ -169,11 +168,8 @@ namespace Dalrozo.Data.Services.Patrimoine
             // criteria narrows the result.
             if (!string.IsNullOrEmpty(numeroPatrimoine2))
             {
-                criteria = Set<Dalrozo.Data.Models.Patrimoine.Patrimoine>().Join(/* clé étrangère */criteria,
-                     /* clé primaire */  pat => pat.Id,
-                      evc => evc.PatrimoineId,
-                      (pat, evc) => new { pat, evc })
-                    .Where(h => h.pat.NumeroPatrimoine2 != null && h.pat.NumeroPatrimoine2.ToUpper() == numeroPatrimoine2.ToUpper()).Select(h => h.evc);
+                var patrimoineIds = Set<Dalrozo.Data.Models.Patrimoine.Patrimoine>().Where(pat => pat.NumeroPatrimoine2 != null && pat.NumeroPatrimoine2.ToUpper() == numeroPatrimoine2.ToUpper()).Select(pat => pat.Id).ToList();
+                criteria = criteria.Where(evc => patrimoineIds.Contains(evc.PatrimoineId));
 
                 if (includeDefaultValues.HasValue && includeDefaultValues.Value)
                 {
@@ -215,14 +211,12 @@ namespace Dalrozo.Data.Services.Patrimoine
                 // The SIG code is the text value of characteristic 107 for a Batiment, 203 for an
                 // EspaceVert and 304 for a Voirie. The comparison ignores case, and empty texts
                 // never match.
-                criteria = Set<PatrimoineEquipement>().Join(/* clé étrangère */criteria,
-                  /* clé primaire */  pat => pat.Id,
-                   evc => evc.PatrimoineId,
-                   (pa, evc) => new { pa, evc })
-                 .Where(h => (h.pa is Models.Patrimoine.Batiment &&  h.pa.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 107 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
-                || (h.pa is Models.Patrimoine.EspaceVert && h.pa.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 203 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
-                || (h.pa is Models.Patrimoine.Voirie && h.pa.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 304 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
-                ).Select(h => h.evc);
+                var patrimoineIds = Set<PatrimoineEquipement>()
+                 .Where(pa => (pa is Models.Patrimoine.Batiment &&  pa.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 107 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
+                || (pa is Models.Patrimoine.EspaceVert && pa.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 203 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
+                || (pa is Models.Patrimoine.Voirie && pa.Caracteristiques.FirstOrDefault(pct => pct.CaracteristiqueId == 304 && !string.IsNullOrEmpty(pct.ValeurTexte) && pct.ValeurTexte.ToUpper() == codeSIG.ToUpper()) != null)
+                ).Select(pa => pa.Id).ToList();
+                criteria = criteria.Where(evc => patrimoineIds.Contains(evc.PatrimoineId));
 
                 if (includeDefaultValues.HasValue && includeDefaultValues.Value)
                 {
@@ -598,8 +592,8 @@ namespace Dalrozo.Data.Services.Patrimoine
                    .GroupJoin(Set<CaracteristiqueListe>().AsNoTracking(), a => a.a.a.eqvcs.CaracteristiqueListeId, ctListe => new int?(ctListe.Id), (a, ctl) => new { a, ctl })
                    .SelectMany(a => a.ctl.DefaultIfEmpty(), (a, ctListe2) => new EquipementValeurCaracteristiqueWS()
                    {
-                       Fid = a.a.a.a.a.csig != null ? a.a.a.a.a.csig.CodeSIG.Contains('.') ? int.Parse(a.a.a.a.a.csig.CodeSIG.Substring(a.a.a.a.a.csig.CodeSIG.IndexOf('.') + 1)) :
-                               a.a.a.a.a.csig.CodeSIG.Contains('_') ? int.Parse(a.a.a.a.a.csig.CodeSIG.Substring(a.a.a.a.a.csig.CodeSIG.IndexOf('_') + 1)) : 0 :
+                       Fid = a.a.a.a.a.csig != null ? a.a.a.a.a.csig.CodeSIG.Contains('.') ? (int.TryParse(a.a.a.a.a.csig.CodeSIG.Substring(a.a.a.a.a.csig.CodeSIG.IndexOf('.') + 1), out int fidPoint) ? fidPoint : 0) :
+                               a.a.a.a.a.csig.CodeSIG.Contains('_') ? (int.TryParse(a.a.a.a.a.csig.CodeSIG.Substring(a.a.a.a.a.csig.CodeSIG.IndexOf('_') + 1), out int fidSouligne) ? fidSouligne : 0) : 0 :
                                 0,
                        CategorieId = a.a.cat.Id,
                        LibelleCategorie = a.a.cat.Libelle,
