@@ -272,7 +272,7 @@ namespace Dalrozo.Data.Services.Patrimoine
             if (!isAutorise)
             {
                 Models.Patrimoine.Patrimoine pap = pa;
-                while (pap.Autorise && pap.AffectationCourante != null && pap.AffectationCourante.Niveau > 1 && pap.AffectationCourante.PatrimoinePereId != null && !pap.Autorise) pap = pap.AffectationCourante.PatrimoinePere;
+                while (pap.AffectationCourante != null && pap.AffectationCourante.Niveau > 1 && pap.AffectationCourante.PatrimoinePereId != null && !pap.Autorise) pap = pap.AffectationCourante.PatrimoinePere;
                 return pap;
             }
 
@@ -300,7 +300,7 @@ namespace Dalrozo.Data.Services.Patrimoine
             if (!isAutorise)
             {
                 Models.Patrimoine.Patrimoine pap = pa;
-                while (pap.Affiche && pap.AffectationCourante != null && pap.AffectationCourante.Niveau > 1 && pap.AffectationCourante.PatrimoinePereId != null && !pap.Affiche) pap = pap.AffectationCourante.PatrimoinePere;
+                while (pap.AffectationCourante != null && pap.AffectationCourante.Niveau > 1 && pap.AffectationCourante.PatrimoinePereId != null && !pap.Affiche) pap = pap.AffectationCourante.PatrimoinePere;
                 return pap;
             }
 

@@ -29,9 +29,9 @@ namespace Dalrozo.Data.Services.Patrimoine
                 // but still get their display text.
                 if ((p.TypePatrimoine != TypePatrimoine.Modele) && !(p is Models.HOM.PatrimoineArticle))
                 {
-                    // The first assignment row for the asset, or null when it has none. Null
-                    // drives the "no community" branches in SetPermissions.
-                    var bonsRoleTiers = collectivitesDAffectation.FirstOrDefault(x => x.PatrimoineId == p.Id);
+                    // The first assignment row for the asset, or null when it has none or no rows
+                    // were passed. Null drives the "no community" branches in SetPermissions.
+                    var bonsRoleTiers = collectivitesDAffectation?.FirstOrDefault(x => x.PatrimoineId == p.Id);
                     SetPermissions(p, bonsRoleTiers, collectivitesAutorisees, typesPatAuthorises, naturesPatAuthorisees);
                 }
                 SetText(p, modeAffichageEquipement);
