@@ -88,6 +88,7 @@ namespace Dalrozo.Data.Services.Ressources
             {
                 s = (from t in Set<Fournisseur>() join tr in Set<TiersRole>() on t.Id equals tr.TiersId where roles.Contains(tr.RoleId) && tr.DateDeDebut <= DateTime.Now && (tr.DateDeFin == null || tr.DateDeFin > DateTime.Now) && t.Actif select t).Include(x => x.TiersRoles).AsNoTracking().Distinct();
             }
+            Context.Initialize(true);
             return s;
         }
 
