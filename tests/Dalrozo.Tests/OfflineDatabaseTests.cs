@@ -142,6 +142,14 @@ namespace Dalrozo.Tests
             var range = response.Content.Headers.ContentRange;
             Assert.Equal(new long?[] { 6, 15 }, new[] { range.From, range.To });
             Assert.True(range.Length > 16);
+
+            // A suffix range asks for the file's last bytes.
+            var suffixRequest = new HttpRequestMessage(HttpMethod.Get, "api/DalrozoDb/GetDalrozoDb?deviceId=dev1");
+            suffixRequest.Headers.Range = new System.Net.Http.Headers.RangeHeaderValue(null, 16);
+            var fin = Mobile(login, "dev-" + suffix.Substring(0, 8)).SendAsync(suffixRequest).Result;
+            var finRange = fin.Content.Headers.ContentRange;
+            Assert.Equal(16, fin.Content.ReadAsByteArrayAsync().Result.Length);
+            Assert.Equal(new long?[] { finRange.Length - 16, finRange.Length - 1 }, new[] { finRange.From, finRange.To });
         }
 
         [Fact]

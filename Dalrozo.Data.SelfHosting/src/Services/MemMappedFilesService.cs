@@ -55,13 +55,14 @@ namespace Dalrozo.Data.SelfHosting.Services
                     throw new HttpResponseException(HttpStatusCode.RequestedRangeNotSatisfiable);
                 }
 
-                contentInfo.From = range.From ?? 0;
-                contentInfo.To = range.To ?? (entityLength - 1);
+                // A range with no From asks for the last To bytes: "-500" on 1000 bytes is 500 to 999.
+                contentInfo.From = range.From ?? (entityLength - range.To.Value);
+                contentInfo.To = range.From != null && range.To != null ? range.To.Value : (entityLength - 1);
                 contentInfo.IsPartial = true;
                 contentInfo.Length = entityLength;
 
                 // Length is the number of bytes sent: From 200 To 499 gives 300; From 200 alone on
-                // 1000 bytes gives 800; To 499 alone gives 500.
+                // 1000 bytes gives 800; the last 500 give 500.
                 if (range.From != null && range.To != null)
                 {
                     contentInfo.Length = range.To.Value - range.From.Value + 1;
@@ -72,7 +73,7 @@ namespace Dalrozo.Data.SelfHosting.Services
                 }
                 else if (range.To != null)
                 {
-                    contentInfo.Length = range.To.Value + 1;
+                    contentInfo.Length = range.To.Value;
                 }
             }
 
