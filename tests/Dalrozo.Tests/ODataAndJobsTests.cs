@@ -333,7 +333,12 @@ namespace Dalrozo.Tests
             var dossier = Dossier(suffix);
             int requete;
             using (var scope = Behind.Scope(login))
+            {
+                // Saved before it, a query whose error mails cannot be set up (sender name on, but empty).
+                var enPanne = Requete(scope, suffix + "e", "SELECT 1", dossier);
+                scope.Resolve<IDbContext>().Database.ExecuteSqlCommand("UPDATE mc14_requete SET fenvoyererreurparmail = true WHERE code_rqt = @p0", enPanne);
                 requete = Requete(scope, suffix, "SELECT 'Rozoy' AS commune", dossier, debut: DateTime.Now.AddSeconds(3));
+            }
             var client = Host.Client(login, "secret");
 
             // The query planned once is exported at its time.
@@ -350,13 +355,46 @@ namespace Dalrozo.Tests
             using (var scope = Behind.Scope(login))
                 scope.Resolve<IDbContext>().Database.ExecuteSqlCommand("UPDATE periodicite SET date_debut = @p0 WHERE code_periodicite = (SELECT code_periodicite FROM mc14_requete WHERE code_rqt = @p1)", DateTime.Now.AddSeconds(5), requete);
             var registre = Host.Configuration.Container.Resolve<IScheduledAlertesRegistry>();
+            Parametre(ParametreConfigApplication.MessagerieNomEmetteurActif, valeurBool: true);
+            Parametre(ParametreConfigApplication.MessagerieNomEmetteur);
             Host.Configuration.Container.Resolve<IScheduledJobRegistry>().Initialiser();
+            Parametre(ParametreConfigApplication.MessagerieNomEmetteurActif, valeurBool: false);
             Assert.True(File.Exists(Export(dossier, suffix, ".csv")));
             Assert.NotNull(JobManager.GetSchedule(requete.ToString()));
             File.Delete(Export(dossier, suffix, ".csv"));
             Assert.Equal("OK", registre.SupprimerAlertes());
             Assert.Equal(new[] { "commune", "Rozoy" }, Exporte(dossier, suffix));
             client.GetAsync("api/Catalogue/SupprimerRequete/" + requete).Wait();
+            Nettoyer(suffix);
+        }
+
+        [Fact]
+        public void PlannedQueryRepeatsAtTheIntervalOfItsPeriodicity()
+        {
+            var suffix = Behind.Suffix();
+            var login = "od" + suffix;
+            Host.CreateUser(login, "secret");
+            var client = Host.Client(login, "secret");
+            Schedule Planifie(TypePeriodicite type, int valeur, int jourDuMois)
+            {
+                int requete;
+                using (var scope = Behind.Scope(login))
+                {
+                    requete = Requete(scope, suffix + type, "SELECT 'Rozoy' AS commune", Dossier(suffix), periodicite: type);
+                    scope.Resolve<IDbContext>().Database.ExecuteSqlCommand("UPDATE periodicite SET periodicite = @p0, jourdumois = @p1 WHERE code_periodicite = (SELECT code_periodicite FROM mc14_requete WHERE code_rqt = @p2)", valeur, jourDuMois, requete);
+                }
+                client.GetAsync("api/Catalogue/PlanifierRequete/" + requete).Wait();
+                var schedule = JobManager.GetSchedule(requete.ToString());
+                client.GetAsync("api/Catalogue/SupprimerRequete/" + requete).Wait();
+                return schedule;
+            }
+
+            // Every 2 days, every year on today's date, every 2 months on the 10th.
+            Assert.Equal(DateTime.Today.AddDays(2), Planifie(TypePeriodicite.PeriodiqueJourEnJour, 2, 1).After(DateTime.Now, DateTime.Now).Value.Date);
+            Assert.Equal(DateTime.Today.AddYears(1), Planifie(TypePeriodicite.PeriodiqueAnneeEnAnnee, 1, 1).After(DateTime.Now, DateTime.Now).Value.Date);
+            var mensuelle = Planifie(TypePeriodicite.PeriodiqueMoisEnMois, 2, 10);
+            Assert.Equal(10, mensuelle.NextRun.Value.Day);
+            Assert.Equal(mensuelle.NextRun.Value.AddMonths(2), mensuelle.After(mensuelle.NextRun.Value, mensuelle.NextRun.Value));
             Nettoyer(suffix);
         }
 

@@ -42,15 +42,22 @@ namespace Dalrozo.Data.Services.Scheduler
             try
             {
                 // Each saved query is run once right away through the shared OpenDataJob and only
-                // then scheduled, so a failure while loading or running any query skips the rest
-                // and JobManager.Start is never reached.
+                // then scheduled; a query that fails is logged and skipped, and the others are still
+                // run and scheduled before JobManager.Start.
                 var reqs = CatalogueService.Queries().ToList();
                 foreach (Requete req in reqs)
                 {
-                    OpenDataJob.Requete = req;
-                    OpenDataJob.Execute();
+                    try
+                    {
+                        OpenDataJob.Requete = req;
+                        OpenDataJob.Execute();
 
-                    ScheduleJob(req);
+                        ScheduleJob(req);
+                    }
+                    catch (Exception except)
+                    {
+                        Log.Error(except.GetBaseException().Message);
+                    }
                 }
                 JobManager.Start();
             }
@@ -73,8 +80,8 @@ namespace Dalrozo.Data.Services.Scheduler
                         () => {
                             ExecuteJob(req);
                         },
-                        (s) => s.WithName(req.Id.ToString()).ToRunEvery(12).Months()
-                                .On((req.Periodicite.JourDuMois * req.Periodicite.Valeur)).At(GetHeure(req), GetMinute(req)));
+                        (s) => s.WithName(req.Id.ToString()).ToRunEvery(req.Periodicite.Valeur * (req.Periodicite.TypePeriodicite == TypePeriodicite.PeriodiqueSemestreEnSemestre ? 6 : 1)).Months()
+                                .On(req.Periodicite.JourDuMois).At(GetHeure(req), GetMinute(req)));
                     break;
                 case TypePeriodicite.PeriodiqueAnneeEnAnnee:
                     JobManager.AddJob(
@@ -84,7 +91,7 @@ namespace Dalrozo.Data.Services.Scheduler
                         },
                         (s) => s.WithName(req.Id.ToString())
                                 .ToRunNow().AndEvery(req.Periodicite.Valeur * 12).Months()
-                                .On((DateTime.Now.DayOfYear))
+                                .On((DateTime.Now.Day))
                                 .At(GetHeure(req), GetMinute(req)));
                     break;
                 case TypePeriodicite.PeriodiqueSemaineEnSemaine:
@@ -153,7 +160,7 @@ namespace Dalrozo.Data.Services.Scheduler
                         {
                             ExecuteJob(req);
                         },
-                        (s) => s.WithName(req.Id.ToString()).ToRunNow().AndEvery(req.Periodicite.Valeur).Weeks().At(GetHeure(req), GetMinute(req)));                
+                        (s) => s.WithName(req.Id.ToString()).ToRunNow().AndEvery(req.Periodicite.Valeur).Days().At(GetHeure(req), GetMinute(req)));                
                     break;
                 case TypePeriodicite.PeriodiqueJour:
                     JobManager.AddJob(
