@@ -405,7 +405,7 @@ namespace Dalrozo.Tests
             Host.CreateUser(login, "secret");
             var client = Host.Client(login, "secret");
 
-            var rows = JArray.Parse(client.GetAsync("api/Query/ExecuteQuery?query=" + Uri.EscapeDataString("SELECT 5 AS total")).Result.Content.ReadAsStringAsync().Result);
+            var rows = JArray.Parse(client.GetAsync("api/Query/ExecuteQuery?query=" + Uri.EscapeDataString("SELECT 2+3 AS total")).Result.Content.ReadAsStringAsync().Result);
             var error = client.GetAsync("api/Query/ExecuteQuery?query=" + Uri.EscapeDataString("SELEC 1")).Result;
 
             Assert.Equal(5, (int)rows.Single()["total"]);

@@ -1,7 +1,6 @@
 using Dalrozo.Data.Models;
 using Dalrozo.Data.Services.Query;
 using System.Data;
-using System.Web;
 using System.Web.Http;
 
 namespace Dalrozo.Data.SelfHosting.Controllers.Query
@@ -17,7 +16,6 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Query
 		[HttpGet]
 		public DataTable ExecuteQuery(string query = null)
 		{
-			query = HttpUtility.UrlDecode(query);
 			return Service.ExecuteQuery(query);
 		}
 
@@ -25,7 +23,6 @@ namespace Dalrozo.Data.SelfHosting.Controllers.Query
 		[ActionName("CSV")]
 		public DataRowCollection ExecuteQueryCSV(string query = null)
 		{
-			query = HttpUtility.UrlDecode(query);
 			return Service.ExecuteQueryCSV(query);
 		}
 		}
