@@ -406,7 +406,7 @@ namespace Dalrozo.Data
                     // than the passed instance.
                     dbEntity = Entry(entity);
                 }
-                catch (Exception) { return default(E); }
+                catch (Exception) { throw; }
             }
             else
             {

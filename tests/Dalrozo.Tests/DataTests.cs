@@ -88,13 +88,14 @@ namespace Dalrozo.Tests
         }
 
         [Fact]
-        public void UpdateOfARowDeletedMeanwhileRaisesDbConcurrencyException()
+        public void UpdateOfARowDeletedMeanwhileOrOfASecondCopyOfATrackedRowRaises()
         {
             using (var scope = Provider.CreateScope())
             {
                 var context = scope.ServiceProvider.GetService<IContext>();
                 var tiers = context.Insert(new Tiers { Nom = "Supprimé", InsizeTs = DateTime.Now }, false);
                 context.SaveChanges();
+                Assert.Throws<InvalidOperationException>(() => context.Update(new Tiers { Id = tiers.Id, Nom = "Copie", InsizeTs = DateTime.Now }));
 
                 ((IDbContext)context).Database.ExecuteSqlCommand("DELETE FROM tiers WHERE code_tiers = @p0", tiers.Id);
                 tiers.Prenom = "Trop tard";
