@@ -273,6 +273,9 @@ namespace Dalrozo.Tests
             Assert.Contains(Get(client, "api/PatrimoineMobileSansCaracteristique"), p => (int)p["Id"] == id);
             var trouve = Get(client, "api/PatrimoineMobile/GetEquipementByNumeroPatrimoine1?numeroPatrimoine1=" + prefix + "00001");
             Assert.Equal((id, 48.5m, 2.25m), ((int)trouve["Id"], (decimal)trouve["Latitude"], (decimal)trouve["Longitude"]));
+            // Null fields are left out of the asset, on its own response: the server's shared formatter still writes them.
+            Assert.DoesNotContain(((JObject)trouve).Properties(), p => p.Value.Type == JTokenType.Null);
+            Assert.Equal(NullValueHandling.Include, Host.Configuration.Formatters.JsonFormatter.SerializerSettings.NullValueHandling);
             Assert.Equal(JTokenType.Null, Get(client, "api/PatrimoineMobile/GetEquipementByNumeroPatrimoine1?numeroPatrimoine1=" + prefix + "99999").Type);
             var photo = client.GetAsync("api/PatrimoineMobile/Photo/" + id).Result;
             Assert.Equal(HttpStatusCode.OK, photo.StatusCode);
