@@ -278,7 +278,7 @@ namespace Dalrozo.Utils
         public static string GetResponseAnalytique(string uriString, string username = null, string password = null, string thumbprintcertificat = null, HttpMethod method = null,
             string parametres = null, string contentType = DEFAULT_CONTENT_TYPE, params KeyValuePair<string, object>[] headers)
         {
-            WebRequest request = CreateWebRequest(uriString, username, password, thumbprintcertificat, method, null, contentType, headers);
+            WebRequest request = CreateWebRequest(uriString, username, password, thumbprintcertificat, method ?? HttpMethod.Post, null, contentType, headers);
 
             using (StreamWriter writer = new StreamWriter(request.GetRequestStream()))
             {

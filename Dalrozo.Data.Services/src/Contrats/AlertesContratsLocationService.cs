@@ -43,7 +43,7 @@ namespace Dalrozo.Data.Services.Contrats
         public IQueryable<Bail> GetAlertes(int utilisateurId)
         {
             // Check if there is the necessary rights
-            if (!this.UtilisateurModulesService.HasModule(ModuleId.AlertesContratsLocationParametrage, utilisateurId))
+            if (!this.UtilisateurModulesService.HasModule(ModuleId.Baux, utilisateurId))
             {
                 // Callers get null rather than an empty query when the module right is missing.
                 return null;

@@ -27,7 +27,7 @@ namespace Dalrozo.Data.Services.Contrats
         {
             // Returns null rather than an empty query when the user lacks the module, so callers
             // must check for null.
-            if(!UtilisateurModulesService.HasModule(ModuleId.ContratsExclureServicesHabilitesLecture, utilisateurId))
+            if(!UtilisateurModulesService.HasModule(ModuleId.Contrat, utilisateurId))
             {
                 return null;
             }

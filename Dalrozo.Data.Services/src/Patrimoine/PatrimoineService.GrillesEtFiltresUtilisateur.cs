@@ -409,7 +409,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                                                                                                                                                               tp.CollectiviteId != null && pa.CollectiviteDAffectation?.TiersId == tp.CollectiviteId) || tp.SansCollectivite))) break;
                         }
 
-                        if (cns.Any(t => t.NaturePatrimoineId != parent.NaturePatrimoineId))
+                        if (cns.Any(t => t.NaturePatrimoineId == parent.NaturePatrimoineId))
                         {
                             if (!cns.Any(cnt => cnt.NaturePatrimoineId == parent.NaturePatrimoineId && (!cnt.SansCollectivite || pa.CollectiviteDAffectation != null) && ((!cnt.SansCollectivite &&
                                                                                                                                                                 cnt.CollectiviteId != null &&
@@ -484,7 +484,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                                                                                                                                                               tp.CollectiviteId != null && pa.CollectiviteDAffectation?.TiersId == tp.CollectiviteId) || tp.SansCollectivite))) break;
                         }
 
-                        if (cns.Any(t => t.NaturePatrimoineId != parent.NaturePatrimoineId))
+                        if (cns.Any(t => t.NaturePatrimoineId == parent.NaturePatrimoineId))
                         {
                             if (!cns.Any(cnt => cnt.NaturePatrimoineId == parent.NaturePatrimoineId && (!cnt.SansCollectivite || pa.CollectiviteDAffectation != null) && ((!cnt.SansCollectivite &&
                                                                                                                                                                 cnt.CollectiviteId != null &&
@@ -566,7 +566,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                                                                                                                                                               tp.CollectiviteId != null && pa.CollectiviteDAffectation?.TiersId == tp.CollectiviteId) || tp.SansCollectivite))) break;
                         }
 
-                        if (cns.Any(t => t.NaturePatrimoineId != parent.NaturePatrimoineId))
+                        if (cns.Any(t => t.NaturePatrimoineId == parent.NaturePatrimoineId))
                         {
                             if (!cns.Any(cnt => cnt.NaturePatrimoineId == parent.NaturePatrimoineId && (!cnt.SansCollectivite || pa.CollectiviteDAffectation != null) && ((!cnt.SansCollectivite &&
                                                                                                                                                                 cnt.CollectiviteId != null &&
@@ -669,7 +669,7 @@ namespace Dalrozo.Data.Services.Patrimoine
                                                                                                                                                               tp.CollectiviteId != null && pa.CollectiviteDAffectation?.TiersId == tp.CollectiviteId) || tp.SansCollectivite))) break;
                         }
 
-                        if (cns.Any(t => t.NaturePatrimoineId != parent.NaturePatrimoineId))
+                        if (cns.Any(t => t.NaturePatrimoineId == parent.NaturePatrimoineId))
                         {
                             if (!cns.Any(cnt => cnt.NaturePatrimoineId == parent.NaturePatrimoineId && (!cnt.SansCollectivite || pa.CollectiviteDAffectation != null) && ((!cnt.SansCollectivite &&
                                                                                                                                                                 cnt.CollectiviteId != null &&
